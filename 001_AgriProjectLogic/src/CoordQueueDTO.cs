@@ -1,0 +1,46 @@
+/*
+ * Carries one position fix as a coordinate string with its timestamp, machine number and terminal
+ * identifier, all set through the constructor and still writable afterwards.
+ */
+using System;
+
+namespace AgriProject.Logic
+{
+    //坐标序列
+    public class CoordQueueDTO
+    {
+        /// <summary>
+        /// 坐标
+        /// </summary>
+        public string coord { get; set; }
+        /// <summary>
+        /// 时间
+        /// </summary>
+        public DateTime time { get; set; }
+        /// <summary>
+        /// 机器ID
+        /// </summary>
+        public int mid { get; set; }
+        /// <summary>
+        /// 终端ID
+        /// </summary>
+        public string termid { get; set; }
+        /// <summary>
+        /// id
+        /// </summary>
+        public int id { get; set; }
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public CoordQueueDTO(string _c, DateTime _t, int _m,string _ti,int _i)
+        {
+            // Arguments map by position: coordinate, time, machine number, terminal identifier,
+            // then id, so swapping the two int arguments still compiles.
+            coord = _c;
+            time = _t;
+            mid = _m;
+            termid = _ti;
+            id = _i;
+        }
+    }
+}

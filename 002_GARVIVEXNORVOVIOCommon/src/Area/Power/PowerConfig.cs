@@ -1,0 +1,9 @@
+using System.AppBase;
+using GARVIVEX.Common;
+
+namespace GARVIVEX.NORVOVIO.Common.Area.Power
+{
+    internal class PowerConfig
+    {
+    }
+}

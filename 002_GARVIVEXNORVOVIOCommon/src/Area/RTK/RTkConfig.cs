@@ -1,0 +1,9 @@
+using System.AppBase;
+using GARVIVEX.Common;
+
+namespace GARVIVEX.NORVOVIO.Common.Area.RTK
+{
+    internal class RTkConfig
+    {
+    }
+}

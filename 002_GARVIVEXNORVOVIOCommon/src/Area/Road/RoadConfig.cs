@@ -1,0 +1,11 @@
+using System.AppBase;
+using GARVIVEX.Common;
+
+
+namespace GARVIVEX.NORVOVIO.Common.Area.Road
+{
+    public class RoadConfig
+    {
+      
+    }
+}

@@ -1,0 +1,96 @@
+using System;
+
+namespace GARVIVEX.NORVOVIO.Common.GIS
+{
+    public class Longitude
+    {
+        private int _signal;
+        private DMS _dmsValue;
+        public Longitude()
+        {
+            _signal = 1;
+            _dmsValue = new DMS();
+        }
+
+        public string DMSStringWithDirection
+        {
+            get
+            {
+                return _dmsValue.DMSString + SignalToLongitutdeDirection(_signal);
+            }
+            set
+            {
+                try
+                {
+                    string direction = value.Substring(value.IndexOf("\"") + 1, 1);
+                    _signal = LongitutdeDirectionToSignal(direction);
+                    _dmsValue.DMSString = value.Substring(0, value.Length - 1);
+                }
+                catch (Exception e)
+                {
+                    System.AppBase.Log.Error(e.Message);
+                }
+            }
+        }
+
+        public double DStringWithSignal
+        {
+            set
+            {
+                this._signal = LongitutdeDirectionToSignal(GetLongitudeDirection(value));
+                this._dmsValue.DString = Math.Abs(value);
+            }
+            get
+            {
+                return _signal * _dmsValue.DString;
+            }
+        }
+
+        public double Rad
+        {
+            get
+            {
+                return _signal * _dmsValue.Rad;
+            }
+            set
+            {
+                this._signal = LongitutdeDirectionToSignal(GetLongitudeDirection(value));
+                this._dmsValue.Rad = Math.Abs(value);
+            }
+        }
+
+        private int LongitutdeDirectionToSignal(string text)
+        {
+            int sign = 0;
+            if (text.ToUpper().Contains("W"))
+            {
+                sign = -1;
+            }
+            else if (text.ToUpper().Contains("E"))
+            {
+                sign = 1;
+            }
+            return sign;
+        }
+
+        private string SignalToLongitutdeDirection(int sign)
+        {
+            string text = "";
+            if (sign == 1)
+            {
+                text = "E";
+            }
+            else if (sign == -1)
+            {
+                text = "W";
+            }
+            return text;
+        }
+
+        private string GetLongitudeDirection(double rad)
+        {
+            return rad.ToString().Contains("-") ? "W" : "E";
+        }
+
+    }
+}

@@ -1,0 +1,232 @@
+using bbv.Common.EventBroker;
+using GARVIVEX.NORVOVIO.Common.Enums;
+using GARVIVEX.NORVOVIO.Common.Events;
+using GARVIVEX.Common;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Windows.Media.Imaging;
+
+namespace GARVIVEX.NORVOVIO.Common.GIS
+{
+    public class MultiMediaManager
+    {
+        private string _rootPath = "";
+
+        private string _propertyName;
+
+        private List<string> _propertyPaths = new List<string>();
+
+        private ObservableCollection<MultiMedia> _multiMedia = new ObservableCollection<MultiMedia>();
+
+        private Feature _feature;
+
+        [EventPublication("topics://MCO.MultiMediaSetChanged")]
+        public event EventHandler<MultiMediaSetEventArgs> MultiMediaSetChanged;
+
+        [EventPublication("topics://MCO.MultiMediaAdded")]
+        public event EventHandler<MultiMediaEventArgs> MultiMediaAdded;
+
+        [EventPublication("topics://MCO.MultiMediaRemoved")]
+        public event EventHandler<MultiMediaRemovedEventArgs> MultiMediaRemoved;
+
+        public string Type { get; set; }
+
+        public string RootPath
+        {
+            get
+            {
+                return _rootPath;
+            }
+        }
+
+        public ObservableCollection<MultiMedia> ListMultiMedia
+        {
+            get
+            {
+                return _multiMedia;
+            }
+        }
+
+        public MultiMediaManager()
+        {
+            Services.EventService.Register(EventScope.GlobalScope, this);
+        }
+
+        public void Init(string type, string propertyName, Feature feature)
+        {
+            Type = type;
+            _propertyName = propertyName;
+            _feature = feature;
+            object value = _feature.GetValue(_propertyName);
+            if (value != null && value.ToString() != "0")
+            {
+                _propertyPaths.Clear();
+                string[] array = value.ToString().Split('&');
+                foreach (string text in array)
+                {
+                    if (!string.IsNullOrEmpty(text))
+                    {
+                        _propertyPaths.Add(text);
+                    }
+                }
+            }
+            GISProject gISProject = (ProjectMangerBase.Instance.CurrentProject as NORVOVIOProject).GISProject as GISProject;
+            if (gISProject != null)
+            {
+                _multiMedia.Clear();
+                _rootPath = FileUtils.GetPathFromFullPath(gISProject.FullPath) + "\\Media\\" + Type + "\\";
+                foreach (string propertyPath in _propertyPaths)
+                {
+                    if (string.IsNullOrEmpty(propertyPath))
+                    {
+                        continue;
+                    }
+                    if (type == "Photos")
+                    {
+                        string fileName = GetFileName(_rootPath, propertyPath);
+                        if (fileName != "")
+                        {
+                            string filePath = _rootPath + fileName;
+                            _multiMedia.Add(new MultiMedia
+                            {
+                                Name = propertyPath,
+                                ImageUri = GenerateImage(filePath),
+                                Type = MultiMediaType.Photo
+                            });
+                        }
+                    }
+                    else
+                    {
+                        if (type == "Voice")
+                        {
+                            _multiMedia.Add(new MultiMedia
+                            {
+                                Name = propertyPath,
+                                Path = _rootPath + propertyPath,
+                                Type = MultiMediaType.Audio
+                            });
+                        }
+                        if (type == "Video")
+                        {
+                            _multiMedia.Add(new MultiMedia
+                            {
+                                Name = propertyPath,
+                                Path = _rootPath + propertyPath,
+                                Type = MultiMediaType.Video
+                            });
+                        }
+                    }
+                }
+            }
+        }
+
+        public void GetMultiMedia()
+        {
+            MultiMediaSetChanged(this, new MultiMediaSetEventArgs(_multiMedia));
+        }
+
+        public void Add(string orignFile, string newFileName, bool isImage, MultiMediaType type)
+        {
+            string text = _rootPath + newFileName;
+            try
+            {
+                File.Copy(orignFile, text, true);
+                string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(newFileName);
+                MultiMedia multiMedia = new MultiMedia();
+                multiMedia.Name = fileNameWithoutExtension;
+                multiMedia.Type = type;
+                MultiMedia item = multiMedia;
+                if (isImage)
+                {
+                    item.ImageUri = GenerateImage(text);
+                }
+                _multiMedia.Add(item);
+                _propertyPaths.Add(fileNameWithoutExtension);
+                string text2 = "";
+                foreach (string propertyPath in _propertyPaths)
+                {
+                    if (!string.IsNullOrEmpty(propertyPath))
+                    {
+                        text2 = text2 + propertyPath + "&";
+                    }
+                }
+                _feature.SetValue(_propertyName, text2.TrimEnd(new char[1] { '&' }));
+                _feature.CommitEdit();
+                MultiMediaAdded(this, new MultiMediaEventArgs(item));
+            }
+            catch (IOException ex)
+            {
+                AppBase.Log.Error("CopyFile:" + ex.Message);
+                MessageBoxUtils.ShowFailure(ResourceUtils.GetResourceString("MessageBox_NoOperatingAuth"));
+            }
+            catch (UnauthorizedAccessException ex2)
+            {
+                AppBase.Log.Error("CopyFile:" + ex2.Message);
+                MessageBoxUtils.ShowFailure(ResourceUtils.GetResourceString("MessageBox_NoOperatingAuth"));
+            }
+            catch (Exception ex3)
+            {
+                AppBase.Log.Error("FileUtils.CopyFile():" + ex3.Message);
+            }
+        }
+
+        public void Delete(List<MultiMedia> multiMedias)
+        {
+            foreach (MultiMedia multiMedia in multiMedias)
+            {
+                _multiMedia.Remove(multiMedia);
+                _propertyPaths.Remove(multiMedia.Name);
+            }
+            string text = "";
+            foreach (string propertyPath in _propertyPaths)
+            {
+                if (!string.IsNullOrEmpty(propertyPath))
+                {
+                    text = text + propertyPath + "&";
+                }
+            }
+            _feature.SetValue(_propertyName, text.TrimEnd(new char[1] { '&' }));
+            _feature.CommitEdit();
+            foreach (MultiMedia multiMedia2 in multiMedias)
+            {
+                string fileName = GetFileName(_rootPath, multiMedia2.Name);
+                if (fileName != "")
+                {
+                    File.Delete(_rootPath + fileName);
+                }
+            }
+            MultiMediaRemoved(this, new MultiMediaRemovedEventArgs(multiMedias));
+        }
+
+        private string GetFileName(string folderFullName, string fileNameWithoutExtension)
+        {
+            string result = "";
+            DirectoryInfo directoryInfo = new DirectoryInfo(folderFullName);
+            if (Directory.Exists(folderFullName))
+            {
+                FileInfo[] files = directoryInfo.GetFiles();
+                foreach (FileInfo fileInfo in files)
+                {
+                    if (Path.GetFileNameWithoutExtension(fileInfo.Name) == fileNameWithoutExtension)
+                    {
+                        result = fileInfo.Name;
+                        break;
+                    }
+                }
+            }
+            return result;
+        }
+
+        private BitmapImage GenerateImage(string filePath)
+        {
+            BitmapImage bitmapImage = new BitmapImage();
+            bitmapImage.BeginInit();
+            bitmapImage.StreamSource = new MemoryStream(File.ReadAllBytes(filePath));
+            bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+            bitmapImage.EndInit();
+            return bitmapImage;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System.AppBase;
+using GARVIVEX.Common;
+
+
+namespace GARVIVEX.NORVOVIO.Common.Project
+{
+    public class RTKProject
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace System
+{
+    public interface IClosable
+    {
+        event EventHandler<EventArgs> RequestClose;
+    }
+}

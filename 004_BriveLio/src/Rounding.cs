@@ -1,0 +1,32 @@
+/*
+ * Cuts a value to digit decimal places by scaling, casting to int and scaling back.
+ */
+using System;
+
+namespace BriveLio
+{
+	public class Rounding
+	{
+
+		///
+		/// round with specified digits
+		///
+		///        val	to round
+		///     digit	to keep
+		///
+		public static double Round(double val, int digit)
+		{
+			double factor = Math.Pow((double)10, (double) digit);
+			double reverseFac = Math.Pow((double)10, -(double)digit);
+			// The cast truncates toward zero: Round(2.567, 2) goes 256.7, 256, 2.56.
+			return (int)(val * factor) * reverseFac;
+		}
+
+		public static float RoundF(float val, int digit)
+		{
+			float factor = (float)Math.Pow((double)10, (double)digit);
+			float reverseFac = (float)Math.Pow((double)10, -(double)digit);
+			return (int)(val * factor) * reverseFac;
+		}
+	}
+}

@@ -1,0 +1,62 @@
+namespace GNSSBase.BaseCls
+{
+    using System;
+    using System.Runtime.Serialization;
+
+    [Serializable]
+    public class Observ : ISerializable
+    {
+        #region 数据定义
+
+        /// <summary>
+        /// 历元时间
+        /// </summary>
+        public GPStime Gpstime;
+
+        public GpsObsev[] GpsObsevN;
+
+        /// <summary>
+        /// 卫星个数
+        /// </summary>
+        public int obsnum;
+
+        #endregion
+
+        #region  构造函数
+
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public Observ()
+        {
+            Gpstime = new GPStime();
+            GpsObsevN = new GpsObsev[0];
+            obsnum = 0;
+        }
+
+        /// <summary>
+        /// 序列化时，用到构造函数
+        /// </summary>
+        /// <param name="info"></param>
+        /// <param name="context"></param>
+        public Observ(SerializationInfo info, StreamingContext context)
+        {
+            this.Gpstime = (GPStime)info.GetValue("Gpstime", typeof(GPStime));
+            this.GpsObsevN = (GpsObsev[])info.GetValue("GpsObsevN", typeof(GpsObsev[]));
+            this.obsnum = info.GetInt32("obsnum");
+        }
+
+        #endregion
+
+        #region ISerializable 成员
+
+        public void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            info.AddValue("Gpstime", Gpstime);
+            info.AddValue("GpsObsevN", GpsObsevN);
+            info.AddValue("obsnum", obsnum);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using GARVIVEX.Base;
+using Dapper.Contrib;
+
+namespace AgriProject.Model
+{
+    public class E_Work_Alarms : BaseModel<Int32>
+    {
+        public Nullable<Int32> workid { get; set; }
+        public String alarmline { get; set; }
+        public String discription { get; set; }
+    }
+}

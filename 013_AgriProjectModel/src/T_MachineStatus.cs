@@ -1,0 +1,12 @@
+using System;
+using GARVIVEX.Base;
+using Dapper.Contrib;
+
+namespace AgriProject.Model
+{
+    public class T_MachineStatus : BaseModel<Int32>
+    {
+        public String terminalid { get; set; }
+        public String machineinfo { get; set; }
+    }
+}

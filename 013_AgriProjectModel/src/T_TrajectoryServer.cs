@@ -1,0 +1,12 @@
+using System;
+using GARVIVEX.Base;
+using Dapper.Contrib;
+
+namespace AgriProject.Model
+{
+    public class T_TrajectoryServer : BaseModel<Int32>
+    {
+        public String serverip { get; set; }
+        public Nullable<Int32> serverport { get; set; }
+    }
+}

@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using AgriProject.Model;
+using GARVIVEX.Web;
+using GARVIVEX.Data;
+using AgriProject.Logic;
+
+namespace AgriWeb.Areas.Work.Controllers
+{
+    public class HistoryController : FormController<T_Works>
+    {
+
+        public ActionResult Index(string type)
+        {
+            WorkHelper.FillViewBag(CurrentUser, type, ViewBag, Response);
+            ViewBag.BtnType = "History";
+            return View();
+        }
+
+
+        public override IDbAccess DB
+        {
+            get { return DBFactory.ProjectDbAccess; }
+        }
+
+        /// <summary>
+        /// Get the map data of a work record: its area, its position and the tracks of its alarms
+        /// </summary>
+        public string GetMapData(int id)
+        {
+            var works = DBFactory.ProjectDbAccess.Get<T_Works>(id);
+
+            var workpolygon = works.workpoint.Replace("POINT(", "").Replace(")", "").Replace(" ", ",");
+            var workpoint = "119.813549";
+            var workline = "33.236822";
+            if (!string.IsNullOrEmpty(workpolygon))
+            {
+                string[] wp = workpolygon.Split(',');
+                workpoint = wp[0];
+                workline = wp[1];
+            }
+
+            var wp1 = works.workpolygon.Replace("POLYGON((", "").Replace("))", "").Replace(",", ";").Replace(" ", ",");
+
+            if (!string.IsNullOrEmpty(wp1))
+            {
+                var wpp = wp1.Split(';').ToList();
+                var newsz = wpp.Distinct().ToList();
+
+                wp1 = string.Join(";", newsz);
+            }
+
+
+
+            var clocusresult = DBFactory.ProjectDbAccess.QueryIEnumerable<E_Work_Alarms>(s => s.workid == id, "*", "", "").ToList();
+
+            List<object> clocus = new List<object>();
+            foreach (var item in clocusresult)
+            {
+                var mszs = item.alarmline.Replace("LINESTRING(", "").Replace(")", "").Replace(",", ";").Replace(" ", ",");
+                var msz = mszs.Split(';').ToList();
+                var nsz = msz.Distinct().ToList();
+                clocus.Add(new { polygons = nsz, msz = item.discription });
+            }
+            var result = JsonText(new { polygon = wp1, point = workpoint, line = workline, works = works, locus = clocus });
+           
+            return result;
+        }
+
+        /// <summary>
+        /// 查询
+        /// </summary>
+        public string QueryList(string query)
+        {
+            var orgtype = Request.Form["orgtype"];
+            var orgid=Request.Form["orgid"];
+            var worktype = Request.Form["worktype"];
+            var querykey = Request.Form["querykey"];
+            var starttime = Request.Form["starttime"];
+            var endtime = Request.Form["endtime"];
+            var iscompliance = Request.Form["iscompliance"];
+
+            var where = " 1=1 ";
+            var pars = new List<PreParam>();
+            var selffilter = "orgid";
+            if (orgtype == OrgNodeType.Province.ToString())
+                selffilter = "provid";
+            else if (orgtype == OrgNodeType.City.ToString())
+                selffilter = "cityid";
+            else if (orgtype == OrgNodeType.County.ToString())
+                selffilter = "countyid";
+            else if (orgtype == OrgNodeType.Town.ToString())
+                selffilter = "townid";
+            else if (orgtype == "Machine")
+                selffilter = "machineid";
+            if (orgtype != "default")
+            {
+                where += " and " + selffilter + "=@" + selffilter;
+                pars.Add(new PreParam(selffilter, orgid));
+            }
+            where += " and worktype=@worktype";
+            pars.Add(new PreParam("worktype", worktype));
+            if (!string.IsNullOrEmpty(querykey))
+            {
+                where += " and (ownplace like @ownplace or machinetypetext like @machinetypetext or carno like @carno or workpositon like @workpositon or ownername like @ownername)";
+                pars.Add(new PreParam("ownplace", "%" + querykey + "%"));
+                pars.Add(new PreParam("machinetypetext", "%" + querykey + "%"));
+                pars.Add(new PreParam("carno", "%" + querykey + "%"));
+                pars.Add(new PreParam("workpositon", "%" + querykey + "%"));
+                pars.Add(new PreParam("ownername", "%" + querykey + "%"));
+            }
+            if (!string.IsNullOrEmpty(starttime))
+            {
+                where += " and starttime>=@starttime";
+                pars.Add(new PreParam("starttime", Convert.ToDateTime(starttime)));
+            }
+            if (!string.IsNullOrEmpty(endtime))
+            {
+                where += " and endtime<=@endtime";
+                pars.Add(new PreParam("endtime", Convert.ToDateTime(endtime)));
+            }
+            if (!string.IsNullOrEmpty(iscompliance))
+            {
+                where += " and iscompliance<=@iscompliance";
+                pars.Add(new PreParam("iscompliance", iscompliance));
+            }
+            var result = GetFormModel<TableQuery>(query);
+            TableResult<T_Works> tr = null;
+            tr = DB.Query<T_Works>(result, where, QueryField, TableName, pars.ToArray());
+            return JsonText(tr);
+        }
+
+    }
+}

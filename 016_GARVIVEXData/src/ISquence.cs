@@ -1,0 +1,7 @@
+namespace GARVIVEX.Data
+{
+    public interface ISquence
+    {
+        int nextval(string seqName);
+    }
+}

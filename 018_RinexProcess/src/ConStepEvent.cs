@@ -1,0 +1,4 @@
+namespace RinexProcess
+{
+    public delegate void ConStepEvent(object sender, ConStepEventArgs e);
+}
