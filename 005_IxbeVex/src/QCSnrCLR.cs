@@ -1,6 +1,7 @@
 /*
  * Owns a 5280-byte native signal-to-noise record prepared by bz, exposing its first 32-bit field
- * as snrInterv; Dispose deletes it.
+ * as snrInterv, the threshold elevation and the SNR means and counts per band; Dispose deletes
+ * it.
  */
 using System;
 using System.Runtime.InteropServices;
@@ -53,6 +54,57 @@ namespace IxbeVex
 			{
 				*(int*)m_qcSnr = value;
 			}
+		}
+
+		public unsafe int degThreshold
+		{
+			get
+			{
+				return m_qcSnr->degThreshold;
+			}
+			set
+			{
+				m_qcSnr->degThreshold = value;
+			}
+		}
+
+		/// <summary>
+		/// Mean SNR (dB-Hz) of band 1: i = 0 below degThreshold, 1 at or above it.
+		/// </summary>
+		public unsafe double get_snr1(int i)
+		{
+			return (i == 0 || i == 1) ? m_qcSnr->snr1[i] : 0.0;
+		}
+
+		public unsafe int get_snrCount1(int i)
+		{
+			return (i == 0 || i == 1) ? m_qcSnr->snrCount1[i] : 0;
+		}
+
+		/// <summary>
+		/// Mean SNR (dB-Hz) of band 2: i = 0 below degThreshold, 1 at or above it.
+		/// </summary>
+		public unsafe double get_snr2(int i)
+		{
+			return (i == 0 || i == 1) ? m_qcSnr->snr2[i] : 0.0;
+		}
+
+		public unsafe int get_snrCount2(int i)
+		{
+			return (i == 0 || i == 1) ? m_qcSnr->snrCount2[i] : 0;
+		}
+
+		/// <summary>
+		/// Mean SNR (dB-Hz) of band 5: i = 0 below degThreshold, 1 at or above it.
+		/// </summary>
+		public unsafe double get_snr5(int i)
+		{
+			return (i == 0 || i == 1) ? m_qcSnr->snr5[i] : 0.0;
+		}
+
+		public unsafe int get_snrCount5(int i)
+		{
+			return (i == 0 || i == 1) ? m_qcSnr->snrCount5[i] : 0;
 		}
 
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

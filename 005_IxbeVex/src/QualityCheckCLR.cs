@@ -120,6 +120,29 @@ namespace IxbeVex
 			Module1.fr(m_qc);
 		}
 
+		/// <summary>
+		/// The .mp file OpenMpFile opens: 1 writes each closed arc's multipath records, 0 reads
+		/// them back with ReadMpRecord.
+		/// </summary>
+		public unsafe void SetMpFullFilePath(string path)
+		{
+			Module1.fj(m_qc, path);
+		}
+
+		/// <summary>
+		/// Reads the next record of the .mp file opened with OpenMpFile(0) into mp; false at the
+		/// end of the file or when no file is open for reading.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool ReadMpRecord(QCMpCLR mp)
+		{
+			if (mp == null)
+			{
+				return false;
+			}
+			return Module1.fl(m_qc, mp.m_qcMp);
+		}
+
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			if (disposing)

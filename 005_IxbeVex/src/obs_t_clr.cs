@@ -1,6 +1,6 @@
 /*
- * Frees a 14344-byte native epoch block that QualityCheckCLR.QCProcessEpoch reads; this class
- * never allocates it, so m_obs is null until assigned, and Dispose then does nothing.
+ * Owns a 14344-byte native epoch block (up to 64 observations) that QualityCheckCLR.QCProcessEpoch
+ * reads; initobs empties it and setobsd fills one slot; Dispose frees it.
  */
 using System;
 using System.Runtime.InteropServices;
@@ -9,6 +9,34 @@ namespace IxbeVex
 {
 	public class obs_t_clr : IDisposable
 	{
+		public unsafe obs_t_clr()
+		{
+			m_obs = (GNSSStruct.obs_t*)Module1.@new(14344ul);
+			m_obs->nmax = GNSSStruct.obs_t.MAXOBS;
+		}
+
+		public unsafe void initobs()
+		{
+			m_obs->n = 0;
+		}
+
+		/// <summary>
+		/// Copies an observation into slot i (0..63) and counts the epoch's observations up to
+		/// it; a null observation or an index outside the block is ignored.
+		/// </summary>
+		public unsafe void setobsd(int i, obsd_t_clr obsd)
+		{
+			if (obsd == null || i < 0 || i >= GNSSStruct.obs_t.MAXOBS)
+			{
+				return;
+			}
+			((GNSSStruct.obsd_t*)m_obs->data)[i] = *obsd.m_obsd;
+			if (m_obs->n < i + 1)
+			{
+				m_obs->n = i + 1;
+			}
+		}
+
 		private unsafe void FreeNative()
 		{
 			GNSSStruct.obs_t* obs = m_obs;
