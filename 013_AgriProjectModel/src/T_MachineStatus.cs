@@ -1,6 +1,5 @@
 using System;
 using GARVIVEX.Base;
-using Dapper.Contrib;
 
 namespace AgriProject.Model
 {

@@ -1,4 +1,3 @@
-using Dapper.Contrib;
 using System;
 
 
