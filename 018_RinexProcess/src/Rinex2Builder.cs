@@ -1155,7 +1155,7 @@ namespace RinexProcess
                 for (int i = 0; i < one.Glo.GlonassObsevN.Length; i++)
                 {
                     int prn = one.Glo.GlonassObsevN[i].Prn;
-                    if (rinexhead.exsats[RinexHeader.satno(prn, 3)] == 1)
+                    if (rinexhead.exsats[RinexHeader.satno(prn, (int)NaviSys.GLO)] == 1)
                     {
                         count--;
                         continue;
@@ -1580,10 +1580,12 @@ namespace RinexProcess
                             sel++;
                             tflg[m] = 1;
 
-                            nn--;
+                            // 每组 7 个类型 C1, P1, P2, C5, C7, C8, C6 对应频点 E1, E1, 无, E5a, E5b, E5(a+b), E6
+                            nn = new int[] { 0, 0, -1, 1, 2, 3, 4 }[nn];
                             if (nn < 0)
                             {
-                                nn = 0;
+                                strconn += String.Format("{0,14:f3}  ", 0);
+                                continue;
                             }
 
                             string str = " ";

@@ -2611,7 +2611,7 @@ namespace RinexProcess
 
             DT = one.referenceTime.datetime;
 
-            GLOStr = string.Format("R{0,2}", one.prn) + DT.ToString(" yyyy MM dd HH mm ss") +
+            GLOStr = string.Format("R{0,2:00}", one.prn) + DT.ToString(" yyyy MM dd HH mm ss") +
                 GetEString(one.TauN) + GetEString(one.GammaN) + GetEString(one.Tk) + "\r\n"
              + "    " + GetEString(one.x) + GetEString(one.u) + GetEString(one.xls) + GetEString(one.status) + "\r\n"
             + "    " + GetEString(one.y) + GetEString(one.v) + GetEString(one.yls) + GetEString(one.channel) + "\r\n"

@@ -1547,7 +1547,7 @@ namespace RinexProcess {
             string snBuf;
             DateTime tt = one.referenceTime.datetime ;
 
-            snBuf = string.Format("R{0,2}", one.prn)  + tt.ToString(" yyyy MM dd HH mm ss") 
+            snBuf = string.Format("R{0,2:00}", one.prn)  + tt.ToString(" yyyy MM dd HH mm ss") 
                 + GetEString(one.TauN) + GetEString(one.GammaN)  + GetEString(one.Tk) + "\r\n    "
                 + GetEString(one.x) + GetEString(one.u) + GetEString(one.xls)  + GetEString(one.status) +  "\r\n    "
                 + GetEString(one.y) + GetEString(one.v) + GetEString(one.yls) + GetEString(one.channel)  + "\r\n    "

@@ -2324,7 +2324,7 @@ namespace RinexProcess
             if (fs == null) return;
             string lint;
             DateTime dtime = one.referenceTime.datetime;
-            lint = string.Format("R{0,2}", one.prn) + dtime.ToString(" yyyy MM dd HH mm ss") + GetEString(one.TauN) + GetEString(one.GammaN) + GetEString(one.Tk) + "\r\n    " + GetEString(one.x) + GetEString(one.u) + GetEString(one.xls) + GetEString(one.status) + "\r\n    " + GetEString(one.y) + GetEString(one.v) + GetEString(one.yls) + GetEString(one.channel) + "\r\n    " + GetEString(one.z) + GetEString(one.w) + GetEString(one.zls) + GetEString(one.rundays) + "\r\n";
+            lint = string.Format("R{0,2:00}", one.prn) + dtime.ToString(" yyyy MM dd HH mm ss") + GetEString(one.TauN) + GetEString(one.GammaN) + GetEString(one.Tk) + "\r\n    " + GetEString(one.x) + GetEString(one.u) + GetEString(one.xls) + GetEString(one.status) + "\r\n    " + GetEString(one.y) + GetEString(one.v) + GetEString(one.yls) + GetEString(one.channel) + "\r\n    " + GetEString(one.z) + GetEString(one.w) + GetEString(one.zls) + GetEString(one.rundays) + "\r\n";
             fs.Write(lint);
         }
         static string GetEString(double va)

@@ -254,12 +254,13 @@ public class RinexDecoder
             }
             else if (sLine.IndexOf("PGM / RUN BY / DATE") != -1)
             {
-                header.PGM = sLine.Substring(0, 20).Trim();
-                header.RUNBY = sLine.Substring(20, 20).Trim();
+                header.nameOfPGM = sLine.Substring(0, 20).Trim();
+                header.nameOfAgency = sLine.Substring(20, 20).Trim();
             }
             else if (sLine.IndexOf("OBSERVER / AGENCY") != -1)
             {
-                header.AGENCY = sLine.Substring(20, 20).Trim();
+                header.observer = sLine.Substring(0, 20).Trim();
+                header.agency = sLine.Substring(20, 20).Trim();
             }
             else if (sLine.IndexOf("MARKER NAME") != -1)
             {
@@ -328,10 +329,12 @@ public class RinexDecoder
             else if (sLine.IndexOf(Constant.GARVIVEX_PHASE_CENTER) != -1 || sLine.IndexOf(Constant.GNSS_PHASE_CENTER) != -1)
             {
                 header.measuredto = 2;
+                header.reduceToPhase = true;
             }
             else if (sLine.IndexOf(Constant.GARVIVEX_ANTENNA_REFERENCE) != -1 || sLine.IndexOf(Constant.GNSS_ANTENNA_REFERENCE) != -1)
             {
                 header.measuredto = 1;
+                header.reduceToPhase = false;
             }
             else if (sLine.IndexOf("END OF HEADER") != -1)
             {

@@ -81,6 +81,14 @@ namespace GNSSBase.BaseCls
         public const double SEC2RAD = 4.8481368110953599E-06;
         public const double RAD2DEG = 57.295779513082323;
         public const double RAD2SEC = 206264.80624709637;
+        public const double PI = Math.PI;
+        public const double CLIGTH_VACUUM_MS = 299792.458;   /* 光速 m/ms */
+        public const double GPS_WaveLength_L1 = B1;
+        public const double GPS_WaveLength_L2 = B2;
+        /// <summary>
+        /// 系统序号, 与 gpssysm..qzssysm 相同
+        /// </summary>
+        public enum ESatType { EST_GPS = 0, EST_GLO, EST_BDS, EST_GAL, EST_SBS, EST_QZS }
         public static double GLO_FREQU_L1_BASE = 1602000000.0;
         public static double GLO_FREQU_L2_BASE = 1246000000.0;
         public static double GLO_FREQU_L3_BASE = 1202025000.0;

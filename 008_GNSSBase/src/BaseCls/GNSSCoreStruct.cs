@@ -27,6 +27,16 @@ namespace GNSSBase.BaseCls
         HAIGE,
         RINEX = 30,
         GNSSLOGGER,
+        VELBEVAN_HRC,
+        VELBEVAN_NV08C,
+        NV08,
+        GARVIVEX_N72,
+        GARVIVEX_I80,
+        GARVIVEX_I70,
+        GARVIVEX_X90,
+        GARVIVEX_X91,
+        GARVIVEX_X900,
+        GARVIVEX_X91PLUS,
     }
 
     [Serializable]

@@ -31,6 +31,11 @@ namespace GNSSBase.BaseCls {
         private const string mapcloud_appname = "MapCloud";
         private const string digiterra_appname = "DigiTerra";
         #endregion
+        public static bool decoding(BinaryReader breader, ref List<OneKinematic> listinfo) {
+            int observationType = 0;
+            return decoding(breader, ref listinfo, ref observationType);
+        }
+
         /// <summary>
         /// 解码函数
         /// </summary>

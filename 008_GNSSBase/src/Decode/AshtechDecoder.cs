@@ -189,7 +189,7 @@ namespace GNSSBase.Decode
                         bool isexist = false;
                         for (int s = 0; s < GPSNavs.Count; s++)
                         {
-                            if (GPSNavs[s].ulPRN == GpsSat.Prn && GPSNavs[s].lToe == GpsSat.TOE)
+                            if ((long)GPSNavs[s].ulPRN == GpsSat.Prn && GPSNavs[s].lToe == GpsSat.TOE)
                             {
                                 isexist = true;
                                 break;

@@ -38,7 +38,7 @@ namespace GNSSBase.Decode
             return ulCRC;
         }
 
-        public static ulong CalculateBlockCRC32_2(byte[] uBuffer, ulong ulCount)
+        public static uint CalculateBlockCRC32_2(byte[] uBuffer, ulong ulCount)
         {
             ulong crc = 0x00;
 
@@ -52,10 +52,10 @@ namespace GNSSBase.Decode
 
             }
 
-            return crc;
+            return (uint)crc;
         }
 
-        public static ulong CalculateBlockCRC32_2(uint start, uint len, byte[] buf)
+        public static uint CalculateBlockCRC32_2(uint start, uint len, byte[] buf)
         {
             byte[] uBuffer = new byte[len];
             Array.Copy(buf, start, uBuffer, 0, len);
@@ -84,7 +84,7 @@ namespace GNSSBase.Decode
             return ulCRC;
         }
 
-        public ulong CalculateBlockCRC32(byte[] bts, int stindex, int length)
+        public uint CalculateBlockCRC32(byte[] bts, int stindex, int length)
         {
             ulong crc = 0x00;
 
@@ -99,7 +99,7 @@ namespace GNSSBase.Decode
                 crc = num2 ^ num1;
             }
 
-            return crc;
+            return (uint)crc;
         }
 
         public ulong GetBitUInt64(byte[] data, int bitStart, int bitsLength)

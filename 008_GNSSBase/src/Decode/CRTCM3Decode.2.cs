@@ -1,6 +1,4 @@
 using GNSSBase.BaseCls;
-using GNSSBase.Helpers;
-using GNSSBase.RTCM3;
 using System;
 using System.Collections.Generic;
 

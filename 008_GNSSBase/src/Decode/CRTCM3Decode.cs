@@ -10,6 +10,7 @@ using System;
 using System.Text;
 using GNSSBase.BaseCls;
 using GNSSBase.Sate;
+using static GNSSBase.BaseCls.Constant;
 using System.Collections.Generic;
 
 namespace GNSSBase.Decode
@@ -272,7 +273,7 @@ namespace GNSSBase.Decode
                 }
                 DecodeLog.writeLine(LOG_LEVEL.INFO, "finish decode sys "+((sys == 0) ? "GPS" : ((sys == 1) ? "GLO" : ((sys == 2) ? "BDS" : ((sys == 3) ? "GAL" : ((sys == 4) ? "SBS" : "QZS"))))) + " obs Count : " + MSMObs.Count);
                 object rgnss;
-                this.ConvertMSMOneObsToEpochData(gpstime, glotimeSec, MSMObs, sys, extRange10, out rgnss, (int)msm);
+                ConvertMSMOneObsToEpochData(gpstime, glotimeSec, MSMObs, sys, extRange10, out rgnss, (int)msm);
 
                 if (multiplemessageindex == 1)
                 {

@@ -791,7 +791,7 @@ namespace GNSSBase.Decode
                                 bool bfind = false;
                                 for (int j = 0; j < GPSNavs.Count; j++)
                                 {
-                                    if (GPSNavs[j].ulPRN == sat.Prn && GPSNavs[j].lToe == sat.TOE) { bfind = true; break; }
+                                    if ((long)GPSNavs[j].ulPRN == sat.Prn && GPSNavs[j].lToe == sat.TOE) { bfind = true; break; }
                                 }
                                 if (!bfind && Math.Abs(sat.Prn) <= 32)
                                 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.IO;
-using GNSSBase.AlgorithmLib;
 using GNSSBase.BaseCls;
 
 namespace GNSSBase.MDataDecode

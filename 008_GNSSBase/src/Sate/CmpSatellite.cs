@@ -122,7 +122,7 @@ namespace GNSSBase.Sate
             {
                 for (iSV = 0; iSV < broadcastEphemeris.Count; iSV++)
                 {
-                    if (broadcastEphemeris[iSV].ulPRN == prn)
+                    if ((long)broadcastEphemeris[iSV].ulPRN == prn)
                     {
                         GPStime referenceTime = broadcastEphemeris[iSV].referenceTime.Clone();
                         double dt = epochTime - referenceTime;
@@ -331,7 +331,7 @@ namespace GNSSBase.Sate
             {
                 for (iSV = 0; iSV < broadcastEphemeris.Count; iSV++)
                 {
-                    if (broadcastEphemeris[iSV].ulPRN == prn)
+                    if ((long)broadcastEphemeris[iSV].ulPRN == prn)
                     {
                         GPStime referenceTime = broadcastEphemeris[iSV].referenceTime.Clone();
                         double dt = epochTime - referenceTime;

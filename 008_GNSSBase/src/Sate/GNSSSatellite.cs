@@ -8,6 +8,8 @@ namespace GNSSBase.Sate
     {
         public static bool isUseSp3Eph = false;
         public static int Softrunmode = 1;
+        public static void ClearEphData() => Satellite.ClearEphData();
+        public static void PutinBroadcastEphemeris(NavData bd) => Satellite.PutinBroadcastEphemeris(bd);
         public static bool GetGnssSatePosition(int sv, GPStime epochtime, SpatialPosition rovPos, double Ps, int flag,
             out SpatialPosition satePos, out double sateClk, out double rovClk, out short channel, out int iode, out double tgd)
         {

@@ -115,7 +115,7 @@ namespace GNSSBase.Sate
                 // 查找一颗卫星
                 for (iSV = 0; iSV < broadcastEphemeris.Count; iSV++)
                 {
-                    if (broadcastEphemeris[iSV].ulPRN == prn)
+                    if ((long)broadcastEphemeris[iSV].ulPRN == prn)
                     {
                         GPStime referenceTime = broadcastEphemeris[iSV].referenceTime.Clone();
                         double dt = referenceTime - epochTime;
@@ -249,7 +249,7 @@ namespace GNSSBase.Sate
             {
                 for (iSV = 0; iSV < broadcastEphemeris.Count; iSV++)
                 {
-                    if (broadcastEphemeris[iSV].ulPRN == prn)
+                    if ((long)broadcastEphemeris[iSV].ulPRN == prn)
                     {
                         GPStime referenceTime = broadcastEphemeris[iSV].referenceTime.Clone();
                         double dt = epochTime - referenceTime;

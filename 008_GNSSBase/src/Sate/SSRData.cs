@@ -1,5 +1,4 @@
 using GNSSBase.BaseCls;
-using GNSSBase.AlgorithmLib;
 
 namespace GNSSBase.Sate
 {

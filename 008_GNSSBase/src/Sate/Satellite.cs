@@ -531,7 +531,7 @@ namespace GNSSBase.Sate
         /// <summary>
         /// 清除调整的星历,0gps,1qzs
         /// </summary>
-        public static void ClearEphData(int type)
+        public static void ClearEphData(int type = 0)
         {
             lock (sategpsroot)
             {
