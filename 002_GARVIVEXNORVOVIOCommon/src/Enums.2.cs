@@ -1,6 +1,6 @@
 namespace GARVIVEX.NORVOVIO.Common
 {
-    public class Enums
+    public partial class Enums
     {
         public enum CoordinateType
         {

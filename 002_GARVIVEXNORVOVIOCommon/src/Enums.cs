@@ -1,6 +1,6 @@
 namespace GARVIVEX.NORVOVIO.Common
 {
-    public class Enums
+    public partial class Enums
     {
         /// <summary>
         /// 方位角类型
@@ -9,7 +9,9 @@ namespace GARVIVEX.NORVOVIO.Common
         {
             North = 0,
 
-            South = 1
+            South = 1,
+
+            Grid = 2
         }
     }
 

@@ -1,4 +1,3 @@
-using GARVIVEX.NORVOVIO.Common.Datas;
 using System;
 using System.Drawing;
 

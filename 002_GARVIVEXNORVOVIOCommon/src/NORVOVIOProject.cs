@@ -8,10 +8,9 @@
  * constructor.
  */
 using GARVIVEX.NORVOVIO.Common.Project;
-using GARVIVEX.NORVOVIO.Common.Xml;
 using GARVIVEX.Common;
 using System;
-using System.AppBase;
+using static System.AppBase;
 using System.IO;
 
 namespace GARVIVEX.NORVOVIO.Common

@@ -3,7 +3,7 @@ using System.Text;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
-using System.AppBase;
+using static System.AppBase;
 using System.Windows;
 
 namespace GARVIVEX.NORVOVIO.Common

@@ -1,5 +1,4 @@
 using GARVIVEX.Common;
-using GARVIVEX.Model.Interface;
 using System;
 
 namespace GARVIVEX.NORVOVIO.Common

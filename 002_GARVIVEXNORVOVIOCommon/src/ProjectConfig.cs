@@ -1,6 +1,5 @@
-using IxbeVex;
 using System;
-using System.AppBase;
+using static System.AppBase;
 using System.Text;
 
 using Enums = GARVIVEX.NORVOVIO.Common.Enums;

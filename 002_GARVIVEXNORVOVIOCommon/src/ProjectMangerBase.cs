@@ -9,7 +9,7 @@
 using bbv.Common.EventBroker;
 using GARVIVEX.Common;
 using System;
-using System.AppBase;
+using static System.AppBase;
 
 namespace GARVIVEX.NORVOVIO.Common
 {

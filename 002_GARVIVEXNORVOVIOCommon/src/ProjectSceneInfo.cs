@@ -1,5 +1,4 @@
 using GARVIVEX.NORVOVIO.Common.Project;
-using GARVIVEX.Model.Interface;
 using System;
 
 namespace GARVIVEX.NORVOVIO.Common

@@ -69,7 +69,7 @@ namespace GARVIVEX.NORVOVIO.Common
         public  bool RTK_Choosed { get { return ModuleList[5].IsChoosed; } }
         public  bool POWER_Choosed { get { return ModuleList[6].IsChoosed; } }
         public  bool ROAD_Choosed { get { return ModuleList[7].IsChoosed; } }
-        public  bool TPS_Choosed { get { return ModuleList[8].IsChoosed; } }
+        public  bool TPS_Choosed { get { return ModuleList.Count > 8 && ModuleList[8].IsChoosed; } }
 
         public static readonly RegisterModuleManager Instance = new RegisterModuleManager();
 

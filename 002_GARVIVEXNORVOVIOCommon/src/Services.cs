@@ -42,7 +42,7 @@ namespace GARVIVEX.NORVOVIO.Common
         /// </returns>
         public static IWindowingService GetWindowingService()
         {
-            return mWindowingService;
+            return mWindowingService ?? (mWindowingService = new WindowingService());
         }
 
 
@@ -72,9 +72,9 @@ namespace GARVIVEX.NORVOVIO.Common
         #region 静态只读变量
 
         /// <summary>
-        /// 窗口对象
+        /// 窗口对象 (created on first use: WindowingService is WPF, which cannot load under Mono)
         /// </summary>
-        private static readonly IWindowingService mWindowingService = new WindowingService();
+        private static IWindowingService mWindowingService;
 
         /// <summary>
         /// 事件服务

@@ -6,7 +6,7 @@
  * degree-minute-second text, and setting the text recomputes the radians.
  */
 using System;
-using System.AppBase;
+using static System.AppBase;
 
 namespace GARVIVEX.NORVOVIO.Common.GIS
 {

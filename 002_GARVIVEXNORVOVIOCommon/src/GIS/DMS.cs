@@ -29,6 +29,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             }
             set
             {
+                this._signal = value.TrimStart().StartsWith("-") ? -1 : 1;
                 this._degree = Math.Abs(int.Parse(value.Substring(0, value.IndexOf("°"))));
                 this._minute = int.Parse(value.Substring(value.IndexOf("°") + 1, value.IndexOf("'") - value.IndexOf("°") - 1));
                 this._second = double.Parse(value.Substring(value.IndexOf("'") + 1, value.IndexOf("\"") - value.IndexOf("'") - 1));

@@ -1,6 +1,6 @@
 using Garvivex.Gis;
 using System;
-using System.AppBase;
+using static System.AppBase;
 
 namespace GARVIVEX.NORVOVIO.Common.GIS
 {

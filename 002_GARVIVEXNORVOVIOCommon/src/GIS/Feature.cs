@@ -39,7 +39,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             ID = rs.CurrentID;
 
             foreach (var fi in dict.Fields) {
-                _properties.Add(fi.Name, rs.GetValue(fi));
+                _properties.Add(fi.Name, rs.GetValue(fi.Name));
             }
 
             _geometry = _recordset.GetGeometry();
@@ -69,7 +69,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
 
                         foreach (var propName in _editedProperties)
                         {
-                            _recordset.SetValue(_dict[propName], _properties[propName]);
+                            _recordset.SetValue(_dict[propName].Name, _properties[propName]);
                         }
 
                         if (!_isBatchMode)

@@ -5,11 +5,9 @@ using System;
 using System.Linq;
 using System.Windows.Input;
 using System.Collections;
-using GARVIVEX.NORVOVIO_Dist.Core;
 using GARVIVEX.Common;
 using Telerik.Windows.Controls;
 using System.Windows.Media;
-using static Garvivex.Gis.Base.Interop.Interface;
 using Garvivex.Gis;
 
 namespace GARVIVEX.NORVOVIO.Common.GIS

@@ -1,4 +1,3 @@
-using BDZH.Road.RoadDesign;
 using Telerik.Windows.Controls;
 
 namespace GARVIVEX.NORVOVIO.Common.GIS

@@ -7,7 +7,7 @@
  * string is set only there.
  */
 using System;
-using System.AppBase;
+using static System.AppBase;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;

@@ -1,7 +1,7 @@
 using Garvivex.Gis;
 using GARVIVEX.Common;
 using System;
-using System.AppBase;
+using static System.AppBase;
 using System.Drawing;
 using System.IO;
 

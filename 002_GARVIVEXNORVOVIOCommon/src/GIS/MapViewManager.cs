@@ -9,7 +9,7 @@
  * current.
  */
 using System;
-using System.AppBase;
+using static System.AppBase;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;

@@ -1,4 +1,4 @@
-using GARVIVEX.NORVOVIO.Common.Enums;
+using static GARVIVEX.NORVOVIO.Common.Enums;
 using System.Windows.Media;
 
 namespace GARVIVEX.NORVOVIO.Common.GIS

@@ -1,6 +1,5 @@
 using bbv.Common.EventBroker;
-using GARVIVEX.NORVOVIO.Common.Enums;
-using GARVIVEX.NORVOVIO.Common.Events;
+using static GARVIVEX.NORVOVIO.Common.Enums;
 using GARVIVEX.Common;
 using System;
 using System.Collections.Generic;

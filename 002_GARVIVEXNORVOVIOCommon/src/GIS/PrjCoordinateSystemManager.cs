@@ -10,10 +10,9 @@
  * first, because later calls use the stored GISConfig.
  */
 using System;
-using System.AppBase;
+using static System.AppBase;
 using System.Threading;
 using GARVIVEX.Common;
-using ProjectBase;
 using Garvivex.Gis;
 using log4net;
 using Telerik.Windows.Controls;
@@ -468,7 +467,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             catch (Exception ex)
             {
                 Log.Error(ex.Message);
-                throw new LoadCoordinateException();
+                throw new ProjectBase.LoadCoordinateException();
             }
 
         }

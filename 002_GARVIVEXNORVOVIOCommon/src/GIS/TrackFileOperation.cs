@@ -1,4 +1,3 @@
-using GARVIVEX.NORVOVIO.Database.GIS;
 using ICSharpCode.SharpZipLib.Zip;
 using System;
 using System.Collections.Generic;
@@ -54,7 +53,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             string lola = string.Empty;
             foreach (var item in gnssInfos)
             {
-                string la = item.Latitude.ToString("F14") + "," + item.Longitude.ToString("F14") + "," + item.Altitude.ToString("F1");
+                string la = item.Longitude.ToString("F14") + "," + item.Latitude.ToString("F14") + "," + item.Altitude.ToString("F1");
                 lola = lola + la + " ";
             }
             txt.WriteString(lola);

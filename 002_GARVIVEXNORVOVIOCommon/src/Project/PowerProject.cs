@@ -1,6 +1,6 @@
 using GARVIVEX.NORVOVIO.Common.Area.Power.Model;
 using System;
-using System.AppBase;
+using static System.AppBase;
 using GARVIVEX.Common;
 
 namespace GARVIVEX.NORVOVIO.Common.Project

@@ -1,4 +1,4 @@
-using System.AppBase;
+using static System.AppBase;
 using GARVIVEX.Common;
 
 

@@ -1,5 +1,5 @@
 using System;
-using System.AppBase;
+using static System.AppBase;
 using System.IO;
 using BDZH.Road;
 using GARVIVEX.Common;

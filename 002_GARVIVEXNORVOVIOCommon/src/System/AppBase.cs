@@ -16,7 +16,14 @@ namespace System
         /// <summary>
         /// 主窗口
         /// </summary>
-        public static ContentControl MainWindow { get; set; }
+        public static ContentControl MainWindow
+        {
+            get { return (ContentControl)_mainWindow; }
+            set { _mainWindow = value; }
+        }
+
+        // Kept as object: a static field of a WPF type stops the class from loading where WPF is absent (Mono).
+        private static object _mainWindow;
 
         /// <summary>
         /// 当前程序

@@ -9,7 +9,6 @@ using CHCPPBase.BaseDef;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using GNSSBase;
-using GNSSBase.Base;
 
 namespace GARVIVEX.NORVOVIO.Common.Area.GNSS.Model
 {

@@ -11,61 +11,61 @@ namespace GARVIVEX.NORVOVIO.Common.Area.GNSS.Model
         /// Display Name
         /// </summary>
         [Display(Name = "Name")]
-        string Name { get; set; }
+        string Name { get; }
 
         /// <summary>
         /// Code
         /// </summary>
         [Display(Name = "Code")]
-        string Code { get; set; }
+        string Code { get; }
 
         /// <summary>
         /// Point Role
         /// </summary>
         [Display(Name = "Role")]
-        RTKPtRole Role { get; set; }
+        RTKPtRole Role { get; }
 
         [Display(Name = "Base Station")]
-        string StationName { get; set; }     //Base Station
+        string StationName { get; }     //Base Station
 
         // CGCS2000 X/EA
         [Display(Name = "Local X")]
-        double LocalX { get; set; }
+        double LocalX { get; }
 
         // CGCS2000 Y/NO
         [Display(Name = "Local Y")]
-        double LocalY { get; set; }
+        double LocalY { get; }
 
         // CGCS2000 H
         [Display(Name = "Local H")]
-        double LocalH { get; set; }
+        double LocalH { get; }
 
         // WGS84 B
         [Display(Name = "WGS84 B")]
-        string WGS84B { get; set; }
+        string WGS84B { get; }
 
         // WGS84 L
         [Display(Name = "WGS84 L")]
-        string WGS84L { get; set; }
+        string WGS84L { get; }
 
         // WGS84 H
         [Display(Name = "WGS84 H")]
-        double WGS84H { get; set; }
+        double WGS84H { get; }
 
         //天线类型
         [Display(Name = "Antenna Type")]
-        AnteType AntennaType { get; set; }
+        AnteType AntennaType { get; }
 
         /// <summary>
         /// /// 天线量测方式
         /// </summary>
         [Display(Name = "Measure Method")]
-        AnteSurveyMethod MeasureMethod { get; set; }
+        AnteSurveyMethod MeasureMethod { get; }
 
         /// <summary>
         /// 天线高度
         /// </summary>
         [Display(Name = "Antenna Height")]
-        double AntennaHeight { get; set; }
+        double AntennaHeight { get; }
     }
 }

@@ -1,6 +1,6 @@
 using GARVIVEX.NORVOVIO.Common.Area.Power.Enum;
 using System;
-using System.AppBase;
+using static System.AppBase;
 
 namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model
 {
@@ -117,7 +117,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model
         {
             ElectricPoint clone = new ElectricPoint();
             clone.Name = this.Name;
-            clone.OriginalName = this.Name;
+            clone.OriginalName = this.OriginalName;
             clone.X = this.X;
             clone.Y = this.Y;
             clone.H = this.H;

@@ -9,7 +9,7 @@
 namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model
 {
     using System;
-    using System.AppBase;
+    using static System.AppBase;
     using System.Collections.Generic;
 
     public class PowerItem

@@ -2,7 +2,7 @@ using GARVIVEX.NORVOVIO.Common.Area.Power.Model.Translator;
 using GARVIVEX.Common.Utils;
 using ICSharpCode.SharpZipLib.Zip;
 using System;
-using System.AppBase;
+using static System.AppBase;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -108,7 +108,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model
             {
                 System.IO.StreamWriter sw = System.IO.File.CreateText(path);
                 sw.WriteLine(item.ProjectType.ToString());
-                sw.WriteLine(item.Name);
+                sw.WriteLine(item.Name + ",");
                 sw.WriteLine(item.ElectricPointCount.ToString());
                 foreach (ElectricPoint p in item.ElectricPointList)
                 {

@@ -1,5 +1,5 @@
 using System;
-using System.AppBase;
+using static System.AppBase;
 
 namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model
 {

@@ -1,5 +1,3 @@
-using GARVIVEX.NORVOVIO.Common.Area.Common;
-using GARVIVEX.NORVOVIO.Common.Area.Power.Controller;
 using System;
 using System.Linq;
 

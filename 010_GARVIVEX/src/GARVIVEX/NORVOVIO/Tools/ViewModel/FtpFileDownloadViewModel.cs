@@ -2,7 +2,7 @@ using GARVIVEX.NORVOVIO.Common;
 using GARVIVEX.NORVOVIO.Tools.View;
 using log4net;
 using System;
-using System.AppBase;
+using static System.AppBase;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
@@ -275,7 +275,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
                     FileItem unixItem = new FileItem();
                     unixItem.Name = unixParts[partCount - 1];
                     unixItem.Path = CurrentFtpPath + "/" + unixItem.Name;
-                    unixItem.Type = ((unixParts[0] == "-rwxrwxrwx") ? FileItem.FtpFileType.FtpFile : FileItem.FtpFileType.FtpDir);
+                    unixItem.Type = ((unixParts[0][0] == 'd') ? FileItem.FtpFileType.FtpDir : FileItem.FtpFileType.FtpFile);
                     unixItem.IsEnableChoosed = (unixItem.Type != FileItem.FtpFileType.FtpDir);
                     unixItem.IsChoosed = false;
                     unixItem.Size = Convert.ToInt32(unixParts[partCount - 5]);
@@ -335,7 +335,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
                     MessageBoxUtils.ShowFailure(item.Name + " is not a valid file name!");
                     continue;
                 }
-                if (File.Exists(_localPath + "/" + item.Name))
+                if (File.Exists(Path.Combine(_localPath, item.Name)))
                 {
                     bool? isReplace = false;
                     MessageBoxUtils.ShowConfirm(item.Name + " exists! Download and Replace?", delegate (object s, WindowClosedEventArgs args)

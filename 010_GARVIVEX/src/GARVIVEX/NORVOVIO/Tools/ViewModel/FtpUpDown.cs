@@ -176,7 +176,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
             try
             {
                 string name = Path.GetFileName(fileName);
-                string downPath = localpath + "\\" + name;
+                string downPath = Path.Combine(localpath, name);
                 //根据服务器信息FtpWebRequest创建类的对象
                 string uri = "ftp://" + FtpServerIP + "/" + fileName;
                 Connect(uri);

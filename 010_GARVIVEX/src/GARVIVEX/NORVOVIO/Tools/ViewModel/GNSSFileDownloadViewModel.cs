@@ -1,6 +1,6 @@
 using GARVIVEX.NORVOVIO.Common;
 using GNSSBase.BaseCls;
-using System.AppBase;
+using static System.AppBase;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -636,16 +636,16 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
         private ObservableCollection<DownloadItemInfo> GetEphBroadCastFileList(DateTime dt)
         {
             int iGpsWeek = new GPStime(dt).Week;
-            string fileName = $"brdc{dt.DayOfYear}0.{dt.Year%100}n" + ".Z";
+            string fileName = $"brdc{dt.DayOfYear:D3}0.{dt.Year % 100:D2}n" + ".Z";
             //使用UNAVCO或者是garner
 
             if (_ftpAddress.Contains("ftp.unibe.ch"))
             {
-                fileName = $"CGIM{dt.DayOfYear}0.{dt.Year % 100}N" + ".Z";
+                fileName = $"CGIM{dt.DayOfYear:D3}0.{dt.Year % 100:D2}N" + ".Z";
             }
             else if (_ftpAddress.Contains("garner.ucsd.edu"))
             {
-                fileName = $"auto{dt.DayOfYear}0.{dt.Year % 100}n" + ".Z";
+                fileName = $"auto{dt.DayOfYear:D3}0.{dt.Year % 100:D2}n" + ".Z";
             }
 
             string ftpPath = GetEphBrdcFtpPath(dt);
@@ -672,10 +672,10 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
         private ObservableCollection<DownloadItemInfo> GetObsFile(DateTime dt,string station)
         {
             int iGpsWeek = new GPStime(dt).Week; 
-            string fileName = $"{station}{dt.DayOfYear}0.{dt.Year % 100}o" + ".Z";
+            string fileName = $"{station}{dt.DayOfYear:D3}0.{dt.Year % 100:D2}o" + ".Z";
             if (_ftpAddress.Contains("igs.ensg.ign.fr.")|| _ftpAddress.Contains("lox.ucsd.edu") || _ftpAddress.Contains("garner.ucsd.edu")|| _ftpAddress.Contains("ftp.glonass-iac.ru"))
             {
-                fileName = $"{station}{dt.DayOfYear}0.{dt.Year % 100}d" + ".Z";
+                fileName = $"{station}{dt.DayOfYear:D3}0.{dt.Year % 100:D2}d" + ".Z";
             }            
             string ftpPath = GetObsFtpPath(dt);
 
@@ -854,15 +854,15 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
         {
             if (_ftpAddress.Contains("cddis.gsfc.nasa.gov"))
             {
-                return $"cddis.gsfc.nasa.gov/pub/gps/data/daily/{dt.Year}/{dt.DayOfYear}/{dt.Year % 100}n/";
+                return $"cddis.gsfc.nasa.gov/pub/gps/data/daily/{dt.Year}/{dt.DayOfYear:D3}/{dt.Year % 100:D2}n/";
             }
             if (_ftpAddress.Contains("igs.ensg.ign.fr"))
             {
-                return $"igs.ensg.ign.fr./pub/igs/data/{dt.Year}/{dt.DayOfYear}/";
+                return $"igs.ensg.ign.fr./pub/igs/data/{dt.Year}/{dt.DayOfYear:D3}/";
             }
             if (_ftpAddress.Contains("lox.ucsd.edu"))
             {
-                return $"lox.ucsd.edu/archive/garner/rinex/{dt.Year}/{dt.DayOfYear}/";
+                return $"lox.ucsd.edu/archive/garner/rinex/{dt.Year}/{dt.DayOfYear:D3}/";
             }
             if (_ftpAddress.Contains("ftp.unibe"))
             {
@@ -870,7 +870,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
             }
             if (_ftpAddress.Contains("garner.ucsd.edu"))
             {
-                return $"garner.ucsd.edu/archive/garner/rinex/{dt.Year}/{dt.DayOfYear}/";
+                return $"garner.ucsd.edu/archive/garner/rinex/{dt.Year}/{dt.DayOfYear:D3}/";
             }
             if (_ftpAddress.Contains("igsws.unavco.org"))
             {
@@ -878,7 +878,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
             }
             if (_ftpAddress.Contains("ftp.glonass-iac.ru"))
             {
-                return $"ftp.glonass-iac.ru/IGS/DATA/daily/{dt.Year%100}{dt.DayOfYear}/{dt.Year % 100}n/";
+                return $"ftp.glonass-iac.ru/IGS/DATA/daily/{dt.Year % 100:D2}{dt.DayOfYear:D3}/{dt.Year % 100:D2}n/";
             }
 
             throw new Exception("FtpPath not include in GetEphBrdcFtpPath()!");
@@ -912,9 +912,9 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
         private bool DownloadFile(DownloadItemInfo item)
         {
             string address = item.FileAddress.Substring(0,item.FileAddress.LastIndexOf("/"));
-            if (item.FilePath.LastIndexOf("/") == item.FilePath.Length - 1)
+            if (item.FileAddress.LastIndexOf("/") == item.FileAddress.Length - 1)
             {
-                address = item.FilePath.Remove(item.FilePath.Length - 1);
+                address = item.FileAddress.Remove(item.FileAddress.Length - 1);
             }
             FtpUpDown ftpUpDown = new FtpUpDown(address, "", "");
             string errorInfo = "";
