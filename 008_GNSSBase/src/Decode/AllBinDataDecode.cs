@@ -8,6 +8,8 @@ namespace GNSSBase.Decode
     /// <summary>
     /// 接收机原始数据解码入口：按Codetype选用对应格式的解码器，分块送入数据，
     /// 收集解码完成的历元、星历、电离层参数和测站坐标。
+    /// 本公司各型号接收机（GARVIVEX_*）与UB板卡用BeidouDecoder（分系统电离层参数只有它和海格解码器给出）；
+    /// HRC文件是按测站号区分板卡的RTCM3数据流。
     /// 没有解码器的格式（NV08、NV08C等）不解出任何数据。
     /// </summary>
     public class AllBinDataDecode

@@ -29,7 +29,7 @@ namespace GNSSBase.Decode
         /// <summary>
         /// 观测历元计数（历元时间变化一次加1）
         /// </summary>
-        public int numpackages = 0;
+        private int numpackages = 0;
         private ulong lastRecGpsTime = ulong.MaxValue;
 
         /// <summary>
@@ -91,6 +91,16 @@ namespace GNSSBase.Decode
                 }
             }
             listBuffer.RemoveRange(0, pos);
+        }
+
+        /// <summary>
+        /// 10位GPS周计数 -> 完整GPS周（取离当前时间512周以内的那一周）
+        /// </summary>
+        private static ulong adjgpsweek(ulong week)
+        {
+            int w = new GPStime(DateTime.UtcNow).Week;
+            if (w < 1560) w = 1560;
+            return week + (ulong)((w - (int)week + 512) / 1024 * 1024);
         }
 
         private uint CRC24(long size, byte[] buf)

@@ -977,7 +977,7 @@ namespace GNSSBase.Decode
                         curindex += 24;
                         curindex += 12;
                         ulong prn1 = GetBitUInt64(this._data, curindex, 6);
-                        ulong wn = GetBitUInt64(this._data, curindex + 6, 10) + 1024;//周计数
+                        ulong wn = adjgpsweek(GetBitUInt64(this._data, curindex + 6, 10));//周计数
                         GPSWeek = (int)wn;
                         ulong URA = GetBitUInt64(this._data, curindex + 16, 4);//卫星精度
                         ulong codeOnL2 = GetBitUInt64(this._data, curindex + 20, 2);//L2码
@@ -1999,7 +1999,7 @@ namespace GNSSBase.Decode
                         double omegadot = GetBitInt64(this._data, curindex + 394, 24) / Math.Pow(2, 43) * Math.PI;//升交点赤经变化率
                         double Idot = GetBitInt64(this._data, curindex + 418, 14) / Math.Pow(2, 43) * Math.PI;//轨道倾角变化率
                         ulong codeOnL2 = GetBitUInt64(this._data, curindex + 432, 2);
-                        ulong wn = GetBitUInt64(this._data, curindex + 434, 10) + 1024;//周计数
+                        ulong wn = adjgpsweek(GetBitUInt64(this._data, curindex + 434, 10));//周计数
                         GPSWeek = (int)wn;
                         ulong svhealth = GetBitUInt64(this._data, curindex + 448, 6);//卫星健康状态
                         double tgd = GetBitInt64(this._data, curindex + 454, 8) / Math.Pow(2, 31);//群波延

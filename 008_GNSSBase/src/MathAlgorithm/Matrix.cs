@@ -14,8 +14,8 @@ namespace GNSSBase.MathAlgorithm
             data = new double[rows, cols];
         }
 
-        public int Rows { get { return data.GetLength(0); } }
-        public int Columns { get { return data.GetLength(1); } }
+        private int Rows { get { return data.GetLength(0); } }
+        private int Columns { get { return data.GetLength(1); } }
 
         public double this[int i, int j]
         {

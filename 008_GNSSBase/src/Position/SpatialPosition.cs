@@ -28,13 +28,6 @@ namespace GNSSBase.Position
             z = 0;
         }
 
-        public SpatialPosition(SpatialPosition pos)
-        {
-            x = pos.x;
-            y = pos.y;
-            z = pos.z;
-        }
-
         public SpatialPosition Clone()
         {
             return new SpatialPosition(x, y, z);
