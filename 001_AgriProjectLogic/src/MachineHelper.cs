@@ -63,7 +63,7 @@ namespace AgriProject.Logic
                 {
                     orgfield = "townid";
                 }
-                else if (type == OrgNodeType.Group.ToString())
+                else if (type == OrgNodeType.Cooper.ToString())
                 {
                     orgfield = "orgid";
                 }
@@ -200,7 +200,7 @@ namespace AgriProject.Logic
                         };
                     }
                 }
-                else if (type == OrgNodeType.Group.ToString())
+                else if (type == OrgNodeType.Cooper.ToString())
                 {
                     var curcorg = DBFactory.AdminDbAccess.Get<T_Orgs>(s => s.id == curorg.parentid, "id,parentid");
                     var porg = DBFactory.AdminDbAccess.QueryFirstOrDefault<OrgInfoDTO>("select  id,fullid,parentid,text,X(centerpoint) centerX,Y(centerpoint) centerY,ASTEXT(boundary) boundary from T_Orgs where id='" + curcorg.parentid + "'");
@@ -289,7 +289,7 @@ namespace AgriProject.Logic
         {
             string centerX = string.Empty;
             string centerY = string.Empty;
-            if (type == OrgNodeType.Group.ToString())
+            if (type == OrgNodeType.Cooper.ToString())
             {
                 string fielddesc =
                 "select id,X(centerpoint) centerX,Y(centerpoint) centerY from T_Orgs org  where id={0}";
@@ -410,7 +410,7 @@ namespace AgriProject.Logic
             if (!string.IsNullOrEmpty(wtype))
                 wtypesql = " and worktype in ('" + EscapeSql(wtype).Replace(",", "','") + "') ";
 
-            var childs = DBFactory.AdminDbAccess.Query<CoopInfoDTO>("select id,text,parentid,X(centerpoint) centerX,Y(centerpoint) centerY from T_Orgs where fullid like '" + porg.fullid + "%' and type='" + OrgNodeType.Group.ToString() + "'").ToList();
+            var childs = DBFactory.AdminDbAccess.Query<CoopInfoDTO>("select id,text,parentid,X(centerpoint) centerX,Y(centerpoint) centerY from T_Orgs where fullid like '" + porg.fullid + "%' and type='" + OrgNodeType.Cooper.ToString() + "'").ToList();
             var org = string.Join("','", childs.Select(s => s.id));
             var csql = @"select count(1) allcount,count(case when lasttime>='" + DateTime.Now.AddSeconds(-GARVIVEX.Base.Config.OffLineSecs).ToString() + "' then 1 else null end) onlinecount,orgid id from T_Machines where orgid in ('" + org+ "') " + mtypesql + wtypesql + " group by orgid";
             var mcounts = DBFactory.ProjectDbAccess.Query<CoopInfoDTO>(csql);
@@ -450,7 +450,7 @@ namespace AgriProject.Logic
             {
                 machines = DBFactory.ProjectDbAccess.Query<MachineDTO>("select " + fielddesc + " from T_Machines where townid='" + porg.id + "'" + mtypesql + wtypesql).ToList();
             }
-            else if (porg.type == OrgNodeType.Group.ToString())
+            else if (porg.type == OrgNodeType.Cooper.ToString())
             {
                 machines = DBFactory.ProjectDbAccess.Query<MachineDTO>("select " + fielddesc + " from T_Machines where orgid='" + porg.id + "'" + mtypesql + wtypesql).ToList();
             }

@@ -97,19 +97,19 @@ namespace AgriProject.Logic
                 typeKey = "provid";
                 orgKey = "curorgid";
             }
-            else if (parenttype == OrgNodeType.city.ToString())
+            else if (parenttype == OrgNodeType.Home.ToString())
             {
                 typeKey = "cityid";
             }
-            else if (parenttype == OrgNodeType.county.ToString())
+            else if (parenttype == OrgNodeType.City.ToString())
             {
                 typeKey = "countyid";
             }
-            else if (parenttype == OrgNodeType.town.ToString())
+            else if (parenttype == OrgNodeType.County.ToString())
             {
                 typeKey = "townid";
             }
-            else if (parenttype == OrgNodeType.coop.ToString())
+            else if (parenttype == OrgNodeType.Town.ToString())
             {
                 typeKey = "orgid";
             }

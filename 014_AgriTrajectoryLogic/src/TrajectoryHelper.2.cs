@@ -96,8 +96,10 @@ namespace AgriTrajectory.Logic
                               PRIMARY KEY (`id`)
                             ) ENGINE=MyISAM AUTO_INCREMENT=6 DEFAULT CHARSET=utf8;";
 
+                    trajdb.Excute(sql);
                     if (DBFactory.ProjectDbAccess.Excute("update T_MachineDBServer set machinecount=machinecount+1 where id='" + dbserver.id + "'") > 0)
                     {
+                        DBFactory.ProjectDbAccess.Excute("update T_Machines set dbserverid=@dbserverid where id=@id", new PreParam("dbserverid", dbserver.id), new PreParam("id", machine.id));
                         CacheHelper.Remove(CacheHelper.MachineCache, cachekey);
                         CacheHelper.PushObject(CacheHelper.MachineCache, cachekey, JsonSerializer.SerializeToString(cache));
 
@@ -166,6 +168,7 @@ namespace AgriTrajectory.Logic
         private static bool isPosDicUse = false;
         private static Dictionary<int, AgriProject.Logic.GeocodingDTO> geoDic = new Dictionary<int, AgriProject.Logic.GeocodingDTO>();
         private static string bdak = "YOUR_BAIDU_AK";
+        private static string geocoderUrl = string.IsNullOrEmpty(Config.GetAppSetting("GeocoderUrl")) ? "http://api.map.baidu.com/geocoder/v2/" : Config.GetAppSetting("GeocoderUrl");
 
         public static bool PushPosition(TrajectoryDTO trajectory)
         {
@@ -296,7 +299,7 @@ namespace AgriTrajectory.Logic
                 locations += item.y + "," + item.x + ";";
             }
 
-            var url = "http://api.map.baidu.com/geocoder/v2/?coordtype=wgs84ll&batch=true&location=" + locations.TrimEnd(';') + "&output=json&pois=0&ak=" + bdak;
+            var url = geocoderUrl + "?coordtype=wgs84ll&batch=true&location=" + locations.TrimEnd(';') + "&output=json&pois=0&ak=" + bdak;
             var result = SendRequest(url, Encoding.UTF8);
 
             var addressdto = JsonSerializer.DeserializeFromString<AddressDTO>(result);
@@ -307,14 +310,14 @@ namespace AgriTrajectory.Logic
                 for (int i = 0; i < geolist.Count; i++)
                 {
                     var geo = geolist[i];
-                    sqlstr += "update T_Machines set lastpointid=@lastpointid,lastpoint=GEOMETRYFROMTEXT(@lastpoint),lasttime=@lasttime,lastprov=@lastprov,lastcity=@lastcity,lastcounty=@lastcounty,laststreet=@laststreet where id='" + geo.machineid + "';";
-                    pres.Add(new PreParam("lastpointid", geo.pointid));
-                    pres.Add(new PreParam("lastpoint", geo.w84point));
-                    pres.Add(new PreParam("lasttime", geo.time));
-                    pres.Add(new PreParam("lastprov", addressdto.areas[i].province));
-                    pres.Add(new PreParam("lastcity", addressdto.areas[i].city));
-                    pres.Add(new PreParam("lastcounty", addressdto.areas[i].district));
-                    pres.Add(new PreParam("laststreet", addressdto.areas[i].street));
+                    sqlstr += "update T_Machines set lastpointid=@lastpointid" + i + ",lastpoint=GEOMETRYFROMTEXT(@lastpoint" + i + "),lasttime=@lasttime" + i + ",lastprov=@lastprov" + i + ",lastcity=@lastcity" + i + ",lastcounty=@lastcounty" + i + ",laststreet=@laststreet" + i + " where id='" + geo.machineid + "';";
+                    pres.Add(new PreParam("lastpointid" + i, geo.pointid));
+                    pres.Add(new PreParam("lastpoint" + i, geo.w84point));
+                    pres.Add(new PreParam("lasttime" + i, geo.time));
+                    pres.Add(new PreParam("lastprov" + i, addressdto.areas[i].province));
+                    pres.Add(new PreParam("lastcity" + i, addressdto.areas[i].city));
+                    pres.Add(new PreParam("lastcounty" + i, addressdto.areas[i].district));
+                    pres.Add(new PreParam("laststreet" + i, addressdto.areas[i].street));
                 }
 
                 DBFactory.ProjectDbAccess.TransExcute(sqlstr, pres.ToArray());
@@ -412,7 +415,7 @@ namespace AgriTrajectory.Logic
             var trajects = db.Query<TrajectoryDTO>(string.Format(_trajQuerySql, machineid) + " where state=0 order by crttime asc").ToList();
             if (trajects.Count > 1)
             {
-                var work = DBFactory.ProjectDbAccess.QueryFirstOrDefault<T_Works>("select id from T_Works where machineid='" + machineid + "' order by starttime desc");
+                var work = DBFactory.ProjectDbAccess.QueryFirstOrDefault<T_Works>("select id,orgid,machineid,worktype,starttime,endtime from T_Works where machineid='" + machineid + "' order by starttime desc");
                 if (work != null)//存在生成的作业
                 {
                     var lasttraject = db.QueryFirstOrDefault<TrajectoryDTO>(string.Format(_trajQuerySql, machineid) + " where workid='" + work.id + "' order by crttime desc");
@@ -489,7 +492,7 @@ namespace AgriTrajectory.Logic
                 work.starttime = trajs.FirstOrDefault().crttime;
                 work.endtime = trajs.LastOrDefault().crttime;
                 var point = new Point(trajs.FirstOrDefault().curpoint);
-                var url = "http://api.map.baidu.com/geocoder/v2/?coordtype=wgs84ll&batch=false&location="
+                var url = geocoderUrl + "?coordtype=wgs84ll&batch=false&location="
                               + point.y + "," + point.x + "&output=json&pois=0&ak=" + bdak;
                 var result = SendRequest(url, Encoding.UTF8);
                 var addressdto = JsonSerializer.DeserializeFromString<Hashtable>(result);
@@ -501,6 +504,7 @@ namespace AgriTrajectory.Logic
                 }
 
                 var workid = DBFactory.ProjectDbAccess.Add(work);
+                work.id = workid;
 
                 var upsqlstr = "update T_" + machine.id + " set workid='" + workid + "',state=1 where id in ('";
                 foreach (var traj in trajs)
@@ -518,7 +522,7 @@ namespace AgriTrajectory.Logic
 
         private static void UpdateWork(IDbAccess db, T_Machines machine, T_Works work, List<TrajectoryDTO> trajects)
         {
-            var updatelist = new List<TrajectoryDTO>();
+            var updatelist = new List<TrajectoryDTO> { trajects[0] };
             for (int i = 1; i < trajects.Count; i++)
             {
                 var nowtag = trajects[i];
@@ -560,9 +564,9 @@ namespace AgriTrajectory.Logic
         {
             var request = (HttpWebRequest)WebRequest.Create(url);
             request.Method = "GET";
-            var response = (HttpWebResponse)request.GetResponse();
-            var reader = new StreamReader(response.GetResponseStream(), encoding);
-            return reader.ReadToEnd();
+            using (var response = (HttpWebResponse)request.GetResponse())
+            using (var reader = new StreamReader(response.GetResponseStream(), encoding))
+                return reader.ReadToEnd();
         }
 
         #endregion
@@ -635,7 +639,7 @@ namespace AgriTrajectory.Logic
         public static TrajectoryDTO GetLastPosition(int machineid)
         {
             var db = GetDBServer(machineid);
-            return db.QueryFirstOrDefault<TrajectoryDTO>(string.Format(_trajGetSql, machineid) + " order by id desc");
+            return db.QueryFirstOrDefault<TrajectoryDTO>(string.Format(_trajQuerySql, machineid) + " order by id desc");
         }
 
         public static TableResult<TrajectoryDTO> QueryTrajectTable(TableQuery query, int machineid)

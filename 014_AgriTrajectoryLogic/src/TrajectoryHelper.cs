@@ -236,10 +236,10 @@ namespace AgriTrajectory.Logic
 
             //计量工单工时,收费,补贴
             decimal workhour = Convert.ToDecimal((work.endtime - work.starttime).Value.TotalHours);
-            // Example: a workarea of 15 gives 15 × 0.0015 × 100 = 2.25 for both subsidy and
-            // workfee, so sumfee is 4.5.
-            decimal subsidy = workarea * 0.0015m * 100;//按面积补贴
-            decimal workfee = workarea * 0.0015m * 100;//按面积收费
+            // workarea is already in mu: a workarea of 15 gives 15 × 100 = 1500 for both subsidy
+            // and workfee, so sumfee is 3000.
+            decimal subsidy = workarea * 100;//按面积补贴
+            decimal workfee = workarea * 100;//按面积收费
 
             // One update keyed by work id writes the times, the first point, the back-projected
             // polygon, area, average, compliance, hours (08:00 to 10:30 gives 2.5), subsidy, fee

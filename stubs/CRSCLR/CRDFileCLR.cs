@@ -19,10 +19,10 @@ namespace CRSCLR
                 using (var writer = new StreamWriter(path))
                 {
                     writer.WriteLine("CRD 1");
-                    foreach (FieldInfo block in typeof(CRSRFCLR).GetFields())
+                    foreach (FieldInfo block in typeof(CRSRFCLR).GetFields(BindingFlags.Instance | BindingFlags.Public))
                     {
                         object value = block.GetValue(m_crsrfclr);
-                        foreach (FieldInfo field in block.FieldType.GetFields())
+                        foreach (FieldInfo field in block.FieldType.GetFields(BindingFlags.Instance | BindingFlags.Public))
                         {
                             writer.WriteLine(block.Name + "." + field.Name + "=" +
                                 Convert.ToString(field.GetValue(value), CultureInfo.InvariantCulture));
@@ -64,10 +64,10 @@ namespace CRSCLR
             }
             try
             {
-                foreach (FieldInfo block in typeof(CRSRFCLR).GetFields())
+                foreach (FieldInfo block in typeof(CRSRFCLR).GetFields(BindingFlags.Instance | BindingFlags.Public))
                 {
                     object value = block.GetValue(record);
-                    foreach (FieldInfo field in block.FieldType.GetFields())
+                    foreach (FieldInfo field in block.FieldType.GetFields(BindingFlags.Instance | BindingFlags.Public))
                     {
                         string text;
                         if (values.TryGetValue(block.Name + "." + field.Name, out text))

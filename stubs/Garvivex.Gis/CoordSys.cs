@@ -41,7 +41,7 @@ namespace Garvivex.Gis
         public GeoCoordSys GeoCoordSys { get; set; } = new GeoCoordSys();
     }
 
-    /// <summary>Seven-parameter datum shift; rotations in seconds of arc or radians as the caller keeps them.</summary>
+    /// <summary>Seven-parameter datum shift, in the units the caller stores.</summary>
     public class TransParams
     {
         public double TranslateX { get; set; }

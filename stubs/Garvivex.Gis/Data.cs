@@ -248,7 +248,6 @@ namespace Garvivex.Gis
         private static readonly string[] KeyWords = { "SELECT", "FROM", "WHERE", "AND", "OR", "NOT", "ORDER", "GROUP", "BY", "TABLE", "INDEX", "NULL", "SMID", "SMGEOMETRY" };
         private readonly List<FieldInfo> fields = new List<FieldInfo>();
         internal readonly List<Record> Records = new List<Record>();
-        private int nextId = 1;
 
         public int FieldCount => fields.Count;
 
@@ -288,14 +287,6 @@ namespace Garvivex.Gis
             }
             fields[index] = info;
             return true;
-        }
-
-        /// <summary>Adds a record with the geometry and returns its ID.</summary>
-        public int AddNew(Geometry geometry)
-        {
-            var record = new Record { ID = nextId++, Geometry = geometry };
-            Records.Add(record);
-            return record.ID;
         }
 
         /// <summary>All records for an empty filter, else those whose "field = value" holds.</summary>
@@ -340,10 +331,6 @@ namespace Garvivex.Gis
             this.dataset = dataset;
             this.records = records;
         }
-
-        public DatasetVector Dataset => dataset;
-
-        public int RecordCount => records.Count;
 
         public bool IsEOF => position >= records.Count;
 

@@ -1,5 +1,5 @@
-// Stand-in for Garvivex.Gis (the maker's GIS engine): data import/export with progress reports.
-// Only the engine's own formats exist, so import and export report failure.
+// Stand-in for Garvivex.Gis (the maker's GIS engine): the progress reporter and the parameter
+// records of the engine's data import and export.
 using System;
 
 namespace Garvivex.Gis
@@ -13,11 +13,6 @@ namespace Garvivex.Gis
     {
         public event EventHandler<ProgressEventArgs> ProgressChanged;
 
-        internal void Report(int percent)
-        {
-            ProgressChanged?.Invoke(this, new ProgressEventArgs { Percent = percent });
-        }
-
         public void Dispose()
         {
             ProgressChanged = null;
@@ -26,30 +21,9 @@ namespace Garvivex.Gis
 
     public class VectorImportParams
     {
-        public string SourceFile { get; set; }
-        public DataSource Target { get; set; }
-        public Progress Progress { get; set; }
     }
 
     public class VectorExportParams
     {
-        public string TargetFile { get; set; }
-        public Dataset Source { get; set; }
-        public Progress Progress { get; set; }
-    }
-
-    public static class DataExchange
-    {
-        public static bool ImportData(DataSource ds, VectorImportParams parameters)
-        {
-            parameters?.Progress?.Report(100);
-            return false;
-        }
-
-        public static bool ExportData(Dataset ds, VectorExportParams parameters)
-        {
-            parameters?.Progress?.Report(100);
-            return false;
-        }
     }
 }

@@ -48,7 +48,6 @@ namespace Garvivex.Gis
     {
         public DatasetVector Dataset { get; internal set; }
         public Layer Layer { get; internal set; }
-        public int[] IDs { get; internal set; }
     }
 
     public class TrackingLayer
@@ -111,12 +110,14 @@ namespace Garvivex.Gis
 
         public static MapViewModel Instance => instance;
 
+#pragma warning disable CS0067 // raised by the user's edits in the map control, which this stand-in does not draw
         public event EventHandler<GeometryEditEventArgs> AfterGeometryAdded;
         public event EventHandler<GeometryEditEventArgs> AfterGeometryDeleted;
         public event EventHandler<GeometryEditEventArgs> AfterGeometryModified;
         public event EventHandler<SelectionChangedEventArgs> SelectionChanged;
         public event EventHandler<UserActionChangedEventArgs> UserActionChanged;
         public event EventHandler<VertexEditModeChangedEventArgs> VertexEditModeChanged;
+#pragma warning restore CS0067
 
         public string MapName { get; private set; }
 
@@ -203,24 +204,5 @@ namespace Garvivex.Gis
         {
             return index >= 0 && index < layers.Count ? layers[index] : null;
         }
-
-        /// <summary>Adds a geometry to the layer's dataset as the user's edit would, and raises AfterGeometryAdded.</summary>
-        public int AddGeometry(Layer layer, Geometry geometry)
-        {
-            var ds = (DatasetVector)layer.Dataset;
-            int id = ds.AddNew(geometry);
-            AfterGeometryAdded?.Invoke(this, new GeometryEditEventArgs(id, layer));
-            return id;
-        }
-
-        /// <summary>Selects records of a layer as the user's click would, and raises SelectionChanged.</summary>
-        public void Select(Layer layer, params int[] ids)
-        {
-            SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(new[] { new Selection { Dataset = layer.Dataset as DatasetVector, Layer = layer, IDs = ids } }));
-        }
-
-        internal void RaiseDeleted(GeometryEditEventArgs e) => AfterGeometryDeleted?.Invoke(this, e);
-        internal void RaiseModified(GeometryEditEventArgs e) => AfterGeometryModified?.Invoke(this, e);
-        internal void RaiseVertexEdit(bool editing) => VertexEditModeChanged?.Invoke(this, new VertexEditModeChangedEventArgs { IsEditing = editing });
     }
 }

@@ -44,9 +44,10 @@ namespace CommonWeb.Controllers
                 operationHistory.crttime = DateTime.Now;
                 operationHistory.oprtype = 1;
                 DBFactory.AdminDbAccess.Add(operationHistory);
+                DBFactory.AdminDbAccess.Update<T_OfficeModels>(s => new T_OfficeModels { fileid = operationHistory.fileid }, model.id);
 
                 var ret = new Hashtable();
-                ret["fileid"] = id;
+                ret["fileid"] = fileID;
                 ret["filename"] = mfile.FileName;
                 return JsonText(ret);
             }

@@ -42,7 +42,7 @@ namespace CommonWeb.Controllers
             Response.Clear();
             Response.ContentType = "image/bmp";
             image.Save(Response.OutputStream, System.Drawing.Imaging.ImageFormat.Bmp);
-            return View();
+            return new EmptyResult();
         }
 
         public string DoLogin(string SysName, string UserPwd, string VCode)

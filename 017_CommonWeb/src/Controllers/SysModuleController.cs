@@ -40,7 +40,7 @@ namespace CommonWeb.Controllers
 
                 Response.ContentType = "image/jpg";
                 ViewBag.Title = file;
-                return View();
+                return new EmptyResult();
             }
             catch (Exception ex)
             {
@@ -48,7 +48,7 @@ namespace CommonWeb.Controllers
                 Response.Clear();
                 Response.Redirect("/CommonWeb/404.html");          
                 Response.End();
-                return View();
+                return new EmptyResult();
             }
         }
         private System.Drawing.Image.GetThumbnailImageAbort myCallback = new System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallback);
@@ -74,7 +74,7 @@ namespace CommonWeb.Controllers
                 devimg.Save(Response.OutputStream, System.Drawing.Imaging.ImageFormat.Jpeg);
                 Response.ContentType = "image/jpg";
                 ViewBag.Title = file;
-                return View();
+                return new EmptyResult();
             }
             catch (Exception ex)
             {
@@ -82,7 +82,7 @@ namespace CommonWeb.Controllers
                 Response.Clear();
                 Response.Redirect("/CommonWeb/404.html");
                 Response.End();
-                return View();
+                return new EmptyResult();
             }
 
         }
@@ -106,7 +106,7 @@ namespace CommonWeb.Controllers
 
                 Response.ContentType = "image/jpg";
                 ViewBag.Title = file;
-                return View();
+                return new EmptyResult();
             }
             catch (Exception ex)
             {
@@ -114,7 +114,7 @@ namespace CommonWeb.Controllers
                 Response.Clear();
                 Response.Redirect("/CommonWeb/404.html");
                 Response.End();
-                return View();
+                return new EmptyResult();
             }
         } 
         /// <summary>
@@ -136,7 +136,7 @@ namespace CommonWeb.Controllers
 
                 Response.ContentType = "image/jpg";
                 ViewBag.Title = file;
-                return View();
+                return new EmptyResult();
             }
             catch (Exception ex)
             {
@@ -144,7 +144,7 @@ namespace CommonWeb.Controllers
                 Response.Clear();
                 Response.Redirect("/CommonWeb/404.html");
                 Response.End();
-                return View();
+                return new EmptyResult();
             }
         }
         // GET: /SysModule/
@@ -166,7 +166,7 @@ namespace CommonWeb.Controllers
                 Response.Flush();
                 Response.End();
                 ViewBag.Title = fn;
-                return View();
+                return new EmptyResult();
             }
             catch (Exception ex)
             {
@@ -174,7 +174,7 @@ namespace CommonWeb.Controllers
                 Response.Clear();
                 Response.Redirect("/CommonWeb/404.html");
                 Response.End();
-                return View();
+                return new EmptyResult();
             }
         }
         // GET: /SysModule/
@@ -194,7 +194,7 @@ namespace CommonWeb.Controllers
                     Response.Clear();
                     Response.Redirect("/CommonWeb/404.html");
                     Response.End();
-                    return View();
+                    return new EmptyResult();
                 }
                 var fn = "";
                 Stream fs = FileService.Download(model.fileid.Split('_')[0], ref fn);
@@ -213,7 +213,7 @@ namespace CommonWeb.Controllers
                 Response.Flush();
                 Response.End();
                 ViewBag.Title = fn;
-                return View();
+                return new EmptyResult();
             }
             catch (Exception ex)
             {
@@ -221,7 +221,7 @@ namespace CommonWeb.Controllers
                 Response.Clear();
                 Response.Redirect("/CommonWeb/404.html");
                 Response.End();
-                return View();
+                return new EmptyResult();
             }
         }
 

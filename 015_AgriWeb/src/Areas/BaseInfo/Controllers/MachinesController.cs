@@ -46,7 +46,7 @@ namespace AgriWeb.Areas.BaseInfo.Controllers
             else
             {
                 T_Orgs torg = DBFactory.AdminDbAccess.Get<T_Orgs>(Convert.ToInt32(parentid));
-                if (torg.type != OrgNodeType.BUREAU.ToString() && torg.type != OrgNodeType.COMPANY.ToString())
+                if (torg.type != OrgNodeType.Town.ToString() && torg.type != OrgNodeType.Cooper.ToString())
                 {
                     var fa = (torg.fullid + "%");
                     var torgs = DBFactory.AdminDbAccess.QueryIEnumerable<T_Orgs>(s => FormulaHelper.Like(s.fullid, fa), "*", "", "");
@@ -83,9 +83,9 @@ namespace AgriWeb.Areas.BaseInfo.Controllers
             {
                 string cols = "id,parentid,type,fullid,text";
                 var org = DBFactory.AdminDbAccess.Get<T_Orgs>(s => s.id == model.orgid, cols);
-                string[] fullid = org.fullid.Split('.');
+                string[] fullid = org.fullid.TrimEnd('.').Split('.');
                 string ownplaceText = string.Empty;
-                if (org.type == OrgNodeType.BUREAU.ToString() && fullid.Length == 4)
+                if (org.type == OrgNodeType.Town.ToString() && fullid.Length == 4)
                 {
                     model.provid = Convert.ToInt32(fullid[0]);
                     model.cityid = Convert.ToInt32(fullid[1]);
@@ -95,7 +95,7 @@ namespace AgriWeb.Areas.BaseInfo.Controllers
                             + AuthHelper.GetOrg(model.countyid.Value).OrgName + ">" + AuthHelper.GetOrg(model.townid.Value).OrgName;
 
                 }
-                else if (org.type == OrgNodeType.COMPANY.ToString() && fullid.Length == 5)
+                else if (org.type == OrgNodeType.Cooper.ToString() && fullid.Length == 5)
                 {
                     model.provid = Convert.ToInt32(fullid[0]);
                     model.cityid = Convert.ToInt32(fullid[1]);
@@ -119,15 +119,15 @@ namespace AgriWeb.Areas.BaseInfo.Controllers
             int? townid = null;
            
             var org = DBFactory.AdminDbAccess.Get<T_Orgs>(s => s.id == orgid, cols);
-            string[] fullid = org.fullid.Split('.');
-            if (org.type == OrgNodeType.BUREAU.ToString() && fullid.Length == 4)
+            string[] fullid = org.fullid.TrimEnd('.').Split('.');
+            if (org.type == OrgNodeType.Town.ToString() && fullid.Length == 4)
             {
                 provid = Convert.ToInt32(fullid[0]);
                 cityid = Convert.ToInt32(fullid[1]);
                 countyid = Convert.ToInt32(fullid[2]);
                 townid = org.id;
             }
-            else if (org.type == OrgNodeType.COMPANY.ToString() && fullid.Length == 5)
+            else if (org.type == OrgNodeType.Cooper.ToString() && fullid.Length == 5)
             {
                 provid = Convert.ToInt32(fullid[0]);
                 cityid = Convert.ToInt32(fullid[1]);

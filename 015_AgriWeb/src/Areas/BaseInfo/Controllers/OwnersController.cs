@@ -21,7 +21,7 @@ namespace AgriWeb.Areas.BaseInfo.Controllers
 
         public ActionResult List()
         {
-            MachineHelper.FillViewBag(DBFactory.AdminDbAccess, CurrentUser,ViewBag, Response);
+            MachineHelper.FillViewBag(CurrentUser,ViewBag, Response);
             return View();
         }
         public string GetOrgs(int id,string query)

@@ -99,7 +99,7 @@ namespace AgriWeb.Areas.CoopOrg.Controllers
                 int orgid;
                 if (val != model.id.ToString() && int.TryParse(val, out orgid))
                 {
-                    _fullid += "update T_Orgs set coopcount= (select countvalue from (select count(1) countvalue from T_Orgs where type='Cooper' and fullid like '%" + orgid + ".%') counttable) where id='" + orgid + "';";
+                    _fullid += "update T_Orgs set coopcount= (select countvalue from (select count(1) countvalue from T_Orgs where type='Cooper' and concat('.',fullid) like '%." + orgid + ".%') counttable) where id='" + orgid + "';";
                 }
             }
             DB.TransExcute(_fullid);
@@ -127,7 +127,7 @@ namespace AgriWeb.Areas.CoopOrg.Controllers
                 int orgid;
                 if (val != model.id.ToString() && int.TryParse(val, out orgid))
                 {
-                    _fullid += "update T_Orgs set coopcount= (select countvalue from (select count(1) countvalue from T_Orgs where type='Cooper' and fullid like '%" + orgid + ".%') counttable) where id='" + orgid + "';";
+                    _fullid += "update T_Orgs set coopcount= (select countvalue from (select count(1) countvalue from T_Orgs where type='Cooper' and concat('.',fullid) like '%." + orgid + ".%') counttable) where id='" + orgid + "';";
                 }
             }
             DB.TransExcute(_fullid);

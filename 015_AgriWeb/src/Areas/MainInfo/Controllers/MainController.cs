@@ -82,7 +82,7 @@ namespace AgriWeb.Areas.MainInfo.Controllers
                 {
                     if (org.Type == OrgNodeType.Town.ToString())
                         return JsonText(MachineHelper.GetTownTree(id));
-                    else if (org.Type == OrgNodeType.Cooperation.ToString()) //合作社
+                    else if (org.Type == OrgNodeType.Cooper.ToString()) //合作社
                         return JsonText(MachineHelper.GetCooperTree(id));
                     else
                         return JsonText(MachineHelper.GetTownTree(id));
@@ -134,8 +134,8 @@ namespace AgriWeb.Areas.MainInfo.Controllers
         [HttpPost]
         public string ChildOrgs(int id)
         {
-            var infos = DBFactory.AdminDbAccess.Query<T_Orgs>("select id,text from T_Orgs where fullid like @fullid or id=@id",
-                new PreParam("fullid", id + ".%"), new PreParam("id", id));
+            var infos = DBFactory.AdminDbAccess.Query<T_Orgs>("select id,text from T_Orgs where concat('.',fullid) like @fullid or id=@id",
+                new PreParam("fullid", "%." + id + ".%"), new PreParam("id", id));
 
             return JsonText(infos);
         }

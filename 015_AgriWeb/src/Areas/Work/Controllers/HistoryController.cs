@@ -86,7 +86,7 @@ namespace AgriWeb.Areas.Work.Controllers
             var where = " 1=1 ";
             var pars = new List<PreParam>();
             var selffilter = "orgid";
-            if (orgtype == OrgNodeType.Province.ToString())
+            if (orgtype == OrgNodeType.Home.ToString())
                 selffilter = "provid";
             else if (orgtype == OrgNodeType.City.ToString())
                 selffilter = "cityid";
@@ -124,7 +124,7 @@ namespace AgriWeb.Areas.Work.Controllers
             }
             if (!string.IsNullOrEmpty(iscompliance))
             {
-                where += " and iscompliance<=@iscompliance";
+                where += " and iscompliance=@iscompliance";
                 pars.Add(new PreParam("iscompliance", iscompliance));
             }
             var result = GetFormModel<TableQuery>(query);

@@ -1,0 +1,1 @@
+<%@ Application Inherits="AgriWeb.MvcApplication" Language="C#" %>

@@ -1,0 +1,1 @@
+<%@ Application Inherits="CommonWeb.MvcApplication" Language="C#" %>
