@@ -42,7 +42,7 @@ namespace CommonWeb.Controllers
                 ViewBag.Title = file;
                 return new EmptyResult();
             }
-            catch (Exception ex)
+            catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
             {
                 LogService.Instance.Exception(ex, IpHelper.GetClientIPv4Address() + ">>Pics/"+id);
                 Response.Clear();
@@ -76,7 +76,7 @@ namespace CommonWeb.Controllers
                 ViewBag.Title = file;
                 return new EmptyResult();
             }
-            catch (Exception ex)
+            catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
             {
                 LogService.Instance.Exception(ex, IpHelper.GetClientIPv4Address() + ">>PTBPics/" + id);
                 Response.Clear();
@@ -108,7 +108,7 @@ namespace CommonWeb.Controllers
                 ViewBag.Title = file;
                 return new EmptyResult();
             }
-            catch (Exception ex)
+            catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
             {
                 LogService.Instance.Exception(ex, IpHelper.GetClientIPv4Address() + ">>MiddlePics/"+id);
                 Response.Clear();
@@ -138,7 +138,7 @@ namespace CommonWeb.Controllers
                 ViewBag.Title = file;
                 return new EmptyResult();
             }
-            catch (Exception ex)
+            catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
             {
                 LogService.Instance.Exception(ex, IpHelper.GetClientIPv4Address() + ">>SmallPics/" + id);
                 Response.Clear();
@@ -168,7 +168,7 @@ namespace CommonWeb.Controllers
                 ViewBag.Title = fn;
                 return new EmptyResult();
             }
-            catch (Exception ex)
+            catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
             {
                 LogService.Instance.Exception(ex, IpHelper.GetClientIPv4Address() + ">>Files/" + id);
                 Response.Clear();
@@ -215,7 +215,7 @@ namespace CommonWeb.Controllers
                 ViewBag.Title = fn;
                 return new EmptyResult();
             }
-            catch (Exception ex)
+            catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
             {
                 LogService.Instance.Exception(ex, IpHelper.GetClientIPv4Address() + ">>ExcelModels/" + id);
                 Response.Clear();
