@@ -423,9 +423,9 @@ namespace BriveLio
                 {
                     BTTest btTest = firmResult.btTest[i];
                     _btName = btTest.btName;
-                    // Every state other than BTState.OK is shown as failed, in the warning style.
-                    _btNetIpState = btTest.state == BTState.OK ? Properties.Resources.strStateSucceeded : Properties.Resources.strStateFailed;
-                    _btCssNetIpState = btTest.state == BTState.OK ? "QCT" : "QCW";
+                    // Every state other than BTState.SUCCESS is shown as failed, in the warning style.
+                    _btNetIpState = btTest.state == BTState.SUCCESS ? Properties.Resources.strStateSucceeded : Properties.Resources.strStateFailed;
+                    _btCssNetIpState = btTest.state == BTState.SUCCESS ? "QCT" : "QCW";
                     // The reason is reset for each row, so an OK device never inherits the
                     // previous device's failure text.
                     _strStationReason = "";

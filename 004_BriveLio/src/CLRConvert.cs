@@ -471,14 +471,14 @@ namespace BriveLio
         public static void QCResultFromCLR(IxbeVex.QCResultCLR qcresultclr, ref QCResultData qcresult)
         {
             qcresult.numOfSvsWithNoNav = (short)qcresultclr.numOfSvsWithNoNav;
-            qcresult.numOfPossObsEpoch = (uint)qcresultclr.numOfPossObsEpoch;
-            qcresult.numOfCompleteObsEpoch = (uint)qcresultclr.numOfCmpltObsEpoch;
-            qcresult.numOfPossObsAboveZero = (uint)qcresultclr.numOfPossObsAbvZero;
-            qcresult.numOfPossObsAboveEM = (uint)qcresultclr.numOfPossObsAbvEM;
-            qcresult.numOfCompleteObsAboveEM = (uint)qcresultclr.numOfCmpltObsAbvEM;
-            qcresult.numOfMissedObsAboveEM = (uint)qcresultclr.numOfMissedObsAbvEM;
-            qcresult.greaterEMNumT = (uint)qcresultclr.greaterEMNumT;
-            qcresult.numOfDelObsAboveEM = (uint)qcresultclr.numOfDelObsAbvEM;
+            qcresult.numOfPossObsEpoch = (int)qcresultclr.numOfPossObsEpoch;
+            qcresult.numOfCompleteObsEpoch = (int)qcresultclr.numOfCmpltObsEpoch;
+            qcresult.numOfPossObsAboveZero = (int)qcresultclr.numOfPossObsAbvZero;
+            qcresult.numOfPossObsAboveEM = (int)qcresultclr.numOfPossObsAbvEM;
+            qcresult.numOfCompleteObsAboveEM = (int)qcresultclr.numOfCmpltObsAbvEM;
+            qcresult.numOfMissedObsAboveEM = (int)qcresultclr.numOfMissedObsAbvEM;
+            qcresult.greaterEMNumT = (int)qcresultclr.greaterEMNumT;
+            qcresult.numOfDelObsAboveEM = (int)qcresultclr.numOfDelObsAbvEM;
             qcresult.dataUseRatio = (float)qcresultclr.dataUseRatio;
             qcresult.numOfIodSlipBelowEM = (int)qcresultclr.numOfIodSlipBlwEM;
             qcresult.numOfIodSlipAboveEM = (int)qcresultclr.numOfIodSlipAbvEM;

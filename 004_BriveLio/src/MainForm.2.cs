@@ -10,7 +10,6 @@ using Microsoft.Win32;
 using GNSSBase.BaseCls ;
 using RinexProcess;
 using GNSSBase.Sate;
-using GNSSBase.doubleAngle;
 using IxbeVex;
 using GNSSBase.Position;
 using BriveLio.Properties;
@@ -67,7 +66,7 @@ namespace BriveLio
                   {
                      processing.CanQuit = true;
                      
-                     ae.BeginInvoke(this, new EventArgs(), null, null);
+                     closeProcessDlgEvent.BeginInvoke(this, new EventArgs(), null, null);
 
                      break;
                   }
@@ -122,7 +121,7 @@ namespace BriveLio
 
                   strNow = String.Format(progDesc.PrgstrImportObsfileFormat, i + 1, Path.GetFileName(obsfilesImported[i]), obsfilesImported.Count);
                   strInfo = progDesc.PrgstrTransingCRX;
-                  ad(this, new StepEventArgs(strNow, i, obsfilesImported.Count, strInfo, (int) Steps.OBSFILE_DECOMPRESS, (int) Stage.Three, 3));
+                  processStepEvent(this, new StepEventArgs(strNow, i, obsfilesImported.Count, strInfo, (int) Steps.OBSFILE_DECOMPRESS, (int) Stage.Three, 3));
                   
                   ProcessStartInfo startInfo = new ProcessStartInfo();
 
@@ -150,7 +149,7 @@ namespace BriveLio
                strInfo = progDesc.PrgstrDecoding;
                if (processing != null)
                {
-                  ad(this, new StepEventArgs(strNow, i, obsfilesImported.Count, strInfo, (int) Steps.OBSFILE_DECOMPRESS, (int) Stage.Three, 3));
+                  processStepEvent(this, new StepEventArgs(strNow, i, obsfilesImported.Count, strInfo, (int) Steps.OBSFILE_DECOMPRESS, (int) Stage.Three, 3));
                }
 
                String sObsFileName = obsfilesImported[i];
@@ -336,7 +335,7 @@ namespace BriveLio
 
                   strInfo = string.Format(progDesc.PrgstrObsPhaseGenerating, new object[0]);
                   if (processing != null)
-                     ad(this, new StepEventArgs("", 0, 0, strInfo, (int) Steps.MAKE_ANALYSIS_REPORT, (int) Stage.Three, 2));
+                     processStepEvent(this, new StepEventArgs("", 0, 0, strInfo, (int) Steps.MAKE_ANALYSIS_REPORT, (int) Stage.Three, 2));
 
                   ListSatObsPhase.Clear();
                   getSatObsPhaseList(obsFileInfor, ObsAllData, ref ListSatObsPhase, ref tmpFSTime, ref tmpLSTime);
@@ -345,7 +344,7 @@ namespace BriveLio
 
                   strInfo = string.Format(progDesc.PrgstrSNRGenerating, new object[0]);
                   if (processing != null)
-                     ad(this, new StepEventArgs("", 0, 0, strInfo, (int) Steps.MAKE_ANALYSIS_REPORT, (int) Stage.Three, 2));
+                     processStepEvent(this, new StepEventArgs("", 0, 0, strInfo, (int) Steps.MAKE_ANALYSIS_REPORT, (int) Stage.Three, 2));
                   
                   ListSatSNRAzel.Clear();
                   getSatSNRList(obsFileInfor, qcsetclr, ObsAllData, ref ListSatSNRAzel);
@@ -359,7 +358,7 @@ namespace BriveLio
                   strInfo = string.Format(progDesc.PrgstrSatNumGenerating,new object[0]) ;
                   if (processing != null)
                   {
-                     ad(this, new StepEventArgs("", 0, 0, strInfo, (int) Steps.MAKE_ANALYSIS_REPORT, (int) Stage.Three, 2));
+                     processStepEvent(this, new StepEventArgs("", 0, 0, strInfo, (int) Steps.MAKE_ANALYSIS_REPORT, (int) Stage.Three, 2));
                   }
 
                   ListSatNums.Clear();
@@ -368,7 +367,7 @@ namespace BriveLio
 
                   strInfo = string.Format(progDesc.PrgstrSerializing,new object[0]);
                   if (processing != null)
-                     ad(this, new StepEventArgs("", 0, 0, strInfo, (int) Steps.SERIALIZE_DATA, (int) Stage.Three, 2));
+                     processStepEvent(this, new StepEventArgs("", 0, 0, strInfo, (int) Steps.SERIALIZE_DATA, (int) Stage.Three, 2));
 
                   // These files must be written after the three lists are filled. parm is saved
                   // with the interval and position it has at this point.
@@ -418,7 +417,7 @@ namespace BriveLio
 
                   strInfo = string.Format(progDesc.PrgstrObsFileLoaded, Path.GetFileName(obsfilesImported[i]));
                   if (processing != null)
-                     ad(this, new StepEventArgs("", 0, 0, strInfo, (int) Steps.METADATA_SERIALIZATION, (int) Stage.Three, 2));
+                     processStepEvent(this, new StepEventArgs("", 0, 0, strInfo, (int) Steps.METADATA_SERIALIZATION, (int) Stage.Three, 2));
                   Thread.Sleep(100);
                }
 
@@ -429,13 +428,13 @@ namespace BriveLio
 
             strNow = String.Format(progDesc.PrgstrObsFilesAllLoaded);
             // The step counts come from SelectedFileIndex, not from the number of files imported.
-            ad(this, new StepEventArgs(strNow, SelectedFileIndex.Count, SelectedFileIndex.Count, strInfo, (int)Steps.PERFORM, (int)Stage.Zero, 1));
+            processStepEvent(this, new StepEventArgs(strNow, SelectedFileIndex.Count, SelectedFileIndex.Count, strInfo, (int)Steps.PERFORM, (int)Stage.Zero, 1));
 
 
             if (processing != null)
             {
                processing.CanQuit = true;
-               ae.BeginInvoke(this, new EventArgs(),null,null);
+               closeProcessDlgEvent.BeginInvoke(this, new EventArgs(),null,null);
             }
          }
          catch (Exception ex)
@@ -452,7 +451,7 @@ namespace BriveLio
             {
                processing.CanQuit = true;
                //父窗口指监视进度的对话框
-               ae.BeginInvoke(this, new EventArgs(), null, null);
+               closeProcessDlgEvent.BeginInvoke(this, new EventArgs(), null, null);
 
             }
          }
@@ -808,8 +807,8 @@ namespace BriveLio
             if (i % 5 == 0)
             {
                info = string.Format(progDesc.PrgstrQChecing + "(" + i.ToString() + ")", i + 1, data.Length);
-               if (ad != null)
-                  ad(this, new StepEventArgs("", 0, 0, info, i, data.Length, (int) Steps.RUNNING));
+               if (processStepEvent != null)
+                  processStepEvent(this, new StepEventArgs("", 0, 0, info, i, data.Length, (int) Steps.RUNNING));
             }
 
             // All GPS and GLONASS observations of the epoch carry the epoch time. BDS observations
@@ -915,8 +914,8 @@ namespace BriveLio
          // i equals data.Length after a full run, or the index where a quit request stopped the
          // loop.
          info = string.Format(progDesc.PrgstrQChecked , i , data.Length);
-         if (ad != null)
-            ad(this, new StepEventArgs("", 0, 0, info, i, data.Length, (int) Steps.RUNNING));
+         if (processStepEvent != null)
+            processStepEvent(this, new StepEventArgs("", 0, 0, info, i, data.Length, (int) Steps.RUNNING));
    }
        }
 }

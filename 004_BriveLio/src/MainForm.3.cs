@@ -127,17 +127,17 @@ namespace BriveLio
                     {
                         // The kinematic record for an epoch is written before that epoch's
                         // observations.
-                        Rinex2Builder.WriteKinematic(fs, obsfile.Header.listinfo, data[i].EpochTime);
+                        Rinex2Builder.WriteKinematic(fs, obsfile.Header.listinfo, data[i].EpochTime, obsfile.Header.observationType);
                         Rinex2Builder.WriteOneEpochObserv(data[i], fs, obsfile.Header);
 
                         // Progress shows the raw index against the total, so skipped epochs still
                         // advance the count.
                         prgstr = string.Format(ProgDesc.PrgstrRINEXConverting, i + 1, data.Length);
-                        if (ad != null)
+                        if (processStepEvent != null)
                         {
-                            // ad is optional; without a listener the conversion runs with no
+                            // processStepEvent is optional; without a listener the conversion runs with no
                             // progress reports.
-                            ad.Invoke(this,
+                            processStepEvent.Invoke(this,
                                 new StepEventArgs("", 0, 0, prgstr, i, data.Length, 2));
                         }
 
@@ -162,13 +162,13 @@ namespace BriveLio
 
                     if (Math.Abs(dif) < eps)
                     {
-                        Rinex3Builder.WriteKinematic(fs, obsfile.Header.listinfo, data[i].EpochTime);
+                        Rinex3Builder.WriteKinematic(fs, obsfile.Header.listinfo, data[i].EpochTime, obsfile.Header.observationType);
                         Rinex3Builder.WriteOneEpochData(data[i], fs, obsfile.Header);
 
                         prgstr = string.Format(ProgDesc.PrgstrRINEXConverting, i + 1, data.Length);
-                        if (ad != null)
+                        if (processStepEvent != null)
                         {
-                            ad.Invoke(this, new StepEventArgs("", 0, 0, prgstr, i, data.Length, 2));
+                            processStepEvent.Invoke(this, new StepEventArgs("", 0, 0, prgstr, i, data.Length, 2));
                         }
                     }
                 }
@@ -177,9 +177,9 @@ namespace BriveLio
 
             // The final report always shows full completion, even after Quit or skipped epochs.
             prgstr = string.Format(ProgDesc.PrgstrRINEXConverted, data.Length, data.Length);
-            if (ad != null)
+            if (processStepEvent != null)
             {
-                ad.Invoke(this, new StepEventArgs("", 0, 0, prgstr, data.Length, data.Length, 2));
+                processStepEvent.Invoke(this, new StepEventArgs("", 0, 0, prgstr, data.Length, data.Length, 2));
             }
 
 

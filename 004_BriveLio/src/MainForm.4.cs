@@ -15,7 +15,6 @@ using GNSSBase.BaseCls;
 using GNSSBase.Position;
 using GNSSBase.Sate;
 using RinexProcess;
-using RinexProcess.ObsFile;
 using IxbeVex;
 using IO = System.IO;
 using System.Windows.Forms;
@@ -25,80 +24,6 @@ namespace BriveLio
 {
     public partial class MainForm : Form
     {
-        #region variables and properties
-
-        /// <summary>
-        /// Docked panels and their dock host. btnSatNum_Click reuses satNumChart while it exists
-        /// and is not disposed, and docks any new chart panel in dockPanelMain.
-        /// </summary>
-        private NavLeft navleft;
-        private ObsListForm obsFileList;
-        private AutoCheckListForm autoCheckFileList;
-        private SatNumChart satNumChart;
-        private WeifenLuo.WinFormsUI.Docking.DockPanel dockPanelMain;
-        /// <summary>
-        /// When true, QualityCheckingSelectedFiles still runs the checks but does not write the
-        /// results to the database.
-        /// </summary>
-        private bool demo = false;
-
-
-        /// <summary>
-        /// List for Raw Data file path With QcheckResult
-        /// </summary>
-        public List<ObsfileInfo> ObsList = null;
-
-        /// <summary>
-        /// List for Active Test Results
-        /// </summary>
-        private List<SqlFirmwareResult> autoCheckResultList = null;
-
-        /// <summary>
-        /// Per-file properties, kept at the same index as the matching ObsList entry;
-        /// DeleteSelectedObsFiles filters all four parallel lists together by that index.
-        /// </summary>
-        public List<ObsFileProperty> ObsPropertyList = null;
-
-        /// <summary>
-        /// List for qcheck settings of each data files
-        /// </summary>
-        public List<QCSettingParamCLR> QCSettingsList = null;
-
-        /// <summary>
-        /// List to save
-        /// </summary>
-        public List<RINEXOptionProptery> RnxOptionList = null;
-
-        /// <summary>
-        /// selected file list
-        /// </summary>
-        public List<int> SelectedFileIndex = null;
-
-        /// <summary>
-        /// Positions into autoCheckResultList, filled by GetSelectedAutoFiles from the
-        /// automatic-check list view.
-        /// </summary>
-        public List<int> SelectedAutoFileIndex = null;
-
-        /// <summary>
-        /// Single shared result buffer. Its qcheckResult is overwritten by SetQCheckResult for each
-        /// file just before that file is inserted, serialized or reported, so whatever it holds
-        /// belongs to the last file handled.
-        /// </summary>
-        private SqlQCResult sqlqcresult = null;
-
-        /// <summary>
-        /// Substrings swapped with string.Replace to derive companion paths: a path holding dotqc
-        /// becomes the SQL result path with dotqcsql, or the settings path with dotqs. They are
-        /// static and must be set before any serialize or report method runs, because Replace
-        /// throws when the search value is null.
-        /// </summary>
-        public static string dotqc = null;
-        public static string dotqcsql = null;
-        public static string dotqs = null;
-
-
-        #endregion
 
         /// <summary>
         /// Writes the HTML quality report for one file. The settings are converted from their CLR

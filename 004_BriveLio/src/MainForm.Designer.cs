@@ -8,6 +8,8 @@ using System.Runtime.InteropServices;
 using WeifenLuo.WinFormsUI.Docking;
 
 using System.Collections.Generic;
+using Receiver = ManagerUtility.Receiver;
+using ReceiverManager = ManagerUtility.ReceiverManager;
 
 namespace BriveLio
 {
@@ -41,6 +43,26 @@ namespace BriveLio
         [DllImport("User32.dll", EntryPoint = "FindWindow")]
         private static extern int FindWindow(string lpClassName, string lpWindowName);
 
+        /// <summary>
+        /// The window of the separate AntennaManager program, found by its title; 0 where the
+        /// system has no user32 (Linux), where that program cannot run either.
+        /// </summary>
+        private static int FindAntennaManagerWindow()
+        {
+            try
+            {
+                return FindWindow(null, "AntennaManager");
+            }
+            catch (DllNotFoundException)
+            {
+                return 0;
+            }
+            catch (EntryPointNotFoundException)
+            {
+                return 0;
+            }
+        }
+
         #endregion
 
         NavLeft navleft;
@@ -59,13 +81,10 @@ namespace BriveLio
 
         ReceiverListForm receiverListForm;
 
-        public delegate void ProcessingStepEvent(ProcessingStepEventArgs e);
         public event ProcessingStepEvent processStepEvent;
 
-        public delegate void CloseProcessDlgEvent();
         public event CloseProcessDlgEvent closeProcessDlgEvent;
 
-        public delegate void ObsFilesLoadedEvent();
         public event ObsFilesLoadedEvent obsfileLoadedEvent;
 
         private bool demo = true;
@@ -478,6 +497,8 @@ namespace BriveLio
 
                     //Update the information list of observation files along with corresponding property.
                     ConvertProperty.ObsInfoToProperty(tmpInfo, ref tmpProperty);
+                    tmpInfo.obsfileProperty = tmpProperty;
+                    tmpProperty.Obsfileinfo = tmpInfo;
 
                     bHasSameFileName = false;
                     for (int j = 0; j < ObsList.Count; j++)
@@ -603,7 +624,7 @@ namespace BriveLio
 
         void btnImport_Click(object sender, EventArgs e)
         {
-            int hwnd = FindWindow(null, "AntennaManager");
+            int hwnd = FindAntennaManagerWindow();
             if (hwnd != 0)
             {
                 MessageBox.Show(Properties.Resources.strPleaseCloseAntennaManager, "", MessageBoxButtons.OK);

@@ -144,7 +144,7 @@ namespace BriveLio
 			prgstr = string.Format(proStr.PrgstrFilesWaiting);
     		prgstr1 = proStr.PrgstrFilesWaiting;
 
-    		ad(this, new StepEventArgs(prgstr, 0, 0, prgstr1, 0, 0, 3));
+    		processStepEvent(this, new StepEventArgs(prgstr, 0, 0, prgstr1, 0, 0, 3));
 
             List<ObsfileInfo> tOFiList = new List<ObsfileInfo>();
             List<EpochObserv> tEpochData = new List<EpochObserv>();
@@ -157,7 +157,7 @@ namespace BriveLio
 
                 if (sender != null) {
                     sender.CanQuit = true;
-                    ae.BeginInvoke(this, new EventArgs(), null, null);
+                    closeProcessDlgEvent.BeginInvoke(this, new EventArgs(), null, null);
                 }
                 return;
             }
@@ -172,7 +172,7 @@ namespace BriveLio
 
                     if (sender != null) {
                         sender.CanQuit = true;
-                        ae.BeginInvoke(this, new EventArgs(), null, null);
+                        closeProcessDlgEvent.BeginInvoke(this, new EventArgs(), null, null);
                     }
                     return;
                 }
@@ -183,7 +183,7 @@ namespace BriveLio
             if (!CheckObsFileToCombine(tOFiList)) {
                 if (sender != null) {
                     sender.CanQuit = true;
-                    ae.BeginInvoke(this, new EventArgs(), null, null);
+                    closeProcessDlgEvent.BeginInvoke(this, new EventArgs(), null, null);
                 }
                 return;
             }
@@ -218,7 +218,7 @@ namespace BriveLio
                 prgstr = string.Format(proStr.Prgstr1format, 1, 1, Path.GetFileName(fpath));
                 prgstr1 = string.Format(proStr.PrgstrFilesCombining, 1, tOFiList.Count, tOFiList[0].FileName);
 
-                ad(this, new StepEventArgs(prgstr, 1, 1, prgstr1, 1, tOFiList.Count, 3));
+                processStepEvent(this, new StepEventArgs(prgstr, 1, 1, prgstr1, 1, tOFiList.Count, 3));
 
                 // An existing output is replaced; the short pause gives the file system time to
                 // release the deleted file before the copy.
@@ -238,12 +238,12 @@ namespace BriveLio
                 for (int i = 1; i < tOFiList.Count; i++) {
                     if ((sender != null) && sender.ToQuit == true) {
                         sender.CanQuit = true;
-                        ae.BeginInvoke(this, new EventArgs(), null, null);
+                        closeProcessDlgEvent.BeginInvoke(this, new EventArgs(), null, null);
                         break;
                     }
 
                     prgstr1 = string.Format(proStr.PrgstrFilesCombining, i+1, tOFiList.Count, tOFiList[0].FileName);
-                    ad(this, new StepEventArgs("", 0, 0, prgstr1, i+1, tOFiList.Count, 2));
+                    processStepEvent(this, new StepEventArgs("", 0, 0, prgstr1, i+1, tOFiList.Count, 2));
 
                     fsRead = new FileStream(tOFiList[i].FileFullPath, FileMode.Open, FileAccess.Read);
                     br = new BinaryReader(fsRead);
@@ -281,7 +281,7 @@ namespace BriveLio
                 }//合并文件
 
                 prgstr1 = string.Format(proStr.PrgstrFilesCombined);
-				ad(this, new StepEventArgs("", 0, 0, prgstr1, tOFiList.Count, tOFiList.Count, 2));
+				processStepEvent(this, new StepEventArgs("", 0, 0, prgstr1, tOFiList.Count, tOFiList.Count, 2));
 
                Thread.Sleep(200);
 
@@ -303,7 +303,7 @@ namespace BriveLio
     			// cancellation or an exception; on cancellation it is raised twice.
     			if (sender != null) {
 	    			sender.CanQuit = true;
-    	    		ae.BeginInvoke(this, new EventArgs(), null, null);
+    	    		closeProcessDlgEvent.BeginInvoke(this, new EventArgs(), null, null);
     			}
             }
 		}
@@ -355,7 +355,7 @@ namespace BriveLio
 			prgstr = string.Format(proStr.PrgstrFilesWaiting);
     		prgstr1 = proStr.PrgstrFilesWaiting;
 
-    		ad(this, new StepEventArgs(prgstr, 0, 0, prgstr1, 0, 0, 3));
+    		processStepEvent(this, new StepEventArgs(prgstr, 0, 0, prgstr1, 0, 0, 3));
 
             List<ObsfileInfo> tOFiList = new List<ObsfileInfo>();
             List<EpochObserv> tEpochData = new List<EpochObserv>();
@@ -367,7 +367,7 @@ namespace BriveLio
                 MessageBox.Show(BriveLio.Properties.Resources.strNumObsFilesNotEnough, "", MessageBoxButtons.OK);
                 if (sender != null) {
                     sender.CanQuit = true;
-                    ae.BeginInvoke(this, new EventArgs(), null, null);
+                    closeProcessDlgEvent.BeginInvoke(this, new EventArgs(), null, null);
                 }
                 return;
             }
@@ -382,7 +382,7 @@ namespace BriveLio
 
                     if (sender != null) {
                         sender.CanQuit = true;
-                        ae.BeginInvoke(this, new EventArgs(), null, null);
+                        closeProcessDlgEvent.BeginInvoke(this, new EventArgs(), null, null);
                     }
                     return;
                 }
@@ -391,7 +391,7 @@ namespace BriveLio
             if (!CheckObsFileToCombine(tOFiList)) {
                 if (sender != null) {
                     sender.CanQuit = true;
-                    ae.BeginInvoke(this, new EventArgs(), null, null);
+                    closeProcessDlgEvent.BeginInvoke(this, new EventArgs(), null, null);
                 }
                 return;
             }
@@ -418,7 +418,7 @@ namespace BriveLio
                 prgstr = string.Format(proStr.Prgstr1format, 1, 1, Path.GetFileName(fpath));
                 prgstr1 = string.Format(proStr.PrgstrFilesCombining, 1, tOFiList.Count, tOFiList[0].FileName);
 
-                ad(this, new StepEventArgs(prgstr, 1, 1, prgstr1, 1, tOFiList.Count, 3));
+                processStepEvent(this, new StepEventArgs(prgstr, 1, 1, prgstr1, 1, tOFiList.Count, 3));
 
                 if (File.Exists(fpath)) {
                     File.Delete(fpath); //若目标文件已存在，则先删除，然后再复制
@@ -432,12 +432,12 @@ namespace BriveLio
                 for (int i = 1; i < tOFiList.Count; i++) {
                     if ((sender != null) && sender.ToQuit == true) {
                         sender.CanQuit = true;
-                        ae.BeginInvoke(this, new EventArgs(), null, null);
+                        closeProcessDlgEvent.BeginInvoke(this, new EventArgs(), null, null);
                         break;
                     }
 
                     prgstr1 = string.Format(proStr.PrgstrFilesCombining, i+1, tOFiList.Count, tOFiList[0].FileName);
-                    ad(this, new StepEventArgs("", 0, 0, prgstr1, i+1, tOFiList.Count, 2));
+                    processStepEvent(this, new StepEventArgs("", 0, 0, prgstr1, i+1, tOFiList.Count, 2));
 
                     fsRead = new FileStream(tOFiList[i].FileFullPath, FileMode.Open, FileAccess.Read);
                     br = new BinaryReader(fsRead);
@@ -468,7 +468,7 @@ namespace BriveLio
                 }//合并文件
 
                 prgstr1 = string.Format(proStr.PrgstrFilesCombined);
-				ad(this, new StepEventArgs("", 0, 0, prgstr1, tOFiList.Count, tOFiList.Count, 2));
+				processStepEvent(this, new StepEventArgs("", 0, 0, prgstr1, tOFiList.Count, tOFiList.Count, 2));
 
                Thread.Sleep(200);
 
@@ -489,7 +489,7 @@ namespace BriveLio
 
     			if (sender != null) {
 	    			sender.CanQuit = true;
-    	    		ae.BeginInvoke(this, new EventArgs(), null, null);
+    	    		closeProcessDlgEvent.BeginInvoke(this, new EventArgs(), null, null);
     			}
             }
 		}
@@ -532,7 +532,7 @@ namespace BriveLio
             prgstr = string.Format(proStr.PrgstrFilesWaiting);
             prgstr1 = proStr.PrgstrCombiningInformations;
 
-    		ad(this, new StepEventArgs(prgstr, 0, 0, prgstr1, 0, 0, 3));
+    		processStepEvent(this, new StepEventArgs(prgstr, 0, 0, prgstr1, 0, 0, 3));
 
             GetSelectedObsFiles();    // 得到被选中的观测文件名
             GenSelectedObsFiles(ref tOFiList);   // 生成用于合并的观测文件类对象列表
@@ -540,7 +540,7 @@ namespace BriveLio
             if (SelectedFileIndex.Count < 2) {
                 if (sender != null) {
                     sender.CanQuit = true;
-                    ae.BeginInvoke(this, new EventArgs(), null, null);
+                    closeProcessDlgEvent.BeginInvoke(this, new EventArgs(), null, null);
                 }
                 return;
             } 
@@ -548,7 +548,7 @@ namespace BriveLio
             if (!CombineObsFiles(tOFiList, ref tFinalOfi, ref tEpochData, ref tFinalRnxOption)) {
                 if (sender != null) {
                     sender.CanQuit = true;
-                    ae.BeginInvoke(this, new EventArgs(), null, null);
+                    closeProcessDlgEvent.BeginInvoke(this, new EventArgs(), null, null);
                 }
                 return;
             } //合并所选择的观测文件（若不能合并则退出）
@@ -589,7 +589,7 @@ namespace BriveLio
 			for (i=0; i<SelectedFileIndex.Count; i++) {
 				if ((sender != null) && sender.ToQuit == true) {
 					sender.CanQuit = true;
-                    ae.BeginInvoke(this, new EventArgs(), null, null);
+                    closeProcessDlgEvent.BeginInvoke(this, new EventArgs(), null, null);
 					break;
 				}
 
@@ -602,7 +602,7 @@ namespace BriveLio
 				prgstr = string.Format(proStr.Prgstr1format, i+1, SelectedFileIndex.Count, ObsList[j].FileName);
 				prgstr1 = proStr.PrgstrDecoding;
 
-                ad(this, new StepEventArgs(prgstr, i, SelectedFileIndex.Count, prgstr1, 0, 0, 3));
+                processStepEvent(this, new StepEventArgs(prgstr, i, SelectedFileIndex.Count, prgstr1, 0, 0, 3));
 
                 List<EpochObserv> epochList = new List<EpochObserv>();
                 ObsList[j].ReadBinFile(out epochList);
@@ -623,11 +623,11 @@ namespace BriveLio
 			// i is the loop's stop point, which is the number of selected entries handled, or the
 			// index where cancelling stopped.
 			prgstr = string.Format(proStr.PrgstrQCheckedAllFiles, i, SelectedFileIndex.Count);
-			ad(this, new StepEventArgs(prgstr, i, SelectedFileIndex.Count, prgstr1, 0, 0, 1));
+			processStepEvent(this, new StepEventArgs(prgstr, i, SelectedFileIndex.Count, prgstr1, 0, 0, 1));
 
 			if (sender != null) {
 				sender.CanQuit = true;
-                ae.BeginInvoke(this, new EventArgs(), null, null);
+                closeProcessDlgEvent.BeginInvoke(this, new EventArgs(), null, null);
 			}
 		}
 		#endregion
@@ -663,7 +663,7 @@ namespace BriveLio
 			for (i=0; i<SelectedFileIndex.Count; i++) {
 				if ((sender != null) && sender.ToQuit == true) {
 					sender.CanQuit = true;
-                    ae.BeginInvoke(this, new EventArgs(), null, null);
+                    closeProcessDlgEvent.BeginInvoke(this, new EventArgs(), null, null);
 					break;
 				}
                 j = SelectedFileIndex[i];
@@ -673,7 +673,7 @@ namespace BriveLio
 				prgstr = string.Format(proStr.Prgstr1format, i+1, SelectedFileIndex.Count, ObsList[j].FileName);
 				prgstr1 = proStr.PrgstrDecoding;
 
-                ad(this, new StepEventArgs(prgstr, i, SelectedFileIndex.Count, prgstr1, 0, 0, 3));
+                processStepEvent(this, new StepEventArgs(prgstr, i, SelectedFileIndex.Count, prgstr1, 0, 0, 3));
 
 				try {
                     ObsfileInfo tObsInfo = ObsList[j];
@@ -711,7 +711,7 @@ namespace BriveLio
                         strFilePath = filePath + "\\" + file;
 
                         prgstr1 = proStr.PrgstrObsSpliting; //数据分片
-                        ad(this, new StepEventArgs(prgstr, i, SelectedFileIndex.Count, prgstr1, 0, 0, 2));
+                        processStepEvent(this, new StepEventArgs(prgstr, i, SelectedFileIndex.Count, prgstr1, 0, 0, 2));
 
                         while(true) {
                             pNum = 0;
@@ -745,7 +745,7 @@ namespace BriveLio
                         tOFi.FileName = file + ext;
                     }//按照分片间隔将观测数据分别转换为RINEX文件
                     prgstr1 = proStr.PrgstrRINEXConverting;
-                    ad(this, new StepEventArgs(prgstr, i, SelectedFileIndex.Count, prgstr1, 0, 0, 2));
+                    processStepEvent(this, new StepEventArgs(prgstr, i, SelectedFileIndex.Count, prgstr1, 0, 0, 2));
                     ConvertOnefileRinex(ObsList[j], epochList.ToArray(), RnxOptionList[j], filePath);   // RINEX文件转换
 
                     // restore the Header and epochdatas
@@ -757,11 +757,11 @@ namespace BriveLio
 
 			// The summary always goes out, even after cancelling, and shows how far the loop got.
 			prgstr = string.Format(proStr.PrgstrRINEXConvertedAllFiles, i, SelectedFileIndex.Count);
-			ad(this, new StepEventArgs(prgstr, i, SelectedFileIndex.Count, prgstr1, 0, 0, 1));
+			processStepEvent(this, new StepEventArgs(prgstr, i, SelectedFileIndex.Count, prgstr1, 0, 0, 1));
 
 			if (sender != null) {
 				sender.CanQuit = true;
-                ae.BeginInvoke(this, new EventArgs(), null, null);
+                closeProcessDlgEvent.BeginInvoke(this, new EventArgs(), null, null);
 			}
 		}//转换为RINEX结束
 		#endregion

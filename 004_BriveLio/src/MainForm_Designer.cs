@@ -698,7 +698,7 @@ namespace BriveLio
             dockPaneStripToolWindowGradient1.InactiveTabGradient = tabGradient7;
             dockPaneStripSkin1.ToolWindowGradient = dockPaneStripToolWindowGradient1;
             dockPanelSkin1.DockPaneStripSkin = dockPaneStripSkin1;
-            this.dockPanelMain.Skin = dockPanelSkin1;
+            this.dockPanelMain.Theme = new WeifenLuo.WinFormsUI.Docking.PlainTheme();
             // 
             // ribbonItemGroup1
             // 
@@ -716,7 +716,6 @@ namespace BriveLio
             this.Controls.Add(this.dockPanelMain);
             this.Controls.Add(this.statusStripMain);
             this.Controls.Add(this.ribbonMain);
-            this.IsMdiContainer = true;
             this.Name = "MainForm";
             this.Load += new System.EventHandler(this.MainForm_Load);
             this.DragDrop += new System.Windows.Forms.DragEventHandler(this.MainForm_DragDrop);

@@ -12,10 +12,11 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using GARVIVEXNavi.Common;
 using System.ComponentModel.Design;
 using System.Windows.Forms;
 using BriveLio.Properties;
+using Receiver = ManagerUtility.Receiver;
+using ReceiverManager = ManagerUtility.ReceiverManager;
 
 namespace BriveLio
 {

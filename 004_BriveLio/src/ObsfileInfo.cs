@@ -7,12 +7,12 @@ using WeifenLuo.WinFormsUI.Docking;
 using RinexProcess;
 
 using GNSSBase.BaseCls;
-using GNSSBase.SGNavFile;
 using GNSSBase.Decode;
-using GNSSBase.SGNav;
 using System.IO;
 
 using System.Collections.Generic;
+using Receiver = ManagerUtility.Receiver;
+using ReceiverManager = ManagerUtility.ReceiverManager;
 namespace BriveLio
 {
     [Serializable]
@@ -730,7 +730,7 @@ namespace BriveLio
             // deltaH_ holds the height reduced to the antenna reference. measuredto is cast
             // straight to the survey-method enum, so its number must match that enum's values.
             this.Header.deltaH_ = this.Header.deltaH;
-            AntSurveyMethod pchasm = (Header.reduceToPhase) ? AntSurveyMethod.Phase : AntSurveyMethod.Code;
+            AntSurveyMethod pchasm = (Header.reduceToPhase) ? AntSurveyMethod.PHASECENTER : AntSurveyMethod.VERTICAL;
             Header.deltaH_ = antenna.GetAntennaHeight(this.Header.deltaH, (AntSurveyMethod)this.Header.measuredto, pchasm);
 
         }
@@ -805,7 +805,7 @@ namespace BriveLio
 
                     // This block scan consumes the stream, so the position must be rewound before
                     // decoding starts.
-                    GNSSBase.BaseCls.PPKDecode.decoding(br, ref Header.listinfo);
+                    GNSSBase.BaseCls.PPKDecode.decoding(br, ref Header.listinfo, ref Header.observationType);
                     fs.Seek(0, SeekOrigin.Begin);
 
                     NavData[] navs;
@@ -1643,9 +1643,10 @@ namespace BriveLio
                 List<GLONav> iGlo = new List<GLONav>();
                 List<CMPNav> iBds = new List<CMPNav>();
                 List<GALNav> iGal = new List<GALNav>();
+                List<NavData> iQzs = new List<NavData>();
                 // The result is combined with AND, so a failed orbit read makes the whole read
                 // return false even when the observations loaded.
-                readRetVal &= RinexDecoder.Load_NAVFile(NavFileP, NavFileG, NavFileC, NavFileL, ref Enav, ref iGlo, ref iBds, ref iGal,ref this.nheader);
+                readRetVal &= RinexDecoder.Load_NAVFile(NavFileP, NavFileG, NavFileC, NavFileL, ref Enav, ref iGlo, ref iBds, ref iGal, ref iQzs, ref this.nheader);
 
                 for (int i = 0; i < Enav.Count; i++)
                 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GNSSBase.BaseCls;
-using RinexProcess.Rinex;
 
 namespace BriveLio
 {

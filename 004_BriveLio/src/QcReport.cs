@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.IO;
-using VelneVanProgram;
 using BriveLio.Properties;
 
 namespace BriveLio

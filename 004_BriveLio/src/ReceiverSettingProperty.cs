@@ -4,6 +4,7 @@ namespace BriveLio
     using System.ComponentModel;
     using System.Windows.Forms;
     using BriveLio.Properties;
+    using static BriveLio.ReceiverSettingPropertySerializable;
     /// <summary>
     /// Plain public fields hold the whole configuration so that it can be serialized as one object.
     /// ReceiverSettingProperty only wraps it for the grid.

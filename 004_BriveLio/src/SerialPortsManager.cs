@@ -80,6 +80,8 @@ namespace BriveLio
             serialport.Parity = Parity.None;
             serialport.StopBits = StopBits.One;
             serialport.ReadTimeout = 5000;
+            // Replies are parsed as they arrive; dataRead polls once more after the last frame.
+            serialport.DataReceived += new SerialDataReceivedEventHandler(dataReceived);
         }
 
         /// <summary>
@@ -500,8 +502,8 @@ namespace BriveLio
                 commandString += cmdHcTail;
 
                 serialport.Write(commandString);
-                // A short gap between frames. Replies are collected only by the dataRead call
-                // after the last command.
+                // A short gap between frames. Replies are parsed by dataReceived as they arrive
+                // and by the dataRead call after the last command.
                 Thread.Sleep(50);
 
                 #endregion
@@ -741,8 +743,8 @@ namespace BriveLio
 
                 serialport.Write(sendBuffer.ToArray(), 0, sendBuffer.Count);
 
-                // The longer wait gives the last replies time to arrive before the one poll made
-                // here. Items not confirmed now stay unconfirmed unless dataRead is called again.
+                // The longer wait gives the last replies time to arrive before the poll made here,
+                // which reads whatever dataReceived has not taken.
                 Thread.Sleep(200);
                 dataRead(); //在应答可能超时的时候，再查询一次。
 

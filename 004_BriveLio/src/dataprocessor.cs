@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.IO;
 using GNSSBase.BaseCls;
 using GNSSBase.Position;
-using GNSSBase.ProductProcess.EditedObs;
 using GNSSBase.Sate;
 using IxbeVex;
 
