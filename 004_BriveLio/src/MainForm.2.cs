@@ -427,8 +427,7 @@ namespace BriveLio
 
 
             strNow = String.Format(progDesc.PrgstrObsFilesAllLoaded);
-            // The step counts come from SelectedFileIndex, not from the number of files imported.
-            processStepEvent(this, new StepEventArgs(strNow, SelectedFileIndex.Count, SelectedFileIndex.Count, strInfo, (int)Steps.PERFORM, (int)Stage.Zero, 1));
+            processStepEvent(this, new StepEventArgs(strNow, obsfilesImported.Count, obsfilesImported.Count, strInfo, (int)Steps.PERFORM, (int)Stage.Zero, 1));
 
 
             if (processing != null)
@@ -710,9 +709,9 @@ namespace BriveLio
          GloSatellite.ClearEphData();
          for (i = 0; i < obsfile.GLOEphemerisLists.Count; i++)
          {
-            // Only GLONASS records with a non-zero leapseconds field are used, both by the managed
-            // store and by the checker's navigation data.
-            if (obsfile.GLOEphemerisLists[i].leapseconds != 0)
+            // Only GLONASS records with a leapseconds field above 5 are used, both by the managed
+            // store and by the checker's navigation data: QCGLOEph2CLR converts no other record.
+            if (obsfile.GLOEphemerisLists[i].leapseconds > 5)
             {
                GloSatellite.AppendEphemeris(obsfile.GLOEphemerisLists[i]);
                tmpgeph.initgeph_t();

@@ -790,10 +790,27 @@ namespace BriveLio
                     // report does not stop the rest.
                     Thread.Sleep(500);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    ex.GetType();
+                    // no program to open it (a desktop without a browser): tell where it is
+                    MessageBox.Show(obsfile.ReportFileHtml);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Explorer.exe exists only on Windows: elsewhere the folder goes to the desktop's folder
+        /// opener, or, without one, its path is shown in a message.
+        /// </summary>
+        private void OpenFolderElsewhere(string folder)
+        {
+            try
+            {
+                System.Diagnostics.Process.Start(folder);
+            }
+            catch (Exception)
+            {
+                MessageBox.Show(folder);
             }
         }
 
@@ -824,9 +841,9 @@ namespace BriveLio
                             System.Diagnostics.Process.Start(Path.GetDirectoryName(obsfile.ObsEpochsTmpFile));
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
-                        ex.GetType();
+                        OpenFolderElsewhere(Path.GetDirectoryName(obsfile.ObsEpochsTmpFile));
                     }
                 }
             }
@@ -857,9 +874,9 @@ namespace BriveLio
                             System.Diagnostics.Process.Start(Path.GetDirectoryName(obsfile.FileFullPath));
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
-                        ex.GetType();
+                        OpenFolderElsewhere(Path.GetDirectoryName(obsfile.FileFullPath));
                     }
                 }
             }

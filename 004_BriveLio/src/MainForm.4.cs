@@ -800,10 +800,10 @@ namespace BriveLio
                     for (int k = 0; k < onectepoch.GnssObservN.Length; k++)
                     {
                         GnssObserv element = onectepoch.GnssObservN[k];
-                        // Undo the number shift from GetProcessStruct: above 89 is Galileo (minus
+                        // Undo the number shift from GetProcessStruct: above 94 is Galileo (minus
                         // 94), above 58 BeiDou (minus 58), above 33 GLONASS (minus 33), above 0
                         // GPS; 0 or less is skipped. Example: 99 gives Galileo 5.
-                        if (element.Prn > 89)
+                        if (element.Prn > 94)
                         {
                             satprn = element.Prn - 33 - 25 - 36;
                             satSys = (int)ObsConstant.SatSys.GAL_SAT;
@@ -958,7 +958,7 @@ namespace BriveLio
                     for (int k = 0; k < onectepoch.GnssObservN.Length; k++)
                     {
                         GnssObserv element = onectepoch.GnssObservN[k];
-                        if (element.Prn > 89)
+                        if (element.Prn > 94)
                         {
                             satprn = element.Prn - 33 - 25 - 36;
                             satSys = (int)ObsConstant.SatSys.GAL_SAT;

@@ -38,7 +38,7 @@ namespace BriveLio
 
         /// <summary>
         /// Dropped self-test logs (*.LOG) are imported like the ImportAutoLog button does;
-        /// every other dropped file is added to the observation files.
+        /// every other dropped file is imported like the Import button does.
         /// </summary>
         void MainForm_DragDrop(object sender, DragEventArgs e)
         {
@@ -57,7 +57,15 @@ namespace BriveLio
             try
             {
                 if (obsfiles.Count > 0)
-                    LoadObsFiles(obsfiles.ToArray());
+                {
+                    obsfilesImported.Clear();
+                    obsfilesImported.AddRange(obsfiles);
+                    BeginLoadingObsfileThread();
+                    navleft.AddingObsFiles(ObsList, ObsPropertyList, QCSettingsList, RnxOptionList);
+                    for (int i = 0; i < ObsList.Count; i++)
+                        obsFileList.UPdateDataGridFileInfo(ObsList[i].FileName, ObsList[i]);
+                    obsFileList.UpdateLatestRow();
+                }
                 if (logs.Count > 0)
                 {
                     LoadAutoCheckLogFiles(logs.ToArray());

@@ -56,7 +56,7 @@ namespace BriveLio
                 {
                     if (Directory.Exists(FileFullPath) || Directory.Exists(Path.GetDirectoryName(FileFullPath)))
                     {
-                        this.FileFullPath = Path.GetDirectoryName(this.FileFullPath) + "\\" + Path.GetFileName(newFileName);
+                        this.FileFullPath = Path.Combine(Path.GetDirectoryName(this.FileFullPath), Path.GetFileName(newFileName));
                     }
                     else
                     {

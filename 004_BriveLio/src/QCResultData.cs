@@ -11,15 +11,15 @@ namespace BriveLio
     public class QCResultData
     {
         /// <summary>
-        /// Builds 125 entries so svData can be indexed directly by PRN, with index i holding prn i;
+        /// Builds 131 entries (up to Galileo E36 at 94 + 36) so svData can be indexed directly by PRN, with index i holding prn i;
         /// entry 0 exists but is only a placeholder.
         /// </summary>
         public QCResultData()
         {
             // Replaces the three-element default with four flags, the last set to 0.
             systemMark = new Int16[] { 1, 1, 1, 0 };
-            this.svData = new List<SvData>(125);
-            for (int i = 0; i < 125; i++)
+            this.svData = new List<SvData>(131);
+            for (int i = 0; i < 131; i++)
             {
                 SvData sv = new SvData();
                 sv.prn = (short)i;

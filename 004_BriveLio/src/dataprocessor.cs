@@ -64,7 +64,7 @@ namespace BriveLio
 
             //准备工作：检查原始数据文件是否存在，如果不存在则返回
             //如果存在，则读取数据文件的文件头和内容。
-            if (epochs == null || epochs.Count == 0 || obsfileinfo.FileName != rawfile)
+            if (epochs == null || epochs.Count == 0 || obsfileinfo.FileFullPath != Path.GetFullPath(rawfile))
             {
                 if (!File.Exists(rawfile))
                 {
@@ -116,9 +116,7 @@ namespace BriveLio
                 errmsgs.Add(CommandLineError.ERROR_CREATEDIR);
                 return false;
             }
-            obsfileinfo.ReportPath = outfilePth;
-            // These paths concatenate ReportPath and filename directly, with no separator added in
-            // between.
+            obsfileinfo.ReportPath = outfilePth + Path.DirectorySeparatorChar;
             obsfileinfo.ReportFileHtml = obsfileinfo.ReportPath + filename + MainForm.dotqc + MainForm.dothtml;
             obsfileinfo.QcResultTmpFile = obsfileinfo.ReportPath + filename + MainForm.dotqc;
             obsfileinfo.QcSettingTmpFile = obsfileinfo.ReportPath + filename + MainForm.dotqs;
@@ -144,8 +142,14 @@ namespace BriveLio
                 }
                 else if (workmode == (int)FileWorkMode.QCHECK)
                 {
+                    // the interval of the file, as the window's import sets it
+                    if (obsfileinfo.Header.dataInterval > 0.0)
+                    {
+                        qcset.interval = obsfileinfo.Header.dataInterval;
+                    }
                     form.QualityCheckOnefileCLR(obsfileinfo, qcset, epochs.ToArray());
                     form.SerializeQcResultDataOneFile(obsfileinfo, qcset);
+                    infomsgs.Add(CommandLineInfo.INFO_QCHECK_DONE + obsfileinfo.ReportFileHtml);
                 }
             }
             catch (Exception)

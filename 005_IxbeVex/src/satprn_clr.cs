@@ -1,8 +1,8 @@
 /*
  * Satellite numbers of the quality-check engine and the system flags its settings use. The engine
- * numbers satellites 1-32 GPS, 33-59 GLONASS, 60-89 Galileo and 90-152 BDS, so that BriveLio's
+ * numbers satellites 1-32 GPS, 33-56 GLONASS, 57-86 Galileo and 87-149 BDS, so that BriveLio's
  * conversion back (+1 for GLONASS, +2-30 for BDS) gives its own numbering, where R03 is 36 and C01
- * is 62.
+ * is 59.
  */
 namespace IxbeVex
 {
@@ -29,7 +29,7 @@ namespace IxbeVex
 	public class satprn_clr
 	{
 		public const int NSATGPS = 32;
-		public const int NSATGLO = 27;
+		public const int NSATGLO = 24;
 		public const int NSATGAL = 30;
 		public const int NSATCMP = 63;
 		public const int MAXSAT = NSATGPS + NSATGLO + NSATGAL + NSATCMP;

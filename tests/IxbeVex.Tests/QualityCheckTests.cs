@@ -452,10 +452,10 @@ namespace IxbeVex.Tests
                 foreach (Sv sv in svs)
                     Assert.Equal(sv.elev, first[satprn_clr.prn2sat(sv.sys, sv.prn)][1], 1);
                 // BriveLio's own numbers, as CLRConvert.QCSateFromCLR turns them back:
-                // G05 = 5, R03 = 33 + 3, C01 = 33 + 28 + 1.
+                // G05 = 5, R03 = 33 + 3, C01 = 58 + 1 (as getSatSNRList numbers them).
                 Assert.Equal(5, run.Sat((int)Satsys.SYS_GPS, 5).sat);
                 Assert.Equal(36, run.Sat((int)Satsys.SYS_GLO, 3).sat + 1);
-                Assert.Equal(62, run.Sat((int)Satsys.SYS_CMP, 1).sat + 2 - 30);
+                Assert.Equal(59, run.Sat((int)Satsys.SYS_CMP, 1).sat + 2 - 30);
             }
         }
 
