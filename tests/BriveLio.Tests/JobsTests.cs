@@ -69,10 +69,10 @@ namespace BriveLio.Tests
 
         public static int ChildImport(string[] args)
         {
-            return Child(form =>
+            return SettingsJobsTests.Child(form =>
             {
                 Drop(form, args[1], args[2]);
-                int rows = Field<DataGridView>(Field<ObsListForm>(form, "obsFileList"), "dataGridViewObsList").Rows.Count;
+                int rows = SettingsJobsTests.Field<DataGridView>(SettingsJobsTests.Field<ObsListForm>(form, "obsFileList"), "dataGridViewObsList").Rows.Count;
                 foreach (ObsfileInfo f in form.ObsList)
                 {
                     SatObsPhase g11 = f.ListSatObs.FirstOrDefault(s => s.satSys == 1 && s.prn == 11);
@@ -131,7 +131,7 @@ namespace BriveLio.Tests
 
         public static int ChildConvert(string[] args)
         {
-            return Child(form =>
+            return SettingsJobsTests.Child(form =>
             {
                 Drop(form, args[1], args[2]);
                 form.RnxOptionList[form.ObsList.FindIndex(f => f.FileName == "site0010.24o")].RnxVersion = RINEXVersion.VER_2_11;
@@ -169,14 +169,14 @@ namespace BriveLio.Tests
 
         public static int ChildQualityCheck(string[] args)
         {
-            return Child(form =>
+            return SettingsJobsTests.Child(form =>
             {
                 Drop(form, args[1]);
                 ListMenu(form, "ToolStripMenuItemCheckAllFiles");
                 foreach (SvData sv in form.ObsList[0].QcResult.svData.Where(s => s.numOfPossEM > 0))
                     Console.WriteLine(string.Join("|", Constant.GetSatPrn(sv.prn), sv.numOfSlipsAboveEM,
                         sv.mp1Rms.ToString("R", CultureInfo.InvariantCulture)));
-                DataGridView grid = Field<DataGridView>(Field<ObsListForm>(form, "obsFileList"), "dataGridViewObsList");
+                DataGridView grid = SettingsJobsTests.Field<DataGridView>(SettingsJobsTests.Field<ObsListForm>(form, "obsFileList"), "dataGridViewObsList");
                 grid.Rows[0].Selected = true;
                 AnswerMessageBox(text => Console.WriteLine("REPORT " + text));
                 ListMenu(form, "toolStripMenuItemGenQCherckReportHtml");
@@ -200,11 +200,11 @@ namespace BriveLio.Tests
 
         public static int ChildCharts(string[] args)
         {
-            return Child(form =>
+            return SettingsJobsTests.Child(form =>
             {
                 Drop(form, args[1], args[2]);
                 ListMenu(form, "ToolStripMenuItemCheckAllFiles");
-                DataGridView grid = Field<DataGridView>(Field<ObsListForm>(form, "obsFileList"), "dataGridViewObsList");
+                DataGridView grid = SettingsJobsTests.Field<DataGridView>(SettingsJobsTests.Field<ObsListForm>(form, "obsFileList"), "dataGridViewObsList");
                 for (int row = 0; row < 2; row++)
                 {
                     grid.CurrentCell = grid.Rows[row].Cells[1];
@@ -218,12 +218,12 @@ namespace BriveLio.Tests
                     {
                         form.SelectedObsfileListRowHandler(grid, new SelectedRowEventArgs(name));
                     }
-                    ObsPhaseChart phase = Field<ObsPhaseChart>(form, "obsPhaseChart");
+                    ObsPhaseChart phase = SettingsJobsTests.Field<ObsPhaseChart>(form, "obsPhaseChart");
                     SatObsPhase g11 = phase.listSatObsPhase.Single(s => s.satSys == 1 && s.prn == 11);
                     Console.WriteLine(string.Join("|", name, g11.L1s.Count,
-                        Field<List<SatAzel>>(Field<SkyPlotChart>(form, "skyPlotChartSNR"), "listSatAzels").Count,
-                        Field<List<SatAzel>>(Field<SkyPlotChart>(form, "skyPlotChartMP"), "listSatAzels").Count,
-                        Field<List<SatelliteVisibility>>(Field<SatNumChart>(form, "satNumChart"), "listSatNums").Count));
+                        SettingsJobsTests.Field<List<SatAzel>>(SettingsJobsTests.Field<SkyPlotChart>(form, "skyPlotChartSNR"), "listSatAzels").Count,
+                        SettingsJobsTests.Field<List<SatAzel>>(SettingsJobsTests.Field<SkyPlotChart>(form, "skyPlotChartMP"), "listSatAzels").Count,
+                        SettingsJobsTests.Field<List<SatelliteVisibility>>(SettingsJobsTests.Field<SatNumChart>(form, "satNumChart"), "listSatNums").Count));
                 }
             });
         }
@@ -271,10 +271,10 @@ namespace BriveLio.Tests
 
         public static int ChildDelete(string[] args)
         {
-            return Child(form =>
+            return SettingsJobsTests.Child(form =>
             {
                 Drop(form, args[1], args[2]);
-                DataGridView grid = Field<DataGridView>(Field<ObsListForm>(form, "obsFileList"), "dataGridViewObsList");
+                DataGridView grid = SettingsJobsTests.Field<DataGridView>(SettingsJobsTests.Field<ObsListForm>(form, "obsFileList"), "dataGridViewObsList");
                 int row = grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[1].Value == "site0010.24o").Index;
                 grid.ClearSelection();
                 grid.Rows[row].Selected = true;
@@ -304,7 +304,7 @@ namespace BriveLio.Tests
 
         public static int ChildSnrNumbers(string[] args)
         {
-            return Child(form =>
+            return SettingsJobsTests.Child(form =>
             {
                 foreach (bool galileo in new[] { false, true })
                 {
@@ -341,48 +341,16 @@ namespace BriveLio.Tests
 
         #region child process helpers
 
-        private static int Child(Action<MainForm> steps)
-        {
-            Exception error = null;
-            Application.ThreadException += (s, e) => error = error ?? e.Exception;
-            try
-            {
-                Program.LoadSettings();
-                using (MainForm form = new MainForm())
-                {
-                    form.Show();
-                    Application.DoEvents();
-                    steps(form);
-                    form.Close();
-                }
-            }
-            catch (Exception ex)
-            {
-                error = ex;
-            }
-            if (error != null)
-            {
-                Console.WriteLine(error);
-                return 1;
-            }
-            return 0;
-        }
-
-        private static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
-        }
-
         private static void Click(MainForm form, string button)
         {
-            Field<RibbonButton>(form, button).PerformClick();
+            SettingsJobsTests.Field<RibbonButton>(form, button).PerformClick();
             Application.DoEvents();
         }
 
         /// <summary>An item of the file list's context menu.</summary>
         private static void ListMenu(MainForm form, string item)
         {
-            Field<ToolStripMenuItem>(Field<ObsListForm>(form, "obsFileList"), item).PerformClick();
+            SettingsJobsTests.Field<ToolStripMenuItem>(SettingsJobsTests.Field<ObsListForm>(form, "obsFileList"), item).PerformClick();
             Application.DoEvents();
         }
 
