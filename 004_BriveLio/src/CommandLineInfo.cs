@@ -9,6 +9,5 @@ namespace BriveLio
         /// time.
         /// </summary>
         public static string INFO_CONVERTION_DONE = "Info:Converting successfully completed!";
-        public static string INFO_QCHECK_DONE = "Info:Quality check completed! Report: ";
     }
 }

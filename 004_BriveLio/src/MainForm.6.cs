@@ -465,7 +465,6 @@ namespace BriveLio
             // open span per satellite and band, and the epoch where each band was last seen
             Dictionary<string, SatObsPhase> sats = new Dictionary<string, SatObsPhase>();
             Dictionary<string, ObsPhase> open = new Dictionary<string, ObsPhase>();
-            GPStime previous = null;
             foreach (EpochObserv epoch in epochs)
             {
                 GPStime t = epoch.EpochTime;
@@ -499,7 +498,6 @@ namespace BriveLio
                         ended.Add(key);
                 foreach (string key in ended)
                     open.Remove(key);
-                previous = t;
             }
 
             List<string> keys = new List<string>(sats.Keys);

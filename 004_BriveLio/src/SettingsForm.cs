@@ -43,6 +43,7 @@ namespace BriveLio
         private QCSettingParamCLR qcSettingTarget;
         private RINEXOptionProptery rnxOptionEdit = new RINEXOptionProptery();
         private QualityCheckSettingProperty qcSettingEdit = new QualityCheckSettingProperty();
+        private double qcIntervalShown;
 
         public SettingsForm(NavLeft navleft, MainForm mainform, SettingsType settingsType, ApplySettingsTo applyTo, int settingsFor)
         {
@@ -118,12 +119,6 @@ namespace BriveLio
             }
         }
 
-        /// <summary>The grid's object (for the caller that wants to read the edited values).</summary>
-        public object SelectedObject
-        {
-            get { return propertyGrid.SelectedObject; }
-        }
-
         /// <summary>
         /// The RINEX options to edit: the defaults (all = true) or one file's options.
         /// </summary>
@@ -144,6 +139,7 @@ namespace BriveLio
             qcSettingTarget = qcSetting;
             qcSettingEdit = new QualityCheckSettingProperty();
             ConvertProperty.QCSettingsToProperty(qcSetting, ref qcSettingEdit);
+            qcIntervalShown = qcSettingEdit.Interval;
             if (all)
                 applyTo = ApplySettingsTo.ALLFILES;
         }
@@ -222,7 +218,11 @@ namespace BriveLio
                         for (int i = 0; i < targets.Count; i++)
                         {
                             QCSettingParamCLR target = targets[i];
+                            double interval = target.interval;
                             ConvertProperty.QCSettingsFromProperty(qcSettingEdit, ref target);
+                            // each file keeps the interval of its header unless the grid's was changed
+                            if (qcSettingEdit.Interval == qcIntervalShown)
+                                target.interval = interval;
                         }
                         break;
                     }

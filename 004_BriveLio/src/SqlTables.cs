@@ -1,7 +1,8 @@
 /*
  * Column names and SQL texts of the result tables in the optional SQL Server database
  * (SqlQCResult): one row per checked observation file, one row per automatic-check log, and the
- * two joined by receiver serial number. All values go in as parameters.
+ * two joined by receiver serial number. Values go in as parameters, except the row id that
+ * tableDelete formats in.
  */
 using System;
 using System.Collections.Generic;

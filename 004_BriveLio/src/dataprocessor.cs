@@ -71,6 +71,8 @@ namespace BriveLio
                     errmsgs.Add(CommandLineError.ERROR_FILENAME);
                     return false;
                 }
+                // each file gets its own header
+                obsfileinfo = new ObsfileInfo();
                 obsfileinfo.FileName = rawfile;
                 endfile = obsfileinfo.ScanFileHeader();
                 if (!endfile)
@@ -149,7 +151,6 @@ namespace BriveLio
                     }
                     form.QualityCheckOnefileCLR(obsfileinfo, qcset, epochs.ToArray());
                     form.SerializeQcResultDataOneFile(obsfileinfo, qcset);
-                    infomsgs.Add(CommandLineInfo.INFO_QCHECK_DONE + obsfileinfo.ReportFileHtml);
                 }
             }
             catch (Exception)

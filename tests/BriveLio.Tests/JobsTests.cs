@@ -44,7 +44,7 @@ namespace BriveLio.Tests
         [Fact]
         public void ImportOfRtcm3AndRinexPair()
         {
-            string dir = ProgramCopy();
+            string dir = SettingsJobsTests.ProgramCopy(folders);
             string rtcm = Input(dir, "site0030.rtcm3");
             string rinex = Input(dir, "site0010.24o", "site0010.24p");
             Dictionary<string, string[]> files = Lines(Run(dir, "JobsTests.ChildImport", rtcm, rinex));
@@ -65,13 +65,15 @@ namespace BriveLio.Tests
             // the gap of G11 in the RTCM 3 file splits its L1 into two arcs
             Assert.Equal("1", files["site0010.24o"][10]);
             Assert.Equal("2", files["site0030.rtcm3"][10]);
+            // the header's antenna and receiver types, found in the shipped catalogues with their makers
+            Assert.Equal(new[] { "TRM59800.00     NONE", "TRIMBLE", "TRIMBLE NETR9", "Trimble" }, files["site0010.24o"].Skip(11).ToArray());
         }
 
         public static int ChildImport(string[] args)
         {
             return SettingsJobsTests.Child(form =>
             {
-                Drop(form, args[1], args[2]);
+                SettingsJobsTests.Drop(form, args[1], args[2]);
                 int rows = SettingsJobsTests.Field<DataGridView>(SettingsJobsTests.Field<ObsListForm>(form, "obsFileList"), "dataGridViewObsList").Rows.Count;
                 foreach (ObsfileInfo f in form.ObsList)
                 {
@@ -80,7 +82,8 @@ namespace BriveLio.Tests
                     Console.WriteLine(string.Join("|", f.FileName, f.Header.epochs, string.Join(",", f.Header.prn_gps_list.OrderBy(p => p)),
                         f.Header.approxPosX.ToString("R", CultureInfo.InvariantCulture), f.Header.approxPosY.ToString("R", CultureInfo.InvariantCulture),
                         f.Header.approxPosZ.ToString("R", CultureInfo.InvariantCulture), f.ListSatObs.Count, f.ListSatSNRAzel.Count,
-                        f.ListSatNums.Count, saved, rows, g11 == null ? 0 : g11.L1s.Count));
+                        f.ListSatNums.Count, saved, rows, g11 == null ? 0 : g11.L1s.Count,
+                        f.Header.antennaType, f.Header.antManufacturer, f.Header.receiverType, f.Header.receiverManufacturer));
                 }
             });
         }
@@ -92,7 +95,7 @@ namespace BriveLio.Tests
         [Fact]
         public void ConversionWritesRinex211And302()
         {
-            string dir = ProgramCopy();
+            string dir = SettingsJobsTests.ProgramCopy(folders);
             string rinex = Input(dir, "site0010.24o", "site0010.24p");
             string rtcm = Input(dir, "site0030.rtcm3");
             Run(dir, "JobsTests.ChildConvert", rinex, rtcm);
@@ -103,6 +106,8 @@ namespace BriveLio.Tests
             Assert.StartsWith("     3.02", File.ReadLines(v3).First());
             Assert.True(File.Exists(Path.Combine(dir, "obs", "Rinex", "site0010.24n")));
             Assert.True(File.Exists(Path.Combine(dir, "obs", "Rinex", "site0030.24p")));
+            Assert.Contains("TRIMBLE NETR9", File.ReadAllText(v2));
+            Assert.Contains("TRM59800.00     NONE", File.ReadAllText(v2));
 
             List<EpochObserv> input = Read(rinex);
             foreach (string converted in new[] { v2, v3 })
@@ -133,7 +138,7 @@ namespace BriveLio.Tests
         {
             return SettingsJobsTests.Child(form =>
             {
-                Drop(form, args[1], args[2]);
+                SettingsJobsTests.Drop(form, args[1], args[2]);
                 form.RnxOptionList[form.ObsList.FindIndex(f => f.FileName == "site0010.24o")].RnxVersion = RINEXVersion.VER_2_11;
                 form.RnxOptionList[form.ObsList.FindIndex(f => f.FileName == "site0030.rtcm3")].RnxVersion = RINEXVersion.VER_3_02;
                 ListMenu(form, "toolStripMenuItemConvertAllFiles");
@@ -147,7 +152,7 @@ namespace BriveLio.Tests
         [Fact]
         public void QualityCheckReportsSlipAndMultipath()
         {
-            string dir = ProgramCopy();
+            string dir = SettingsJobsTests.ProgramCopy(folders);
             string rinex = Input(dir, "site0010.24o", "site0010.24p");
             string output = Run(dir, "JobsTests.ChildQualityCheck", rinex);
             Dictionary<string, string[]> sats = Lines(output);
@@ -171,7 +176,7 @@ namespace BriveLio.Tests
         {
             return SettingsJobsTests.Child(form =>
             {
-                Drop(form, args[1]);
+                SettingsJobsTests.Drop(form, args[1]);
                 ListMenu(form, "ToolStripMenuItemCheckAllFiles");
                 foreach (SvData sv in form.ObsList[0].QcResult.svData.Where(s => s.numOfPossEM > 0))
                     Console.WriteLine(string.Join("|", Constant.GetSatPrn(sv.prn), sv.numOfSlipsAboveEM,
@@ -190,7 +195,7 @@ namespace BriveLio.Tests
         [Fact]
         public void ChartsFollowTheSelectedFile()
         {
-            string dir = ProgramCopy();
+            string dir = SettingsJobsTests.ProgramCopy(folders);
             string rinex = Input(dir, "site0010.24o", "site0010.24p");
             string rtcm = Input(dir, "site0030.rtcm3");
             string[] shown = Run(dir, "JobsTests.ChildCharts", rinex, rtcm).Split('\n').Where(l => l.StartsWith("site")).ToArray();
@@ -202,7 +207,7 @@ namespace BriveLio.Tests
         {
             return SettingsJobsTests.Child(form =>
             {
-                Drop(form, args[1], args[2]);
+                SettingsJobsTests.Drop(form, args[1], args[2]);
                 ListMenu(form, "ToolStripMenuItemCheckAllFiles");
                 DataGridView grid = SettingsJobsTests.Field<DataGridView>(SettingsJobsTests.Field<ObsListForm>(form, "obsFileList"), "dataGridViewObsList");
                 for (int row = 0; row < 2; row++)
@@ -212,7 +217,7 @@ namespace BriveLio.Tests
                     if (row == 0)
                     {
                         foreach (string button in new[] { "ribbonButtonObsSerials", "ribbonButtonSNR", "ribbonButtonMultipath", "ribbonButtonSatNumBar" })
-                            Click(form, button);
+                            SettingsJobsTests.Click(form, button);
                     }
                     else
                     {
@@ -229,29 +234,30 @@ namespace BriveLio.Tests
         }
 
         /// <summary>
-        /// BriveLio -o DIR FILE converts an HCN file (version 85: RTCM 3 inside) to RINEX; with
-        /// -q it checks its quality at the file's interval and writes the report; each says so on
-        /// the console.
+        /// BriveLio -o DIR FILE... converts a RINEX file and an HCN file (version 85: RTCM 3 inside)
+        /// to RINEX, each with its own header; with -q it checks the HCN file's quality at the
+        /// file's interval and writes the report.
         /// </summary>
         [Fact]
         public void CommandLineConvertsAndChecks()
         {
-            string dir = ProgramCopy();
+            string dir = SettingsJobsTests.ProgramCopy(folders);
+            string rinex = Input(dir, "site0010.24o", "site0010.24p");
             string hcn = Input(dir, "site0040.HCN");
             string outDir = Path.Combine(dir, "out");
 
-            string convert = Exec(dir, Path.Combine(dir, "BriveLio.exe"), "-o", outDir, hcn);
+            string convert = Exec(dir, Path.Combine(dir, "BriveLio.exe"), "-o", outDir, rinex, hcn);
             Assert.Contains("Converting successfully completed", convert);
             List<EpochObserv> epochs = Read(Path.Combine(outDir, "site0040.24o"));
             Assert.Equal(40, epochs.Count);
             Assert.Equal(9, epochs[0].Gps.GpsObsevN.Length);
+            // the RINEX file's receiver version stays in its own output
+            Assert.Contains("1234567             TRIMBLE NETR9       1.0 ", File.ReadAllText(Path.Combine(outDir, "site0010.24o")));
+            Assert.Contains("1234567             TESTRCV                                 REC # / TYPE / VERS", File.ReadAllText(Path.Combine(outDir, "site0040.24o")));
 
-            string check = Exec(dir, Path.Combine(dir, "BriveLio.exe"), "-o", outDir, "-q", hcn);
-            string report = Path.Combine(outDir, "site0040.qc.html");
-            Assert.Contains("Quality check completed", check);
-            Assert.Contains(report, check);
+            Exec(dir, Path.Combine(dir, "BriveLio.exe"), "-o", outDir, "-q", hcn);
             // data use ratio of G11, missing in 3 of its 40 epochs of 30 s
-            Assert.Contains("92.5%", File.ReadAllText(report));
+            Assert.Contains("92.5%", File.ReadAllText(Path.Combine(outDir, "site0040.qc.html")));
         }
 
         /// <summary>
@@ -261,7 +267,7 @@ namespace BriveLio.Tests
         [Fact]
         public void DeleteFileAndOpenItsFolder()
         {
-            string dir = ProgramCopy();
+            string dir = SettingsJobsTests.ProgramCopy(folders);
             string rinex = Input(dir, "site0010.24o", "site0010.24p");
             string rtcm = Input(dir, "site0030.rtcm3");
             string output = Run(dir, "JobsTests.ChildDelete", rinex, rtcm);
@@ -273,7 +279,7 @@ namespace BriveLio.Tests
         {
             return SettingsJobsTests.Child(form =>
             {
-                Drop(form, args[1], args[2]);
+                SettingsJobsTests.Drop(form, args[1], args[2]);
                 DataGridView grid = SettingsJobsTests.Field<DataGridView>(SettingsJobsTests.Field<ObsListForm>(form, "obsFileList"), "dataGridViewObsList");
                 int row = grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[1].Value == "site0010.24o").Index;
                 grid.ClearSelection();
@@ -297,7 +303,7 @@ namespace BriveLio.Tests
         [Fact]
         public void SnrSamplesOfHighBeiDouAndGalileoNumbers()
         {
-            string output = Run(ProgramCopy(), "JobsTests.ChildSnrNumbers");
+            string output = Run(SettingsJobsTests.ProgramCopy(folders), "JobsTests.ChildSnrNumbers");
             Assert.Contains("C33 91 [41]", output);
             Assert.Contains("E33 127 [43]", output);
         }
@@ -341,24 +347,10 @@ namespace BriveLio.Tests
 
         #region child process helpers
 
-        private static void Click(MainForm form, string button)
-        {
-            SettingsJobsTests.Field<RibbonButton>(form, button).PerformClick();
-            Application.DoEvents();
-        }
-
         /// <summary>An item of the file list's context menu.</summary>
         private static void ListMenu(MainForm form, string item)
         {
             SettingsJobsTests.Field<ToolStripMenuItem>(SettingsJobsTests.Field<ObsListForm>(form, "obsFileList"), item).PerformClick();
-            Application.DoEvents();
-        }
-
-        private static void Drop(MainForm form, params string[] files)
-        {
-            DataObject data = new DataObject(DataFormats.FileDrop, files);
-            typeof(MainForm).GetMethod("MainForm_DragDrop", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(form, new object[] { form, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
             Application.DoEvents();
         }
 
@@ -402,24 +394,6 @@ namespace BriveLio.Tests
         {
             return output.Split('\n').Select(l => l.Trim().Split('|')).Where(p => p.Length > 2)
                 .ToDictionary(p => p[0], p => p.Skip(1).ToArray());
-        }
-
-        /// <summary>
-        /// A copy of the test folder (program, libraries, the files it reads beside itself) as
-        /// the program folder of a child process, with an empty obs folder for the input files.
-        /// </summary>
-        private string ProgramCopy()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "brivelio-jobs-" + Guid.NewGuid().ToString("N"));
-            folders.Add(dir);
-            Directory.CreateDirectory(Path.Combine(dir, "obs"));
-            foreach (string file in Directory.GetFiles(testDir))
-            {
-                string name = Path.GetFileName(file);
-                if (!name.EndsWith(".xml") && name != "Proj.log" && name != "Recv.conf")
-                    File.Copy(file, Path.Combine(dir, name));
-            }
-            return dir;
         }
 
         /// <summary>Copies data/jobs files into the obs folder; returns the first one's path.</summary>

@@ -35,11 +35,6 @@ namespace BriveLio.Tests
             }
         }
 
-        private static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
         /// <summary>
         /// Child process: builds and shows the main window and checks its parts.
         /// </summary>
@@ -51,49 +46,32 @@ namespace BriveLio.Tests
             if (args.Length > 0 && args[0].Contains("."))
                 return (int)typeof(MainFormTests).Assembly.GetType("BriveLio.Tests." + args[0].Split('.')[0])
                     .GetMethod(args[0].Split('.')[1]).Invoke(null, new object[] { args });
-            Exception error = null;
-            Application.ThreadException += (s, e) => error = error ?? e.Exception;
-            try
+            int exit = SettingsJobsTests.Child(form =>
             {
-                Program.LoadSettings();
-                using (MainForm form = new MainForm())
-                {
-                    form.Show();
-                    Application.DoEvents();
+                Ribbon ribbon = SettingsJobsTests.Field<Ribbon>(form, "ribbonMain");
+                Assert.Equal(new[] { "Home", "View", "Settings", "Functions", "Help" }, ribbon.Tabs.Select(x => x.Text).ToArray());
+                Assert.True(ribbon.Visible);
+                RibbonButton import = SettingsJobsTests.Field<RibbonButton>(form, "ribbonButtonImport");
+                Assert.Equal("Import", import.Button.Text);
+                Assert.Single(import.DropDownItems);
 
-                    Ribbon ribbon = Field<Ribbon>(form, "ribbonMain");
-                    Assert.Equal(new[] { "Home", "View", "Settings", "Functions", "Help" }, ribbon.Tabs.Select(x => x.Text).ToArray());
-                    Assert.True(ribbon.Visible);
-                    RibbonButton import = Field<RibbonButton>(form, "ribbonButtonImport");
-                    Assert.Equal("Import", import.Button.Text);
-                    Assert.Single(import.DropDownItems);
+                DockPanel dock = SettingsJobsTests.Field<DockPanel>(form, "dockPanelMain");
+                NavLeft nav = SettingsJobsTests.Field<NavLeft>(form, "navleft");
+                ObsListForm list = SettingsJobsTests.Field<ObsListForm>(form, "obsFileList");
+                Property prop = SettingsJobsTests.Field<Property>(form, "property");
+                Assert.Equal(DockState.DockLeft, nav.DockState);
+                Assert.Equal(DockState.Document, list.DockState);
+                Assert.Equal(DockState.DockRightAutoHide, prop.DockState);
+                Assert.True(nav.Visible && list.Visible);
 
-                    DockPanel dock = Field<DockPanel>(form, "dockPanelMain");
-                    NavLeft nav = Field<NavLeft>(form, "navleft");
-                    ObsListForm list = Field<ObsListForm>(form, "obsFileList");
-                    Property prop = Field<Property>(form, "property");
-                    Assert.Equal(DockState.DockLeft, nav.DockState);
-                    Assert.Equal(DockState.Document, list.DockState);
-                    Assert.Equal(DockState.DockRightAutoHide, prop.DockState);
-                    Assert.True(nav.Visible && list.Visible);
+                TreeView tree = SettingsJobsTests.Field<TreeView>(nav, "treeViewLeftNav");
+                Assert.Equal(2, tree.Nodes[0].Nodes.Count);
 
-                    TreeView tree = Field<TreeView>(nav, "treeViewLeftNav");
-                    Assert.Equal(2, tree.Nodes[0].Nodes.Count);
-
-                    DataGridView grid = Field<QCDataGridView>(list, "dataGridViewObsList");
-                    Assert.Equal("File", grid.Columns[1].HeaderText);
-                    form.Close();
-                }
-            }
-            catch (Exception ex)
-            {
-                error = ex;
-            }
-            if (error != null)
-            {
-                Console.WriteLine(error);
-                return 1;
-            }
+                DataGridView grid = SettingsJobsTests.Field<QCDataGridView>(list, "dataGridViewObsList");
+                Assert.Equal("File", grid.Columns[1].HeaderText);
+            });
+            if (exit != 0)
+                return exit;
             Console.WriteLine("MAINFORM OK");
             return 0;
         }

@@ -191,8 +191,8 @@ def obs_header(version, name, types):
     h.append(hline(name, 'MARKER NAME'))
     h.append(hline(name, 'MARKER NUMBER'))
     h.append(hline('tester              tests', 'OBSERVER / AGENCY'))
-    h.append(hline('1234567             TESTRCV             1.0', 'REC # / TYPE / VERS'))
-    h.append(hline('7654321             TESTANT', 'ANT # / TYPE'))
+    h.append(hline('1234567             TRIMBLE NETR9       1.0', 'REC # / TYPE / VERS'))
+    h.append(hline('7654321             TRM59800.00     NONE', 'ANT # / TYPE'))
     h.append(hline('%14.4f%14.4f%14.4f' % (x, y, z), 'APPROX POSITION XYZ'))
     h.append(hline('%14.4f%14.4f%14.4f' % (1.5, 0, 0), 'ANTENNA: DELTA H/E/N'))
     if version == 3:
