@@ -11,17 +11,9 @@ namespace GARVIVEX.Web
         Town = 4,
         Group = 5,
         // other names the pages compare T_Orgs.type with
-        Province = 101,
-        Cooper,
-        Cooperation,
-        BUREAU,
-        COMPANY,
+        Cooper = 101,
         Team,
-        Generic,
-        city,
-        county,
-        town,
-        coop
+        Generic
     }
 
     /// <summary>

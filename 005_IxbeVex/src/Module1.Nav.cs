@@ -87,19 +87,6 @@ internal partial class Module1
 		{1983, 7, 1, 3}, {1982, 7, 1, 2}, {1981, 7, 1, 1}
 	};
 
-	/// <summary>
-	/// ep holds year, month, day, hour, minute, second.
-	/// </summary>
-	internal static unsafe gtime_t epoch2time(double* ep)
-	{
-		gtime_t t = new gtime_t();
-		DateTime d = new DateTime((int)ep[0], (int)ep[1], (int)ep[2], (int)ep[3], (int)ep[4], 0, DateTimeKind.Utc);
-		double sec = Math.Floor(ep[5]);
-		t.time = (long)(d - epoch1970).TotalSeconds + (long)sec;
-		t.sec = ep[5] - sec;
-		return t;
-	}
-
 	internal static unsafe void time2epoch(gtime_t t, double* ep)
 	{
 		DateTime d = epoch1970.AddSeconds(t.time);

@@ -74,10 +74,6 @@ namespace System.Windows.Forms
 
         public RibbonCollection<RibbonTab> Tabs { get; private set; }
 
-        /// <summary>The tab control that shows the tabs.</summary>
-        [Browsable(false)]
-        public TabControl TabControl { get { return tabControl; } }
-
         /// <summary>Shows only the tab headers while set.</summary>
         public bool Minimized
         {
@@ -96,18 +92,6 @@ namespace System.Windows.Forms
         public RibbonOrbDropDown OrbDropDown { get; private set; }
 
         public RibbonQuickAccessToolbar QuickAcessToolbar { get; private set; }
-
-        public RibbonTab ActiveTab
-        {
-            get
-            {
-                foreach (RibbonTab t in Tabs)
-                    if (t.Page == tabControl.SelectedTab)
-                        return t;
-                return null;
-            }
-            set { tabControl.SelectedTab = value.Page; }
-        }
     }
 
     /// <summary>The drop-down of the orb button; the stand-in shows no orb, so it is never opened.</summary>
@@ -138,8 +122,6 @@ namespace System.Windows.Forms
         public Image ToolTipImage { get; set; }
 
         public RibbonElementSizeMode MaxSizeMode { get; set; } = RibbonElementSizeMode.Large;
-
-        public RibbonElementSizeMode MinSizeMode { get; set; }
 
         public string Text
         {

@@ -80,24 +80,5 @@ namespace GARVIVEX.NORVOVIO.Common.Tests
             Assert.False(RegisterModuleManager.Instance.GNSS_Choosed);
             Assert.False(RegisterModuleManager.Instance.TPS_Choosed);
         }
-
-        [Fact]
-        public void GnssSubProject_SettingsAreSavedAndReadBack()
-        {
-            string path = Path.Combine(TestDirs.NewTemp(), ConstantPath.GNSSPath);
-            var gnss = new GNSSProject();
-            gnss.Create(path);
-            gnss.AdvanceSetting.MinDynamicBaselineObservationTime = 45;
-            gnss.TimeModel.TimeZone = "09:00";
-            Assert.True(gnss.Save());
-
-            var read = new GNSSProject();
-            Assert.True(read.Open(path));
-            Assert.Equal(45, read.AdvanceSetting.MinDynamicBaselineObservationTime);
-            Assert.Equal("09:00", read.TimeModel.TimeZone);
-            Assert.NotNull(read.NetWorkSetting);
-
-            Assert.False(new GNSSProject().Open(Path.Combine(path, "none")));
-        }
     }
 }

@@ -1,6 +1,6 @@
 using Garvivex.Gis;
 using System;
-using static System.AppBase;
+using System.AppBase;
 
 namespace GARVIVEX.NORVOVIO.Common.GIS
 {

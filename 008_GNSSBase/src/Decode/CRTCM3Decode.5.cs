@@ -307,13 +307,5 @@ namespace GNSSBase.Decode
             _bIs_ExEventTimeTag_Finished = false;
             return list;
         }
-
-        public EpochSSR_T[] GetSSRdatas()
-        {
-            EpochSSR_T[] list = SSREpoch_List.ToArray();
-            SSREpoch_List.Clear();
-            _bIs_SSRFinished = false;
-            return list;
-        }
     }
 }
