@@ -96,7 +96,7 @@ namespace AgriProject.Logic
                     string sql = @"select id,fullid,parentid,text,type,X(centerpoint) centerX,Y(centerpoint) centerY,ASTEXT(boundary) boundary,(select count(1) from AgriProject.T_Machines where {0}=org.id {3} {4}) allcount,
                     (select count(1) from AgriProject.T_Machines where {0}=org.id and lasttime>='{1}' {3} {4}) onlinecount,coopcount,
                     (select sum(areas) taskarea from AgriProject.T_Tasks where  isenabled=1 and orgid={2} {4}) taskarea,
-                    (select sum(IFNULL(qualifiedarea,workarea)) workarea from AgriProject.T_Works where 1=1 and {0}={2}) workarea
+                    (select sum(IFNULL(qualifiedarea,workarea)) workarea from AgriProject.T_Works where 1=1 and {0}={2} {4}) workarea
                     from AgriAdmin.T_Orgs org 
                     where id={2}";
                     curorg = DBFactory.AdminDbAccess.QueryFirstOrDefault<OrgInfoDTO>(string.Format(sql, orgfield, DateTime.Now.AddSeconds(-GARVIVEX.Base.Config.OffLineSecs).ToString(), parentid, mtypesql, wtypesql));
@@ -214,7 +214,7 @@ namespace AgriProject.Logic
                             centerX = curorg.centerX,
                             centerY = curorg.centerY,
                             allcount = curorg.allcount,
-                            offlinecount = curorg.offlinecount,
+                            offlinecount = curorg.allcount - curorg.onlinecount,
                             onlinecount = curorg.onlinecount,
                             text = curorg.text
                         });
@@ -272,6 +272,8 @@ namespace AgriProject.Logic
             {
                 string fielddesc = "id,X(lastpoint) centerX,Y(lastpoint) centerY,countyid,carno,carbrand,case when lasttime>='" + DateTime.Now.AddSeconds(-GARVIVEX.Base.Config.OffLineSecs).ToString() + "' then 1 else 0 end as state,lasttime";
                 var machine = DBFactory.ProjectDbAccess.QueryFirstOrDefault<MachineDTO>("select " + fielddesc + " from T_Machines where id='" + parentid + "'");
+                if (machine == null)
+                    return null;
                 var boundary = DBFactory.AdminDbAccess.ExecuteScalar<string>("select ASTEXT(boundary) boundary from T_Orgs where id='" + machine.countyid + "'");
                 machine.boundaryview = GetPolygonString(boundary);
                 return machine;
