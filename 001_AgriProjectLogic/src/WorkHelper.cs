@@ -301,9 +301,12 @@ namespace AgriProject.Logic
                 //取县市中心
                 string orgSql = "select id,fullid,parentid,text,type,X(centerpoint) centerX,Y(centerpoint) centerY from T_Orgs org where id={0}";
                 var machine = GARVIVEX.Data.DBFactory.ProjectDbAccess.Get<T_Machines>(s => s.id == machineid, "id,countyid,cityid");
-                OrgInfoDTO center = GARVIVEX.Data.DBFactory.AdminDbAccess.QueryFirstOrDefault<OrgInfoDTO>(string.Format(orgSql, machine.countyid));
-                lng = center.centerX;
-                lat = center.centerY;
+                OrgInfoDTO center = machine == null || machine.countyid == null ? null : GARVIVEX.Data.DBFactory.AdminDbAccess.QueryFirstOrDefault<OrgInfoDTO>(string.Format(orgSql, machine.countyid));
+                if (center != null)
+                {
+                    lng = center.centerX;
+                    lat = center.centerY;
+                }
             }
             return new
             {
