@@ -63,7 +63,7 @@ namespace GARVIVEX.NORVOVIO.Common
                     string msg = "";
                     // Lines are appended with no separator, so all the output runs together; only
                     // the number of "device" substrings in it matters below.
-                    while (proc.StandardOutput.Peek() > -1)
+                    while (!proc.StandardOutput.EndOfStream)
                     {
                         msg += proc.StandardOutput.ReadLine();
                     }
@@ -96,6 +96,10 @@ namespace GARVIVEX.NORVOVIO.Common
                 ERROR_STRING = "系统异常：" + e.ToString();
                 return 0;
             }
+            finally
+            {
+                proc.Dispose();
+            }
         }
         /// <summary>
         /// 重启设备服务
@@ -116,9 +120,11 @@ namespace GARVIVEX.NORVOVIO.Common
                     }
                 };
                 proc.Start();
+                proc.WaitForExit();
+                proc.Dispose();
 
-                // start-server is launched right after kill-server is started, without waiting for
-                // it to exit; the method returns while both may still be running.
+                // start-server is launched after kill-server has exited, and the method waits for
+                // start-server to exit before returning.
                 System.Diagnostics.Process proc1 = new System.Diagnostics.Process
                 {
                     StartInfo = {
@@ -131,6 +137,8 @@ namespace GARVIVEX.NORVOVIO.Common
                     }
                 };
                 proc1.Start();
+                proc1.WaitForExit();
+                proc1.Dispose();
             }
             catch (Exception e)
             {
@@ -172,15 +180,16 @@ namespace GARVIVEX.NORVOVIO.Common
                 StringBuilder msgOut = new StringBuilder();
                 List<String> msg = new List<String>();
                 // The collected output lines stay in this local list and are not examined.
-                while (proc.StandardOutput.Peek() > -1)
+                while (!proc.StandardOutput.EndOfStream)
                 {
                     msg.Add(proc.StandardOutput.ReadLine());
                 }
+                proc.WaitForExit();
+                bool succeeded = proc.ExitCode == 0;
                 proc.Close();
                 proc.Dispose();
-                // True means only that adb was started and no exception was thrown; whether adb
-                // itself succeeded is not checked.
-                return true;
+                // True means adb exited with code 0 and no exception was thrown.
+                return succeeded;
             }
             catch (Exception msg)
             {
@@ -219,14 +228,16 @@ namespace GARVIVEX.NORVOVIO.Common
                 proc.Start();
                 StringBuilder msgOut = new StringBuilder();
                 List<String> msg = new List<String>();
-                while (proc.StandardOutput.Peek() > -1)
+                while (!proc.StandardOutput.EndOfStream)
                 {
                     msg.Add(proc.StandardOutput.ReadLine());
                 }
+                proc.WaitForExit();
+                bool succeeded = proc.ExitCode == 0;
                 proc.Close();
                 proc.Dispose();
-                // As with pulling, true reflects only that no exception occurred.
-                return true;
+                // As with pulling, true means adb exited with code 0 and no exception occurred.
+                return succeeded;
             }
             catch (Exception msg)
             {
@@ -371,14 +382,16 @@ namespace GARVIVEX.NORVOVIO.Common
                 proc.Start();
                 StringBuilder msgOut = new StringBuilder();
                 List<String> msg = new List<String>();
-                while (proc.StandardOutput.Peek() > -1)
+                while (!proc.StandardOutput.EndOfStream)
                 {
                     msg.Add(proc.StandardOutput.ReadLine());
                 }
+                proc.WaitForExit();
+                bool succeeded = proc.ExitCode == 0;
                 proc.Close();
                 proc.Dispose();
-                // True again means only that no exception occurred.
-                return true;
+                // True again means adb exited with code 0 and no exception occurred.
+                return succeeded;
             }
             catch (Exception msg)
             {
