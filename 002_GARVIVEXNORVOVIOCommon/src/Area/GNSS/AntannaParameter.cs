@@ -21,6 +21,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.GNSS
         public double ToPhase { get; set; }
         [System.Runtime.Serialization.DataMember]
         public double ToBottom { get; set; }
+        [System.Runtime.Serialization.DataMember]
         public List<double> OffGPS { get; set; }
         [System.Runtime.Serialization.DataMember]
         public List<double> OffGLO { get; set; }
