@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -207,7 +208,7 @@ namespace ManagerUtility
                         {
                             for (int i = 0; i < arr.Length && i < 6; i++)
                             {
-                                ant.ValidFrom[i] = Convert.ToDouble(arr[i]);
+                                ant.ValidFrom[i] = Convert.ToDouble(arr[i], CultureInfo.InvariantCulture);
                             }
                         }
                         continue;
@@ -220,7 +221,7 @@ namespace ManagerUtility
                         {
                             for (int i = 0; i < arr.Length && i < 6; i++)
                             {
-                                ant.ValidUntil[i] = Convert.ToDouble(arr[i]);
+                                ant.ValidUntil[i] = Convert.ToDouble(arr[i], CultureInfo.InvariantCulture);
                             }
                         }
                         continue;
@@ -230,7 +231,7 @@ namespace ManagerUtility
                         str = sr.ReadLine();
                         if (ant != null)
                         {
-                            ant.DAzimuth = Convert.ToDouble(str);
+                            ant.DAzimuth = Convert.ToDouble(str, CultureInfo.InvariantCulture);
                             if (ant.DAzimuth > 0) numOfAzi = (int)(360 / ant.DAzimuth + 1);
                         }
                         continue;
@@ -243,15 +244,15 @@ namespace ManagerUtility
                         {
                             if (arr.Length > 0)
                             {
-                                ant.Zenith0 = Convert.ToDouble(arr[0]);
+                                ant.Zenith0 = Convert.ToDouble(arr[0], CultureInfo.InvariantCulture);
                             }
                             if (arr.Length > 1)
                             {
-                                ant.Zenith = Convert.ToDouble(arr[1]);
+                                ant.Zenith = Convert.ToDouble(arr[1], CultureInfo.InvariantCulture);
                             }
                             if (arr.Length > 2)
                             {
-                                ant.DZenith = Convert.ToDouble(arr[2]);
+                                ant.DZenith = Convert.ToDouble(arr[2], CultureInfo.InvariantCulture);
                             }
                         }
                         continue;
@@ -264,15 +265,15 @@ namespace ManagerUtility
                         {
                             if (arr.Length > 0)
                             {
-                                ant.Radius = Convert.ToDouble(arr[0]);
+                                ant.Radius = Convert.ToDouble(arr[0], CultureInfo.InvariantCulture);
                             }
                             if (arr.Length > 1)
                             {
-                                ant.ToPhase = Convert.ToDouble(arr[1]);
+                                ant.ToPhase = Convert.ToDouble(arr[1], CultureInfo.InvariantCulture);
                             }
                             if (arr.Length > 2)
                             {
-                                ant.ToBottom = Convert.ToDouble(arr[2]);
+                                ant.ToBottom = Convert.ToDouble(arr[2], CultureInfo.InvariantCulture);
                             }
                         }
                         continue;
@@ -285,13 +286,13 @@ namespace ManagerUtility
                         arr = str.Split(chs);
                         for (int i = 0; i < arr.Length; i++)
                         {
-                            ant.OffGPS.Add(Convert.ToDouble(arr[i]) * 0.001);
+                            ant.OffGPS.Add(Convert.ToDouble(arr[i], CultureInfo.InvariantCulture) * 0.001);
                         }
                         str = sr.ReadLine();
                         arr = str.Split(chs);
                         for (int i = 0; i < arr.Length; i++)
                         {
-                            ant.VarGPS.Add(Convert.ToDouble(arr[i]) * 0.001);
+                            ant.VarGPS.Add(Convert.ToDouble(arr[i], CultureInfo.InvariantCulture) * 0.001);
                         }
                         for (int i = 0; i < numOfAzi; i++)
                         {
@@ -301,7 +302,7 @@ namespace ManagerUtility
                             arr = str.Split(chs);
                             for (int j = 0; j < arr.Length; j++)
                             {
-                                listPatternGPS.Add(Convert.ToDouble(arr[j]));
+                                listPatternGPS.Add(Convert.ToDouble(arr[j], CultureInfo.InvariantCulture));
                             }
                         }
                         #endregion
@@ -315,13 +316,13 @@ namespace ManagerUtility
                         arr = str.Split(chs);
                         for (int i = 0; i < arr.Length; i++)
                         {
-                            ant.OffGPS.Add(Convert.ToDouble(arr[i])*0.001);
+                            ant.OffGPS.Add(Convert.ToDouble(arr[i], CultureInfo.InvariantCulture)*0.001);
                         }
                         str = sr.ReadLine();
                         arr = str.Split(chs);
                         for (int i = 0; i < arr.Length; i++)
                         {
-                            ant.VarGPS.Add(Convert.ToDouble(arr[i])*0.001);
+                            ant.VarGPS.Add(Convert.ToDouble(arr[i], CultureInfo.InvariantCulture)*0.001);
                         }
                         for (int i = 0; i < numOfAzi; i++)
                         {
@@ -330,7 +331,7 @@ namespace ManagerUtility
                             arr = str.Split(chs);
                             for (int j = 0; j < arr.Length; j++)
                             {
-                                listPatternGPS.Add(Convert.ToDouble(arr[j]));
+                                listPatternGPS.Add(Convert.ToDouble(arr[j], CultureInfo.InvariantCulture));
                             }
                         }
                         #endregion
@@ -348,13 +349,13 @@ namespace ManagerUtility
                         arr = str.Split(chs);
                         for (int i = 0; i < arr.Length; i++)
                         {
-                            ant.OffGLO.Add(Convert.ToDouble(arr[i])*0.001);
+                            ant.OffGLO.Add(Convert.ToDouble(arr[i], CultureInfo.InvariantCulture)*0.001);
                         }
                         str = sr.ReadLine();
                         arr = str.Split(chs);
                         for (int i = 0; i < arr.Length; i++)
                         {
-                            ant.VarGLO.Add(Convert.ToDouble(arr[i])*0.001);
+                            ant.VarGLO.Add(Convert.ToDouble(arr[i], CultureInfo.InvariantCulture)*0.001);
                         }
                         for (int i = 0; i < numOfAzi; i++)
                         {
@@ -364,7 +365,7 @@ namespace ManagerUtility
                             arr = str.Split(chs);
                             for (int j = 0; j < arr.Length; j++)
                             {
-                                listPatternGLO.Add(Convert.ToDouble(arr[j]));
+                                listPatternGLO.Add(Convert.ToDouble(arr[j], CultureInfo.InvariantCulture));
                             }
                         }
                         #endregion
@@ -378,13 +379,13 @@ namespace ManagerUtility
                         arr = str.Split(chs);
                         for (int i = 0; i < arr.Length; i++)
                         {
-                            ant.OffGLO.Add(Convert.ToDouble(arr[i])*0.001);
+                            ant.OffGLO.Add(Convert.ToDouble(arr[i], CultureInfo.InvariantCulture)*0.001);
                         }
                         str = sr.ReadLine();
                         arr = str.Split(chs);
                         for (int i = 0; i < arr.Length; i++)
                         {
-                            ant.VarGLO.Add(Convert.ToDouble(arr[i])*0.001);
+                            ant.VarGLO.Add(Convert.ToDouble(arr[i], CultureInfo.InvariantCulture)*0.001);
                         }
                         for (int i = 0; i < numOfAzi; i++)
                         {
@@ -393,7 +394,7 @@ namespace ManagerUtility
                             arr = str.Split(chs);
                             for (int j = 0; j < arr.Length; j++)
                             {
-                                listPatternGLO.Add(Convert.ToDouble(arr[j]));
+                                listPatternGLO.Add(Convert.ToDouble(arr[j], CultureInfo.InvariantCulture));
                             }
                         }
                         #endregion
@@ -411,13 +412,13 @@ namespace ManagerUtility
                         arr = str.Split(chs);
                         for (int i = 0; i < arr.Length; i++)
                         {
-                            ant.OffBDS.Add(Convert.ToDouble(arr[i])*0.001);
+                            ant.OffBDS.Add(Convert.ToDouble(arr[i], CultureInfo.InvariantCulture)*0.001);
                         }
                         str = sr.ReadLine();
                         arr = str.Split(chs);
                         for (int i = 0; i < arr.Length; i++)
                         {
-                            ant.VarBDS.Add(Convert.ToDouble(arr[i])*0.001);
+                            ant.VarBDS.Add(Convert.ToDouble(arr[i], CultureInfo.InvariantCulture)*0.001);
                         }
                         for (int i = 0; i < numOfAzi; i++)
                         {
@@ -427,7 +428,7 @@ namespace ManagerUtility
                             arr = str.Split(chs);
                             for (int j = 0; j < arr.Length; j++)
                             {
-                                listPatternBDS.Add(Convert.ToDouble(arr[j]));
+                                listPatternBDS.Add(Convert.ToDouble(arr[j], CultureInfo.InvariantCulture));
                             }
                         }
                         #endregion
@@ -441,13 +442,13 @@ namespace ManagerUtility
                         arr = str.Split(chs);
                         for (int i = 0; i < arr.Length; i++)
                         {
-                            ant.OffBDS.Add(Convert.ToDouble(arr[i])*0.001);
+                            ant.OffBDS.Add(Convert.ToDouble(arr[i], CultureInfo.InvariantCulture)*0.001);
                         }
                         str = sr.ReadLine();
                         arr = str.Split(chs);
                         for (int i = 0; i < arr.Length; i++)
                         {
-                            ant.VarBDS.Add(Convert.ToDouble(arr[i])*0.001);
+                            ant.VarBDS.Add(Convert.ToDouble(arr[i], CultureInfo.InvariantCulture)*0.001);
                         }
                         for (int i = 0; i < numOfAzi; i++)
                         {
@@ -456,7 +457,7 @@ namespace ManagerUtility
                             arr = str.Split(chs);
                             for (int j = 0; j < arr.Length; j++)
                             {
-                                listPatternBDS.Add(Convert.ToDouble(arr[j]));
+                                listPatternBDS.Add(Convert.ToDouble(arr[j], CultureInfo.InvariantCulture));
                             }
                         }
                         #endregion

@@ -9,6 +9,7 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace GARVIVEX.NORVOVIO.Common.Area.GNSS
@@ -147,9 +148,9 @@ namespace GARVIVEX.NORVOVIO.Common.Area.GNSS
                         string[] strArray = line.Split(delimiterChars);
                         if (antannaParameter != null)
                         {
-                            if (strArray.Length > 0) antannaParameter.Radius = Convert.ToDouble(strArray[0]);
-                            if (strArray.Length > 1) antannaParameter.ToPhase = Convert.ToDouble(strArray[1]);
-                            if (strArray.Length > 2) antannaParameter.ToBottom = Convert.ToDouble(strArray[2]);
+                            if (strArray.Length > 0) antannaParameter.Radius = Convert.ToDouble(strArray[0], CultureInfo.InvariantCulture);
+                            if (strArray.Length > 1) antannaParameter.ToPhase = Convert.ToDouble(strArray[1], CultureInfo.InvariantCulture);
+                            if (strArray.Length > 2) antannaParameter.ToBottom = Convert.ToDouble(strArray[2], CultureInfo.InvariantCulture);
                         }
                         continue;
                     }
@@ -166,7 +167,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.GNSS
                             // Each field is scaled by 1e-3, e.g. 1.5,2.0,60.3 becomes 0.0015,
                             // 0.002, 0.0603. G01 and G02 both append to OffGPS, so after both
                             // sections the list holds the G01 values followed by the G02 values.
-                            antannaParameter.OffGPS.Add(Convert.ToDouble(strArray[i]) * 1e-3);
+                            antannaParameter.OffGPS.Add(Convert.ToDouble(strArray[i], CultureInfo.InvariantCulture) * 1e-3);
                         }
                         continue;
                     }
@@ -177,7 +178,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.GNSS
                         string[] strArray = line.Split(delimiterChars);
                         for (int i = 0; i < strArray.Length; i++)
                         {
-                            antannaParameter.OffGPS.Add(Convert.ToDouble(strArray[i]) * 1e-3);
+                            antannaParameter.OffGPS.Add(Convert.ToDouble(strArray[i], CultureInfo.InvariantCulture) * 1e-3);
                         }
                         continue;
                     }
@@ -189,7 +190,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.GNSS
                         for (int i = 0; i < strArray.Length; i++)
                         {
                             // R01 and R02 share OffGLO the same way, in file order.
-                            antannaParameter.OffGLO.Add(Convert.ToDouble(strArray[i]) * 1e-3);
+                            antannaParameter.OffGLO.Add(Convert.ToDouble(strArray[i], CultureInfo.InvariantCulture) * 1e-3);
                         }
                         continue;
                     }
@@ -200,7 +201,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.GNSS
                         string[] strArray = line.Split(delimiterChars);
                         for (int i = 0; i < strArray.Length; i++)
                         {
-                            antannaParameter.OffGLO.Add(Convert.ToDouble(strArray[i]) * 1e-3);
+                            antannaParameter.OffGLO.Add(Convert.ToDouble(strArray[i], CultureInfo.InvariantCulture) * 1e-3);
                         }
                         continue;
                     }
@@ -212,7 +213,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.GNSS
                         for (int i = 0; i < strArray.Length; i++)
                         {
                             // C01 and C02 likewise both append to OffBDS in file order.
-                            antannaParameter.OffBDS.Add(Convert.ToDouble(strArray[i]) * 1e-3);
+                            antannaParameter.OffBDS.Add(Convert.ToDouble(strArray[i], CultureInfo.InvariantCulture) * 1e-3);
                         }
                         continue;
                     }
@@ -223,7 +224,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.GNSS
                         string[] strArray = line.Split(delimiterChars);
                         for (int i = 0; i < strArray.Length; i++)
                         {
-                            antannaParameter.OffBDS.Add(Convert.ToDouble(strArray[i]) * 1e-3);
+                            antannaParameter.OffBDS.Add(Convert.ToDouble(strArray[i], CultureInfo.InvariantCulture) * 1e-3);
                         }
                         continue;
                     }
