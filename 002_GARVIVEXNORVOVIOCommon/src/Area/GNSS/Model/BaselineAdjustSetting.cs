@@ -419,7 +419,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.GNSS.Model
                 {
                     BlAdjustConfig.adjconstraint = (chcpp_adj_constraint_cs)EqualAdjustConstraintConst.Constraint3D;
                 }
-                this.OnPropertyChanged("ConstraintAdjust2D");
+                this.OnPropertyChanged("ElevationFit");
             }
         }
 
