@@ -677,7 +677,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Config
                         break;
                 }
             }
-            return value;
+            return value ?? "";
         }
         public int GetCodeKey(int dataType, int pointType,string name)
         {
