@@ -33,7 +33,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Config
            {
                return v;
            }
-           return v;
+           return "";
        }
 
        public int GetPointTypeKey(string name)
