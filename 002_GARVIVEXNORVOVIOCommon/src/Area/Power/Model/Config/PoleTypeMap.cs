@@ -148,7 +148,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Config
                    return v;
                }
            }
-           return v;
+           return "";
        }
        public int GetPoleTypeKey(int dataType, string name)
        {
