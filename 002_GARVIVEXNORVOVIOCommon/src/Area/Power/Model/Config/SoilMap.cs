@@ -56,7 +56,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Config
            {
                return v;
            }
-           return v;
+           return "";
        }
     }
 }
