@@ -15,10 +15,11 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model
     {
         public static PowerItem LoadPowerFile(string path)
         {
+            StreamReader sr = null;
             try
             {
                 PowerItem item = new PowerItem();
-                StreamReader sr = new StreamReader(path, EncodingTypeUtils.GetType(path));
+                sr = new StreamReader(path, EncodingTypeUtils.GetType(path));
                 string line;
                 if ((line = sr.ReadLine()) != null)
                 {
@@ -69,6 +70,10 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model
             {
                 Log.Error("LoadPowerFile"+ ex.Message);
                 return null;
+            }
+            finally
+            {
+                if (sr != null) sr.Close();
             }
         }
 
@@ -132,10 +137,12 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model
 
         public static bool ExportCSV(PowerItem item,string electricpointPath,string towerpointPath)
         {
+            System.IO.StreamWriter sw = null;
+            System.IO.StreamWriter sw1 = null;
             try
             {
-                System.IO.StreamWriter sw = System.IO.File.CreateText(electricpointPath);
-                System.IO.StreamWriter sw1 = System.IO.File.CreateText(towerpointPath);
+                sw = System.IO.File.CreateText(electricpointPath);
+                sw1 = System.IO.File.CreateText(towerpointPath);
                 sw.WriteLine("点名,原点名,x,y,H,备注,点类型,里程,偏距,量高,代码,杆型|路河塘房宽,跨越角|塘长|房长,前中断面点,后中断面点,天线高,起点J桩,终点J桩,");
                 foreach (ElectricPoint p in item.ElectricPointList)
                 {
@@ -156,6 +163,11 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model
             {
                 Log.Error("ExportCSV"+ ex.Message);
                 return false;
+            }
+            finally
+            {
+                if (sw != null) sw.Close();
+                if (sw1 != null) sw1.Close();
             }
         }
 
