@@ -39,6 +39,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model
             catch (Exception ex)
             {
                 Log.Error("SectionPoint"+ ex.Message);
+                throw;
             }
         }
  
