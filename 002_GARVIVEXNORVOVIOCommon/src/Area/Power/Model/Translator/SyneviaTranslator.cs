@@ -73,17 +73,8 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Translator
             {
                 string pileName = "";
                 int index = 1;
-                string lastPileName = Item.SectionPointList[0].PileName;
-                string lastSectionIndex = Item.SectionPointList[0].SectionIndex;
                 foreach (SectionPoint point in Item.SectionPointList)
                 {
-                    bool repeatAB = false;//重名的AB断面
-                    if (point.PileName == lastPileName && point.SectionIndex == lastSectionIndex)
-                    {
-                        repeatAB = true;
-                    }
-                    lastPileName = point.PileName;
-                    lastSectionIndex = point.SectionIndex;
                     if ((point.PileName != pileName) && (point.PileName != ""))
                     {
                         pileName = point.PileName;
@@ -92,11 +83,16 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Translator
                         string path = FolderPath + "\\" + Item.Name + "_" + point.PileName + ".org";
                         var sw = System.IO.File.CreateText(path);
                         sw.WriteLine("b,    1,0.0000,0.0000,0.0000,  8205=01+  13,    0,    0,    0");
+                        index = 1;
+                        string lastIdx = "";
                         foreach (SectionPoint p in Item.SectionPointList)
                         {
                             if (p.PileName == pileName)
                             {
-                                string str = TransSectionPoint(p, index, repeatAB);//导出处理
+                                bool dupAB = p.SectionIndex == lastIdx;//重名的AB断面
+                                lastIdx = p.SectionIndex;
+                                index++;
+                                string str = TransSectionPoint(p, index, dupAB);//导出处理
                                 if (str != "")
                                 {
                                     sw.Write(str);//导出写入
@@ -161,7 +157,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Translator
             }
             else
             {
-                str = "0," + point.Name + ",0.0000" + point.Mileage.ToString("0.0000") + "," + point.H.ToString("0.0000") + ", 96=00+96, 0.0000, 0.0000\n";
+                str = "0," + point.Name + ",0.0000," + point.Mileage.ToString("0.0000") + "," + point.H.ToString("0.0000") + ", 96=00+96, 0.0000, 0.0000\n";
                 str = str + "6," + point.Name + ",1.5000,65001,0.0000\n";
                 _exportPtNames.Add(point.Name);
                 double leftradir = 0;
@@ -197,6 +193,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Translator
                     double y2 = p2.Y - point.Y;
                     double sita_cross = (x1 * y2) - (y1 * x2);
                     double sita = GetAngel(x1,y1,x2,y2);
+                    sita = sita * 180.0 / Math.PI;
                     double d = sita - (int)(sita);
                     d = d * 60;
                     double m = d - (int)(d);
@@ -374,9 +371,9 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Translator
                     bias=point.Bias;
                     double ang1 = point.Angle;
                     double high = point.PoleTypeCode;
-                    ms = ms + "b," + point.ToString() + ","+((bias + ang1) / 2).ToString("0.0000") + "," + point.Mileage.ToString("0.0000") + point.H.ToString("0.0000") + ",8192=01+0,0,0,0\n";
+                    ms = ms + "b," + PointNum + ","+((bias + ang1) / 2).ToString("0.0000") + "," + point.Mileage.ToString("0.0000") + "," + point.H.ToString("0.0000") + ",8192=01+0,0,0,0\n";
                     PointNum++;
-                    ms = ms + "b," + point.ToString() + ","+((bias - ang1) / 2).ToString("0.0000") + "," + point.Mileage.ToString("0.0000") + point.H.ToString("0.0000") + ",8192=01+0,"+(mark+1)+",0,"+point.Code+"\n";
+                    ms = ms + "b," + PointNum + ","+((bias - ang1) / 2).ToString("0.0000") + "," + point.Mileage.ToString("0.0000") + "," + point.H.ToString("0.0000") + ",8192=01+0,"+(mark+1)+",0,"+point.Code+"\n";
                     PointNum++;
                     ms = ms + "l," + PointNum + "," + (mark+1) + "," + (mark+2) + ",-1," + point.PoleTypeCode.ToString("0.0000") + ",0," + point.Code + "\n";
                     PointNum++;
