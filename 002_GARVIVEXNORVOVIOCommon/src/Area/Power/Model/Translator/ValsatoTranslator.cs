@@ -120,12 +120,13 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Translator
             {
                 return str;
             }
-            string str2 = "K" + base.PointNum++.ToString();
+            string str2 = "K" + base.PointNum.ToString();
             ElectricPoint item = base.FindBackwardSection(point);
             if (base.Item.ElectricPointList.LastOrDefault<ElectricPoint>().Equals(item))
             {
                 return str;
             }
+            base.PointNum++;
             int code = point.Code;
             int num2 = 2;
             string comment = "";
@@ -145,7 +146,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Translator
             {
                 return str;
             }
-            string str2 = "K" + base.PointNum++.ToString();
+            string str2 = "K" + base.PointNum.ToString();
             ElectricPoint item = base.FindBackwardSection(point);
             if (base.Item.ElectricPointList.LastOrDefault<ElectricPoint>().Equals(item))
             {
@@ -156,6 +157,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Translator
             {
                 return str;
             }
+            base.PointNum++;
             int code = point.Code;
             int num2 = 3;
             string comment = "";
