@@ -110,20 +110,31 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
         public DatasetPropertyDictionary CloneInto(string datasourceName, string datasetName)
         {
             var fileName = System.IO.Path.GetTempFileName();
-            XmlTextWriter xmlWriter = new XmlTextWriter(fileName, System.Text.Encoding.UTF8);
-            this.Save(xmlWriter);
-            xmlWriter.Close();
+            try
+            {
+                using (XmlTextWriter xmlWriter = new XmlTextWriter(fileName, System.Text.Encoding.UTF8))
+                {
+                    this.Save(xmlWriter);
+                    xmlWriter.Close();
+                }
 
-            XmlDocument xmlDoc = new XmlDocument();
-            XmlReader xmlReader = XmlReader.Create(fileName);
-            xmlDoc.Load(xmlReader);
+                XmlDocument xmlDoc = new XmlDocument();
+                using (XmlReader xmlReader = XmlReader.Create(fileName))
+                {
+                    xmlDoc.Load(xmlReader);
+                }
 
-            var root = xmlDoc.ChildNodes.Item(0);
+                var root = xmlDoc.ChildNodes.Item(0);
 
-            DatasetPropertyDictionary ad = new DatasetPropertyDictionary(datasourceName, datasetName);
-            ad.Load(root);
+                DatasetPropertyDictionary ad = new DatasetPropertyDictionary(datasourceName, datasetName);
+                ad.Load(root);
 
-            return ad;
+                return ad;
+            }
+            finally
+            {
+                System.IO.File.Delete(fileName);
+            }
         }
 
         public void Revert()
@@ -469,19 +480,22 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                 }
                 xmlWriter.WriteEndElement();
 
-                foreach (ValueNode item in info.CascsdeValues)
+                if (info.CascsdeValues != null)
                 {
-                    xmlWriter.WriteStartElement("Item");
-                    xmlWriter.WriteStartElement("FatherMenu");
-                    xmlWriter.WriteString(item.ParentPath);
-                    xmlWriter.WriteEndElement();
-                    xmlWriter.WriteStartElement("Menu");
-                    if (item.Value != null)
+                    foreach (ValueNode item in info.CascsdeValues)
                     {
-                        xmlWriter.WriteString(item.Value.ToString());
+                        xmlWriter.WriteStartElement("Item");
+                        xmlWriter.WriteStartElement("FatherMenu");
+                        xmlWriter.WriteString(item.ParentPath);
+                        xmlWriter.WriteEndElement();
+                        xmlWriter.WriteStartElement("Menu");
+                        if (item.Value != null)
+                        {
+                            xmlWriter.WriteString(item.Value.ToString());
+                        }
+                        xmlWriter.WriteEndElement();
+                        xmlWriter.WriteEndElement();
                     }
-                    xmlWriter.WriteEndElement();
-                    xmlWriter.WriteEndElement();
                 }
                 xmlWriter.WriteEndElement();
 
@@ -751,6 +765,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                 else
                     mDeleted.Add(fi);
 
+                while (mChanged.Remove(fi)) { }
                 mEditingFields.Remove(fi);
             }
 
@@ -800,6 +815,9 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
 
             public void Revert()
             {
+                mAdded.Clear();
+                mDeleted.Clear();
+                mChanged.Clear();
                 InitEdit();
             }
 
