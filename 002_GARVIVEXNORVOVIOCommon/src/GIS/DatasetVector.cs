@@ -68,7 +68,8 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
         public override bool Equals(object obj)
         {
             return obj != null && obj is DatasetVector &&
-                this.GetHashCode() == obj.GetHashCode();
+                _dataset.DataSource.Name == ((DatasetVector)obj)._dataset.DataSource.Name &&
+                _dataset.Name == ((DatasetVector)obj)._dataset.Name;
         }
 
         public IList<Feature> GetFeatures(int offset,int count)
@@ -80,7 +81,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
 
                 rs.MoveTo(offset);
 
-                for (int i = offset; i < count; ++i) {
+                for (int i = offset; i < offset + count; ++i) {
                     if (rs.CurrentID == -1) continue;
 
                     fList.Add(new Feature(rs, _dict));
