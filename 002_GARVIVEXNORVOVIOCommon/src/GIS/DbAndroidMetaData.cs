@@ -14,16 +14,16 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
         public void CreateTable(SQLiteConnection con)
         {
             String strSql = "CREATE TABLE " + TABLENAME + "(locale TEXT);";
-            SQLiteCommand cmd = new SQLiteCommand(strSql, con);
-            cmd.ExecuteNonQuery();
+            using (SQLiteCommand cmd = new SQLiteCommand(strSql, con))
+                cmd.ExecuteNonQuery();
             Init(con);
         }
 
         private void Init(SQLiteConnection con)
         {
             String strSql = "INSERT INTO " + TABLENAME + " (locale) VALUES ('zh_CN');";
-            SQLiteCommand cmd = new SQLiteCommand(strSql, con);
-            cmd.ExecuteNonQuery();
+            using (SQLiteCommand cmd = new SQLiteCommand(strSql, con))
+                cmd.ExecuteNonQuery();
         }
     }
 }
