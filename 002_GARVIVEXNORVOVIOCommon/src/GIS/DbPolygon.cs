@@ -13,8 +13,10 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
         public void CreateTable(SQLiteConnection con)
         {
             String strSql = "CREATE TABLE " + TABLENAME + " (_id INTEGER PRIMARY KEY,GIS_INDEX INTEGER NOT NULL,GIS_LAYER TEXT NOT NULL);";
-            SQLiteCommand cmd = new SQLiteCommand(strSql, con);
-            cmd.ExecuteNonQuery();
+            using (SQLiteCommand cmd = new SQLiteCommand(strSql, con))
+            {
+                cmd.ExecuteNonQuery();
+            }
         }
     }
 }
