@@ -22,8 +22,10 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
         {
             // NAME is required but not unique, so two tracks may share a name.
             String strSql = "CREATE TABLE " + TABLENAME + "(_id INTEGER PRIMARY KEY,NAME TEXT NOT NULL);";
-            SQLiteCommand cmd = new SQLiteCommand(strSql, con);
-            cmd.ExecuteNonQuery();
+            using (SQLiteCommand cmd = new SQLiteCommand(strSql, con))
+            {
+                cmd.ExecuteNonQuery();
+            }
         }
 
         public void DropTable(SQLiteConnection con)
@@ -49,11 +51,15 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
         {
             int trackId = 0;
             String strSql = "SELECT * FROM " + TABLENAME+ " WHERE NAME=@name;";
-            var cmd = new SQLiteCommand(strSql, con);
-            cmd.Parameters.AddWithValue("@name", trackName);
-            var reader = cmd.ExecuteReader();
-            reader.Read();
-            trackId =Convert.ToInt32(reader["_id"]);            
+            using (var cmd = new SQLiteCommand(strSql, con))
+            {
+                cmd.Parameters.AddWithValue("@name", trackName);
+                using (var reader = cmd.ExecuteReader())
+                {
+                    reader.Read();
+                    trackId =Convert.ToInt32(reader["_id"]);
+                }
+            }
             return trackId ;
         }
         /// <summary>
@@ -64,11 +70,13 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
         {
             List<string> nameList = new List<string>();
             String strSql = "SELECT * FROM "+ TABLENAME + ";";
-            var cmd = new SQLiteCommand(strSql, con);
-            var reader = cmd.ExecuteReader();
-            while(reader.Read())
+            using (var cmd = new SQLiteCommand(strSql, con))
+            using (var reader = cmd.ExecuteReader())
             {
-                nameList.Add(reader["NAME"].ToString());
+                while(reader.Read())
+                {
+                    nameList.Add(reader["NAME"].ToString());
+                }
             }
             return nameList;
         }
