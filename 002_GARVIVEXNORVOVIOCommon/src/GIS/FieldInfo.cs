@@ -134,7 +134,9 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             public Data Init(Garvivex.Gis.FieldInfo fi)
             {
                 Internal = fi;
+                string defaultValue = fi.FieldDefaultValue;
                 this.InitExtension();
+                this.Internal.FieldDefaultValue = defaultValue;
                 return this;
             }
             private void InitExtension()
@@ -579,12 +581,20 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
 
             public static FieldInfo.Editor FromInfo(FieldInfo fi)
             {
+                Data data = fi._field;
+                data.CascsdeValues = CopyValues(data.CascsdeValues);
+                data.MenuListValues = CopyValues(data.MenuListValues);
+                data.HistoryValues = CopyValues(data.HistoryValues);
                 return new FieldInfo.Editor
                 {
-                    _field = fi._field,
+                    _field = data,
                     _fieldInfo = fi,
                     DatasetDict = fi._dict.BeginEdit(false)
                 };
+            }
+            private static List<ValueNode> CopyValues(List<ValueNode> values)
+            {
+                return values == null ? null : new List<ValueNode>(values);
             }
             public FieldInfo Commit()
             {
@@ -644,7 +654,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             {
                 //初始化级联父值
                 cascadeParentFiels.Clear();
-                cascadeParentFiels.Add(new FieldInfo.Editor { Name = "none" });
+                cascadeParentFiels.Add(new FieldInfo.Editor { _field = new Data().Init("none", "none") });
                 foreach (Editor field in this.DatasetDict.Fields)
                 {
 
@@ -1091,10 +1101,10 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                 {
                     if (ValueRange.Min != null)
                     {
-                        if (isShowValueRangeTemp)
+                        if (isShowMinValueRangeTemp)
                         {
-                            isShowValueRangeTemp = false;
-                            return ValueRangeTemp;
+                            isShowMinValueRangeTemp = false;
+                            return MinValueRangeTemp;
                         }
                         else
                             return ValueRange.Min.ToString();
@@ -1126,8 +1136,8 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                     {
                         if (value.LastIndexOf('.') == (value.Length - 1))
                         {
-                            ValueRangeTemp = value;
-                            this.isShowValueRangeTemp = true;
+                            MinValueRangeTemp = value;
+                            this.isShowMinValueRangeTemp = true;
                             return;
                         }
                         double num1 = Convert.ToDouble(this.MaxValueView);
@@ -1138,6 +1148,8 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             }
             private bool isShowValueRangeTemp = false;
             private string ValueRangeTemp = "";
+            private bool isShowMinValueRangeTemp = false;
+            private string MinValueRangeTemp = "";
             private bool isUseValueRange = false;
             public bool IsUseValueRange
             {
@@ -1908,7 +1920,6 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                                     num2 = Convert.ToSingle(ValueRange.Min);
                                 }
                                 this.DefaultValue = (num1 + num2) / 2;
-                                this.DefaultValue = 0;
                             }
                             else
                             {
@@ -1930,7 +1941,6 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                                     num2 = Convert.ToDouble(ValueRange.Min);
                                 }
                                 this.DefaultValue = (num1 + num2) / 2;
-                                this.DefaultValue = 0;
                             }
                             else
                             {
@@ -2437,6 +2447,15 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             {
                 FieldInfo result = new FieldInfo(dictionary);
                 Data data = new Data();
+                data.CascsdeValues = new List<ValueNode>();
+                data.MenuListValues = new List<ValueNode>();
+                data.HistoryValues = new List<ValueNode>();
+                data.Attribute = "";
+                data.Description = "";
+                data.DateFormat = "";
+                data.ParentField = "";
+                data.strOutLink = "";
+                data.AutoNaming = new Naming { Prefix = "", Suffix = 0, Step = 0 };
                 XmlNode TypeNode = fieldinfoNode["FiledType"];
                 data.Internal.Type = (Garvivex.Gis.FieldType)TypeNode.GetInt();
 
@@ -2806,6 +2825,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                 catch (Exception ex)
                 {
                     AppBase.Log.Debug(ex.Message);
+                    throw;
                 }
             }
             /// <summary>
