@@ -29,7 +29,8 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             string[] sp = null;
             try
             {
-                StreamReader sr = new StreamReader(filepath, System.Text.Encoding.Default);
+                using (StreamReader sr = new StreamReader(filepath, System.Text.Encoding.Default))
+                {
                 sr.ReadLine();//just read the first line
                 EllipsoidList.Clear();
                 int number = 0;
@@ -44,7 +45,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
 
                     for (int i = 0; i < sp.Length; i++)
                     {
-                        sp[i].Trim();
+                        sp[i] = sp[i].Trim();
                     }
 
                     EllipsoidParams ep = new EllipsoidParams();
@@ -61,6 +62,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                     ep.Doblateness = f;
 
                     EllipsoidList.Add(ep);
+                }
                 }
             }
             catch (Exception ex)
