@@ -100,6 +100,10 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
         public List<string> GetNecessaryColum(CRSCLR.CRDFileCLR data)
         {
             ProjectionParam projPara = this.GetProjectionParam(data.m_crsrfclr.projectPara.projectWay);
+            if (projPara == null)
+            {
+                return new List<string>();
+            }
             Latitude latitude = new Latitude();
             Longitude longitude = new Longitude();
             Longitude longitude2 = new Longitude();
