@@ -147,6 +147,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             }catch (Exception ex)
             {
                 Log.Error("DbHelp.GetAllTrackNames():"+ex.Message);
+                if (connect != null) connect.Close();
                 return null;
             }            
         }
@@ -170,6 +171,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             }catch (Exception ex)
             {
                 Log.Error("DbHelp.GetPointListofTrackByIndex():"+ex.Message);
+                if (connect != null) connect.Close();
                 return null;
             }            
         }
@@ -191,6 +193,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             catch(Exception ex)
             {
                 Log.Error("DbHelp.GetPointListofTrackByIndex():" + ex.Message);
+                if (connect != null) connect.Close();
                 return null;
             }
         }
