@@ -185,11 +185,12 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                 //属性字典
                 string filePath = newProjectInfo.GetPropertyDictionaryPath();
                 //此处不能直接用this._ds否则源路径影响更改路径
-                _dictionary = GISTemplate.PropertyDictionaryTemplate.CreateDataSource(filePath, this.ProjectInfo.GetWorkspaceName());
+                _dictionary = GISTemplate.PropertyDictionaryTemplate.CreateDataSource(filePath, newProjectInfo.GetWorkspaceName());
 
                 //设置工程配置文件（最近使用的地图在工程配置文件里面）
                 _gisConfig = new GISConfig(newProjectInfo.GetProjectConfigPath(), GISTemplate.TemplateFileName);
                 _gisConfig.Save();
+                _projectInfo = newProjectInfo;
             }
             return result;
         }
