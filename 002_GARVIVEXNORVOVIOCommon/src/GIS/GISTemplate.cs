@@ -48,8 +48,10 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             try
             {
                 XmlDocument xmlDocument = new XmlDocument();
-                XmlReader reader = XmlReader.Create(_templatePath);
-                xmlDocument.Load(reader);
+                using (XmlReader reader = XmlReader.Create(_templatePath))
+                {
+                    xmlDocument.Load(reader);
+                }
                 XmlNode xmlNode = xmlDocument.ChildNodes.Item(1);
                 if (xmlNode.ChildNodes.Count > 0 && xmlNode.ChildNodes.Item(0).ChildNodes.Count == 3)
                 {
