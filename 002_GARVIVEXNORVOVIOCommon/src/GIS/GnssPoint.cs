@@ -38,8 +38,8 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
         public void CreateTable(SQLiteConnection con)
         {
             string sqlcmd = "CREATE TABLE " + TABLENAME + "(_id INTEGER PRIMARY KEY," + "LATITUDE REAL NOT NULL,LONGITUDE REAL NOT NULL,ALTITUDE REAL NOT NULL,EAST REAL NOT NULL,NORTH REAL NOT NULL,HEIGHT REAL NOT NULL," + "H_DOP REAL NOT NULL,V_DOP REAL NOT NULL,H_RMS REAL NOT NULL,V_RMS REAL NOT NULL,COURSE REAL NOT NULL,SPEED REAL NOT NULL,POS_TYPE INTEGER NOT NULL," + "STA_USE_COUNT INTEGER NOT NULL,STA_COUNT INTEGER NOT NULL,TIME TEXT NOT NULL,LINE_ID INTEGER,POLYGON_ID INTEGER,TRACK_ID INTEGER);";
-            SQLiteCommand cmd = new SQLiteCommand(sqlcmd, con);
-            cmd.ExecuteNonQuery();
+            using (SQLiteCommand cmd = new SQLiteCommand(sqlcmd, con))
+                cmd.ExecuteNonQuery();
         }
 
         public void DropTable(SQLiteConnection con)
@@ -60,8 +60,8 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
 
             int index = 1;
             string sqlcmd = "SELECT * FROM " + TABLENAME + " WHERE TRACK_ID=" + id + " ORDER BY _id;";
-            SQLiteCommand cmd = new SQLiteCommand(sqlcmd, con);
-            SQLiteDataReader reader = cmd.ExecuteReader();
+            using (SQLiteCommand cmd = new SQLiteCommand(sqlcmd, con))
+            using (SQLiteDataReader reader = cmd.ExecuteReader())
             while (reader.Read())
             {
                 GnssInfo info = new GnssInfo();
