@@ -25,8 +25,9 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                 try
                 {
                     string direction = value.Substring(value.IndexOf("\"") + 1, 1);
-                    _signal = LatitutdeDirectionToSignal(direction);
+                    int signal = LatitutdeDirectionToSignal(direction);
                     _dmsValue.DMSString = value.Substring(0, value.Length - 1);
+                    _signal = signal;
                 }
                 catch (Exception e)
                 {
@@ -63,7 +64,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
 
         private int LatitutdeDirectionToSignal(string text)
         {
-            int sign = 0;
+            int sign = 1;
             if (text.ToUpper().Contains("S"))
             {
                 sign = -1;
@@ -91,7 +92,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
 
         private string GetLatitudeDirection(double rad)
         {
-            return rad.ToString().Contains("-") ? "S" : "N";
+            return rad < 0 ? "S" : "N";
         }
     }
 }
