@@ -23,8 +23,9 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                 try
                 {
                     string direction = value.Substring(value.IndexOf("\"") + 1, 1);
-                    _signal = LongitutdeDirectionToSignal(direction);
+                    int signal = LongitutdeDirectionToSignal(direction);
                     _dmsValue.DMSString = value.Substring(0, value.Length - 1);
+                    _signal = signal;
                 }
                 catch (Exception e)
                 {
@@ -61,7 +62,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
 
         private int LongitutdeDirectionToSignal(string text)
         {
-            int sign = 0;
+            int sign = 1;
             if (text.ToUpper().Contains("W"))
             {
                 sign = -1;
@@ -89,7 +90,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
 
         private string GetLongitudeDirection(double rad)
         {
-            return rad.ToString().Contains("-") ? "W" : "E";
+            return rad < 0 ? "W" : "E";
         }
 
     }
