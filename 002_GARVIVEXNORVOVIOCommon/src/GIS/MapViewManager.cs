@@ -220,8 +220,8 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             }
         }
         /// <summary>
-        /// Unlike Close, this does not call Save first, and it neither clears _currentMap nor
-        /// raises MapClosed.
+        /// Unlike Close, this does not call Save first and does not raise MapClosed, but it
+        /// does clear _currentMap.
         /// </summary>
         private void DetachWorkspace()
         {
@@ -229,6 +229,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             mapVM.Close();
 
             _workspace = null;
+            _currentMap = null;
 
             // Removing a handler that was never added has no effect in C#, so this also runs
             // correctly when nothing was attached.
