@@ -59,9 +59,9 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             _propertyName = propertyName;
             _feature = feature;
             object value = _feature.GetValue(_propertyName);
+            _propertyPaths.Clear();
             if (value != null && value.ToString() != "0")
             {
-                _propertyPaths.Clear();
                 string[] array = value.ToString().Split('&');
                 foreach (string text in array)
                 {
@@ -103,7 +103,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                             _multiMedia.Add(new MultiMedia
                             {
                                 Name = propertyPath,
-                                Path = _rootPath + propertyPath,
+                                Path = _rootPath + GetFileName(_rootPath, propertyPath),
                                 Type = MultiMediaType.Audio
                             });
                         }
@@ -112,7 +112,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                             _multiMedia.Add(new MultiMedia
                             {
                                 Name = propertyPath,
-                                Path = _rootPath + propertyPath,
+                                Path = _rootPath + GetFileName(_rootPath, propertyPath),
                                 Type = MultiMediaType.Video
                             });
                         }
@@ -136,6 +136,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                 MultiMedia multiMedia = new MultiMedia();
                 multiMedia.Name = fileNameWithoutExtension;
                 multiMedia.Type = type;
+                multiMedia.Path = text;
                 MultiMedia item = multiMedia;
                 if (isImage)
                 {
