@@ -138,8 +138,9 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
 
         private void InitSetting()
         {
-            GARVIVEXPrjParamsOperation = new GARVIVEXProjectionParamsOperation();
-            GARVIVEXPrjParamsOperation.ReadXml(ConstantPath.ProjInfoPath);
+            GARVIVEXProjectionParamsOperation operation = new GARVIVEXProjectionParamsOperation();
+            operation.ReadXml(ConstantPath.ProjInfoPath);
+            GARVIVEXPrjParamsOperation = operation;
         }
 
 
@@ -181,6 +182,8 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             // dOblateness holds the inverse flattening, so it is inverted here. For example,
             // 298.257 gives a Flatten of about 0.0033528. GetDataFromProject inverts it back.
             geoCoordSys.Flatten = 1.0d / clr.dstEllipseInf.dOblateness;
+            if (_prjCoordinateSystem == null)
+                _prjCoordinateSystem = new Garvivex.Gis.PrjCoordSys();
 
             // Every angle in the record is in radians. The DMS, Longitude and Latitude helpers
             // take Rad and give the string form that PrjParams stores. GetDataFromProject reverses
@@ -448,8 +451,8 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
 
         /// <summary>
         /// Files with the extension "crd" are read as CRD files, and any other file is parsed as an
-        /// XML template. InputCRDFile handles its own exceptions, so only errors from the XML path
-        /// reach this catch. Those are logged and rethrown as LoadCoordinateException.
+        /// XML template. InputCRDFile handles its own exceptions, so its false result and errors
+        /// from the XML path reach this catch. Those are logged and rethrown as LoadCoordinateException.
         /// </summary>
         public void ReadPrjCoordinateTemplate(string filePath)
         {
@@ -457,7 +460,8 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             {
                 if (GARVIVEX.Common.FileUtils.GetFileExt(filePath).Equals("crd"))
                 {
-                    InputCRDFile(filePath);
+                    if (!InputCRDFile(filePath))
+                        throw new ProjectBase.LoadCoordinateException();
                 }
                 else
                 {
