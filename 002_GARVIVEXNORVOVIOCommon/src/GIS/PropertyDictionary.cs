@@ -27,10 +27,11 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
         {
             _dataSources.Clear();
 
+            System.Xml.XmlReader reader = null;
             try
             {
                 System.Xml.XmlDocument xmlDoc = new XmlDocument();
-                System.Xml.XmlReader reader = System.Xml.XmlReader.Create(_path);
+                reader = System.Xml.XmlReader.Create(_path);
                 xmlDoc.Load(reader);
                 System.Xml.XmlNode rootNode = xmlDoc.ChildNodes.Item(1);
                 if (rootNode.ChildNodes.Count > 0)
@@ -72,6 +73,11 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                 AppBase.Log.Error(e.Message);
                 return false;
             }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+            }
         }
         /// <summary>
         /// 保存属性库文件
@@ -86,9 +92,10 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
         /// <param name="path"></param>
         public void SaveAs(string path)
         {
+            XmlTextWriter writer = null;
             try
             {
-                XmlTextWriter writer = new XmlTextWriter(path, Encoding.UTF8);
+                writer = new XmlTextWriter(path, Encoding.UTF8);
                 writer.Formatting = Formatting.Indented;
                 writer.WriteStartDocument();
                 writer.WriteStartElement(PropertyDictionaryTags.RootTag);
@@ -128,6 +135,12 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             catch (Exception e)
             {
                 AppBase.Log.Error(e.Message);
+                throw;
+            }
+            finally
+            {
+                if (writer != null)
+                    writer.Close();
             }
         }
         /// <summary>
