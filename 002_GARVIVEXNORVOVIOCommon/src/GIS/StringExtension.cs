@@ -139,8 +139,9 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                 case FieldType.Byte:
                 case FieldType.Int16:
                 case FieldType.Int32:
-                case FieldType.Int64:
                     return n.GetInt();
+                case FieldType.Int64:
+                    return n.GetLong();
                 case FieldType.Single:
                     return n.GetSingle();
                 case FieldType.Double:
