@@ -123,6 +123,10 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                 geoPointEN = new Garvivex.Gis.Point2D(GnssInfos[i].East, GnssInfos[i].North);
                 geoPointLatLon = new Garvivex.Gis.Point2D(GnssInfos[i].Longitude, GnssInfos[i].Latitude);
             }
+            if (count <= 0 || GnssInfos.Count == 0)
+            {
+                return geoPointLatLon;
+            }
             var map = Garvivex.Gis.MapViewModel.Instance;
             // The marker is placed by east/north, but the caller gets back longitude/latitude for
             // the same point.
