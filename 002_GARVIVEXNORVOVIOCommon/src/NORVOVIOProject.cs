@@ -275,10 +275,11 @@ namespace GARVIVEX.NORVOVIO.Common
         public override bool Save()
         {
             bool ret = false;
-            // Sub-projects are saved only if the config saves; the result comes from the GIS
-            // sub-project's save alone.
+            // Sub-projects are saved only if the config saves; the result is true once the config
+            // saves, unless the GIS sub-project's save reports failure.
             if (_projectconfig.Save())
             {
+                ret = true;
                 // 保存GNSS场景参数
                 if (SceneInfo.UseGNSSScene)
                 {
@@ -330,6 +331,7 @@ namespace GARVIVEX.NORVOVIO.Common
             ProjectConfig.ConfigPath = projConfigPath;
             if (ProjectConfig.Save())
             {
+                ret = true;
                 if (SceneInfo.UseGNSSScene)
                 {
                     
