@@ -91,9 +91,10 @@ namespace GARVIVEX.NORVOVIO.Common
 
         public bool Save()
         {
+            XmlTextWriter textWriter = null;
             try
             {
-                XmlTextWriter textWriter = new XmlTextWriter(this._templatePath, System.Text.Encoding.UTF8);
+                textWriter = new XmlTextWriter(this._templatePath, System.Text.Encoding.UTF8);
                 textWriter.Formatting = Formatting.Indented;
                 //开始写入
                 textWriter.WriteStartDocument();
@@ -343,6 +344,13 @@ namespace GARVIVEX.NORVOVIO.Common
                 System.AppBase.Log.Error(ex.Message);
                 return false;
             }
+            finally
+            {
+                if (textWriter != null)
+                {
+                    textWriter.Close();
+                }
+            }
         }
 
         public void SaveRecentInfo(string filePath) 
@@ -430,7 +438,7 @@ namespace GARVIVEX.NORVOVIO.Common
                 XmlNodeList list = foldersNode.ChildNodes;
                 foreach (XmlNode targetNode in list)
                 {
-                    if (targetNode.SelectSingleNode("Name").InnerText == projectName)
+                    if (targetNode.SelectSingleNode("Name").InnerText == projectName && targetNode.SelectSingleNode("Path").InnerText == projectPath)
                     {
                         targetNode.ParentNode.RemoveChild(targetNode);
                         break;
@@ -456,7 +464,7 @@ namespace GARVIVEX.NORVOVIO.Common
                 XmlNodeList list = filesNode.ChildNodes;
                 foreach (XmlNode targetNode in list)
                 {
-                    if (targetNode.SelectSingleNode("Name").InnerText == fileName)
+                    if (targetNode.SelectSingleNode("Name").InnerText == fileName && targetNode.SelectSingleNode("Path").InnerText == templatePath)
                     {
                         targetNode.ParentNode.RemoveChild(targetNode);
                         break;
