@@ -117,7 +117,7 @@ namespace GARVIVEX.NORVOVIO.Common
         }
 
         public NORVOVIOProject Project { get; private set;}
-        public bool Accept { get; private set; }
+        public bool Accept { get; set; }
     }
 
 
