@@ -58,10 +58,11 @@ namespace GARVIVEX.NORVOVIO.Common
 
         public override bool Save()
         {
+            System.Xml.XmlTextWriter writer = null;
             try
             {
                 Log.Debug("开始创建工程文件");
-                System.Xml.XmlTextWriter writer = new System.Xml.XmlTextWriter(_configPath, System.Text.Encoding.UTF8);
+                writer = new System.Xml.XmlTextWriter(_configPath, System.Text.Encoding.UTF8);
                 writer.Formatting = System.Xml.Formatting.Indented;
                 writer.WriteStartDocument();
                 writer.WriteStartElement("NORVOVIOProject");
@@ -374,6 +375,10 @@ namespace GARVIVEX.NORVOVIO.Common
             catch (Exception ex)
             {
                 Log.Error(ex.Message);
+                if (writer != null)
+                {
+                    writer.Close();
+                }
                 return false;
             }
         }
