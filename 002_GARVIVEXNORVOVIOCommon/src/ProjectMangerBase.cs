@@ -223,6 +223,7 @@ namespace GARVIVEX.NORVOVIO.Common
             if (CurrentProject != null)
             {
                 CurrentProject.Close();
+                CurrentProject = null;
             }
             var project = new NORVOVIOProject(projectPath);
             // A config load failure throws out of this method after the previous project has
@@ -300,13 +301,16 @@ namespace GARVIVEX.NORVOVIO.Common
         public bool SaveAsProjectTemplate(string templatePath)
         {
             bool ret = false;
-            // Proceeds only after a successful save; the event is raised whatever the template
-            // copy result is.
+            // Proceeds only after a successful save; the event is raised only when the template
+            // copy succeeds.
             if (SaveCurrentProject())
             {
                 var project = CurrentProject as NORVOVIOProject;
                 ret = project.SaveAsTemplate(templatePath);
-                ProjectSaveAsTemplate(this, new ProjectEventArgs(project));
+                if (ret)
+                {
+                    ProjectSaveAsTemplate(this, new ProjectEventArgs(project));
+                }
             }
             return ret;
         }
