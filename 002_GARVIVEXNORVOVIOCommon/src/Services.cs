@@ -140,7 +140,7 @@ namespace GARVIVEX.NORVOVIO.Common
                         {
                             // 应该不会产生异常
                             AppBase.Log.Debug(ex);
-
+                            throw;
                         }
 
                         return;
