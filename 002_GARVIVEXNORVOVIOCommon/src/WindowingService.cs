@@ -106,15 +106,16 @@ namespace GARVIVEX.NORVOVIO.Common
             if (dlg != null)
             {
                 dlg.ShowDialog();
+                return dlg.DialogResult;
             }
-            return true;
+            return null;
         }
 
         public bool? ShowWindow(object windowModel)
         {
             var dlg = CreateWindow(windowModel);
             dlg?.Show();
-            return true;
+            return dlg != null;
         }
         #endregion
 
