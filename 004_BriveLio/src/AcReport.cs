@@ -376,7 +376,7 @@ namespace BriveLio
                 string _strCneTestProSuccesRate = firmResult.btConnSucc > projectSettings.AcBTSuccRateMin ? "bar_gps" : "bar_red";
 
                 string info = "<h3>" + strGetInfoTestName + "</h3>";
-                // The inner div of the bar cell takes the formatted percentage text as its width,
+                // The inner div of the bar cell takes the success rate as a percentage width,
                 // so the bar fills that share of the 70px cell set in cssTable.
                 string strBTTest = info + @"<br />
                                                 <table>
@@ -391,7 +391,7 @@ namespace BriveLio
                                                 <tr>
                                                 <td class='QCF'>" + strSuccesRateName + @"&nbsp;</td>
                                                 <td class='" + _strCneTestSuccesRate + "'>" + _strSuccesRate + @"&nbsp;</td>
-                                                <td class='" + _strCneTestProSuccesRate + "'><div style=width:" + _strSuccesRate + @"></div></td>
+                                                <td class='" + _strCneTestProSuccesRate + "'><div style='width:" + (firmResult.btConnSucc * 100).ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + @"%'></div></td>
                                                 </tr>
                                                 </table>
                                                 <br />";
