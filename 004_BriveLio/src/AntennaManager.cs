@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -275,7 +276,7 @@ namespace BriveLio
                             // present keep whatever the Antenna already holds.
                             for (int i = 0; i < lineInfo.Length && i < 6; i++)
                             {
-                                ant.ValidFrom[i] = Convert.ToDouble(lineInfo[i]);
+                                ant.ValidFrom[i] = Convert.ToDouble(lineInfo[i], CultureInfo.InvariantCulture);
                             }
                         }
                     }
@@ -287,7 +288,7 @@ namespace BriveLio
                         {
                             for (int i = 0; i < lineInfo.Length && i < 6; i++)
                             {
-                                ant.ValidUntil[i] = Convert.ToDouble(lineInfo[i]);
+                                ant.ValidUntil[i] = Convert.ToDouble(lineInfo[i], CultureInfo.InvariantCulture);
                             }
                         }
                     }
@@ -296,7 +297,7 @@ namespace BriveLio
                         line = sreader.ReadLine();
                         if (ant != null)
                         {
-                            ant.DAzimuth = Convert.ToDouble(line);
+                            ant.DAzimuth = Convert.ToDouble(line, CultureInfo.InvariantCulture);
                             if (ant.DAzimuth>0)
                             {
                                 // Each azimuth step adds one grid row per elevation, and both 0
@@ -319,15 +320,15 @@ namespace BriveLio
                             // and DZenith unchanged.
                             if (lineInfo.Length >0)
                             {
-                                ant.Zenith0 = Convert.ToDouble(lineInfo[0]);
+                                ant.Zenith0 = Convert.ToDouble(lineInfo[0], CultureInfo.InvariantCulture);
                             }
                             if (lineInfo.Length > 1)
                             {
-                                ant.Zenith = Convert.ToDouble(lineInfo[1]);
+                                ant.Zenith = Convert.ToDouble(lineInfo[1], CultureInfo.InvariantCulture);
                             }
                             if (lineInfo.Length > 2)
                             {
-                                ant.DZenith = Convert.ToDouble(lineInfo[2]);
+                                ant.DZenith = Convert.ToDouble(lineInfo[2], CultureInfo.InvariantCulture);
                             }
                         }
                     }
@@ -339,15 +340,15 @@ namespace BriveLio
                         {
                             if (lineInfo.Length > 0)
                             {
-                                ant.Radius = Convert.ToDouble(lineInfo[0]);
+                                ant.Radius = Convert.ToDouble(lineInfo[0], CultureInfo.InvariantCulture);
                             }
                             if (lineInfo.Length > 1)
                             {
-                                ant.ToPhase = Convert.ToDouble(lineInfo[1]);
+                                ant.ToPhase = Convert.ToDouble(lineInfo[1], CultureInfo.InvariantCulture);
                             }
                             if (lineInfo.Length > 2)
                             {
-                                ant.ToBottom = Convert.ToDouble(lineInfo[2]);
+                                ant.ToBottom = Convert.ToDouble(lineInfo[2], CultureInfo.InvariantCulture);
                             }
                         }
                     }
@@ -365,13 +366,13 @@ namespace BriveLio
                                 // Offset and elevation-only variation values are multiplied by
                                 // 0.001, so 12.5 in the file is stored as 0.0125. Azimuth-grid
                                 // values below are stored unscaled.
-                                ant.OffGPS.Add(Convert.ToDouble(lineInfo[i])*0.001);
+                                ant.OffGPS.Add(Convert.ToDouble(lineInfo[i], CultureInfo.InvariantCulture)*0.001);
                             }
                             line = sreader.ReadLine();
                             lineInfo = line.Split(spchar);
                             for (int i = 0; i < lineInfo.Length; i++)
                             {
-                                ant.VarGPS.Add(Convert.ToDouble(lineInfo[i]) * 0.001);
+                                ant.VarGPS.Add(Convert.ToDouble(lineInfo[i], CultureInfo.InvariantCulture) * 0.001);
                             }
                             for (int j = 0; j < numInEle; j++)
                             {
@@ -387,7 +388,7 @@ namespace BriveLio
                                 {
                                     // Unlike the offset and variation lines, azimuth-grid values
                                     // are stored as read, without the 0.001 factor.
-                                    dlist.Add(Convert.ToDouble(lineInfo[i]));
+                                    dlist.Add(Convert.ToDouble(lineInfo[i], CultureInfo.InvariantCulture));
                                 }
                             }
                         }
@@ -400,13 +401,13 @@ namespace BriveLio
                             lineInfo = line.Split(spchar);
                             for (int i = 0; i < lineInfo.Length; i++)
                             {
-                                ant.OffGPS.Add(Convert.ToDouble(lineInfo[i]) * 0.001);
+                                ant.OffGPS.Add(Convert.ToDouble(lineInfo[i], CultureInfo.InvariantCulture) * 0.001);
                             }
                             line = sreader.ReadLine();
                             lineInfo = line.Split(spchar);
                             for (int i = 0; i < lineInfo.Length; i++)
                             {
-                                ant.VarGPS.Add(Convert.ToDouble(lineInfo[i]) * 0.001);
+                                ant.VarGPS.Add(Convert.ToDouble(lineInfo[i], CultureInfo.InvariantCulture) * 0.001);
                             }
                             for (int j = 0; j < numInEle; j++)
                             {
@@ -418,7 +419,7 @@ namespace BriveLio
                                 lineInfo = line.Split(spchar);
                                 for (int i = 0; i < lineInfo.Length; i++)
                                 {
-                                    dlist.Add(Convert.ToDouble(lineInfo[i]));
+                                    dlist.Add(Convert.ToDouble(lineInfo[i], CultureInfo.InvariantCulture));
                                 }
                             }
                         }
@@ -435,13 +436,13 @@ namespace BriveLio
                             lineInfo = line.Split(spchar);
                             for (int i = 0; i < lineInfo.Length; i++)
                             {
-                                ant.OffGLO.Add(Convert.ToDouble(lineInfo[i]) * 0.001);
+                                ant.OffGLO.Add(Convert.ToDouble(lineInfo[i], CultureInfo.InvariantCulture) * 0.001);
                             }
                             line = sreader.ReadLine();
                             lineInfo = line.Split(spchar);
                             for (int i = 0; i < lineInfo.Length; i++)
                             {
-                                ant.VarGLO.Add(Convert.ToDouble(lineInfo[i]) * 0.001);
+                                ant.VarGLO.Add(Convert.ToDouble(lineInfo[i], CultureInfo.InvariantCulture) * 0.001);
                             }
                             for (int j = 0; j < numInEle; j++)
                             {
@@ -453,7 +454,7 @@ namespace BriveLio
                                 lineInfo = line.Split(spchar);
                                 for (int i = 0; i < lineInfo.Length; i++)
                                 {
-                                    dlist.Add(Convert.ToDouble(lineInfo[i]));
+                                    dlist.Add(Convert.ToDouble(lineInfo[i], CultureInfo.InvariantCulture));
                                 }
                             }
                         }
@@ -466,13 +467,13 @@ namespace BriveLio
                             lineInfo = line.Split(spchar);
                             for (int i = 0; i < lineInfo.Length; i++)
                             {
-                                ant.OffGLO.Add(Convert.ToDouble(lineInfo[i]) * 0.001);
+                                ant.OffGLO.Add(Convert.ToDouble(lineInfo[i], CultureInfo.InvariantCulture) * 0.001);
                             }
                             line = sreader.ReadLine();
                             lineInfo = line.Split(spchar);
                             for (int i = 0; i < lineInfo.Length; i++)
                             {
-                                ant.VarGLO.Add(Convert.ToDouble(lineInfo[i]) * 0.001);
+                                ant.VarGLO.Add(Convert.ToDouble(lineInfo[i], CultureInfo.InvariantCulture) * 0.001);
                             }
                             for (int j = 0; j < numInEle; j++)
                             {
@@ -482,7 +483,7 @@ namespace BriveLio
                                 lineInfo = line.Split(spchar);
                                 for (int i = 0; i < lineInfo.Length; i++)
                                 {
-                                    dlist.Add(Convert.ToDouble(lineInfo[i]));
+                                    dlist.Add(Convert.ToDouble(lineInfo[i], CultureInfo.InvariantCulture));
                                 }
                             }
                         }
@@ -498,13 +499,13 @@ namespace BriveLio
                             lineInfo = line.Split(spchar);
                             for (int i = 0; i < lineInfo.Length; i++)
                             {
-                                ant.OffBDS.Add(Convert.ToDouble(lineInfo[i]) * 0.001);
+                                ant.OffBDS.Add(Convert.ToDouble(lineInfo[i], CultureInfo.InvariantCulture) * 0.001);
                             }
                             line = sreader.ReadLine();
                             lineInfo = line.Split(spchar);
                             for (int i = 0; i < lineInfo.Length; i++)
                             {
-                                ant.VarBDS.Add(Convert.ToDouble(lineInfo[i]) * 0.001);
+                                ant.VarBDS.Add(Convert.ToDouble(lineInfo[i], CultureInfo.InvariantCulture) * 0.001);
                             }
                             for (int j = 0; j < numInEle; j++)
                             {
@@ -516,7 +517,7 @@ namespace BriveLio
                                 lineInfo = line.Split(spchar);
                                 for (int i = 0; i < lineInfo.Length; i++)
                                 {
-                                    dlist.Add(Convert.ToDouble(lineInfo[i]));
+                                    dlist.Add(Convert.ToDouble(lineInfo[i], CultureInfo.InvariantCulture));
                                 }
                             }
                         }
@@ -529,23 +530,23 @@ namespace BriveLio
                             lineInfo = line.Split(spchar);
                             for (int i = 0; i < lineInfo.Length; i++)
                             {
-                                ant.OffBDS.Add(Convert.ToDouble(lineInfo[i]) * 0.001);
+                                ant.OffBDS.Add(Convert.ToDouble(lineInfo[i], CultureInfo.InvariantCulture) * 0.001);
                             }
                             line = sreader.ReadLine();
                             lineInfo = line.Split(spchar);
                             for (int i = 0; i < lineInfo.Length; i++)
                             {
-                                ant.VarBDS.Add(Convert.ToDouble(lineInfo[i]) * 0.001);
+                                ant.VarBDS.Add(Convert.ToDouble(lineInfo[i], CultureInfo.InvariantCulture) * 0.001);
                             }
                             for (int j = 0; j < numInEle; j++)
                             {
-                                // This needs the rows made by the C01 block of the same antenna.
+                                // This needs the rows made by the C02 block of the same antenna.
                                 List<double> dlist = ant.VarBDSAzi[j];
                                 line = sreader.ReadLine();
                                 lineInfo = line.Split(spchar);
                                 for (int i = 0; i < lineInfo.Length; i++)
                                 {
-                                    dlist.Add(Convert.ToDouble(lineInfo[i]));
+                                    dlist.Add(Convert.ToDouble(lineInfo[i], CultureInfo.InvariantCulture));
                                 }
                             }
                         }
