@@ -71,6 +71,8 @@ namespace BriveLio
             // The file is read in the system's default ANSI code page, not UTF-8, so it must be
             // saved that way.
             StreamReader sr = new StreamReader(rootPath + "\\RecvInfoList", Encoding.Default);
+            try
+            {
             hashtableReceiverType.Clear();
             hashtableRadioType.Clear();
             while (!sr.EndOfStream)
@@ -102,7 +104,7 @@ namespace BriveLio
                         if (iType == 0)
                         {
                             // Hashtable.Add throws on a duplicate code, which ends the load with
-                            // an exception and leaves the reader unclosed.
+                            // an exception.
                             hashtableRadioType.Add(str[0],str[1]);
                         }
                         if (iType == 1)
@@ -112,7 +114,11 @@ namespace BriveLio
                     }
                 }
             }
-            sr.Close();
+            }
+            finally
+            {
+                sr.Close();
+            }
         }
 
         //读入自动化测试txt文件中的测试结果
@@ -489,6 +495,7 @@ namespace BriveLio
             catch (Exception ex)
             {
                 System.Windows.Forms.MessageBox.Show(ex.Message);
+                return false;
             }
             finally
             {
