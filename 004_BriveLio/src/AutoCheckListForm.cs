@@ -66,9 +66,9 @@ namespace BriveLio
                 int foundIndex = -1;
                 for (int i = 0; i < dataGridViewAutoCheckFileList.Rows.Count; i++)
                 {
-                    // The row is looked up by the value in column 1, not column 0. The first
+                    // The row is looked up by the file name in column 0. The first
                     // matching row wins.
-                    if ((string)dataGridViewAutoCheckFileList.Rows[i].Cells[1].Value == oldName)
+                    if ((string)dataGridViewAutoCheckFileList.Rows[i].Cells[0].Value == oldName)
                     {
                         foundIndex = i;
                         break;
