@@ -82,17 +82,18 @@ namespace BriveLio
 		{
 			try
 			{
-				StreamReader sR = new StreamReader(Application.StartupPath + "\\BriveLiotoolsetting.rtf");
-
-				string temp = "";
-				//读LANG
-				string s = sR.ReadLine();
-				// Takes the text after the first '=', so lang=4 gives 4; a missing or empty file,
-				// a line with no '=' or a non-number throws, and the empty catch keeps lang as it
-				// was.
-				temp = s.Split(new char[]{'='})[1];
-				lang = int.Parse(temp);
-				sR.Close();
+				using (StreamReader sR = new StreamReader(Application.StartupPath + "\\BriveLiotoolsetting.rtf"))
+				{
+					string temp = "";
+					//读LANG
+					string s = sR.ReadLine();
+					// Takes the text after the first '=', so lang=4 gives 4; a missing or empty file,
+					// a line with no '=' or a non-number throws, and the empty catch keeps lang as it
+					// was.
+					temp = s.Split(new char[]{'='})[1];
+					lang = int.Parse(temp);
+					sR.Close();
+				}
 			}
 			catch
 			{
