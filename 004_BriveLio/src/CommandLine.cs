@@ -80,6 +80,7 @@ namespace BriveLio
                         // Any -q anywhere applies to every file, since workmode is read only after
                         // parsing.
                         workmode = 1;// QC mode
+                        continue;
                     }
                     #endregion
                     #region 一般数据
