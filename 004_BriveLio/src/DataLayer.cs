@@ -113,7 +113,7 @@ namespace BriveLio
         /// <summary>
         /// UTC+12时区
         /// </summary>
-        [Description("UTC 12")]
+        [Description("UTC+12")]
         UTC12,
 
         /// <summary>
