@@ -27,8 +27,9 @@ namespace BriveLio
                     formatter.Serialize(fs, data);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                MessageBox.Show(e.Message);
             }
         }
 
@@ -122,7 +123,6 @@ namespace BriveLio
             catch (Exception)
             {
                 fs.Close();
-                File.Delete(fileName);
                 return false;
             }
             finally
