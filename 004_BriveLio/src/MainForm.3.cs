@@ -830,20 +830,20 @@ namespace BriveLio
                 {
                     try
                     {
-                        if (File.Exists(obsfile.ObsEpochsTmpFile))
+                        if (File.Exists(obsfile.ReportFileHtml))
                         {
-                            string argument = string.Format("/Select, {0}", obsfile.ObsEpochsTmpFile);
+                            string argument = string.Format("/Select, {0}", obsfile.ReportFileHtml);
                             ProcessStartInfo Info = new ProcessStartInfo("Explorer.exe", argument);
                             Process.Start(Info);
                         }
                         else
                         {
-                            System.Diagnostics.Process.Start(Path.GetDirectoryName(obsfile.ObsEpochsTmpFile));
+                            System.Diagnostics.Process.Start(Path.GetDirectoryName(obsfile.ReportFileHtml));
                         }
                     }
                     catch (Exception)
                     {
-                        OpenFolderElsewhere(Path.GetDirectoryName(obsfile.ObsEpochsTmpFile));
+                        OpenFolderElsewhere(Path.GetDirectoryName(obsfile.ReportFileHtml));
                     }
                 }
             }
