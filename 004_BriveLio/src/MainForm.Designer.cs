@@ -506,6 +506,9 @@ namespace BriveLio
                         if ((ObsList[j] as ObsfileInfo).FileName == tmpInfo.FileName)
                         {
                             ObsList[j] = tmpInfo;
+                            ObsPropertyList[j] = tmpProperty;
+                            QCSettingsList[j] = tmpQCSetting;
+                            RnxOptionList[j] = tmpobsOption;
                             bHasSameFileName = true;
                             break;
                         }
@@ -541,7 +544,8 @@ namespace BriveLio
             {
                 string autoCheckLogFile = autoCheckLogfiles[i];
                 SqlFirmwareResult firmwareResult = new SqlFirmwareResult();
-                AutoCheckDecode.ReadFile(autoCheckLogFile, ref firmwareResult);
+                if (!AutoCheckDecode.ReadFile(autoCheckLogFile, ref firmwareResult))
+                    continue;
                 firstTime = firmwareResult.beginCheckTime;
                 projectPath = SettingsForm.ProjectSetting.ProjectPath;
                 projectPath += string.Format("{0}\\", firstTime.ToString("yyyy"));
