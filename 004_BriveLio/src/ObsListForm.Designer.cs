@@ -397,7 +397,7 @@ namespace BriveLio
 
 		public void UpdateLatestRow()
 		{
-			if (this.dataGridViewObsList.Rows.Count > 0)
+			if (this.dataGridViewObsList.SelectedRows.Count > 0)
 			{
 				string fileName = (string)this.dataGridViewObsList.SelectedRows[0].Cells[1].Value;
 				SelectedRowEventArgs e = new SelectedRowEventArgs(fileName);
@@ -649,6 +649,7 @@ namespace BriveLio
 				}
 				i++;
 			}
+			fileName = "";
 			if (this.dataGridViewObsList.Rows.Count > 0)
 			{
 				fileName = (string)this.dataGridViewObsList.Rows[0].Cells[1].Value;
