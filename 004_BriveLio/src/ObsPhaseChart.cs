@@ -47,9 +47,9 @@ namespace BriveLio
         private Brush brushL8 = Brushes.Cyan;
         private Brush brushL6 = Brushes.Orange;
         private Pen devisionPen = new Pen(Color.White);
-        Font boldItalicTimesFont = new System.Drawing.Font("New Times Roman", 15F, ((FontStyle)(FontStyle.Bold | FontStyle.Italic)));
-        Font timesFont12 = new System.Drawing.Font("New Times Roman", 12F);
-        Font sampleItalicFont = new System.Drawing.Font("New Times Roman", 8F, ((FontStyle)(FontStyle.Regular)));
+        Font boldItalicTimesFont = new System.Drawing.Font("Times New Roman", 15F, ((FontStyle)(FontStyle.Bold | FontStyle.Italic)));
+        Font timesFont12 = new System.Drawing.Font("Times New Roman", 12F);
+        Font sampleItalicFont = new System.Drawing.Font("Times New Roman", 8F, ((FontStyle)(FontStyle.Regular)));
         public List<SatObsPhase> listSatObsPhase= new List<SatObsPhase>();
         GPStime startEpoch = new GPStime();
         GPStime endEpoch = new GPStime();
@@ -172,7 +172,12 @@ namespace BriveLio
                 DrawSatObsPhase(dc);
             }
 
-            CreateGraphics().DrawImage(bmp, 0, 0);
+            using (Graphics wndGraphics = CreateGraphics())
+            {
+                wndGraphics.DrawImage(bmp, 0, 0);
+            }
+            dc.Dispose();
+            bmp.Dispose();
 
         }
         protected override void OnSizeChanged(EventArgs e)
@@ -271,9 +276,9 @@ namespace BriveLio
             }
             string prn;
             float halfHeightSat = hPerSat / 2;
-            // Pixels per unit of time difference between the session ends. If endEpoch equals
-            // startEpoch, which is the state after a null reset, the division has a zero divisor.
-            float epochlength = (float)(frameRectangle.Width / (endEpoch - startEpoch));
+            // Pixels per unit of time difference between the session ends. If endEpoch does not
+            // follow startEpoch, which is the state after a null reset, the scale is zero.
+            float epochlength = (endEpoch - startEpoch) > 0 ? (float)(frameRectangle.Width / (endEpoch - startEpoch)) : 0.0f;
             Pen blackPenSolid = new Pen(brushL1, hPerL);
             Pen greenPenSolid = new Pen(brushL2, hPerL);
             Pen purplePenSolid = new Pen(brushL5, hPerL);
@@ -331,6 +336,7 @@ namespace BriveLio
                 // The grey background always covers six rows, whatever nFreq is.
                 dc.FillRectangle(dashBrush, frameRectangle.X, ptStart.Y - halfHeightSat + offsetL125/2,
                     frameRectangle.Width, (hPerL + offsetL125)*6 + offsetL125);
+                dashBrush.Dispose();
                 if (nFreq > 0)
                 {
                     ptPen.X = frameRectangle.X;
@@ -510,6 +516,9 @@ namespace BriveLio
                 // satellites.
                 ptStart.Y += hPerSat + offsetSats;
             }
+            blackPenSolid.Dispose();
+            greenPenSolid.Dispose();
+            purplePenSolid.Dispose();
         }
 
         protected override void Dispose(bool disposing)
@@ -517,6 +526,13 @@ namespace BriveLio
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                boldItalicTimesFont.Dispose();
+                timesFont12.Dispose();
+                sampleItalicFont.Dispose();
+                devisionPen.Dispose();
             }
             base.Dispose(disposing);
         }
