@@ -1000,11 +1000,11 @@ namespace BriveLio
                             glos = decoder.GetGLONdatas();
                             if (decoder.Codetype == ReceiverCodeType.RTCM3 || decoder.Codetype == ReceiverCodeType.VELBEVAN_HRC)
                             {
-                                if (epochdatas.Count == 0)
+                                EpochObserv header = null;
+                                if (epochdatas.Count > 0)
                                 {
-                                    continue;
+                                    header = epochdatas[epochdatas.Count - 1];
                                 }
-                                EpochObserv header = epochdatas[epochdatas.Count - 1];
 
                                 for (int i = 0; i < glos.Length; i++)
                                 {
@@ -1029,13 +1029,13 @@ namespace BriveLio
                                             glo.leapseconds = (int)this.Header.leapSeconds;
                                         }
 
-                                        if (CurrentNavTime.Week > 0)
+                                        if (CurrentNavTime.Week > 0 && header != null)
                                         {
                                             GPStime sectime = new GPStime();
                                             // The orbit record carries no usable week, so the date
                                             // is taken from the last epoch read. That makes the
                                             // result depend on epochs coming before their orbit
-                                            // records, which is why the branch above skips while
+                                            // records, which is why this step is skipped while
                                             // the epoch list is empty.
                                             glo.referenceTime = header.EpochTime;//通过星历的秒数+week  得到一个时间 可能会不准确i
                                             // The leap-second count is always applied as a
