@@ -34,8 +34,8 @@ namespace BriveLio
         private const String attrDataBaseSetting = "DataBaseSetting";
 
         /// <summary>
-        /// Separator between tag and value. Read splits on every comma, so only the text before a
-        /// second comma in a value is kept: a saved path D:\a,b\ reads back as D:\a.
+        /// Separator between tag and value. Read splits each line at its first comma only, so a
+        /// value may itself contain commas: a saved path D:\a,b\ reads back as D:\a,b\.
         /// </summary>
         private const String seperator = ",";
         /// <summary>
@@ -267,9 +267,8 @@ namespace BriveLio
                     if (strLine.Length == 0)
                         continue;
 
-                    // vals[1] holds only the text up to the next comma; anything after it is
-                    // ignored.
-                    vals = strLine.Split(seps);
+                    // vals[1] holds all the text after the first comma, commas included.
+                    vals = strLine.Split(seps, 2);
                     if (vals == null || vals.Length < 2)
                         continue;
 
@@ -356,7 +355,7 @@ namespace BriveLio
         /// the setter maps the text back by exact string comparison. FileTypeStringConverter
         /// supplies the five names from InitializeFileTypeList as a closed dropdown.
         /// </summary>
-        [DefaultValue(FileType.RINEXFILE)]
+        [RinexNameDefaultValue]
         [GlobalizedCategory(attrPrjObsFileSetting)]
         [TypeConverter(typeof(FileTypeStringConverter))]
         public String CombineToTypeStr
@@ -394,6 +393,17 @@ namespace BriveLio
                     combineToType = FileType.NOVFILE;
                 else if (str == BriveLio.Properties.Resources.strFileHemisphere)
                     combineToType = FileType.HEMIFILE;
+            }
+        }
+
+        /// <summary>
+        /// Default value for CombineToTypeStr: the RINEX display name from the resources.
+        /// </summary>
+        private sealed class RinexNameDefaultValueAttribute : DefaultValueAttribute
+        {
+            public RinexNameDefaultValueAttribute()
+                : base(BriveLio.Properties.Resources.strFileRINEX)
+            {
             }
         }
 
