@@ -212,11 +212,10 @@ namespace BriveLio
                     strRmsMp2 = rmsMp2.ToString("f2");
                     strRmsMp5 = rmsMp5.ToString("f2");
                     // For example, an RMS of 0.30 against a maximum of 0.60 gives a width of
-                    // "50%". If every RMS is 0, maxMp stays 0, and the division yields NaN or
-                    // Infinity before the int cast.
-                    mp1_Per = rmsMp1 / maxMp1;
-                    mp2_Per = rmsMp2 / maxMp2;
-                    mp5_Per = rmsMp5 / maxMp5;
+                    // "50%". If every RMS is 0, maxMp stays 0, and the width is then 0%.
+                    mp1_Per = maxMp1 > 0 ? rmsMp1 / maxMp1 : 0;
+                    mp2_Per = maxMp2 > 0 ? rmsMp2 / maxMp2 : 0;
+                    mp5_Per = maxMp5 > 0 ? rmsMp5 / maxMp5 : 0;
                     mp1_Int = (int)(100 * mp1_Per);
                     strBarWidthMp1 = mp1_Int.ToString() + "%";
                     mp2_Int = (int)(100 * mp2_Per);
@@ -321,9 +320,9 @@ namespace BriveLio
 
             // The mean bar uses the same per-satellite maximum. A mean larger than that maximum
             // therefore gives a width above 100%.
-            mp1_Per = sData.meanRmsMp1 / maxMp1;
-            mp2_Per = sData.meanRmsMp2 / maxMp2;
-            mp5_Per = sData.meanRmsMp5 / maxMp5;
+            mp1_Per = maxMp1 > 0 ? sData.meanRmsMp1 / maxMp1 : 0;
+            mp2_Per = maxMp2 > 0 ? sData.meanRmsMp2 / maxMp2 : 0;
+            mp5_Per = maxMp5 > 0 ? sData.meanRmsMp5 / maxMp5 : 0;
             mp1_Int = (int)(100 * mp1_Per);
             strBarWidthMp1 = mp1_Int.ToString() + "%";
             mp2_Int = (int)(100 * mp2_Per);
@@ -530,6 +529,8 @@ namespace BriveLio
             // The total row uses the precomputed sData.oSlipsRatio and sData.dataUseRatio, not
             // values recomputed from the satellite rows above.
             strFinalJudgeClass = sData.oSlipsRatio >= qcparm.slipThreshold ? "" : "fail";
+            strBarSlipClass = sData.oSlipsRatio >= qcparm.slipThreshold ? "bar_body" : "bar_redbody";
+            strSlipPer = sData.numOfIODOrMpSlipAboveEM > 0 ? "100%" : "0%";
             strThrd = "";
             strFinalRes = Resources.Eligible;
 
@@ -542,7 +543,7 @@ namespace BriveLio
                                 <td>" + Resources.dataIntegrityStr + @"</td>
                                 <td>" + strPossObs + @"</td>
                                 <td class='" + strSuaResClass + @"'>" + strCompObs + @"</td>
-                                <td><div = class = 'text " + strSuaResClass + @"'>" + strRatio + @"</div><div class = 'bar'><div class = '" + strBarClass + @"' style='width:" + strRatio + @"'></div></div></td>
+                                <td><div = class = 'text " + strSuaResClass + @"'>" + strRatio + @"</div><div class = 'bar'><div class = '" + strBarClass + @"' style='width:" + strRate.ToString("f1", System.Globalization.CultureInfo.InvariantCulture) + @"%'></div></div></td>
                                 <td>" + strComTdSys + @"</td>
                                 <td><div = class = 'text " + strFinalJudgeClass + @"'>" + strSlip + @"</div><div class = 'bar'><div class = '" + strBarSlipClass + @"' style='width:" + strSlipPer + @"'></div></div></td>
                                 <td>" + sData.oSlipsRatio.ToString() + @"</td>
