@@ -146,11 +146,21 @@ namespace BriveLio
             set { rnxver = value; }
         }
 
+        // The default version is VER_3_02, the value rnxver starts at.
+        private bool ShouldSerializeRnxVersionStr()
+        {
+            return rnxver != global::BriveLio.RINEXVersion.VER_3_02;
+        }
+
+        private void ResetRnxVersionStr()
+        {
+            rnxver = global::BriveLio.RINEXVersion.VER_3_02;
+        }
+
         /// <summary>
         /// 设置RINEX版本號
         /// </summary>
-        [System.ComponentModel.TypeConverter(typeof(RINEXVersionStringConverter)), 
-        System.ComponentModel.DefaultValue(global::BriveLio.RINEXVersion.VER_2_11)]
+        [System.ComponentModel.TypeConverter(typeof(RINEXVersionStringConverter))]
         [GlobalizedCategory(keyAttrBasic)]
         public string RnxVersionStr
         {
