@@ -128,14 +128,9 @@ namespace BriveLio
             for (int i = 0; i < serialPortManager.SerialPortList.Length && i < serialPortManager.ReceiverSettingStateList.Count; i++)
             {
                 // Cancellation is checked only between ports. A port already in progress finishes
-                // or times out first.
+                // or times out first; the dialog is then closed once, after the loop.
                 if (currProces != null && currProces.ToQuit)
-                {
-                    currProces.CanQuit = true;
-                    // BeginInvoke raises the close event without blocking this worker thread.
-                    closeProcessDlgEvent.BeginInvoke(this, new EventArgs(), null, null);
                     break;
-                }
 
                 // The step index restarts for each port, so progress text from one receiver never
                 // carries into the next.
@@ -223,7 +218,6 @@ namespace BriveLio
                             Thread.Sleep(100);
                         }
                     }
-                    serialPortManager.ClosePort();
                 }
                 catch (Exception err)
                 {
@@ -231,13 +225,17 @@ namespace BriveLio
                     // column for this port.
                     serialPortManager.ReceiverSettingStateList[i].Message = err.Message;
                 }
+                finally
+                {
+                    serialPortManager.ClosePort();
+                }
 
                 // The row is updated even after an exception, so every scanned port ends up shown
                 // as closed.
                 SerialPortsManager.CurrRecvSetState.IsOpened = false;
                 SerialPortEachUpdate(serialPortManager.ReceiverSettingStateList[i]);
-                ProgressDesc = string.Format(progformat.PrgstrSerialPortAllCompleted, i, serialPortManager.SerialPortList.Length);
-                processStepEvent(this, new StepEventArgs(ProgressDesc, serialPortManager.SerialPortList.Length,
+                ProgressDesc = string.Format(progformat.PrgstrSerialPortAllCompleted, i + 1, serialPortManager.SerialPortList.Length);
+                processStepEvent(this, new StepEventArgs(ProgressDesc, i + 1,
                      serialPortManager.SerialPortList.Length, RecvSetDesc, 0, 0, 1));
 
 
