@@ -147,6 +147,40 @@ namespace BriveLio
         /// </summary>
         private ReceiverSettingPropertySerializable rcvproperty = new ReceiverSettingPropertySerializable();
 
+        // Default for a format text property, given as the display text of a DiffFormat value.
+        private sealed class DiffFormatDefaultValueAttribute : DefaultValueAttribute
+        {
+            private readonly DiffFormat format;
+
+            public DiffFormatDefaultValueAttribute(DiffFormat format)
+                : base(format)
+            {
+                this.format = format;
+            }
+
+            public override object Value
+            {
+                get { return GetDiffFormatStr(this.format); }
+            }
+        }
+
+        // Default for a channel text property, given as the display text of a RadioFreqChannel value.
+        private sealed class RadioChannelDefaultValueAttribute : DefaultValueAttribute
+        {
+            private readonly RadioFreqChannel channel;
+
+            public RadioChannelDefaultValueAttribute(RadioFreqChannel channel)
+                : base(channel)
+            {
+                this.channel = channel;
+            }
+
+            public override object Value
+            {
+                get { return GetRadioFrequency(this.channel); }
+            }
+        }
+
         //初始化列值
         public void InitializeDiffFormatList()
         {
@@ -163,7 +197,7 @@ namespace BriveLio
         }
 
         //获取DiffFormat值
-        private string GetDiffFormatStr(DiffFormat difformat)
+        private static string GetDiffFormatStr(DiffFormat difformat)
         {
             // CMR is the fallback, so any DiffFormat value without a branch below is shown as the
             // CMR text.
@@ -227,7 +261,7 @@ namespace BriveLio
         }
 
         //获取电台设置值
-        private string GetRadioFrequency(RadioFreqChannel radioFreq)
+        private static string GetRadioFrequency(RadioFreqChannel radioFreq)
         {
             // CHANNEL1 text is the fallback, so any channel value without a branch is displayed as
             // channel 1.
@@ -376,7 +410,7 @@ namespace BriveLio
         /// </summary>
         [GlobalizedCategory(attrCORS1Settings)]
         [TypeConverter(typeof(DiffFormatStringConverter))]
-        [DefaultValue(difformat1_)]
+        [DiffFormatDefaultValue(difformat1_)]
         public string DiffFormat1Str
         {
             get
@@ -478,7 +512,7 @@ namespace BriveLio
 
         [GlobalizedCategory(attrCORS2Settings)]
         [TypeConverter(typeof(DiffFormatStringConverter))]
-        [DefaultValue(difformat2_)]
+        [DiffFormatDefaultValue(difformat2_)]
         public string DiffFormat2Str
         {
             get
@@ -578,7 +612,7 @@ namespace BriveLio
 
         [GlobalizedCategory(attrCORS3Settings)]
         [TypeConverter(typeof(DiffFormatStringConverter))]
-        [DefaultValue(difformat3_)]
+        [DiffFormatDefaultValue(difformat3_)]
         public string DiffFormat3Str
         {
             get
@@ -643,7 +677,7 @@ namespace BriveLio
         /// </summary>
         [GlobalizedCategory(attrRadioSettings)]
         [TypeConverter(typeof(RadioFreqChannelStringConverter))]
-        [DefaultValue(radioFreq1_)]
+        [RadioChannelDefaultValue(radioFreq1_)]
         public string RadioFreq1Str
         {
             get
@@ -672,7 +706,7 @@ namespace BriveLio
 
         [GlobalizedCategory(attrRadioSettings)]
         [TypeConverter(typeof(RadioFreqChannelStringConverter))]
-        [DefaultValue(radioFreq2_)]
+        [RadioChannelDefaultValue(radioFreq2_)]
         public string RadioFreq2Str
         {
             get
@@ -700,7 +734,7 @@ namespace BriveLio
 
         [GlobalizedCategory(attrRadioSettings)]
         [TypeConverter(typeof(RadioFreqChannelStringConverter))]
-        [DefaultValue(radioFreq3_)]
+        [RadioChannelDefaultValue(radioFreq3_)]
         public string RadioFreq3Str
         {
             get
