@@ -1,5 +1,5 @@
 /*
- * Cuts a value to digit decimal places by scaling, casting to int and scaling back.
+ * Cuts a value to digit decimal places by scaling, truncating and scaling back.
  */
 using System;
 
@@ -18,15 +18,15 @@ namespace BriveLio
 		{
 			double factor = Math.Pow((double)10, (double) digit);
 			double reverseFac = Math.Pow((double)10, -(double)digit);
-			// The cast truncates toward zero: Round(2.567, 2) goes 256.7, 256, 2.56.
-			return (int)(val * factor) * reverseFac;
+			// Truncates toward zero: Round(2.567, 2) goes 256.7, 256, 2.56.
+			return Math.Truncate(val * factor) * reverseFac;
 		}
 
 		public static float RoundF(float val, int digit)
 		{
 			float factor = (float)Math.Pow((double)10, (double)digit);
 			float reverseFac = (float)Math.Pow((double)10, -(double)digit);
-			return (int)(val * factor) * reverseFac;
+			return (float)Math.Truncate(val * factor) * reverseFac;
 		}
 	}
 }
