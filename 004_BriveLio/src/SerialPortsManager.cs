@@ -217,6 +217,8 @@ namespace BriveLio
                 return;
 
             Monitor.Enter(monitorObject);
+            try
+            {
             List<byte> validData = new List<byte>();
             byte[] comInputData = new byte[serialport.BytesToRead];
             // Scratch buffer sized to the whole read, so copying a 9- or 10-byte frame fits
@@ -236,7 +238,7 @@ namespace BriveLio
 
             // Scans for the "$$" prefix. Bytes that do not start a known frame advance by one, so
             // stray bytes between frames are skipped.
-            while (nPos < comInputData.Length - 2)
+            while (nPos < comInputData.Length - 3)
             {
                 if (comInputData[nPos] == 0x24 && comInputData[nPos + 1] == 0x24)
                 {
@@ -244,6 +246,7 @@ namespace BriveLio
 
                     if (recvCommandString == cmdHcSI)
                     {
+                        if (comInputData.Length - nPos < 6 || comInputData.Length - nPos < comInputData[nPos + 5] + 9) break;
                         // The serial-number reply comes as three consecutive SI frames. lenUnit
                         // counts them 0, 1, 2, and their payloads are joined in validData. The
                         // first frame clears any leftover data.
@@ -303,6 +306,7 @@ namespace BriveLio
                         // An acknowledgement is 9 bytes with no payload: six header bytes, a
                         // checksum over those six at index 6, then CR LF. Because the checksum
                         // covers offsets 0 to 5, a damaged header is not counted.
+                        if (comInputData.Length - nPos < 9) break;
                         Array.Copy(comInputData, nPos, tempData, 0, 9);
                         if (tempData.Length >= 9 && tempData[6] == CalCheckSumVelbevan(tempData, 0, 6))
                         {
@@ -314,28 +318,30 @@ namespace BriveLio
                     }
                     else if (recvCommandString == cmdHcTC)//////////////////////PSRCTC
                     {
+                        if (comInputData.Length - nPos < 9) break;
                         Array.Copy(comInputData, nPos, tempData, 0, 9);
                         // Only checksum-valid TC replies advance the counter. The status for the
-                        // current count is written either way.
+                        // new count is written only for such replies.
                         if (tempData.Length >= 9 && tempData[6] == CalCheckSumVelbevan(tempData, 0, 6))
                         {
                             NSrcList++;
-                        }
-                        if (NSrcList == 1)
-                            CurrRecvSetState.CORSSrcList1Setting = SettingState.SUCCEEDED;
-                        else if (NSrcList == 2)
-                            CurrRecvSetState.CORSSrcList2Setting = SettingState.SUCCEEDED;
-                        else if (NSrcList == 3)
-                        {
-                            CurrRecvSetState.CORSSrcList3Setting = SettingState.SUCCEEDED;
-                            CurrRecvSetState.CORSSrcListSetting = SettingState.SUCCEEDED;
-                            NItemSet++;
+                            if (NSrcList == 1)
+                                CurrRecvSetState.CORSSrcList1Setting = SettingState.SUCCEEDED;
+                            else if (NSrcList == 2)
+                                CurrRecvSetState.CORSSrcList2Setting = SettingState.SUCCEEDED;
+                            else if (NSrcList == 3)
+                            {
+                                CurrRecvSetState.CORSSrcList3Setting = SettingState.SUCCEEDED;
+                                CurrRecvSetState.CORSSrcListSetting = SettingState.SUCCEEDED;
+                                NItemSet++;
+                            }
                         }
 
                         nPos += 9;
                     }
                     else if (recvCommandString == cmdHcTK)////////////PSGSTK
                     {
+                        if (comInputData.Length - nPos < 9) break;
                         Array.Copy(comInputData, nPos, tempData, 0, 9);
                         if (tempData.Length >= 9 && tempData[6] == CalCheckSumVelbevan(tempData, 0, 6))
                         {
@@ -347,6 +353,7 @@ namespace BriveLio
                     }
                     else if (recvCommandString == cmdHcTG)///////////////PSGSTG
                     {
+                        if (comInputData.Length - nPos < 9) break;
                         Array.Copy(comInputData, nPos, tempData, 0, 9);
                         if (tempData.Length >= 9 && tempData[6] == CalCheckSumVelbevan(tempData, 0, 6))
                         {
@@ -357,6 +364,7 @@ namespace BriveLio
                     }
                     else if (recvCommandString == cmdHcTI)///////////////PSGSTI
                     {
+                        if (comInputData.Length - nPos < 9) break;
                         Array.Copy(comInputData, nPos, tempData, 0, 9);
                         if (tempData.Length >= 9 && tempData[6] == CalCheckSumVelbevan(tempData, 0, 6))
                         {
@@ -371,6 +379,7 @@ namespace BriveLio
                         // The TJ reply carries one payload byte at index 6, the section number
                         // read back. The checksum is at index 7 over bytes 0 to 6, and the frame
                         // is 10 bytes long.
+                        if (comInputData.Length - nPos < 10) break;
                         Array.Copy(comInputData, nPos, tempData, 0, 10);
                         if (tempData.Length >= 10 && tempData[7] == CalCheckSumVelbevan(tempData, 0, 7))
                         {
@@ -399,6 +408,12 @@ namespace BriveLio
             }
 
             Monitor.Exit(monitorObject);
+            }
+            catch
+            {
+                Monitor.Exit(monitorObject);
+                throw;
+            }
         }
 
         /// <summary>
