@@ -76,10 +76,10 @@ namespace BriveLio
 
         // font object
         // bold italic Time New Roman 15
-        Font boldItalicTimesFont = new Font("New Times Roman", 15, FontStyle.Bold | FontStyle.Italic);
-        Font timesFont12 = new Font("New Times Roman", 12);
-        Font timesFont9 = new Font("New Times Roman", 9);
-        Font TimesFont10 = new Font("New Times Roman", 10);
+        Font boldItalicTimesFont = new Font("Times New Roman", 15, FontStyle.Bold | FontStyle.Italic);
+        Font timesFont12 = new Font("Times New Roman", 12);
+        Font timesFont9 = new Font("Times New Roman", 9);
+        Font TimesFont10 = new Font("Times New Roman", 10);
 
         
         // label string
@@ -275,8 +275,14 @@ namespace BriveLio
                 DrawSatAzels(graphics);
 
 
-                // Copies to a new window Graphics, not to e.Graphics.
-                CreateGraphics().DrawImage(bitmap, 0, 0);
+                // Copies the finished bitmap to e.Graphics.
+                e.Graphics.DrawImage(bitmap, 0, 0);
+
+                gbrush2.Dispose();
+                gbrush1.Dispose();
+                path.Dispose();
+                graphics.Dispose();
+                bitmap.Dispose();
             }
         }
         #endregion
@@ -503,6 +509,10 @@ namespace BriveLio
                         Brush clr = CalInterpColor(azel.value);
 
                         dc.FillEllipse(clr, new RectangleF(satPos, new SizeF(1.5f, 1.5f)));
+                        if (clr != Brushes.White)
+                        {
+                            clr.Dispose();
+                        }
                         if (j == 0)
                         {
                             prnLastPoint = satPos;
@@ -635,6 +645,7 @@ namespace BriveLio
 
             brush.InterpolationColors = cBlend;
             dc.FillRectangle(brush, rectcolorBar);
+            brush.Dispose();
 
             pt.X = rectcolorBar.X + rectcolorBar.Width + offsetAxis;
             pt.Y = rectcolorBar.Y;
@@ -718,6 +729,11 @@ namespace BriveLio
                     id2 = i;
                     break;
                 }
+            }
+
+            if (id1 == id2)
+            {
+                return new SolidBrush(colorbar[id1]);
             }
 
             //区间差值运算
