@@ -11,7 +11,7 @@ namespace BriveLio
         public static String col1 = "prn";
         public static String col2 = "meanMp1";
         public static String col3 = "meanMp2";
-        public static String col4 = "meanMp2";
+        public static String col4 = "meanMp5";
         public static String col5 = "NumMpStatic";
         public static String col6 = "Mp1Rms";
         public static String col7 = "Mp2Rms";
