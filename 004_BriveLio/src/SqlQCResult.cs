@@ -121,7 +121,7 @@ namespace BriveLio
         {
             //当表不存在（第一次打开程序） 创建
             string selectTableStr = string.Format("(SELECT * FROM SYSOBJECTS WHERE ID = object_id('{0}') and OBJECTPROPERTY(id, 'IsUserTable') = 1)", sqltables[(int)tableType]);
-            string dropTableStr = string.Format("IF EXISTS {0} DROP TABLE {1}", selectTableStr, sqltables[(int)tableType]);
+            string dropTableStr = string.Format("USE {2} IF EXISTS {0} DROP TABLE {1}", selectTableStr, sqltables[(int)tableType], QuoteName(initialCatalog));
             string createTabelStr = string.Format("USE {3} IF NOT EXISTS {0} CREATE TABLE {1}{2}", selectTableStr, sqltables[(int)tableType], tableColumns[(int)tableType], QuoteName(initialCatalog));
 
             if (sqlcon.State == System.Data.ConnectionState.Closed) // create table
@@ -204,6 +204,7 @@ namespace BriveLio
             catch (Exception e)
             {
                 MessageBox.Show(e.Message);
+                return false;
             }
             finally
             {
@@ -331,7 +332,7 @@ namespace BriveLio
         {
             string tablename = "";
 
-            string updateAttrib = "use {2} select top 0 {0} from {1}"; //{0}键列作为更新依据
+            string updateAttrib = "use {2} select top 0 * from {1}"; //选取全部列，以键列作为更新依据
             string sqlTxt = "";
             switch (tableType)
             {
