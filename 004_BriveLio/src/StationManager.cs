@@ -47,7 +47,7 @@ namespace BriveLio
                     return true;
                 }
             }
-            return true;
+            return false;
         }
 
         /// <summary>
