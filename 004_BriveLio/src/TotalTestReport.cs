@@ -141,7 +141,7 @@ namespace BriveLio
             // even if btConnSucc meets the minimum, for example 0.95 against 0.90.
             string connSucc = firmResult.btInit ? (firmResult.btConnSucc >= projectSettings.AcBTSuccRateMin) ? BriveLio.Properties.Resources.strStatePassed : BriveLio.Properties.Resources.strStateNotPassed : BriveLio.Properties.Resources.strStateNotPassed;
             // P format multiplies by 100, so btConnSucc is expected as a fraction. For example,
-            // 0.875 is shown as "87.50 %", and the same text sets the bar width.
+            // 0.875 is shown as "87.50 %". The bar width is written separately as a CSS percentage.
             string strConnSucc = string.Format("{0:P}", firmResult.btConnSucc);
             string strBTSuccRateMin = string.Format("{0:P}", projectSettings.AcBTSuccRateMin);
             string cssConnSucc = connSucc == BriveLio.Properties.Resources.strStatePassed ? "" : "fail";
@@ -166,7 +166,7 @@ namespace BriveLio
                        "                             <table class='bt_infor'>" +
                        "                               <tr class='bd_title'><th>" + BriveLio.Properties.Resources.strColumnName + "</th><th>" + BriveLio.Properties.Resources.strColumnResult + "</th><th>" + BriveLio.Properties.Resources.strThreshold + "</th><th>" + BriveLio.Properties.Resources.strJudgeTitle + "</th>" +
                        "                               <tr><td>" + BriveLio.Properties.Resources.strBlueToothInitial + "</td><td class='" + cssInitBT + "'>" + initBT + "</td><td>-</td><td class = '" + cssInitBT + "'>" + resInitBT + "</td></tr>" +
-                       "                               <tr><td>" + BriveLio.Properties.Resources.strBlueToothConnectSuccesRate + "</td><td><div class = 'text " + cssConnSucc + "'>" + strConnSucc + "</div><div class = 'bar'><div class = '" + barClass + "' style = 'width:" + strConnSucc + "'></div></div></td><td>" + strBTSuccRateMin + "</td><td class = '" + cssConnSucc + "'>" + connSucc + "</td></tr>" +
+                       "                               <tr><td>" + BriveLio.Properties.Resources.strBlueToothConnectSuccesRate + "</td><td><div class = 'text " + cssConnSucc + "'>" + strConnSucc + "</div><div class = 'bar'><div class = '" + barClass + "' style = 'width:" + (firmResult.btConnSucc * 100).ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + "%'></div></div></td><td>" + strBTSuccRateMin + "</td><td class = '" + cssConnSucc + "'>" + connSucc + "</td></tr>" +
                        "                              </table>" +
                        "                            </div>  ";
             return strres; 
@@ -390,9 +390,9 @@ namespace BriveLio
             string freqState = "";
             string cssFreqState = "";
             // The threshold ratio is min/total, for example 45/50 gives "(90.00 %)". The guard
-            // tests the minimum, not the total, so a positive minimum with a zero total divides by
-            // zero and shows an infinite percentage. A minimum of 0 shows 0 %.
-            if (projectSettings.AcDiffMessageMinAccepted > 0)
+            // tests the total, so a zero total shows 0 % instead of dividing. A minimum of 0
+            // shows 0 %.
+            if (projectSettings.AcDiffMessageTotal > 0)
             {
                 diffRate = (double)projectSettings.AcDiffMessageMinAccepted / (double)projectSettings.AcDiffMessageTotal;
             }
@@ -519,7 +519,7 @@ namespace BriveLio
             string cssPass = "";
             string solState = "";
             string cssSolState = "";
-            if(projectSettings.AcDiffMessageMinAccepted >0)
+            if(projectSettings.AcDiffMessageTotal >0)
             {
                 diffRate = (double)projectSettings.AcDiffMessageMinAccepted / (double)projectSettings.AcDiffMessageTotal;
             }
