@@ -68,6 +68,7 @@ namespace ManagerUtility
             string str = "";
             DirectoryInfo di = null;
             List<Antenna> antList = null;
+            bool ok = true;
             //检查
             if (Directory.Exists(dir) == false) return false;
             di = new DirectoryInfo(dir);
@@ -80,11 +81,13 @@ namespace ManagerUtility
                 if (str.ToLower() == ".hpc")
                 {
                     antList = new List<Antenna>();
-                    ReadHpcFile(fi.DirectoryName + "\\" + fi.Name, ref antList);
-                    antennaList.Add(antList);
+                    if (ReadHpcFile(fi.DirectoryName + "\\" + fi.Name, ref antList))
+                        antennaList.Add(antList);
+                    else
+                        ok = false;
                 }
             }
-            return true;
+            return ok;
         }
 
         static string HCPCV_STRAT_ANTENNA = "[START OF ANTENNA]";
