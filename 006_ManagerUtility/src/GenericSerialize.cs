@@ -19,7 +19,7 @@ namespace ManagerUtility
                     formatter.WriteObject(fs, data);
                 }
             }
-            catch (Exception e) { }
+            catch (Exception e) { throw; }
         }
 
         public static void DeSerializeData(string strfile, ref T data)
@@ -91,7 +91,6 @@ namespace ManagerUtility
             catch (Exception e)
             {
                 reader.Close();
-                File.Delete(fileName);
                 ret = false;
             }
             finally
