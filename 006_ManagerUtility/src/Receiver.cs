@@ -12,7 +12,7 @@ namespace ManagerUtility
         public char DCB_Treated { get { return dcb_treated; } set { if(!readOnly){dcb_treated = value; }} }
         public string Description { get { return description; } set { if( !readOnly){description = value;} } } 
         public bool ReadOnly { get { return readOnly; } set { readOnly = value; } }
-        public bool Preset { get { return preset; } set { if(!readOnly){preset = value; }} }
+        public bool Preset { get { return preset; } set { preset = value; } }
         string gamit_code = null;
         private bool gamit_supported=false;
         bool readOnly = false;
