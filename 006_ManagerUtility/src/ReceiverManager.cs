@@ -50,7 +50,7 @@ namespace ManagerUtility
                     {
                         if (recvList != null && recvList.Count > 0)
                         {
-                            receiverList.Add(recvList);
+                            if (!receiverList.Contains(recvList)) receiverList.Add(recvList);
                         }
                         break;
                     }
@@ -58,7 +58,7 @@ namespace ManagerUtility
                     {
                         if (recvList != null && recvList.Count > 0)
                         {
-                            receiverList.Add(recvList);
+                            if (!receiverList.Contains(recvList)) receiverList.Add(recvList);
                         }
                         recvList = new List<Receiver>();
                         manufacturer = str.Substring(1, pos - 1).Trim();
@@ -69,7 +69,7 @@ namespace ManagerUtility
                         manufacturer = str.Substring(1).Trim();
                         if (recvList != null && recvList.Count > 0)
                         {
-                            receiverList.Add(recvList);
+                            if (!receiverList.Contains(recvList)) receiverList.Add(recvList);
                             recvList = new List<Receiver>();
                         }
                     }
