@@ -231,7 +231,8 @@ namespace GNSSBase.BaseCls
         public static DMS DEG2DMS(double deg)
         {
             // Unlike the DMS(double) constructor, keeps the direction in deg itself and leaves
-            // sign at its default of +1. For -12.5 it gives deg -12, and -deg + dms.deg = 12.5 -
+            // sign at its default of +1, except below one degree, where deg is 0 and sign -1
+            // carries the direction. For -12.5 it gives deg -12, and -deg + dms.deg = 12.5 -
             // 12 = 0.5, so min is 30 and sec is 0.
             DMS dms = new DMS();
             if (deg >= 0)
@@ -243,6 +244,8 @@ namespace GNSSBase.BaseCls
             else
             {
                 dms.deg = -1 * ((int)(-deg));
+                if (dms.deg == 0)
+                    dms.sign = -1;
                 dms.min = (int)((-deg + dms.deg) * 60);
                 dms.sec = ((-deg + dms.deg) * 60 - dms.min) * 60;
             }
@@ -256,9 +259,9 @@ namespace GNSSBase.BaseCls
         */
         public static double DMS2DEG(DMS dms)
         {
-            // Reads the direction from the sign of deg, not from the sign field, so it pairs with
-            // DEG2DMS: deg -12 and min 30 give -12.5.
-            if (dms.deg >= 0)
+            // Reads the direction from the sign of deg, and from the sign field only when deg is
+            // 0, so it pairs with DEG2DMS: deg -12 and min 30 give -12.5.
+            if (dms.deg > 0 || (dms.deg == 0 && dms.sign == 1))
             {
                 return dms.deg + (double)(dms.min) / 60 + (double)(dms.sec) / 3600;
             }
