@@ -366,7 +366,7 @@ namespace GNSSBase.BaseCls
         public void FromNavData(NavData nav)///通过结构体填充
         {
             Prn = (short)nav.ulPRN;
-            TOC = nav.referenceTime.datetime;
+            TOC = new GPStime((int)nav.lWeek, nav.lToc).datetime;
             Clocka = nav.dAf2;
             Clockv = nav.dAf1;
             Clockd = nav.dAf0;
