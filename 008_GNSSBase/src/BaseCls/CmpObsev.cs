@@ -95,6 +95,41 @@ namespace GNSSBase.BaseCls
             this.S1 = info.GetDouble("S1");
             this.S2 = info.GetDouble("S2");
             this.S5 = info.GetDouble("S5");
+            this.P1_B1C = GetOptional<double>(info, "P1_B1C");
+            this.P2_B2a = GetOptional<double>(info, "P2_B2a");
+            this.P2_B2b = GetOptional<double>(info, "P2_B2b");
+            this.P2_B2 = GetOptional<double>(info, "P2_B2");
+            this.L1_B1C = GetOptional<double>(info, "L1_B1C");
+            this.L2_B2a = GetOptional<double>(info, "L2_B2a");
+            this.L2_B2b = GetOptional<double>(info, "L2_B2b");
+            this.L2_B2 = GetOptional<double>(info, "L2_B2");
+            this.D1_B1C = GetOptional<double>(info, "D1_B1C");
+            this.D2_B2a = GetOptional<double>(info, "D2_B2a");
+            this.D2_B2b = GetOptional<double>(info, "D2_B2b");
+            this.D2_B2 = GetOptional<double>(info, "D2_B2");
+            this.S1_B1C = GetOptional<double>(info, "S1_B1C");
+            this.S2_B2a = GetOptional<double>(info, "S2_B2a");
+            this.S2_B2b = GetOptional<double>(info, "S2_B2b");
+            this.S2_B2 = GetOptional<double>(info, "S2_B2");
+            this.LLI1 = GetOptional<double>(info, "LLI1");
+            this.LLI2 = GetOptional<double>(info, "LLI2");
+            this.LLI5 = GetOptional<double>(info, "LLI5");
+            this.LLI1_B1C = GetOptional<double>(info, "LLI1_B1C");
+            this.LLI2_B2a = GetOptional<double>(info, "LLI2_B2a");
+            this.LLI2_B2b = GetOptional<double>(info, "LLI2_B2b");
+            this.LLI2_B2 = GetOptional<double>(info, "LLI2_B2");
+            this.B1_code = GetOptional<int>(info, "B1_code");
+            this.B3_code = GetOptional<int>(info, "B3_code");
+        }
+
+        private static T GetOptional<T>(SerializationInfo info, string name)
+        {
+            foreach (SerializationEntry entry in info)
+            {
+                if (entry.Name == name)
+                    return (T)info.GetValue(name, typeof(T));
+            }
+            return default(T);
         }
 
 
@@ -116,6 +151,31 @@ namespace GNSSBase.BaseCls
             info.AddValue("S1", this.S1);
             info.AddValue("S2", this.S2);
             info.AddValue("S5", this.S5);
+            info.AddValue("P1_B1C", this.P1_B1C);
+            info.AddValue("P2_B2a", this.P2_B2a);
+            info.AddValue("P2_B2b", this.P2_B2b);
+            info.AddValue("P2_B2", this.P2_B2);
+            info.AddValue("L1_B1C", this.L1_B1C);
+            info.AddValue("L2_B2a", this.L2_B2a);
+            info.AddValue("L2_B2b", this.L2_B2b);
+            info.AddValue("L2_B2", this.L2_B2);
+            info.AddValue("D1_B1C", this.D1_B1C);
+            info.AddValue("D2_B2a", this.D2_B2a);
+            info.AddValue("D2_B2b", this.D2_B2b);
+            info.AddValue("D2_B2", this.D2_B2);
+            info.AddValue("S1_B1C", this.S1_B1C);
+            info.AddValue("S2_B2a", this.S2_B2a);
+            info.AddValue("S2_B2b", this.S2_B2b);
+            info.AddValue("S2_B2", this.S2_B2);
+            info.AddValue("LLI1", this.LLI1);
+            info.AddValue("LLI2", this.LLI2);
+            info.AddValue("LLI5", this.LLI5);
+            info.AddValue("LLI1_B1C", this.LLI1_B1C);
+            info.AddValue("LLI2_B2a", this.LLI2_B2a);
+            info.AddValue("LLI2_B2b", this.LLI2_B2b);
+            info.AddValue("LLI2_B2", this.LLI2_B2);
+            info.AddValue("B1_code", this.B1_code);
+            info.AddValue("B3_code", this.B3_code);
         }
 
         #endregion
