@@ -234,6 +234,10 @@ namespace GNSSBase.BaseCls
             {
                 year += 0x7d0;
             }
+            else if (year < 100)
+            {
+                year += 0x76c;
+            }
 
             DateTime time = new DateTime(year, month, day, hour, minute, ssecond, 0);
             DateTime time2 = new DateTime(1980, 1, 6, 0, 0, 0);
