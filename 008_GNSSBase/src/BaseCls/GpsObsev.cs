@@ -67,6 +67,20 @@ namespace GNSSBase.BaseCls
             this.S1P = info.GetDouble("S1P");
             this.S2 = info.GetDouble("S2");
             this.S5 = info.GetDouble("S5");
+            this.LLI1 = GetOptionalDouble(info, "LLI1");
+            this.LLI1P = GetOptionalDouble(info, "LLI1P");
+            this.LLI2 = GetOptionalDouble(info, "LLI2");
+            this.LLI5 = GetOptionalDouble(info, "LLI5");
+        }
+
+        private static double GetOptionalDouble(SerializationInfo info, string name)
+        {
+            foreach (SerializationEntry entry in info)
+            {
+                if (entry.Name == name)
+                    return Convert.ToDouble(entry.Value);
+            }
+            return 0;
         }
 
 
@@ -91,6 +105,10 @@ namespace GNSSBase.BaseCls
             info.AddValue("S1P", this.S1P);
             info.AddValue("S2", this.S2);
             info.AddValue("S5", this.S5);
+            info.AddValue("LLI1", this.LLI1);
+            info.AddValue("LLI1P", this.LLI1P);
+            info.AddValue("LLI2", this.LLI2);
+            info.AddValue("LLI5", this.LLI5);
         }
 
         #endregion
