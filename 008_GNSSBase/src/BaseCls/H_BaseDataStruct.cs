@@ -310,6 +310,17 @@ namespace GNSSBase.BaseCls
             this.S1P = info.GetDouble("S1P");
             this.S2 = info.GetDouble("S2");
             this.S5 = info.GetDouble("S5");
+            try
+            {
+                this.channelno = info.GetInt16("channelno");
+                this.LLI1 = info.GetDouble("LLI1");
+                this.LLI1P = info.GetDouble("LLI1P");
+                this.LLI2 = info.GetDouble("LLI2");
+                this.LLI5 = info.GetDouble("LLI5");
+            }
+            catch (SerializationException)
+            {
+            }
         }
         /// <summary>
         /// 序列化函数
@@ -335,6 +346,11 @@ namespace GNSSBase.BaseCls
             info.AddValue("S1P", this.S1P);
             info.AddValue("S2", this.S2);
             info.AddValue("S5", this.S5);
+            info.AddValue("channelno", this.channelno);
+            info.AddValue("LLI1", this.LLI1);
+            info.AddValue("LLI1P", this.LLI1P);
+            info.AddValue("LLI2", this.LLI2);
+            info.AddValue("LLI5", this.LLI5);
         }
         public int CompareTo(object obj)//IComparable
         {
@@ -452,6 +468,18 @@ namespace GNSSBase.BaseCls
             this.S2 = info.GetDouble("S2");
             this.S5 = info.GetDouble("S5");
             this.S6 = info.GetDouble("S6");
+            try
+            {
+                this.channelno = info.GetInt16("channelno");
+                this.LLI1 = info.GetDouble("LLI1");
+                this.LLI1P = info.GetDouble("LLI1P");
+                this.LLI2 = info.GetDouble("LLI2");
+                this.LLI5 = info.GetDouble("LLI5");
+                this.LLI6 = info.GetDouble("LLI6");
+            }
+            catch (SerializationException)
+            {
+            }
         }
         /// <summary>
         /// 序列化函数
@@ -481,6 +509,12 @@ namespace GNSSBase.BaseCls
             info.AddValue("S2", this.S2);
             info.AddValue("S5", this.S5);
             info.AddValue("S6", this.S6);
+            info.AddValue("channelno", this.channelno);
+            info.AddValue("LLI1", this.LLI1);
+            info.AddValue("LLI1P", this.LLI1P);
+            info.AddValue("LLI2", this.LLI2);
+            info.AddValue("LLI5", this.LLI5);
+            info.AddValue("LLI6", this.LLI6);
         }
         public int CompareTo(object obj)//IComparable
         {
