@@ -121,6 +121,7 @@ namespace GNSSBase.BaseCls
 
         public void Reset()
         {
+            this.sysFlag = 0;
             this.Prn = 0;
             this.L1 = 0;
             this.L2 = 0;
@@ -165,6 +166,9 @@ namespace GNSSBase.BaseCls
             this.P6 = 0; //L6伪距
             this.D6 = 0; //L6多普勒
             this.S6 = 0; //L6信噪比
+            this.L1P = 0; //L1P载波
+            this.D1P = 0; //L1P多普勒
+            this.S1P = 0; //L1P信噪比
         }
     }
 
