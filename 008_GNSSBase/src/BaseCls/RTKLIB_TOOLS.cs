@@ -294,6 +294,36 @@ namespace GNSSBase.BaseCls
                 case "1Q":
                     code = RTKLIB_TOOLS.CODE_L1Q;
                     break;
+                case "5D":
+                    code = RTKLIB_TOOLS.CODE_L5D;
+                    break;
+                case "5P":
+                    code = RTKLIB_TOOLS.CODE_L5P;
+                    break;
+                case "5Z":
+                    code = RTKLIB_TOOLS.CODE_L5Z;
+                    break;
+                case "6E":
+                    code = RTKLIB_TOOLS.CODE_L6E;
+                    break;
+                case "7D":
+                    code = RTKLIB_TOOLS.CODE_L7D;
+                    break;
+                case "7P":
+                    code = RTKLIB_TOOLS.CODE_L7P;
+                    break;
+                case "7Z":
+                    code = RTKLIB_TOOLS.CODE_L7Z;
+                    break;
+                case "1D":
+                    code = RTKLIB_TOOLS.CODE_L1D;
+                    break;
+                case "8D":
+                    code = RTKLIB_TOOLS.CODE_L8D;
+                    break;
+                case "8P":
+                    code = RTKLIB_TOOLS.CODE_L8P;
+                    break;
             }
 
 
