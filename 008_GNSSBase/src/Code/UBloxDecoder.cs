@@ -207,6 +207,9 @@ namespace Code
                     ushort Msg_class = Buffer[i + 2];
                     ushort Msg_id = Buffer[i + 3];
                     int Msg_len = BitConverter.ToUInt16(Buffer, i + 4);
+                    // A handled frame that is not yet fully buffered is kept from its sync pair on.
+                    if (Msg_class == 0x02 && (Msg_id == 0x10 || Msg_id == 0x31) && Buffer.Length - i <= Msg_len + 8)
+                        return i;
                     // Buffer.Length - i > Msg_len + 8 ensures the whole frame is buffered before
                     // the checksum is read; e.g. a frame at i = 10 with Msg_len 104 needs a buffer
                     // of more than 122 bytes.
