@@ -266,7 +266,7 @@ namespace GNSSBase.Decode
                         }
                         else
                         {
-                            break;
+                            return indexofdata;
                         }
 
                     }
@@ -709,7 +709,7 @@ namespace GNSSBase.Decode
                         ulong SS = GetBitUInt64(Buffer, startindex + 11, 1);
 
                         //星历数据参考时刻
-                        ulong EpochTime = (HH - 3) * 3600 + MM * 60 + SS * 30;
+                        ulong EpochTime = (HH + 21) % 24 * 3600 + MM * 60 + SS * 30;
                         startindex += 12;
 
                         ulong StateFlag1ParMark = GetBitUInt64(Buffer, startindex, 1);
@@ -1007,7 +1007,7 @@ namespace GNSSBase.Decode
                                 timeToc.Week = (int)nav.lWeek;
                                 timeToc.Second = nav.lToc;
                                 if (nav.ulPRN == existnav.ulPRN && timecurrent.TotalSecond > 0 && Math.Abs(timecurrent - timeinlist) < 0.05 &&
-                                   timeToc.TotalSecond > 0 && Math.Abs(timecurrent - timeinlist) < 0.05)
+                                   timeToc.TotalSecond > 0 && Math.Abs((double)nav.lToc - (double)existnav.lToc) < 0.05)
                                 {
                                     bIsRepeated = true;
                                     break;
@@ -1038,7 +1038,7 @@ namespace GNSSBase.Decode
                         double beta0 = GetBitInt64(Buffer, startindex, 8) * Math.Pow(2, 11);
                         startindex += 8;
 
-                        double beta1 = GetBitInt64(Buffer, startindex, 8) * Math.Pow(2, 24);
+                        double beta1 = GetBitInt64(Buffer, startindex, 8) * Math.Pow(2, 14);
                         startindex += 8;
 
                         double beta2 = GetBitInt64(Buffer, startindex, 8) * Math.Pow(2, 16);
@@ -1053,7 +1053,7 @@ namespace GNSSBase.Decode
                         double utcA0 = GetBitInt64(Buffer, startindex, 32) * Math.Pow(2, -30);
                         startindex += 32;
 
-                        double utcTot = GetBitInt64(Buffer, startindex, 8) * Math.Pow(2, 12);
+                        double utcTot = GetBitUInt64(Buffer, startindex, 8) * Math.Pow(2, 12);
                         startindex += 8;
 
                         GetBitUInt64(Buffer, startindex, 8);
@@ -1797,6 +1797,7 @@ namespace GNSSBase.Decode
 
             if (Resolotion == 1)
             {
+                PhaseBuasePrecision = 0.02 / 32;
                 L1CarrieCycleBaseQuanty = 0.0009765625;
                 FreBaseScale = 0.0625;
             }
@@ -1924,6 +1925,7 @@ namespace GNSSBase.Decode
                         {
                             continue;
                         }
+                        glo_obs.channel = (short)channel;
                     }
 
                     for (int j = 0; j < MB2Obslist[i].Sigals.Count; j++)
@@ -1933,9 +1935,9 @@ namespace GNSSBase.Decode
                             glo_obs.C1 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                     CodeAmbiguity, MB2Obslist[i].Sigals[j].finePseudoRange * (double)PhaseBuasePrecision);
 
-                            double CarrierCy = ((int)MB2Obslist[i].Sigals[j].IntegCycleCarrier + (double)MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * GpsL1Wavelength;
+                            double CarrierCy = ((int)MB2Obslist[i].Sigals[j].IntegCycleCarrier + (double)MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * GetGloL1Wavelenth(glo_obs.channel);
                             glo_obs.L1 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
-                                                                  GpsL1CarrierAmbiguity, CarrierCy) / GpsL1Wavelength;
+                                                                  GpsL1CarrierAmbiguity / GpsL1Wavelength * GetGloL1Wavelenth(glo_obs.channel), CarrierCy) / GetGloL1Wavelenth(glo_obs.channel);
 
                             glo_obs.S1 = MB2Obslist[i].Sigals[j].SNR * FreBaseScale;
                         }
@@ -1944,9 +1946,9 @@ namespace GNSSBase.Decode
                             glo_obs.P1 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                         CodeAmbiguity, MB2Obslist[i].Sigals[j].finePseudoRange * (double)PhaseBuasePrecision);
 
-                            double CarrierCy = ((int)MB2Obslist[i].Sigals[j].IntegCycleCarrier + (double)MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * GpsL1Wavelength;
+                            double CarrierCy = ((int)MB2Obslist[i].Sigals[j].IntegCycleCarrier + (double)MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * GetGloL1Wavelenth(glo_obs.channel);
                             glo_obs.L1 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
-                                                              GpsL1CarrierAmbiguity, CarrierCy) / GpsL1Wavelength;
+                                                              GpsL1CarrierAmbiguity / GpsL1Wavelength * GetGloL1Wavelenth(glo_obs.channel), CarrierCy) / GetGloL1Wavelenth(glo_obs.channel);
 
                             glo_obs.S1 = MB2Obslist[i].Sigals[j].SNR * FreBaseScale;
                         }
@@ -1957,9 +1959,9 @@ namespace GNSSBase.Decode
                                 glo_obs.P2 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                         CodeAmbiguity, MB2Obslist[i].Sigals[j].finePseudoRange * (double)PhaseBuasePrecision);
 
-                                double CarrierCy = ((int)MB2Obslist[i].Sigals[j].IntegCycleCarrier + (double)MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * GpsL2Wavelength;
+                                double CarrierCy = ((int)MB2Obslist[i].Sigals[j].IntegCycleCarrier + (double)MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * GetGloL2Wavelenth(glo_obs.channel);
                                 glo_obs.L2 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
-                                                                  GpsL2CarrierAmbiguity, CarrierCy) / GpsL2Wavelength;
+                                                                  GpsL2CarrierAmbiguity / GpsL2Wavelength * GetGloL2Wavelenth(glo_obs.channel), CarrierCy) / GetGloL2Wavelenth(glo_obs.channel);
 
                                 glo_obs.S2 = MB2Obslist[i].Sigals[j].SNR * FreBaseScale;
                             }
