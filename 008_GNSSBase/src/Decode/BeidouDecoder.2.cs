@@ -628,8 +628,8 @@ namespace GNSSBase.Decode
                                     if (TLM == 1)
                                     {
                                         TGD = (double)GetBitInt64(pageBuffer[j], DBS_PRN_PLUS, 8) * TWOM31;
-                                        IODC = (int)((GetBitInt64(pageBuffer[j], 78, 2) << 8) + GetBitInt64(pageBuffer[j], 168, 8));
-                                        URA = (uint)GetBitInt64(pageBuffer[j], 68, 4);
+                                        IODC = (int)((GetBitUInt64(pageBuffer[j], 70, 2) << 8) + GetBitUInt64(pageBuffer[j], 168, 8));
+                                        URA = (uint)GetBitUInt64(pageBuffer[j], 60, 4);
                                     }
                                 }
                                 npage = 0;
@@ -670,7 +670,7 @@ namespace GNSSBase.Decode
 
                                 MACRO_MAKE_EPH_WORD(ref key, 0, 0, 0, 1, page);
                                 MACRO_MAKE_EPH_WORD(ref key, 0, 1, 0, 2, page);
-                                int Health1 = (key >> 3) & 0x3F;
+                                int Health1 = (key >> 2) & 0x3F;
                                 if (Health1 == 32)
                                 {
                                     Health1 = -1;
@@ -945,8 +945,11 @@ namespace GNSSBase.Decode
                             ion.UTC_A0 = UTC_A0;
                             ion.UTC_A1 = UTC_A1;
                             ion.LeapSeconds = LeapSeconds;
-                            _bIs_ION_Finished = true;
-                            IONs.Add(ion);
+                            if (crc == crc32)
+                            {
+                                _bIs_ION_Finished = true;
+                                IONs.Add(ion);
+                            }
 
                             i = i - 1;
                             nDecoded = Math.Max(0, i - 6);
@@ -1003,8 +1006,11 @@ namespace GNSSBase.Decode
                             bdion.UTC_A0 = UTC_A0;
                             bdion.UTC_A1 = UTC_A1;
                             bdion.LeapSeconds = LeapSeconds;
-                            _bIs_ION_BDS_Finished = true;
-                            IONs_BDS.Add(bdion);
+                            if (crc == crc32)
+                            {
+                                _bIs_ION_BDS_Finished = true;
+                                IONs_BDS.Add(bdion);
+                            }
 
                             i = i - 1;
                             nDecoded = Math.Max(0, i - 6);
@@ -1435,7 +1441,7 @@ namespace GNSSBase.Decode
                                     m_QzsObs.qzsobsnum = qzsObs.Count;
                                     m_QzsObs.Qzstime = m_tp.Clone();
 
-                                    if ((m_ObsGps.obsnum + m_GloObs.obsnum + m_obj_CP.obsnum + m_ObsObj.obsnum) > 0 && port_addr != 20)
+                                    if ((m_ObsGps.obsnum + m_GloObs.obsnum + m_obj_CP.obsnum + m_ObsObj.obsnum + m_QzsObs.qzsobsnum + m_obj_SP.sbasobsnum) > 0 && port_addr != 20)
                                     {
                                         GnssEpoch = new EpochObserv();
                                         GnssEpoch.EpochTime = m_ObsGps.Gpstime.Clone();
@@ -2472,9 +2478,12 @@ namespace GNSSBase.Decode
                             uint year = System.BitConverter.ToUInt32(Buffer, i);
                             i += 4;
 
-                            _bIs_ExEventTimeTag_Finished = true;
-                            total2++;
-                            exEventTimeTag.Add(new GPStime((int)week, (double)(timeOfStrobeTowMs + timeOfStrobeTowNs * 1E-9)));
+                            if (crc == crc_Cal)
+                            {
+                                _bIs_ExEventTimeTag_Finished = true;
+                                total2++;
+                                exEventTimeTag.Add(new GPStime((int)week, (double)(timeOfStrobeTowMs * 1E-3 + timeOfStrobeTowNs * 1E-9)));
+                            }
 
                             i = i - 1;
                             nDecoded = Math.Max(0, i - 6);
@@ -2545,7 +2554,7 @@ namespace GNSSBase.Decode
                                         i += 4;
                                         Single PSR = System.BitConverter.ToSingle(Buffer, i);              // 多普勒频率
                                         i += 4;
-                                        float cn0 = System.BitConverter.ToUInt16(Buffer, i) / 100;          // 信噪比
+                                        float cn0 = System.BitConverter.ToUInt16(Buffer, i) / 100.0f;          // 信噪比
                                         i += 2;
                                         i += 2;
                                         Single locktime = System.BitConverter.ToSingle(Buffer, i);
@@ -3595,20 +3604,23 @@ namespace GNSSBase.Decode
                             double B3 = System.BitConverter.ToDouble(Buffer, i);
                             i = i + 8;
 
-                            ion_temp.A0 = A0;
-                            ion_temp.A1 = A1;
-                            ion_temp.A2 = A2;
-                            ion_temp.A3 = A3;
-                            ion_temp.B0 = B0;
-                            ion_temp.B1 = B1;
-                            ion_temp.B2 = B2;
-                            ion_temp.B3 = B3;
-
-                            _bIs_GPSSubION_Finished = true;
-                            if (_bIs_GPSSubUTC_Finished)
+                            if (crc == crc32)
                             {
-                                _bIs_ION_Finished = true;
-                                IONs.Add(ion_temp);
+                                ion_temp.A0 = A0;
+                                ion_temp.A1 = A1;
+                                ion_temp.A2 = A2;
+                                ion_temp.A3 = A3;
+                                ion_temp.B0 = B0;
+                                ion_temp.B1 = B1;
+                                ion_temp.B2 = B2;
+                                ion_temp.B3 = B3;
+
+                                _bIs_GPSSubION_Finished = true;
+                                if (_bIs_GPSSubUTC_Finished)
+                                {
+                                    _bIs_ION_Finished = true;
+                                    IONs.Add(ion_temp);
+                                }
                             }
 
                             i = i - 1;
@@ -3638,15 +3650,18 @@ namespace GNSSBase.Decode
                             int DN = System.BitConverter.ToInt32(Buffer, i);
                             i = i + 4;
 
-                            ion_temp.UTC_A0 = UTC_A0;
-                            ion_temp.UTC_A1 = UTC_A1;
-                            ion_temp.LeapSeconds = LeapSeconds;
-
-                            _bIs_GPSSubUTC_Finished = true;
-                            if (_bIs_GPSSubION_Finished)
+                            if (crc == crc32)
                             {
-                                _bIs_ION_Finished = true;
-                                IONs.Add(ion_temp);
+                                ion_temp.UTC_A0 = UTC_A0;
+                                ion_temp.UTC_A1 = UTC_A1;
+                                ion_temp.LeapSeconds = LeapSeconds;
+
+                                _bIs_GPSSubUTC_Finished = true;
+                                if (_bIs_GPSSubION_Finished)
+                                {
+                                    _bIs_ION_Finished = true;
+                                    IONs.Add(ion_temp);
+                                }
                             }
 
                             i = i - 1;
@@ -3674,20 +3689,23 @@ namespace GNSSBase.Decode
                             double B3 = System.BitConverter.ToDouble(Buffer, i);
                             i = i + 8;
 
-                            bdion_temp.A0 = A0;
-                            bdion_temp.A1 = A1;
-                            bdion_temp.A2 = A2;
-                            bdion_temp.A3 = A3;
-                            bdion_temp.B0 = B0;
-                            bdion_temp.B1 = B1;
-                            bdion_temp.B2 = B2;
-                            bdion_temp.B3 = B3;
-
-                            _bIs_CMPSubION_Finished = true;
-                            if (_bIs_CMPSubUTC_Finished)
+                            if (crc == crc32)
                             {
-                                _bIs_ION_BDS_Finished = true;
-                                IONs_BDS.Add(bdion_temp);
+                                bdion_temp.A0 = A0;
+                                bdion_temp.A1 = A1;
+                                bdion_temp.A2 = A2;
+                                bdion_temp.A3 = A3;
+                                bdion_temp.B0 = B0;
+                                bdion_temp.B1 = B1;
+                                bdion_temp.B2 = B2;
+                                bdion_temp.B3 = B3;
+
+                                _bIs_CMPSubION_Finished = true;
+                                if (_bIs_CMPSubUTC_Finished)
+                                {
+                                    _bIs_ION_BDS_Finished = true;
+                                    IONs_BDS.Add(bdion_temp);
+                                }
                             }
 
                             i = i - 1;
@@ -3717,15 +3735,18 @@ namespace GNSSBase.Decode
                             int DN = System.BitConverter.ToInt32(Buffer, i);
                             i = i + 4;
 
-                            bdion_temp.UTC_A0 = UTC_A0;
-                            bdion_temp.UTC_A1 = UTC_A1;
-                            bdion_temp.LeapSeconds = LeapSeconds;
-
-                            _bIs_CMPSubUTC_Finished = true;
-                            if (_bIs_CMPSubION_Finished)
+                            if (crc == crc32)
                             {
-                                _bIs_ION_BDS_Finished = true;
-                                IONs_BDS.Add(bdion_temp);
+                                bdion_temp.UTC_A0 = UTC_A0;
+                                bdion_temp.UTC_A1 = UTC_A1;
+                                bdion_temp.LeapSeconds = LeapSeconds;
+
+                                _bIs_CMPSubUTC_Finished = true;
+                                if (_bIs_CMPSubION_Finished)
+                                {
+                                    _bIs_ION_BDS_Finished = true;
+                                    IONs_BDS.Add(bdion_temp);
+                                }
                             }
 
                             i = i - 1;
