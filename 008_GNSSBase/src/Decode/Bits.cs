@@ -15,8 +15,8 @@ namespace GNSSBase.Decode
 
 		public void PutSignBit(long value, int bits)
 		{
-			// Positive numbers are the same
-			if (value > 0)
+			// Non-negative numbers are the same
+			if (value >= 0)
 			{
 				PutBits(value, bits);
 				return;
