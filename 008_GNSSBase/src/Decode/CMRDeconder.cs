@@ -78,8 +78,9 @@ namespace GNSSBase.Decode
         {
             if (_datalength + length > _data.Length)
             {
-                _datalength = 0;
-                stindex = 0;
+                int part = _data.Length - _datalength;
+                ParseByteArray(ReadByts, start, part);
+                ParseByteArray(ReadByts, start + part, length - part);
                 return;
             }
             for (int i = 0; i < length; i++)
@@ -87,6 +88,7 @@ namespace GNSSBase.Decode
                 _data[_datalength] = (ReadByts[start + i]);
                 _datalength++;
             }
+            decode();
             if (_datalength > 2000)
             {
                 for (int i = 0; i < 200; i++)
@@ -296,6 +298,8 @@ namespace GNSSBase.Decode
                 else if (MsgType == 0x94 && msgID == 0) //0x94
                 {
                     int msgnum = _data[index + 4 + 1];
+                    if (msgnum == 0)
+                        CMR2idx = -1;
                     if (msgnum - CMR2idx == 1)
                     {
                         Array.Copy(_data, index + 4 + 3, CMR2Buff, msgnum * 7, 7);
