@@ -63,8 +63,8 @@ namespace GNSSBase.Decode
         public const Int32 MAX_RX_msgbuffER = 4096;
         public const Int32 MAXCHN = 12;
 
-        private static RTCM_HEADER h;
-        private static UInt64[] msgbuff = new UInt64[MAXSAT];
+        private RTCM_HEADER h;
+        private UInt64[] msgbuff = new UInt64[MAXSAT];
 
         //
         //  The basic algorithm for a parsing an RTCM byte stream is as
@@ -93,14 +93,15 @@ namespace GNSSBase.Decode
         private UInt64 ulWord;
 
         private Double lastZcount;
-        private static Byte old_29;
-        private static Byte old_30;
+        private Byte old_29;
+        private Byte old_30;
 
         private List<EpochObserv> GNSSObservs = new List<EpochObserv>();
         private List<Double[]> PosXYZList = new List<Double[]>();
         public Boolean _bIs_1004Finished;
         public Boolean _bIs_1005Finished;
         private GPStime tempEpochtime = new GPStime();
+        private Boolean bHaveEpoch;
         private Dictionary<UInt64, GpsObsev> gpsobsdic = new Dictionary<UInt64, GpsObsev>();
         private GpsObsev onegpsobs = new  GpsObsev();
         public Int32 decodeState;
@@ -145,9 +146,9 @@ namespace GNSSBase.Decode
             bytein = ReadByt;
 
             //
-            //   Only deal with space/'?' through '~' bytes...
+            //   Only deal with '@' through DEL bytes...
             //
-            if (bytein >= 63 && bytein <= 128)
+            if (bytein >= 64 && bytein <= 127)
             {
                 ulWord <<= 6;
 
@@ -382,7 +383,7 @@ namespace GNSSBase.Decode
 
                         Double tdiff = epochtime - tempEpochtime;
 
-                        if (tdiff > 0)
+                        if (tdiff > 0 && bHaveEpoch)
                         {
                             EpochObserv epochobs = new EpochObserv();
                             epochobs.EpochTime = tempEpochtime;
@@ -396,10 +397,11 @@ namespace GNSSBase.Decode
                             tempEpochtime = epochtime;
                             gpsobsdic.Clear();
                         }
-                        else if (tdiff < 0)
+                        else if (tdiff < 0 || !bHaveEpoch)
                         {
                             tempEpochtime = epochtime;
                             gpsobsdic.Clear();
+                            bHaveEpoch = true;
                         }
 
                         Int32 L1 = 0;
@@ -425,7 +427,7 @@ namespace GNSSBase.Decode
                                 else
                                 {
                                     onegpsobs = new GpsObsev();
-                                    onegpsobs.Prn = (Int16)prn;
+                                    onegpsobs.Prn = (Int16)(prn == 0 ? 32 : prn);
 
                                     gpsobsdic.Add(prn, onegpsobs);
                                 }
@@ -475,7 +477,7 @@ namespace GNSSBase.Decode
                                 else
                                 {
                                     onegpsobs = new GpsObsev();
-                                    onegpsobs.Prn = (Int16)prn;
+                                    onegpsobs.Prn = (Int16)(prn == 0 ? 32 : prn);
                                     gpsobsdic.Add(prn, onegpsobs);
                                 }
 
