@@ -447,7 +447,7 @@ namespace GNSSBase.Decode
                                     //1
                                     long tp1 = GetSplitValue(NavMsgs[1], false, 291, 2, -1, -1);
                                     long tp2 = GetSplitValue(NavMsgs[2], false, 43, 10, 61, 5);
-                                    double Toe = tp1 << 15 | tp2 * 8;
+                                    double Toe = (tp1 << 15 | tp2) * 8;
                                     double sqrt_A = GetSplitValue(NavMsgs[1], false, 251, 12, 271, 20) * TWOM19;
                                     double e = GetSplitValue(NavMsgs[1], false, 133, 10, 151, 22) * TWOM33;
 
@@ -646,10 +646,10 @@ namespace GNSSBase.Decode
                                     if (subframeId == 1)
                                     {
                                         tgd = GetBitInt64(subframes[j], 160, 8) * TWOM31;
-                                        uint iodcHigh = (uint)GetBitInt64(subframes[j], 78, 2);
-                                        uint iodcLow = (uint)GetBitInt64(subframes[j], 168, 8);
+                                        uint iodcHigh = (uint)GetBitUInt64(subframes[j], 70, 2);
+                                        uint iodcLow = (uint)GetBitUInt64(subframes[j], 168, 8);
                                         iodc = ((int)iodcHigh << 8) + (int)iodcLow;
-                                        uraIndex = (uint)GetBitInt64(subframes[j], 68, 4);
+                                        uraIndex = (uint)GetBitUInt64(subframes[j], 60, 4);
                                     }
                                 }
 
@@ -694,7 +694,7 @@ namespace GNSSBase.Decode
                                 double sqrtA = ((ulong)word1 << 16 | word2) * TWOM19;
 
                                 MACRO_MAKE_EPH_WORD(ref word1, 0, 1, 0, 2, hex_ephemeris);
-                                int health = word1 >> 3 & 63;
+                                int health = word1 >> 2 & 63;
                                 if (health == 32)
                                 {
                                     health = -1;
