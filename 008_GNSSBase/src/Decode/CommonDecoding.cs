@@ -241,7 +241,7 @@
             }
             GPStime gpsmin = new GPStime();
 
-            for (Int32 i = 0; i < CommonDecoding.LeapSecondsDefault.GetLength(0); i++)
+            for (Int32 i = 0; i < CommonDecoding.LeapSeconds.GetLength(0); i++)
             {
                 // GPS-UTC time
                 // year
@@ -251,13 +251,13 @@
                 // minute
                 // second
                 // UTCMinusGpsTime
-                gpsmin.SetEpoch((Int32)CommonDecoding.LeapSecondsDefault[i, 0], (Int32)CommonDecoding.LeapSecondsDefault[i, 1], (Int32)CommonDecoding.LeapSecondsDefault[i, 2],
-                                (Int32)CommonDecoding.LeapSecondsDefault[i, 3], (Int32)CommonDecoding.LeapSecondsDefault[i, 4], CommonDecoding.LeapSecondsDefault[i, 5]);
+                gpsmin.SetEpoch((Int32)CommonDecoding.LeapSeconds[i, 0], (Int32)CommonDecoding.LeapSeconds[i, 1], (Int32)CommonDecoding.LeapSeconds[i, 2],
+                                (Int32)CommonDecoding.LeapSeconds[i, 3], (Int32)CommonDecoding.LeapSeconds[i, 4], CommonDecoding.LeapSeconds[i, 5]);
 
                 // 以GPS时间为基础确定闰秒时间.
                 if (t - gpsmin >= 0)
                 {
-                    return -CommonDecoding.LeapSecondsDefault[i, 6];
+                    return -CommonDecoding.LeapSeconds[i, 6];
                 }
             }
 
