@@ -45,7 +45,7 @@ namespace GNSSBase.Decode
                 }
             }
 
-            int week = (int)Bits.bitsToUInt(Bits.subset(subframe1_bits, 8, 10)) + 1024;/* 10 bits */
+            int week = (int)Bits.bitsToUInt(Bits.subset(subframe1_bits, 8, 10)) + 2048;/* 10 bits */
 
             long code_on_l2 = Bits.bitsToUInt(Bits.subset(subframe1_bits, 18, 2));
 
