@@ -101,7 +101,7 @@ namespace GNSSBase.Decode {
             //Собираем задержки
             MyCopy(data, tempDouble8Byte, 8, 173);
             TGD[0] = BitConverter.ToDouble(tempDouble8Byte, 0);
-            MyCopy(data, tempDouble8Byte, 8, 182);
+            MyCopy(data, tempDouble8Byte, 8, 181);
             TGD[1] = BitConverter.ToDouble(tempDouble8Byte, 0);
             //Собираем первый сдвиг
              MyCopy(data, tempDouble8Byte, 8, 165);
