@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using System.Globalization;
 using System.IO;
 using GNSSBase.BaseCls;
 
@@ -340,21 +341,21 @@ namespace GNSSBase.Decode
                     for (int i = 0; i < titles.Count; i++)
                     {
                         if (titles[i] == "State") ulong.TryParse(ss[i], out gl.State);
-                        else if (titles[i] == "FullBiasNanos") double.TryParse(ss[i], out gl.FullBiasNanos);
-                        else if (titles[i] == "TimeNanos") double.TryParse(ss[i], out gl.TimeNanos);
-                        else if (titles[i] == "BiasNanos") double.TryParse(ss[i], out gl.BiasNanos);
-                        else if (titles[i] == "TimeOffsetNanos") double.TryParse(ss[i], out gl.TimeOffsetNanos);
-                        else if (titles[i] == "ReceivedSvTimeNanos") double.TryParse(ss[i], out gl.ReceivedSvTimeNanos);
-                        else if (titles[i] == "PseudorangeRateMetersPerSecond") double.TryParse(ss[i], out gl.PseudorangeRateMetersPerSecond);
+                        else if (titles[i] == "FullBiasNanos") double.TryParse(ss[i], NumberStyles.Float, CultureInfo.InvariantCulture, out gl.FullBiasNanos);
+                        else if (titles[i] == "TimeNanos") double.TryParse(ss[i], NumberStyles.Float, CultureInfo.InvariantCulture, out gl.TimeNanos);
+                        else if (titles[i] == "BiasNanos") double.TryParse(ss[i], NumberStyles.Float, CultureInfo.InvariantCulture, out gl.BiasNanos);
+                        else if (titles[i] == "TimeOffsetNanos") double.TryParse(ss[i], NumberStyles.Float, CultureInfo.InvariantCulture, out gl.TimeOffsetNanos);
+                        else if (titles[i] == "ReceivedSvTimeNanos") double.TryParse(ss[i], NumberStyles.Float, CultureInfo.InvariantCulture, out gl.ReceivedSvTimeNanos);
+                        else if (titles[i] == "PseudorangeRateMetersPerSecond") double.TryParse(ss[i], NumberStyles.Float, CultureInfo.InvariantCulture, out gl.PseudorangeRateMetersPerSecond);
                         else if (titles[i] == "ConstellationType")
                         {
                             int.TryParse(ss[i], out gl.ConstellationType);
                         }
                         else if (titles[i] == "Svid") int.TryParse(ss[i], out gl.Svid);
-                        else if (titles[i] == "AccumulatedDeltaRangeMeters") double.TryParse(ss[i], out gl.AccumulatedDeltaRangeMeters);
-                        else if (titles[i] == "CarrierFrequencyHz") double.TryParse(ss[i], out gl.CarrierFrequencyHz);
-                        else if (titles[i] == "Cn0DbHz") double.TryParse(ss[i], out gl.Cn0DbHz);
-                        else if (titles[i] == "LeapSecond") double.TryParse(ss[i], out gl.LeapSecond);
+                        else if (titles[i] == "AccumulatedDeltaRangeMeters") double.TryParse(ss[i], NumberStyles.Float, CultureInfo.InvariantCulture, out gl.AccumulatedDeltaRangeMeters);
+                        else if (titles[i] == "CarrierFrequencyHz") double.TryParse(ss[i], NumberStyles.Float, CultureInfo.InvariantCulture, out gl.CarrierFrequencyHz);
+                        else if (titles[i] == "Cn0DbHz") double.TryParse(ss[i], NumberStyles.Float, CultureInfo.InvariantCulture, out gl.Cn0DbHz);
+                        else if (titles[i] == "LeapSecond") double.TryParse(ss[i], NumberStyles.Float, CultureInfo.InvariantCulture, out gl.LeapSecond);
                     }
 
                   int sys = -1;
@@ -380,6 +381,7 @@ namespace GNSSBase.Decode
                             double tref = gl.TimeNanos - (FullBiasNanos + gl.BiasNanos);
                             double week_sec = tref * NS_TO_S - week * GPS_WEEKSECS;
                             double pr_sec = week_sec - gl.TimeOffsetNanos * NS_TO_S;
+                            double ep_sec = pr_sec;
                             if (gl.ConstellationType == CONSTELLATION_BEIDOU)
                             {
                                 pr_sec -= 14;
@@ -415,14 +417,14 @@ namespace GNSSBase.Decode
                                 continue;
 
 
-                            if (pr_sec < 0)
+                            if (ep_sec < 0)
                             {
                                 week--;
-                                pr_sec += GPS_WEEKSECS;
+                                ep_sec += GPS_WEEKSECS;
                             }
 
                            
-                            GPStime t1 = new GPStime((int)week, pr_sec);
+                            GPStime t1 = new GPStime((int)week, ep_sec);
 
                             if (!iscurt)
                             {
@@ -437,8 +439,8 @@ namespace GNSSBase.Decode
                                     EpochObserv te = cvrt2EpochObserv(curt, listob);
                                     if (te != null) listObserv.Add(te);
                                     listob.Clear();
-                                    curt = t1.Clone();
                                 }
+                                curt = t1.Clone();
                             }
                             int No = Constant.Sat2No(sys, gl.Svid);
                             if (No <= 0) continue;
