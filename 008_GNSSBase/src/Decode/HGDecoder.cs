@@ -1561,10 +1561,10 @@ namespace GNSSBase.Decode
                             if (SubFrameID == 1)
                             {
                                 TGD = GetBitInt64(Raw_Strn[k], DBS_PRN_PLUS, 8) * TWOM31;
-                                uint High = (uint)GetBitInt64(Raw_Strn[k], 78, 2);
-                                uint Low = (uint)GetBitInt64(Raw_Strn[k], 168, 8);
+                                uint High = (uint)GetBitUInt64(Raw_Strn[k], 70, 2);
+                                uint Low = (uint)GetBitUInt64(Raw_Strn[k], 168, 8);
                                 IODC = ((int)High << 8) + (int)Low;
-                                URA = (uint)GetBitInt64(Raw_Strn[k], 68, 4);
+                                URA = (uint)GetBitUInt64(Raw_Strn[k], 60, 4);
                             }
                         }
 
@@ -1607,7 +1607,7 @@ namespace GNSSBase.Decode
 
                         MACRO_MAKE_EPH_WORD(ref wt1, 00, 0, 00, 1, Raw_Ephemeris);
                         MACRO_MAKE_EPH_WORD(ref wt1, 00, 1, 00, 2, Raw_Ephemeris);
-                        Health = (wt1 >> 3) & 0x3F;
+                        Health = (wt1 >> 2) & 0x3F;
                         if (Health == 32)
                             Health = -1;
 
@@ -1837,6 +1837,12 @@ namespace GNSSBase.Decode
                     {
                         ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
                         ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        if (calValue != crcValue)
+                        {
+                            cursor--;
+                            cursurTmp1 = Math.Max(0, cursor - 6);
+                            continue;
+                        }
 
                         double A0 = (System.BitConverter.ToDouble(Buffer, cursor));
                         cursor += 8;
@@ -1894,6 +1900,12 @@ namespace GNSSBase.Decode
                     {
                         ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
                         ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        if (calValue != crcValue)
+                        {
+                            cursor--;
+                            cursurTmp1 = Math.Max(0, cursor - 6);
+                            continue;
+                        }
 
                         double A0 = (System.BitConverter.ToDouble(Buffer, cursor));
                         cursor += 8;
@@ -2156,7 +2168,7 @@ namespace GNSSBase.Decode
                                     //ADR
                                     adr -= PseudoR_is_valid * PseudoR_is_round;
 
-                                    if (((trackStat & 0x00000400) >> 10) == 0)
+                                    if (wlen == 0.0 || ((trackStat & 0x00000400) >> 10) == 0)
                                     {
                                         adr = 0;
                                     }
@@ -2286,6 +2298,7 @@ namespace GNSSBase.Decode
                                     {
                                         CmpObsev Cmp = new CmpObsev();
                                         Cmp.Prn = (short)Constant.GetSatPrn_I(AllobsTmp[i].Prn);
+                                        Cmp.S1 = AllobsTmp[i].S1;
                                         Cmp.S2 = AllobsTmp[i].S2;
                                         Cmp.S5 = AllobsTmp[i].S5;
                                         Cmp.L1 = AllobsTmp[i].L1;
@@ -3414,6 +3427,12 @@ namespace GNSSBase.Decode
                         ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
                         ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
                         ulong check = CalculateBlockCRC32(Buffer, (int)(cursor - headerLen), (int)(headerLen + messageLen));
+                        if (calValue != crcValue)
+                        {
+                            cursor--;
+                            cursurTmp1 = Math.Max(0, cursor - 6);
+                            continue;
+                        }
                         uint nEventIndex = (System.BitConverter.ToUInt32(Buffer, cursor));
                         cursor++;
                         uint uchPolarityStatus = (System.BitConverter.ToUInt32(Buffer, cursor));
@@ -4138,6 +4157,12 @@ namespace GNSSBase.Decode
                     {
                         ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
                         ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        if (calValue != crcValue)
+                        {
+                            cursor--;
+                            cursurTmp1 = Math.Max(0, cursor - 6);
+                            continue;
+                        }
 
                         double A0 = (System.BitConverter.ToDouble(Buffer, cursor));
                         cursor += 8;
@@ -4178,6 +4203,12 @@ namespace GNSSBase.Decode
                     {
                         ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
                         ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        if (calValue != crcValue)
+                        {
+                            cursor--;
+                            cursurTmp1 = Math.Max(0, cursor - 6);
+                            continue;
+                        }
 
                         uint A0 = System.BitConverter.ToUInt32(Buffer, cursor);
                         cursor += 4;
@@ -4216,6 +4247,12 @@ namespace GNSSBase.Decode
                     {
                         ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
                         ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        if (calValue != crcValue)
+                        {
+                            cursor--;
+                            cursurTmp1 = Math.Max(0, cursor - 6);
+                            continue;
+                        }
 
                         double A0 = (System.BitConverter.ToDouble(Buffer, cursor));
                         cursor += 8;
@@ -4256,6 +4293,12 @@ namespace GNSSBase.Decode
                     {
                         ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
                         ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        if (calValue != crcValue)
+                        {
+                            cursor--;
+                            cursurTmp1 = Math.Max(0, cursor - 6);
+                            continue;
+                        }
 
                         uint A0 = System.BitConverter.ToUInt32(Buffer, cursor);
                         cursor += 4;
