@@ -279,8 +279,8 @@ namespace GNSSBase.Decode
                 Prn = 0;
             }
             else if (usi <= 240)
-            { /* Galileo */
-                Prn = Constant.Sat2No(SYS_GAL, usi - 210);
+            { /* BeiDou */
+                Prn = Constant.Sat2No(SYS_CMP, usi - 210);
             }
             else
             {  /* reserved */
@@ -1489,8 +1489,6 @@ namespace GNSSBase.Decode
             glonav.z = z / 1000.0;
             glonav.w = w / 1000.0;
             glonav.zls = zls / 1000.0;
-            GLONavs.Add(glonav);
-            _bIs_GLONavFinished = true;
 
             dtt = curGpsTime - (double)glonav.leapseconds - glonav.referenceTime;
             if (Math.Abs(dtt) > 3600)
@@ -1501,7 +1499,7 @@ namespace GNSSBase.Decode
             for (int i1 = 0; i1 < GLONavs.Count; i1++)
             {
                 bool b = GLONavs[i1].prn == glonav.prn &&
-                    (GLONavs[i1].referenceTime - glonav.referenceTime < 1.0) &&
+                    (Math.Abs(GLONavs[i1].referenceTime - glonav.referenceTime) < 1.0) &&
                     GLONavs[i1].status == glonav.status;
                 if (b)
                 {
