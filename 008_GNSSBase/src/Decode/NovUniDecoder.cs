@@ -498,10 +498,10 @@ namespace GNSSBase.Decode
                                     if (subframeid == 1)
                                     {
                                         TGD = GetBitInt64(words_345[i], 160, 8) * NovUniDecoder.TWOM31;
-                                        uint IODCmsb2 = (uint)GetBitInt64(words_345[i], 78, 2);
-                                        uint IODClsb8 = (uint)GetBitInt64(words_345[i], 168, 8);
+                                        uint IODCmsb2 = (uint)GetBitUInt64(words_345[i], 70, 2);
+                                        uint IODClsb8 = (uint)GetBitUInt64(words_345[i], 168, 8);
                                         IODC = (int)(IODCmsb2 << 8) + (int)IODClsb8;
-                                        IODCC = (uint)GetBitInt64(words_345[i], 68, 4);
+                                        IODCC = (uint)GetBitUInt64(words_345[i], 60, 4);
                                     }
                                 }
                                 ushort hword = 0;
@@ -546,7 +546,7 @@ namespace GNSSBase.Decode
                                 root_a *= NovUniDecoder.TWOM19;
                                 MACRO_MAKE_EPH_WORD(ref hword, 0, 0, 0, 1, hex_ephemeris);
                                 MACRO_MAKE_EPH_WORD(ref hword, 0, 1, 0, 2, hex_ephemeris);
-                                sf1_iode = (hword >> 3) & 0x3f;
+                                sf1_iode = (hword >> 2) & 0x3f;
                                 if (sf1_iode == 32)
                                 {
                                     sf1_iode = -1;
