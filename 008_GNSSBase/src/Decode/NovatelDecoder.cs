@@ -743,12 +743,12 @@ namespace GNSSBase.Decode
                             }
                             else if (id == 1) //subframe 1
                             {
-                                tow = GetBitInt64(item, 24, 17) * 6;
+                                tow = GetBitUInt64(item, 24, 17) * 6;
                                 tgd = GetBitInt64(item, 160, 8) * TWOM31;
-                                uint iodc1 = (uint) GetBitInt64(item, 70, 2);
-                                uint iodc2 = (uint) GetBitInt64(item, 168, 8);
+                                uint iodc1 = (uint) GetBitUInt64(item, 70, 2);
+                                uint iodc2 = (uint) GetBitUInt64(item, 168, 8);
                                 iodc = ((int) iodc1 << 8) + (int) iodc2;
-                                ura = (uint) GetBitInt64(item, 60, 4);
+                                ura = (uint) GetBitUInt64(item, 60, 4);
                                 sathealth = CommonDecoding.getbitu(item, 64, 6);
                             }
                         }
