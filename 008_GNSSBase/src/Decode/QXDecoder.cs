@@ -571,7 +571,7 @@ namespace GNSSBase.Decode
 
                                 uint AODE = (uint)GetSplitValue(ReadBlock[0], false, 288, 5, -1, -1);
 
-                                long lToe = (GetSplitValue(ReadBlock[1], false, 291, 2, -1, -1) << 15 | GetSplitValue(ReadBlock[2], false, 43, 10, 61, 5) << 3);
+                                long lToe = (GetSplitValue(ReadBlock[1], false, 291, 2, -1, -1) << 15 | GetSplitValue(ReadBlock[2], false, 43, 10, 61, 5)) << 3;
 
                                 double sA = GetSplitValue(ReadBlock[1], false, 251, 12, 271, 20) * TWOM19;
 
@@ -755,10 +755,10 @@ namespace GNSSBase.Decode
                                 if (subframeId == 1)
                                 {
                                     tgd = GetBitInt64(subframes[sf], 160, 8) * TWOM31;
-                                    uint iodcHigh = (uint)GetBitInt64(subframes[sf], 78, 2);
-                                    uint iodcLow = (uint)GetBitInt64(subframes[sf], 168, 8);
+                                    uint iodcHigh = (uint)GetBitUInt64(subframes[sf], 70, 2);
+                                    uint iodcLow = (uint)GetBitUInt64(subframes[sf], 168, 8);
                                     iodc = ((int)iodcHigh << 8) + (int)iodcLow;
-                                    ura = (uint)GetBitInt64(subframes[sf], 68, 4);
+                                    ura = (uint)GetBitUInt64(subframes[sf], 60, 4);
                                 }
                             }
 
@@ -803,7 +803,7 @@ namespace GNSSBase.Decode
                             double sqrtA = ((ulong)hi << 16 | lo) * TWOM19;
 
                             MACRO_MAKE_EPH_WORD(ref hi, 0, 1, 0, 2, hexEphemeris);
-                            int health = hi >> 3 & 63;
+                            int health = hi >> 2 & 63;
                             if (health == 32)
                             {
                                 health = -1;
