@@ -25,7 +25,7 @@ namespace GNSSBase.Decode
 
         public bool _bIs_BDSNavFinished = false;
 
-        public bool _bIs_GALNavFinished = true;
+        public bool _bIs_GALNavFinished = false;
 
         public bool _bIs_QZSSNavFinished = false;
 
@@ -61,8 +61,11 @@ namespace GNSSBase.Decode
             stindex = 0;
             _bIs_1004Finished = false;
             _bIs_GPSNavFinished = false;
+            _bIs_QZSNavFinished = false;
             _bIs_GLONavFinished = false;
             _bIs_BDSNavFinished = false;
+            _bIs_GALNavFinished = false;
+            _bIs_QZSSNavFinished = false;
             _bIs_1005Finished = false;
             _bIs_ION_Finished = false;
 
@@ -70,9 +73,15 @@ namespace GNSSBase.Decode
             IONs.Clear();
             GNSSObservs.Clear();
             GPSNavs.Clear();
+            QZSNavs.Clear();
             GLONavs.Clear();
             BeidouNavs.Clear();
+            GalNavs.Clear();
             CurNavTime.Clear();
+
+            TrimbleData = new TrimbleFormat();
+            isHead = false;
+            decodeState = 0;
         }
 
         public NFileHeader[] GetIONdatas()
@@ -1000,7 +1009,10 @@ namespace GNSSBase.Decode
                                                 MyCopy(data, temp4, 2, curnum + curnumC);
                                                 double SNR_A = BitConverter.ToInt16(temp4, 0) / (10.0);
                                                 if (SNR_A < 30 || SNR_A > 60)
+                                                {
+                                                    curnumC += (sublen - 4);
                                                     continue;
+                                                }
 
                                                 int isnro = 0;
                                                 if (j == 1)
@@ -1090,7 +1102,10 @@ namespace GNSSBase.Decode
                                                 MyCopy(data, temp4, 2, curnum + curnumC);
                                                 double SNR_A = BitConverter.ToInt16(temp4, 0) / (10.0);
                                                 if (SNR_A < 30 || SNR_A > 60)
+                                                {
+                                                    curnumC += (sublen - 4);
                                                     continue;
+                                                }
 
                                                 if (j == 1)
                                                 {
@@ -1500,10 +1515,6 @@ namespace GNSSBase.Decode
                                                     {
                                                         GalileoObs[i - 1].P[0] += RANGE_OVERFLOW_LIMIT;
                                                     }
-                                                    if ((sbyte)((flgs1 & 0x80) >> 7) == 1)
-                                                    {
-                                                        curnumC += 1;
-                                                    }
                                                 }
                                                 if ((sbyte)((misc & 0x80) >> 7) == 1)//pllrevpolarity used
                                                 {
@@ -1911,7 +1922,7 @@ namespace GNSSBase.Decode
                                             {
                                                 if (obsGlo.S1 != 0 || obsGlo.S2 != 0 || obsGlo.S5 != 0 || obsGlo.C1 != 0 || obsGlo.P1 != 0
                                                     || obsGlo.P2 != 0 || obsGlo.P5 != 0 || obsGlo.L1 != 0 || obsGlo.L2 != 0 || obsGlo.L5 != 0
-                                                    || obsGlo.D1 != 0 || obsGlo.D2 != 0 || obsGlo.D2 != 0 || obsGlo.S1P != 0 || obsGlo.L1P != 0 || obsGlo.D1P != 0)
+                                                    || obsGlo.D1 != 0 || obsGlo.D2 != 0 || obsGlo.D5 != 0 || obsGlo.S1P != 0 || obsGlo.L1P != 0 || obsGlo.D1P != 0)
                                                 {
                                                     gloObsList.Add(obsGlo);
                                                 }
@@ -2477,8 +2488,6 @@ namespace GNSSBase.Decode
             eph.z = zv / 1000.0; eph.w = zyl / 1000.0; eph.zls = zylS / 1000.0;
             eph.rundays = 0;
 
-            GLONavs.Add(eph);
-            _bIs_GLONavFinished = true;
             return eph;
         }
 
