@@ -484,10 +484,10 @@ namespace GNSSBase.Decode
                                     if (subframeId == 1)
                                     {
                                         tgd = GetBitInt64(subframes[sf], 160, 8) * TWOM31;
-                                        uint iodcHigh = (uint)GetBitInt64(subframes[sf], 78, 2);
-                                        uint iodcLow = (uint)GetBitInt64(subframes[sf], 168, 8);
+                                        uint iodcHigh = (uint)GetBitUInt64(subframes[sf], 70, 2);
+                                        uint iodcLow = (uint)GetBitUInt64(subframes[sf], 168, 8);
                                         iodc = ((int)iodcHigh << 8) + (int)iodcLow;
-                                        ura = (uint)GetBitInt64(subframes[sf], 68, 4);
+                                        ura = (uint)GetBitUInt64(subframes[sf], 60, 4);
                                     }
                                 }
 
@@ -526,7 +526,7 @@ namespace GNSSBase.Decode
                                 MACRO_MAKE_EPH_WORD(ref word2, 14, 1, 14, 2, ephWords);
                                 double sqrtA = ((ulong)word1 << 16 | word2) * TWOM19;
                                 MACRO_MAKE_EPH_WORD(ref word1, 0, 1, 0, 2, ephWords);
-                                int health = word1 >> 3 & 63;
+                                int health = word1 >> 2 & 63;
                                 if (health == 32)
                                 {
                                     health = -1;
@@ -837,7 +837,7 @@ namespace GNSSBase.Decode
                                     adrMes = (int)BitConverter.ToInt32(Buffer, bufReadIdx + 12) / 256.0;
                                     dValue = ((BitConverter.ToUInt16(Buffer, bufReadIdx + 20) & (uint)(0x3FF)) >> 5) + 20;
                                     int mSatSys = (byte)((trackStatus & 0x70000) >> 16);	//卫星系统；
-                                    int mSatSigTyp = (byte)((trackStatus & 0x01F00000) >> 21);		//信号类型；
+                                    int mSatSigTyp = (byte)((trackStatus & 0x03E00000) >> 21);		//信号类型；
                                     double mSigFreq = 0;
                                     int mSigIdx = -1;
                                     switch (mSatSys)
@@ -1167,7 +1167,7 @@ namespace GNSSBase.Decode
                                     adrMes = (int)BitConverter.ToInt32(Buffer, bufReadIdx + 20) / 256.0;
                                     dValue = ((BitConverter.ToUInt16(Buffer, bufReadIdx + 4) & (uint)(0x1FF)) >> 4) + 20;
                                     int mSatSys = (byte)((trackStatus & 0x70000) >> 16);	//卫星系统；
-                                    int mSatSigTyp = (byte)((trackStatus & 0x01F00000) >> 21);		//信号类型；
+                                    int mSatSigTyp = (byte)((trackStatus & 0x03E00000) >> 21);		//信号类型；
                                     double mSigFreq = 0;
                                     int mSigIdx = -1;
                                     switch (mSatSys)
@@ -1490,7 +1490,7 @@ namespace GNSSBase.Decode
                                         int iTrackingStatus = (int)BitConverter.ToInt32(Buffer, bufReadIdx);
                                         bufReadIdx += 4;
                                         int mSatSys = (byte)((iTrackingStatus & 0x70000) >> 16);	//卫星系统；
-                                        int mSatSigTyp = (byte)((iTrackingStatus & 0x01F00000) >> 21);		//信号类型；
+                                        int mSatSigTyp = (byte)((iTrackingStatus & 0x03E00000) >> 21);		//信号类型；
                                         int mSigIdx = -1;
                                         switch (mSatSys)
                                         {
