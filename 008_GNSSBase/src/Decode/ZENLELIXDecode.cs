@@ -45,7 +45,7 @@ namespace GNSSBase.Decode
         public static double TWOM43 = TWOM38 / 32.0;
         public static double TWOM50 = TWOM43 / 128.0;
         public static double TWOM55 = TWOM50 / 32.0;
-        public static double TWOM66 = TWOM55 * 1.0E-11;
+        public static double TWOM66 = TWOM55 / 2048.0;
         public static double TWOM3125 = 0.25 * TWOM31;  /* scale factor of GLONASS ephemxyz */
 
         public static double TWOP11 = 2048.0; /* FP Ephemeris multiplier */
@@ -233,9 +233,10 @@ namespace GNSSBase.Decode
             _datalength++;
             if (_datalength > 4800)
             {
+                int keepStart = _datalength - 1000;
                 for (int i = 0; i < 1000; i++)
                 {
-                    _data[i] = _data[3800 + i];
+                    _data[i] = _data[keepStart + i];
                     _datalength = 1000;
                     stindex = 0;
                 }
@@ -261,9 +262,10 @@ namespace GNSSBase.Decode
                 offset += count;
                 if (_datalength > 4800)
                 {
+                    int keepStart = _datalength - 1000;
                     for (int i = 0; i < 1000; i++)
                     {
-                        _data[i] = _data[3800 + i];
+                        _data[i] = _data[keepStart + i];
                         _datalength = 1000;
                         stindex = 0;
                     }
@@ -346,7 +348,7 @@ namespace GNSSBase.Decode
             GloOneObserv glonassobs = null;
             CmpOneObserv cmpobs = null;
             int i = 0;
-            int checksum2 = CSIcheckSum(m_Bodydata);
+            int checksum2 = CSIcheckSum(m_Bodydata) & 0xFFFF;
             #region 变量定义
             UInt16 week = 0;
             double second = 0;
@@ -1041,8 +1043,6 @@ namespace GNSSBase.Decode
                                 BD_NF.dSatPrec = (word3 >> 5) & 0xf;
                                 BD_NF.dIODC = (word3 >> 9) & 0x1f;
                                 BD_NF.iSatHealth = (int)((word3 >> 14) & 0x1);
-                                BD_NF.referenceTime = new GPStime((int)BD_NF.lWeek, BD_NF.lToe);
-                                BD_NF.ulRefWeek = (ulong)BD_NF.lWeek;
                                 if (BD_NF.lToe < second - 302400.0)
                                 {
                                     BD_NF.lWeek++;
@@ -1053,6 +1053,8 @@ namespace GNSSBase.Decode
                                     BD_NF.lWeek--;
                                     second += 604800.0;
                                 }
+                                BD_NF.referenceTime = new GPStime((int)BD_NF.lWeek, BD_NF.lToe);
+                                BD_NF.ulRefWeek = (ulong)BD_NF.lWeek;
                                 //比较和新星历是否相同
                                 for (int nn = 0; nn < CMPNavs.Count; nn++)
                                 {
@@ -1072,7 +1074,7 @@ namespace GNSSBase.Decode
                                 for (int nn = 0; nn < CMPNavs.Count; nn++)
                                 {
                                     CMPNav BD_NF2 = CMPNavs[nn];
-                                    if (BD_NF2 != null)
+                                    if (BD_NF2 != null && (long)BD_NF2.ulPRN == pp)
                                     {
 
                                         tor.Week = (int)BD_NF.lWeek;
@@ -1134,6 +1136,8 @@ namespace GNSSBase.Decode
                                     epochnumber = (h1 >> 13) * 256.0;
                                     if (epochnumber == 0)
                                         continue;
+                                    if (idx != 0)
+                                        PseudoR1[0] = cmpObsList.Where(o => o.Prn == prn).Select(o => o.C1).FirstOrDefault();
 
                                     if (idx == 0) //B1
                                     {
