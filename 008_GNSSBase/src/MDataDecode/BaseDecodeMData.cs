@@ -48,6 +48,8 @@ namespace GNSSBase.MDataDecode
         public static bool DecordMData(string filePath, ref List<Dictionary<string, SenseData>> MDataDictionary, ref MDataHeader bm)
         {
             FileStream fs = new FileStream(filePath, FileMode.Open);
+            try
+            {
             BinaryReader br = new BinaryReader(fs);
             long length = br.BaseStream.Length;
             bool isH1 = false;
@@ -73,7 +75,7 @@ namespace GNSSBase.MDataDecode
                     }
                     else
                     {
-                        isH1 = false;
+                        isH1 = byt.ToUpper() == "AA";
                     }
                 }
                 else
@@ -123,6 +125,11 @@ namespace GNSSBase.MDataDecode
             {
                 fs.Close();
                 return false;
+            }
+            }
+            finally
+            {
+                fs.Close();
             }
     }
 
@@ -306,8 +313,10 @@ namespace GNSSBase.MDataDecode
                     byteBuffer[i1] = byteBuffer[(datalength - 100) + i1];
                 }
 
-                datalength = 200;
+                datalength = 100;
                 stindex = 0;
+                isHead = false;
+                m = 0;
             }
         }
 
@@ -333,7 +342,7 @@ namespace GNSSBase.MDataDecode
                 }
                 else
                 {
-                    isH1 = false;
+                    isH1 = Ch.ToUpper() == "AA";
                 }
 
                 return false;
@@ -425,7 +434,7 @@ namespace GNSSBase.MDataDecode
             {
                 string[] temp = mDString.Split(',');
 
-                if (temp.Length > 12)
+                if (temp.Length > 13)
                 {
                     if (!double.TryParse(temp[3], out btm.PR))
                     {
@@ -474,7 +483,7 @@ namespace GNSSBase.MDataDecode
             {
                 string[] temp = mDString.Split(new string[]{"="}, StringSplitOptions.RemoveEmptyEntries);
 
-                if (temp.Length > 2)
+                if (temp.Length > 3)
                 {
                     if (!double.TryParse(temp[1].Substring(0, (temp[1].Length) - 7), out btm.PR))
                     {
