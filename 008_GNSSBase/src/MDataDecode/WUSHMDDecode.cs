@@ -92,6 +92,8 @@ namespace GNSSBase.MDataDecode
                 }
                 datalength = 100;
                 stindex = 0;
+                isHead = false;
+                m = 0;
             }
 
         }
@@ -118,7 +120,7 @@ namespace GNSSBase.MDataDecode
                     }
                     else
                     {
-                        isH1 = false;
+                        isH1 = bs.ToUpper() == "AA";
                     }
                     return false;
                 }
@@ -204,7 +206,7 @@ namespace GNSSBase.MDataDecode
             if ("0x0001" == mDS.msgId)
             {
                 string[] strs = data.Split(',');
-                if (strs.Length > 12)
+                if (strs.Length > 13)
                 {
                     if (!double.TryParse(strs[3], out baseMessage.PR))
                     {
@@ -238,7 +240,7 @@ namespace GNSSBase.MDataDecode
             if ("0x0002" == mDS.msgId)
             {
                 string[] strs = data.Split(new string[] { "=" }, StringSplitOptions.RemoveEmptyEntries);
-                if (strs.Length > 2)
+                if (strs.Length > 3)
                 {
                     if (!double.TryParse(strs[1].Substring(0, strs[1].Length - 7), out baseMessage.PR))
                     {
