@@ -210,7 +210,7 @@ namespace GNSSBase.MathAlgorithm.LAMBDA
                 alpha[2] = Math.PI;
                 for (int i1 = 3; i1 <= ne; i1++)
                 {
-                    alpha[i1] = (2 * Math.PI * alpha[i1 - 2]) / ne;
+                    alpha[i1] = (2 * Math.PI * alpha[i1 - 2]) / i1;
                 }
                 double s = 1;  //模糊空间体积
                 for (i = 0; i < d_decorrel.GetLength(0); i++)
