@@ -198,9 +198,9 @@ namespace GNSSBase.Sate
             {
                 F += 604800;  //##加去一周的秒数
             }
-            double Test = broadcastEphemeris[referI].dSatPrec;
+            double Test = tempnav.dSatPrec;
             // 计算卫星平角速度
-            n0 = Math.Sqrt(3.986005e14) / Math.Pow(broadcastEphemeris[referI].dSqr_A, 3);  //是否应用指定的椭球参数(其中3986005e+8为地球引力常数)
+            n0 = Math.Sqrt(3.986005e14) / Math.Pow(tempnav.dSqr_A, 3);  //是否应用指定的椭球参数(其中3986005e+8为地球引力常数)
             n = n0 + tempnav.dDlta_N + 0.5 * tempnav.deltnDot * F;  // 动态改正数
 
             //计算平近点角
@@ -222,7 +222,7 @@ namespace GNSSBase.Sate
 
             // 计算真近点角
             double t_temp = 1 - tempnav.dE * Math.Cos(Ex);
-            double t = Math.Sqrt(1 - Math.Pow(broadcastEphemeris[referI].dE, 2)) * Math.Sin(Ex) / t_temp;
+            double t = Math.Sqrt(1 - Math.Pow(tempnav.dE, 2)) * Math.Sin(Ex) / t_temp;
             cos_E = (Math.Cos(Ex) - tempnav.dE) / t_temp;
             double sin_Ek = t;
             OceO = Math.Atan2(sin_Ek, cos_E) + tempnav.dW; ;
@@ -232,7 +232,7 @@ namespace GNSSBase.Sate
             double delta_ik = tempnav.dCic * Math.Cos(2 * OceO) + tempnav.dCis * Math.Sin(2 * OceO);
 
             double Uk = OceO + delta_uk;
-            double rk = (Math.Pow(broadcastEphemeris[referI].dSqr_A, 2) + broadcastEphemeris[referI].Adot * F) * (1 - tempnav.dE * Math.Cos(Ex)) + delta_rk;
+            double rk = (Math.Pow(tempnav.dSqr_A, 2) + tempnav.Adot * F) * (1 - tempnav.dE * Math.Cos(Ex)) + delta_rk;
             double ik = tempnav.dI + delta_ik + tempnav.dIdot * F;
             double xk_dash = rk * Math.Cos(Uk);
             double yk_dash = rk * Math.Sin(Uk);
@@ -242,7 +242,7 @@ namespace GNSSBase.Sate
             if (prn > 5 && prn < 59)
             {
                 // MEO and IGSO satellites
-                Omaga_k = tempnav.dOmega + (broadcastEphemeris[referI].dOmegaDot - EarthRotateRate) * F - EarthRotateRate * tempnav.lToe;
+                Omaga_k = tempnav.dOmega + (tempnav.dOmegaDot - EarthRotateRate) * F - EarthRotateRate * tempnav.lToe;
                 SatePos.x = xk_dash * Math.Cos(Omaga_k) - yk_dash * Math.Cos(ik) * Math.Sin(Omaga_k);
                 SatePos.y = xk_dash * Math.Sin(Omaga_k) + yk_dash * Math.Cos(ik) * Math.Cos(Omaga_k);
                 SatePos.z = yk_dash * Math.Sin(ik);
@@ -250,7 +250,7 @@ namespace GNSSBase.Sate
             else
             {
                 // GEO satellites
-                Omaga_k = tempnav.dOmega + broadcastEphemeris[referI].dOmegaDot * F - EarthRotateRate * tempnav.lToe;
+                Omaga_k = tempnav.dOmega + tempnav.dOmegaDot * F - EarthRotateRate * tempnav.lToe;
                 double xg = xk_dash * Math.Cos(Omaga_k) - yk_dash * Math.Cos(ik) * Math.Sin(Omaga_k);
                 double yg = xk_dash * Math.Sin(Omaga_k) + yk_dash * Math.Cos(ik) * Math.Cos(Omaga_k);
                 double zg = yk_dash * Math.Sin(ik);
