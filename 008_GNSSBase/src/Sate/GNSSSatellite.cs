@@ -398,6 +398,30 @@ namespace GNSSBase.Sate
                     }
                     else
                         return false;
+                case 3://GAL
+                    int prnGal = sv - 125;
+                    SpatialPosition p3 = new SpatialPosition();
+                    if (GalSatellite.GetPositionBRDC(Softrunmode, epochtime - 0.076, prnGal, out p3, out sateClk, out iode, out tgd))
+                    {
+                        // consider the signal transmission time
+                        double distance3 = SpatialPosition.Distance(rovPos, p3);
+                        rovClk = 0;
+                        GalSatellite.GetPositionBRDC(Softrunmode, epochtime - (distance3 / (2.99792458e8) + rovClk), prnGal,
+                            out p3, out sateClk, out iode, out tgd);
+                        SpatialPosition satePos3 = new SpatialPosition();
+                        distance3 = SpatialPosition.Distance(rovPos, p3);
+                        double temptime0 = distance3 / (2.99792458e8);
+                        // for the rotation of the Earth 
+                        satePos3.x = Math.Cos(7.2921151467e-05 * temptime0) * p3.x
+                            + Math.Sin(7.2921151467e-05 * temptime0) * p3.y;
+                        satePos3.y = -1 * Math.Sin(7.2921151467e-05 * temptime0) * p3.x
+                            + Math.Cos(7.2921151467e-05 * temptime0) * p3.y;
+                        satePos3.z = p3.z;
+                        satePos = satePos3.Clone();
+                        return true;
+                    }
+                    else
+                        return false;
                 case 5:
                     int prnQzss = sv;
                     SpatialPosition p5 = new SpatialPosition();
