@@ -137,7 +137,7 @@ namespace GNSSBase.Sate
                                 tempnav = broadcastEphemeris[iSV];
                             }
                         }
-                        iode = broadcastEphemeris[iSV].iIODE;
+                        if (tempnav != null) iode = tempnav.iIODE;
                     }
                 }
             }
