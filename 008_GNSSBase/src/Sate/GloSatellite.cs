@@ -589,7 +589,7 @@ namespace GNSSBase.Sate
                 {
                     if (EphemerisLists[i].prn == prn)
                     {
-                        j = i;
+                        j = EphemerisLists[i].channel;
                         bfind = true;
                         break;
                     }
@@ -598,7 +598,7 @@ namespace GNSSBase.Sate
             if (!bfind)
                 return -99;
 
-            return EphemerisLists[j].channel;
+            return j;
         }
 
         public static double f1(double xi, double yi, double zi, double ui, double vi, double wi, double xl)
