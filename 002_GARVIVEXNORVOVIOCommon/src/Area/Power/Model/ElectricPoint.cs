@@ -109,6 +109,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model
             catch (Exception ex)
             {
                 Log.Error("ElectricPoint"+ ex.Message);
+                throw;
             }
         }
 
