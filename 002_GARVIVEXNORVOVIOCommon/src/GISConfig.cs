@@ -487,10 +487,11 @@ namespace GARVIVEX.NORVOVIO.Common
         public override bool Save()
         {
             #region 旧代码
+            XmlTextWriter textWriter = null;
             try
             {
                 AppBase.Log.Debug("开始创建配置文件");
-                XmlTextWriter textWriter = new XmlTextWriter(_configPath, Encoding.UTF8);
+                textWriter = new XmlTextWriter(_configPath, Encoding.UTF8);
                 textWriter.Formatting = Formatting.Indented;
                 textWriter.WriteStartDocument();
                 textWriter.WriteStartElement("ProjectConfig");
@@ -684,6 +685,10 @@ namespace GARVIVEX.NORVOVIO.Common
             catch (Exception ex)
             {
                 AppBase.Log.Error("ProjectConfig.Save():" + ex.Message);
+                if (textWriter != null)
+                {
+                    textWriter.Close();
+                }
                 return false;
             }
             #endregion
