@@ -311,8 +311,8 @@ namespace Code
             }
             // Every field starts at offset 8 or later within its 32-bit slot, so only the low 24
             // bits of each word carry data; bit 40, for example, is bit 8 of word 1. The 10-bit
-            // week gets 1024 added, so a raw value of 200 becomes week 1224.
-            int week = (int)Bits.bitsToUInt(Bits.subset(bits, 8, 10)) + 1024;
+            // week gets 2048 added, so a raw value of 200 becomes week 2248.
+            int week = (int)Bits.bitsToUInt(Bits.subset(bits, 8, 10)) + 2048;
             int L2_code = (int)Bits.bitsToUInt(Bits.subset(bits, 18, 2));
             int sat_prec = (int)Bits.bitsToUInt(Bits.subset(bits, 20, 4));
             int health = (int)Bits.bitsToUInt(Bits.subset(bits, 24, 6));
