@@ -195,5 +195,23 @@ namespace AgriWeb.Tests
             var machines = info.ArrayObjects("childmachines");
             Assert.Equal(new[] { "AW-D1:1", "AW-D2:0" }, machines.Select(s => s["carno"] + ":" + s["state"]).OrderBy(s => s));
         }
+
+        [Fact]
+        public void DispatchOfCooperativeByWorkTypeAndWorksOfMachineWithoutCounty()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("zh-CN");
+            int online = DBFactory.ProjectDbAccess.Add(new T_Machines() { carno = "AW-D3", orgid = 99005, worktype = 2, lastpoint = "POINT(114.8 38.0)", lasttime = DateTime.Now.AddSeconds(-10), source = 0 });
+            DBFactory.ProjectDbAccess.Add(new T_Machines() { carno = "AW-D4", orgid = 99005, worktype = 2, lastpoint = "POINT(114.9 38.1)", lasttime = DateTime.Now.AddHours(-2), source = 0 });
+            AddWork("AW-D3", 99004, new DateTime(2026, 8, 1), 1); // work type 1: not counted below
+            DBFactory.ProjectDbAccess.Excute("update T_Works set worktype=2 where id=@p", new PreParam("p", AddWork("AW-D3", 99004, new DateTime(2026, 8, 2), 1)));
+
+            var info = JsonObject.Parse(new AgriWeb.Areas.MainInfo.Controllers.MainController().With(Form(), Token).GetChildOrgs(99005, "Cooper", null, "2"));
+            Assert.Equal("10.00", info.Object("root")["workarea"]);
+            Assert.Equal("1", info.ArrayObjects("childorgs")[0]["offlinecount"]);
+
+            // a machine with no works and no county set yet: no position, no error
+            var works = JsonObject.Parse(new AgriWeb.Areas.Work.Controllers.MainController().With(Form(), Token).GetMachineWorks("1", online.ToString()));
+            Assert.Equal("", works["lng"]);
+        }
     }
 }

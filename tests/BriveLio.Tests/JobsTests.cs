@@ -170,6 +170,10 @@ namespace BriveLio.Tests
             Assert.Contains("0.70", g07);
             Assert.Contains("Not eligible", g07);
             Assert.Contains("IOD or MP slips", html);
+            // no L5 in the file: its multipath bars are empty, not sized by 0/0
+            Assert.DoesNotContain("width:-", html);
+            // the total row's slip bar shows the file's slip (under its threshold), not G27's empty bar
+            Assert.Contains("'bar_redbody' style='width:100%'", html.Substring(html.LastIndexOf("<td>Data integrity</td>"), 700));
         }
 
         public static int ChildQualityCheck(string[] args)

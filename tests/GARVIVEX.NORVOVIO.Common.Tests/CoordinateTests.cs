@@ -42,6 +42,20 @@ namespace GARVIVEX.NORVOVIO.Common.Tests
         }
 
         [Fact]
+        public void AnglesNearZero_KeepTheirSign()
+        {
+            var lon = new Longitude();
+            lon.DStringWithSignal = 0.00005;
+            Assert.Equal(0.00005, lon.DStringWithSignal, 10);
+            Assert.EndsWith("E", lon.DMSStringWithDirection);
+
+            var lat = new Latitude();
+            lat.Rad = 0.000001;
+            Assert.Equal(0.000001, lat.Rad, 12);
+            Assert.EndsWith("N", lat.DMSStringWithDirection);
+        }
+
+        [Fact]
         public void CoordinateIdTables_MapBothWaysAndUnknownIsMinusOne()
         {
             var map = new CoordianteMap();

@@ -82,5 +82,21 @@ namespace GARVIVEX.NORVOVIO.Common.Tests
             Assert.True(File.Exists(Path.Combine(valsato, "Line1.dat")));
             Assert.False(File.Exists(Path.Combine(valsato, "Line1.org")));
         }
+
+        [Fact]
+        public void ExportSynevia_WritesPileTurningAngleAndNumberedSections()
+        {
+            var piles = new[] { new ElectricPoint { Name = "J1", PointType = 1001 }, new ElectricPoint { Name = "J2", X = 100, PointType = 1001, Mileage = 100 },
+                new ElectricPoint { Name = "J3", X = 200, Y = 100, PointType = 1001, Mileage = 241.42 } }.ToList();
+            var sections = new[] { "A", "A", "B" }.Select(s => new SectionPoint { PileName = "J1", SectionIndex = s, DisBias = 5 }).ToList();
+            string dir = TestDirs.NewTemp();
+            Assert.True(PowerTranslator.ExportSynevia(new PowerItem(0, "L", piles, sections), dir));
+
+            string line = File.ReadAllText(Path.Combine(dir, "L.org"));
+            Assert.Contains("0,J2,0.0000,100.0000,", line);
+            Assert.Contains("q, J2,45.0000,0.0000", line); // 45 degrees to the left
+            string[] links = File.ReadAllLines(Path.Combine(dir, "L_J1.org")).Where(l => l.StartsWith("c,")).ToArray();
+            Assert.Equal(new[] { "c,    2,    1,    0,    2", "c,    3,    2,    0,    2", "c,    4,    1,    0,    3" }, links);
+        }
     }
 }

@@ -32,12 +32,12 @@ namespace GARVIVEX.NORVOVIO.Common.Tests
             recent.Load(ConstantPath.NORVOVIOProjectTemplateRootPath + ConstantFile.RecentProjectConfigName);
             Assert.Contains(recent.SelectNodes("RecentInfo/Folders/Folder/Name").Cast<XmlNode>(), n => n.InnerText == "Survey1");
 
-            manager.SaveCurrentProject();
+            Assert.True(manager.SaveCurrentProject()); // GIS scene off: the config save decides
             Assert.True(manager.OpenProject(config));
             Assert.Equal("Survey1", ((NORVOVIOProject)manager.CurrentProject).BasicInfo.Name);
 
             string copyConfig = Path.Combine(root, "Copy1" + ConstantFile.ProjectExtention);
-            manager.SaveAsCurrentProject(copyConfig);
+            Assert.True(manager.SaveAsCurrentProject(copyConfig));
             Assert.True(File.Exists(Path.Combine(root, "Copy1", "Copy1" + ConstantFile.ProjectExtention)));
 
             string templateFile = Path.Combine(root, "Mine.xml");

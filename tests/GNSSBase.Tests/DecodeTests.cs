@@ -145,6 +145,43 @@ namespace GNSSBase.Tests
         }
 
         [Fact]
+        public void AtomIonosphereFrameSplitAcrossReadsKeepsItsScales()
+        {
+            // ATOM 4095, group 5, epoch flag 21: alphas, betas 5..8, UTC A1, A0, tot 144, spare, leap 18.
+            byte[] frame = Rtcm3Frames.Frame(new BitWriter()
+                .Put(4095, 12).Put(5, 4).Put(0, 3).Put(0, 12).Put(21, 9)
+                .Put(1, 8).Put(2, 8).Put(3, 8).Put(4, 8).Put(5, 8).Put(6, 8).Put(7, 8).Put(8, 8)
+                .Put(0, 24).Put(0, 32).Put(144, 8).Put(0, 8).Put(18, 8).Put(0, 16).ToBytes());
+
+            NFileHeader[] ions = Decode(ReceiverCodeType.ASHTECHMB2, -1, frame, new List<EpochObserv>(),
+                new List<NavData>(), new List<double[]>()).GetIONdatas();
+
+            Assert.Single(ions);
+            Assert.Equal(6 * Math.Pow(2, 14), ions[0].B1);
+            Assert.Equal(144UL * 4096, ions[0].UTC_T);
+        }
+
+        [Fact]
+        public void AtomHighResolutionGlonassObservationUsesItsChannel()
+        {
+            // PRN 1 is channel 1 in the default map. The range is 100 m past a multiple of the
+            // 655.36 m ambiguity, as a 20-bit fine range in 0.02/32 m; the phase is 10.5 cycles.
+            AshTechOptMessDecoder.Initialize();
+            double range = 32021 * 655.36 + 100.0, rough = 70 * LightMs;
+            MB2OneObs sat = new MB2OneObs { Prn = 1, intMillsec = 70 };
+            sat.Sigals.Add(new MB2ObsSignal { type = 0x02, finePseudoRange = 160000, IntegCycleCarrier = 10, FractionalCycle = 512 });
+
+            object data;
+            AshTechOptMessDecoder.ConvertMB2OneObsToEpochData(new GPStime(2300, 0), 0, new List<MB2OneObs> { sat }, 2, 1, out data);
+            GlonassObsev obs = ((GloOneObserv)data).GlonassObsevN[0];
+
+            double lambda = 299792458d / (1602e6 + 562500);
+            Assert.Equal(1, obs.channel);
+            Assert.Equal(range, obs.C1, 6);
+            Assert.Equal(10.5 + 4096 * Math.Round((rough / lambda - 10.5) / 4096), obs.L1, 3);
+        }
+
+        [Fact]
         public void HrcFileKeepsOnlyTheChosenAntennaStation()
         {
             byte[] stream = Join(Msg1005(0, 1000.0, 2000.0, 3000.0), Msg1005(1, -1000.0, -2000.0, -3000.0),
@@ -162,6 +199,47 @@ namespace GNSSBase.Tests
             Assert.Equal(4, epochs[0].Gps.GpsObsevN[0].Prn);
         }
 
+        /// <summary>OEM4-style RAWEPHEM (id 41): three 30-byte subframes of ten 24-bit words without parity.</summary>
+        private static byte[] RawEphem(int prn, int week, int towCount, int ura, int health, int iodc, int iode, int toe)
+        {
+            byte[] sf1 = new BitWriter().Put(0x8B0000, 24).Put(towCount, 17).Put(0, 2).Put(1, 3).Put(0, 2)
+                .Put(week % 1024, 10).Put(1, 2).Put(ura, 4).Put(health, 6).Put(iodc >> 8, 2)
+                .Put(0, 72).Put(0, 24).Put(iodc & 0xFF, 8).Put(toe / 16, 16).Put(0, 48).ToBytes();
+            byte[] sf2 = new BitWriter().Put(0x8B0000, 24).Put(towCount + 1, 17).Put(0, 2).Put(2, 3).Put(0, 2)
+                .Put(iode, 8).Put(0, 16).Put(0, 144).Put(toe / 16, 16).Put(0, 8).ToBytes();
+            byte[] sf3 = new BitWriter().Put(0x8B0000, 24).Put(towCount + 2, 17).Put(0, 2).Put(3, 3).Put(0, 2)
+                .Put(0, 192).ToBytes();
+            byte[] body = Join(BitConverter.GetBytes(prn), BitConverter.GetBytes(week), BitConverter.GetBytes(towCount * 6),
+                sf1, sf2, sf3);
+            byte[] head = new byte[28];
+            head[0] = 0xAA; head[1] = 0x44; head[2] = 0x12; head[3] = 28; head[4] = 41; head[13] = 180;
+            BitConverter.GetBytes((ushort)body.Length).CopyTo(head, 8);
+            BitConverter.GetBytes((ushort)week).CopyTo(head, 14);
+            BitConverter.GetBytes(towCount * 6000).CopyTo(head, 16);
+            byte[] frame = Join(head, body);
+            return Join(frame, BitConverter.GetBytes((uint)NovUniDecoder.CalculateBlockCRC32_2(frame, (ulong)frame.Length)));
+        }
+
+        [Theory]
+        [InlineData(ReceiverCodeType.NOVATEL)]
+        [InlineData(ReceiverCodeType.UNICORE)]
+        [InlineData(ReceiverCodeType.QX)]
+        [InlineData(ReceiverCodeType.VELBEVAN)]
+        public void RawGpsEphemerisGivesIodcAccuracyAndHealth(ReceiverCodeType type)
+        {
+            var epochs = new List<EpochObserv>();
+            var navs = new List<NavData>();
+            var stations = new List<double[]>();
+
+            Decode(type, -1, RawEphem(7, 2300, 66666, 9, 0, 0x2C8, 0xC8, 396000), epochs, navs, stations);
+
+            Assert.Single(navs);
+            Assert.Equal(0x2C8, navs[0].dIODC);
+            Assert.Equal(Constant.uravalue(9), navs[0].dSatPrec);
+            Assert.Equal(0, navs[0].iSatHealth);
+            if (type == ReceiverCodeType.NOVATEL) Assert.Equal(66666 * 6.0, navs[0].tom);
+        }
+
         [Fact]
         public void HrcPrereadOfTwoStationsSelectsTheCombinedDecoder()
         {
@@ -175,6 +253,63 @@ namespace GNSSBase.Tests
             decoder.InitiliazeDecoder();
             decoder.velbevanHRCPreread(stream, 0, stream.Length / 2);
             Assert.Equal(0, decoder.velbevanHRCType);
+        }
+
+        [Fact]
+        public void CmrReadOfMoreThan2000BytesKeepsEveryFrame()
+        {
+            // 70 station-position frames (type 0x93, subtype 1) of 31 bytes arrive in one read.
+            List<byte> stream = new List<byte>();
+            for (int i = 0; i < 70; i++)
+            {
+                byte[] p = new BitWriter().Put(0, 8).Put(1, 3).Put(0, 37).Put(1000000 + 1000L * i, 34).Put(0, 14)
+                    .Put(2000000, 34).Put(0, 14).Put(3000000, 34).Put(0, 18).ToBytes();
+                List<byte> f = new List<byte> { 0x00, 0x93, (byte)p.Length };
+                f.AddRange(p);
+                int sum = 0;
+                foreach (byte b in f) sum += b;
+                stream.Add(0x02); stream.AddRange(f); stream.Add((byte)sum); stream.Add(0x03);
+            }
+            AllBinDataDecode decoder = new AllBinDataDecode();
+            decoder.Codetype = ReceiverCodeType.CMR;
+            decoder.InitiliazeDecoder();
+            decoder.ParseByteArray(stream.ToArray(), 0, stream.Count);
+
+            List<double[]> stations = decoder.GetStationPosList();
+            Assert.Equal(70, stations.Count);
+            Assert.Equal(1000.0, stations[0][0], 1e-6);
+            Assert.Equal(1069.0, stations[69][0], 1e-6);
+        }
+
+        /// <summary>
+        /// GPS raw ephemeris (message 41): word 3 of subframe 1 holds week, L2 codes, URA index 9,
+        /// health 5 and the IODC high bits 2; word 8 starts with the IODC low byte 0xB4.
+        /// </summary>
+        [Fact]
+        public void ComNavRawGpsEphemerisGivesHealthUraAndIodc()
+        {
+            byte[] sf1 = new BitWriter().Put(0, 43).Put(1, 3).Put(0, 2).Put(2300 % 1024, 10).Put(0, 2)
+                .Put(9, 4).Put(5, 6).Put(2, 2).Put(0, 96).Put(0xB4, 8).Put(0, 64).ToBytes();
+            byte[] sf2 = new BitWriter().Put(0, 43).Put(2, 3).Put(0, 194).ToBytes();
+            byte[] sf3 = new BitWriter().Put(0, 43).Put(3, 3).Put(0, 194).ToBytes();
+            byte[] frame = new byte[28 + 102 + 4];
+            frame[0] = 0xAA; frame[1] = 0x44; frame[2] = 0x12; frame[3] = 28;
+            BitConverter.GetBytes((ushort)41).CopyTo(frame, 4);
+            BitConverter.GetBytes((ushort)102).CopyTo(frame, 8);
+            BitConverter.GetBytes((ushort)2300).CopyTo(frame, 14);
+            BitConverter.GetBytes(7).CopyTo(frame, 28);
+            BitConverter.GetBytes(2300).CopyTo(frame, 32);
+            Join(sf1, sf2, sf3).CopyTo(frame, 40);
+            BitConverter.GetBytes((uint)ComNavDecoder.CalculateBlockCRC32_2(frame, 130)).CopyTo(frame, 130);
+            AllBinDataDecode decoder = new AllBinDataDecode();
+            decoder.Codetype = ReceiverCodeType.COMNAV;
+            decoder.InitiliazeDecoder();
+            decoder.ParseByteArray(frame, 0, frame.Length);
+
+            NavData nav = Assert.Single(decoder.GetGPSNdatas());
+            Assert.Equal(5, nav.iSatHealth);
+            Assert.Equal(0x2B4, nav.dIODC);
+            Assert.Equal(Constant.uravalue(9), nav.dSatPrec);
         }
     }
 }

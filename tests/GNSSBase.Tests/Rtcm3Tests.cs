@@ -93,5 +93,21 @@ namespace GNSSBase.Tests
             Assert.Equal(2400, navs[0].lWeek);
             Assert.Equal(0, navs[0].referenceTime.CompareTo(new GPStime(2400, 216000.0)));
         }
+
+        [Fact]
+        public void BeidouEphemerisClockDriftRateIsScaledByTwoToTheMinus66()
+        {
+            BitWriter w = new BitWriter().Put(1042, 12).Put(11, 6).Put(900, 13).Put(0, 4).Put(0, 14).Put(1, 5)
+                .Put(216000 / 8, 17).Put(100, 11).Put(0, 22).Put(0, 24).Put(0, 5).Put(0, 18).Put(0, 360);
+            byte[] frame = Rtcm3Frames.Frame(w.ToBytes());
+
+            CRTCM3Decode.Initialize();
+            CRTCM3Decode decoder = new CRTCM3Decode();
+            decoder.ParseByteArray(frame, 0, frame.Length);
+
+            CMPNav[] navs = decoder.GetCMPNdatas();
+            Assert.Single(navs);
+            Assert.Equal(100 * Math.Pow(2, -66), navs[0].dAf2);
+        }
     }
 }

@@ -34,6 +34,11 @@ namespace ManagerUtility.Tests
             Assert.Equal("ACME GR200", lists[0][1].Type);
             Assert.Equal('C', lists[0][1].DCB_Treated);
             Assert.Equal("ZETA geodetic", lists[1][0].Description);
+            Assert.True(lists[0][0].Preset); // ReadOnly is read before Preset
+
+            // merging the same file again adds no manufacturer twice
+            Assert.True(ReceiverManager.LoadGAMITRcvAntFile(Data("rcvant.dat"), true));
+            Assert.Equal(3, ReceiverManager.ReceiverList.Count);
         }
 
         [Fact]
@@ -45,7 +50,10 @@ namespace ManagerUtility.Tests
         [Fact]
         public void AntennaIsReadFromHpcFile()
         {
-            Assert.True(AntennaManager.LoadHpcFiles(Path.GetDirectoryName(Data("TEST.hpc"))));
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE"); // comma decimals
+            try { Assert.True(AntennaManager.LoadHpcFiles(Path.GetDirectoryName(Data("TEST.hpc")))); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
             Assert.Single(AntennaManager.AntennaList);
             var ant = Assert.Single(AntennaManager.AntennaList[0]);
             Assert.Equal("ACMANT1", ant.Type);
