@@ -122,7 +122,7 @@ namespace GNSSBase.BaseCls
             this.B3_code = GetOptional<int>(info, "B3_code");
         }
 
-        private static T GetOptional<T>(SerializationInfo info, string name)
+        internal static T GetOptional<T>(SerializationInfo info, string name)
         {
             foreach (SerializationEntry entry in info)
             {

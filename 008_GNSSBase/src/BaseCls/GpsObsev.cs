@@ -67,20 +67,10 @@ namespace GNSSBase.BaseCls
             this.S1P = info.GetDouble("S1P");
             this.S2 = info.GetDouble("S2");
             this.S5 = info.GetDouble("S5");
-            this.LLI1 = GetOptionalDouble(info, "LLI1");
-            this.LLI1P = GetOptionalDouble(info, "LLI1P");
-            this.LLI2 = GetOptionalDouble(info, "LLI2");
-            this.LLI5 = GetOptionalDouble(info, "LLI5");
-        }
-
-        private static double GetOptionalDouble(SerializationInfo info, string name)
-        {
-            foreach (SerializationEntry entry in info)
-            {
-                if (entry.Name == name)
-                    return Convert.ToDouble(entry.Value);
-            }
-            return 0;
+            this.LLI1 = CmpObsev.GetOptional<double>(info, "LLI1");
+            this.LLI1P = CmpObsev.GetOptional<double>(info, "LLI1P");
+            this.LLI2 = CmpObsev.GetOptional<double>(info, "LLI2");
+            this.LLI5 = CmpObsev.GetOptional<double>(info, "LLI5");
         }
 
 

@@ -310,17 +310,11 @@ namespace GNSSBase.BaseCls
             this.S1P = info.GetDouble("S1P");
             this.S2 = info.GetDouble("S2");
             this.S5 = info.GetDouble("S5");
-            try
-            {
-                this.channelno = info.GetInt16("channelno");
-                this.LLI1 = info.GetDouble("LLI1");
-                this.LLI1P = info.GetDouble("LLI1P");
-                this.LLI2 = info.GetDouble("LLI2");
-                this.LLI5 = info.GetDouble("LLI5");
-            }
-            catch (SerializationException)
-            {
-            }
+            this.channelno = CmpObsev.GetOptional<short>(info, "channelno");
+            this.LLI1 = CmpObsev.GetOptional<double>(info, "LLI1");
+            this.LLI1P = CmpObsev.GetOptional<double>(info, "LLI1P");
+            this.LLI2 = CmpObsev.GetOptional<double>(info, "LLI2");
+            this.LLI5 = CmpObsev.GetOptional<double>(info, "LLI5");
         }
         /// <summary>
         /// 序列化函数
@@ -468,18 +462,12 @@ namespace GNSSBase.BaseCls
             this.S2 = info.GetDouble("S2");
             this.S5 = info.GetDouble("S5");
             this.S6 = info.GetDouble("S6");
-            try
-            {
-                this.channelno = info.GetInt16("channelno");
-                this.LLI1 = info.GetDouble("LLI1");
-                this.LLI1P = info.GetDouble("LLI1P");
-                this.LLI2 = info.GetDouble("LLI2");
-                this.LLI5 = info.GetDouble("LLI5");
-                this.LLI6 = info.GetDouble("LLI6");
-            }
-            catch (SerializationException)
-            {
-            }
+            this.channelno = CmpObsev.GetOptional<short>(info, "channelno");
+            this.LLI1 = CmpObsev.GetOptional<double>(info, "LLI1");
+            this.LLI1P = CmpObsev.GetOptional<double>(info, "LLI1P");
+            this.LLI2 = CmpObsev.GetOptional<double>(info, "LLI2");
+            this.LLI5 = CmpObsev.GetOptional<double>(info, "LLI5");
+            this.LLI6 = CmpObsev.GetOptional<double>(info, "LLI6");
         }
         /// <summary>
         /// 序列化函数
