@@ -29,7 +29,7 @@ namespace GNSSBase.Sate
         {
             if (!File.Exists(fileName))
             {
-                return true;
+                return false;
             }
             StreamReader sr = null;
             try
@@ -63,7 +63,7 @@ namespace GNSSBase.Sate
                         double y = double.Parse(line.Substring(18, 14).Trim()) * 1000;
                         double z = double.Parse(line.Substring(32, 14).Trim()) * 1000;
                         double c = double.Parse(line.Substring(46, 14).Trim()) / 1000000;
-                        if (Math.Round(x - 0.999999999999, 3) != 0 && Math.Round(y - 0.999999999999, 3) != 0 && Math.Round(z - 0.999999999999, 3) != 0 && Math.Round(c - 0.999999999999, 3) != 0)
+                        if (Math.Round(x, 3) != 0 && Math.Round(y, 3) != 0 && Math.Round(z, 3) != 0 && Math.Round(c - 0.999999999999, 3) != 0)
                         {
                             GPStime gt = new GPStime(dt);
                             double[] value = { x, y, z, c };
@@ -78,7 +78,7 @@ namespace GNSSBase.Sate
                         double y = double.Parse(line.Substring(18, 14).Trim()) * 1000;
                         double z = double.Parse(line.Substring(32, 14).Trim()) * 1000;
                         double c = double.Parse(line.Substring(46, 14).Trim()) / 1000000;
-                        if (Math.Round(x - 0.999999999999, 3) != 0 && Math.Round(y - 0.999999999999, 3) != 0 && Math.Round(z - 0.999999999999, 3) != 0 && Math.Round(c - 0.999999999999, 3) != 0)
+                        if (Math.Round(x, 3) != 0 && Math.Round(y, 3) != 0 && Math.Round(z, 3) != 0 && Math.Round(c - 0.999999999999, 3) != 0)
                         {
                             GPStime gt = new GPStime(dt);
                             double[] values = { x, y, z, c };
@@ -93,7 +93,7 @@ namespace GNSSBase.Sate
                         double y = double.Parse(line.Substring(18, 14).Trim()) * 1000;
                         double z = double.Parse(line.Substring(32, 14).Trim()) * 1000;
                         double c = double.Parse(line.Substring(46, 14).Trim()) / 1000000;
-                        if (Math.Round(x - 0.999999999999, 3) != 0 && Math.Round(y - 0.999999999999, 3) != 0 && Math.Round(z - 0.999999999999, 3) != 0 && Math.Round(c - 0.999999999999, 3) != 0)
+                        if (Math.Round(x, 3) != 0 && Math.Round(y, 3) != 0 && Math.Round(z, 3) != 0 && Math.Round(c - 0.999999999999, 3) != 0)
                         {
                             GPStime gt = new GPStime(dt);
                             double[] values = { x, y, z, c };
@@ -108,7 +108,7 @@ namespace GNSSBase.Sate
                         double y = double.Parse(line.Substring(18, 14).Trim()) * 1000;
                         double z = double.Parse(line.Substring(32, 14).Trim()) * 1000;
                         double c = double.Parse(line.Substring(46, 14).Trim()) / 1000000;
-                        if (Math.Round(x - 0.999999999999, 3) != 0 && Math.Round(y - 0.999999999999, 3) != 0 && Math.Round(z - 0.999999999999, 3) != 0 && Math.Round(c - 0.999999999999, 3) != 0)
+                        if (Math.Round(x, 3) != 0 && Math.Round(y, 3) != 0 && Math.Round(z, 3) != 0 && Math.Round(c - 0.999999999999, 3) != 0)
                         {
                             GPStime gt = new GPStime(dt);
                             double[] values = { x, y, z, c };
