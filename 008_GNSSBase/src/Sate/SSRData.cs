@@ -70,6 +70,8 @@ namespace GNSSBase.Sate
         {
             EpochSSR_T ssr = new EpochSSR_T();
 
+            lock (ssrroot)
+            {
             for (int i = 0; i < ssrs.SSR_Datas.Length; i ++)
             {
                 ssr.SSR_Datas[i].t0[0] = ssrs.SSR_Datas[i].t0[0];
@@ -96,6 +98,7 @@ namespace GNSSBase.Sate
                     ssr.SSR_Datas[i].cbias[k] = ssrs.SSR_Datas[i].cbias[k];
                 }
                 ssr.SSR_Datas[i].update = ssrs.SSR_Datas[i].update;
+            }
             }
 
             return ssr;
