@@ -22,8 +22,11 @@ namespace GNSSBase.Sate
 
         public Satellite() 
         {
-            broadcastEphemeris = new List<NavData>();
-            QZSEphemeris = new List<NavData>();
+            lock (sategpsroot)
+            {
+                broadcastEphemeris = new List<NavData>();
+                QZSEphemeris = new List<NavData>();
+            }
         }
 
        
@@ -188,7 +191,7 @@ namespace GNSSBase.Sate
                                 eph = broadcastEphemeris[i];
                             }
                         }
-                        iode = broadcastEphemeris[i].iIODE;
+                        iode = eph != null ? eph.iIODE : 0;
                     }
                 }
             }
@@ -299,7 +302,7 @@ namespace GNSSBase.Sate
                                 eph = QZSEphemeris[i];
                             }
                         }
-                        iode = QZSEphemeris[i].iIODE;
+                        iode = eph != null ? eph.iIODE : 0;
                     }
                 }
             }
