@@ -149,7 +149,7 @@ namespace GNSSBase.TropIon
             double T = Td + 273.15;
             double e = (H / 100.0) * Math.Exp(-37.2465 + 0.213166 * T - 0.000256908 * T * T);
             double HH = Height / 1000.0;
-            double e2 = (H / 100.0) * 6.11 * Math.Pow(10, (7.5 * Td / (Td + 273.3)));
+            double e2 = (H / 100.0) * 6.11 * Math.Pow(10, (7.5 * Td / (Td + 237.3)));
             double temp = 1 - 0.00266 * Math.Cos(2 * B) - 0.00028 * HH;
             double sd = 0.002277 * P / temp;
             double sw = 0.002277 * (1255.0 / T + 0.05) * e2 / temp;
