@@ -76,20 +76,26 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
             reqFTP.Method = WRMethods;
             WebResponse response = reqFTP.GetResponse();
             StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.Default);
-            string line = reader.ReadLine();
-            while (line != null)
+            try
             {
-                result.Append(line);
-                result.Append("\n");
-                line = reader.ReadLine();
+                string line = reader.ReadLine();
+                while (line != null)
+                {
+                    result.Append(line);
+                    result.Append("\n");
+                    line = reader.ReadLine();
+                }
+                //去除最后一个,
+                if (result.Length == 0)
+                    return null;
+                result.Remove(result.ToString().LastIndexOf('\n'), 1);
+                return result.ToString().Split('\n');
             }
-            //去除最后一个,
-            if (result.Length == 0)
-                return null;
-            result.Remove(result.ToString().LastIndexOf('\n'), 1);
-            reader.Close();
-            response.Close();
-            return result.ToString().Split('\n');
+            finally
+            {
+                reader.Close();
+                response.Close();
+            }
         }
 
         /// <summary>
@@ -139,9 +145,10 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
                 byte[] buff = new byte[buffLength];
                 int contentLen;
                 FileStream fs = fileInf.OpenRead();
+                Stream strm = null;
                 try
                 {
-                    Stream strm = reqFTP.GetRequestStream();
+                    strm = reqFTP.GetRequestStream();
                     contentLen = fs.Read(buff, 0, buffLength);
                     while (contentLen != 0)
                     {
@@ -155,6 +162,11 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
                 catch (Exception ex)
                 {
                     MessageBox.Show(ex.Message, "Upload Error");
+                }
+                finally
+                {
+                    fs.Close();
+                    strm?.Close();
                 }
             }
             catch (Exception ex)
@@ -173,6 +185,9 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
         /// <returns></returns>
         public bool Download(string localpath, string fileName, out string errorinfo)
         {
+            FtpWebResponse response = null;
+            Stream ftpStream = null;
+            FileStream outputStream = null;
             try
             {
                 string name = Path.GetFileName(fileName);
@@ -182,8 +197,8 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
                 Connect(uri);
                 reqFTP.Credentials = new NetworkCredential(ftpUserID, ftpPassword);
                 reqFTP.Timeout = 20000;
-                FtpWebResponse response = (FtpWebResponse)reqFTP.GetResponse();
-                Stream ftpStream = response.GetResponseStream();
+                response = (FtpWebResponse)reqFTP.GetResponse();
+                ftpStream = response.GetResponseStream();
                 int bufferSize = 2048;
                 int readCount;
                 byte[] buffer = new byte[bufferSize];
@@ -192,7 +207,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
                 {
                     Directory.CreateDirectory(localpath);
                 }
-                FileStream outputStream = new FileStream(downPath, FileMode.Create);
+                outputStream = new FileStream(downPath, FileMode.Create);
 
                 long downByte = 0;
 
@@ -230,6 +245,12 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
                 errorinfo = $"因{ex.Message},无法下载";
                 return false;
             }
+            finally
+            {
+                outputStream?.Close();
+                ftpStream?.Close();
+                response?.Close();
+            }
         }
 
         /// <summary>
@@ -240,8 +261,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
         {
             try
             {
-                FileInfo fileInf = new FileInfo(fileName);
-                string uri = "ftp://" + FtpServerIP + "/" + fileInf.Name;
+                string uri = "ftp://" + FtpServerIP + "/" + fileName;
                 Connect(uri);
                 reqFTP.KeepAlive = false;
                 reqFTP.Method = WebRequestMethods.Ftp.DeleteFile;
@@ -295,8 +315,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
             long fileSize = 0;
             try
             {
-                FileInfo fileInfo = new FileInfo(filename);
-                string uri = "ftp://" + FtpServerIP + "/" + fileInfo.Name;
+                string uri = "ftp://" + FtpServerIP + "/" + filename;
                 Connect(uri);
                 reqFTP.Method = WebRequestMethods.Ftp.GetFileSize;
                 FtpWebResponse response = (FtpWebResponse)reqFTP.GetResponse();
@@ -314,8 +333,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
         {
             try
             {
-                FileInfo fileInf = new FileInfo(currentFilename);
-                string uri = "ftp://" + FtpServerIP + "/" + fileInf.Name;
+                string uri = "ftp://" + FtpServerIP + "/" + currentFilename;
                 Connect(uri);
                 reqFTP.Method = WebRequestMethods.Ftp.Rename;
                 reqFTP.RenameTo = newFilename;
