@@ -94,12 +94,12 @@ namespace AgriTrajectory.Logic
         static double areabuffer = 5.000;
 
         /// <summary>
-        /// Reads one machine's points between start and end inclusive, builds a ring in query
+        /// Reads one machine's points between start and end inclusive, builds a ring in time
         /// order, buffers it and returns area times 0.0015, so 20000 m² gives 30.
         /// </summary>
         public static decimal CalArea(IDbAccess DB, int machineid, DateTime start, DateTime end)
         {
-            var querys = DB.Query<TrajectoryDTO>(string.Format(TrajectoryHelper._trajQuerySql, machineid) + " where crttime>=@start and crttime<=@end", new PreParam("start", start), new PreParam("end", end));
+            var querys = DB.Query<TrajectoryDTO>(string.Format(TrajectoryHelper._trajQuerySql, machineid) + " where crttime>=@start and crttime<=@end order by crttime asc", new PreParam("start", start), new PreParam("end", end));
             StringBuilder strarea = new StringBuilder("POLYGON((");
             foreach (TrajectoryDTO item in querys)
             {
