@@ -64,7 +64,7 @@ namespace AgriWeb.Areas.BaseInfo.Controllers
             }
             if (!string.IsNullOrEmpty(wherestr))
             {
-                sql += " and " + wherestr.Substring(0, wherestr.Length - 2);
+                sql += " and (" + wherestr.Substring(0, wherestr.Length - 2) + ")";
             }
             var parentid = Request.Form["parentid"];
             if (parentid == "0")
@@ -118,7 +118,7 @@ namespace AgriWeb.Areas.BaseInfo.Controllers
             }
             if (!string.IsNullOrEmpty(wherestr))
             {
-                sql += " and " + wherestr.Substring(0, wherestr.Length - 2);
+                sql += " and (" + wherestr.Substring(0, wherestr.Length - 2) + ")";
             }
             var parentid = Request.Form["parentid"];
             if (parentid == "0")
