@@ -22,7 +22,7 @@ namespace AgriWeb.Areas.Work.Controllers
         //Pass
         public string Pass(int id,decimal qualifiedarea,decimal workarea)
         {
-            decimal scale = Math.Round(qualifiedarea / workarea, 2);
+            decimal? scale = workarea == 0 ? (decimal?)null : Math.Round(qualifiedarea / workarea, 2);
             DBFactory.ProjectDbAccess.Update<T_Works>(s => new T_Works {qualifiedarea = qualifiedarea,qualifiedscale=scale,ispassed=1 }, id);
             return JsonText();
         }
