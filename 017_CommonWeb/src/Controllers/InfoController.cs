@@ -75,15 +75,15 @@ namespace CommonWeb.Controllers
             var user = CurrentUser;
             var whereSql = " 1=1 ";
             var par = new List<GARVIVEX.Data.PreParam>();
+            var qkey = Request.Form["qkey"];
+            if (!string.IsNullOrEmpty(qkey))
+            {
+                whereSql += " and (title like @title or content like @content) ";
+                par.Add(new PreParam("title", "%" + qkey + "%"));
+                par.Add(new PreParam("content", "%" + qkey + "%"));
+            }
             if (Config.SupAdmins.Contains(user.ID.Value) == false)//管理员除外
-            {               
-                var qkey = Request.Form["qkey"];               
-                if (!string.IsNullOrEmpty(qkey))
-                {
-                    whereSql += " and (title like @title or content like @content) ";
-                    par.Add(new PreParam("title", "%" + qkey + "%"));
-                    par.Add(new PreParam("content", "%" + qkey + "%"));
-                }                
+            {
                 if (user.Orgs.Count > 0)
                 {
                     whereSql += " and (";
@@ -92,8 +92,9 @@ namespace CommonWeb.Controllers
                     {
                         var orgid = userorg.ID.ToString() + ",";
                         var parName = "receiveid" + index++;
-                        whereSql += " receiveids like @" + parName + " or";
-                        par.Add(new PreParam(parName, "%" + orgid + "%"));
+                        whereSql += " receiveids like @" + parName + " or receiveids like @" + parName + "s or";
+                        par.Add(new PreParam(parName, orgid + "%"));
+                        par.Add(new PreParam(parName + "s", "%," + orgid + "%"));
                     }
                     whereSql += " receiveids is null)";
                 }
