@@ -114,17 +114,19 @@ namespace CommonWeb.Controllers
         [HttpPost]
         public string ResetPwd(int id, string sysname)
         {
-            var pwd = FormsAuthentication.HashPasswordForStoringInConfigFile(sysname + "123456", "SHA1");
+            var newPwd = Membership.GeneratePassword(12, 0);
+            var pwd = FormsAuthentication.HashPasswordForStoringInConfigFile(sysname + newPwd, "SHA1");
             adminDB.Update<T_Users>(s => new T_Users { passwords = pwd }, t => t.id == id);
-            return JsonText("123456");
+            return JsonText(newPwd);
         }
 
         [HttpPost]
         public string ResetSN(int id, string sysname)
         {
-            var pwd = FormsAuthentication.HashPasswordForStoringInConfigFile(sysname + "123456", "SHA1");
+            var newPwd = Membership.GeneratePassword(12, 0);
+            var pwd = FormsAuthentication.HashPasswordForStoringInConfigFile(sysname + newPwd, "SHA1");
             adminDB.Update<T_Users>(s => new T_Users { passwords = pwd, sysname = sysname }, t => t.id == id);
-            return JsonText("123456");
+            return JsonText(newPwd);
         }
 
         [HttpPost]
