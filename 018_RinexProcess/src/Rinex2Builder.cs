@@ -801,6 +801,7 @@ namespace RinexProcess
                     }
                     fs.WriteLine(GetRinexString(one_new.endtime.datetime) + "  2  1");
                     fs.WriteLine("            *** FROM NOW ON KINEMATIC DATA! ***             COMMENT");
+                }
 
                     //马达结束时间 下一个马达起始时间的观测值
                     alldata = new List<EpochObserv>();
@@ -829,7 +830,6 @@ namespace RinexProcess
                     {
                         WriteOneEpochObserv(alldata[j], fs, header);
                     }
-                }
             }
 
             if (ConvertStepMsg != null)
@@ -1421,7 +1421,7 @@ namespace RinexProcess
                     {
                         strconn += String.Format("{0,14:f3}  ", 0);
                     }
-                    if (obsType[7] == 1)//BDSL1
+                    if (obsType[7] == 1 || obsType[8] == 1)//BDSL1
                     {
                         string str = " ";
                         string sss = " ";
@@ -1469,7 +1469,7 @@ namespace RinexProcess
                     {
                         strconn += String.Format("{0,14:f3}  ", 0);
                     }
-                    if (obsType[14] == 1)//BDSS1
+                    if (obsType[14] == 1 || obsType[15] == 1)//BDSS1
                     {
                         strconn += String.Format("{0,14:f3}  ", one.Cmp.CmpObsevN[i].S1);
                     }
@@ -1493,7 +1493,7 @@ namespace RinexProcess
                     {
                         strconn += String.Format("{0,14:f3}  ", 0);
                     }
-                    if (obsType[21] == 1)//BDSD1
+                    if (obsType[21] == 1 || obsType[22] == 1)//BDSD1
                     {
                         string str = " ";
                         string sss = " ";
@@ -1568,12 +1568,12 @@ namespace RinexProcess
 
                     for (int m = 0; m < obsType.Length; m++)
                     {
-                        if (obsType[m] == 1 && m != 7 && m != 14 && m != 21)
+                        if (obsType[m] == 1)
                         {
                             int mm = m / 7;
                             int nn = m % 7;
 
-                            if (nn == 1 && tflg[m - 1] == 1)
+                            if (nn == 1 && m != 1 && tflg[m - 1] == 1)
                             {
                                 continue;
                             }
@@ -2068,6 +2068,14 @@ namespace RinexProcess
                 fs.WriteLine(ph2);
                 fs.WriteLine(ph3);
                 fs.WriteLine(ph4);
+            }
+            else
+            {
+                fs.WriteLine(strepochrecord.Substring(0, 68));
+                for (int p = 68; p < strepochrecord.Length; p += 36)
+                {
+                    fs.WriteLine("".PadLeft(32) + strepochrecord.Substring(p, Math.Min(36, strepochrecord.Length - p)));
+                }
             }
 
             string alldatarecord = "";
