@@ -302,7 +302,7 @@ namespace RinexProcess
                                 {
                                     header.timeOfFirstObs = t.datetime;
                                 }
-                                header.timetype = strLine.Substring(48, 3);
+                                header.timetype = strLine.Substring(48, 3).Trim();
                                 break;
 
                             case "TIME OF LAST OBS":
@@ -357,7 +357,7 @@ namespace RinexProcess
                                                 if (strline.Length < 3)
                                                     break;
                                                 pht.prns.Add(Convert.ToInt32(strline.Substring(1, 2)));
-                                                i += 3;
+                                                i += 4;
                                             }
                                         }
                                     }
@@ -374,6 +374,15 @@ namespace RinexProcess
                                 i += 10;
                                 strline = strLine.Substring(i, 2).Trim();
                                 int satCount = strline.Length > 0 ? Convert.ToInt32(strline) : 0;
+                                i += 2;
+                                for (int id = 0; id < satCount && id < 10; id++)
+                                {
+                                    strline = strLine.Substring(i + 1, 3).Trim();
+                                    if (strline.Length < 3)
+                                        break;
+                                    pht.prns.Add(Convert.ToInt32(strline.Substring(1, 2)));
+                                    i += 4;
+                                }
                                 break;
 
                             case "GLONASS SLOT / FRQ #":
@@ -577,6 +586,7 @@ namespace RinexProcess
                             {
                                 if (!stopmodel.starttime.Equals(new GPStime()))
                                 {
+                                    stopmodel.nEpoch = listObserv.Count - curidx;
                                     listinfo.Add(stopmodel);
                                     stopmodel = null;
                                 }
@@ -611,6 +621,7 @@ namespace RinexProcess
                             else if ((premode == 3) || (premode == 4 && prepremode == 3))
                             {
                                 t1 = epoObs.EpochTime.Clone();
+                                curidx = listObserv.Count;
                                 stopmodel = new OneKinematic();
                                 stopmodel.starttime = t1.Clone();
                                 stopmodel.endtime = t1.Clone();
@@ -841,6 +852,12 @@ namespace RinexProcess
                                                 }
 
                                                 double.TryParse(strline, out data[k]);
+
+                                                if (data[k] != 0)
+                                                {
+                                                    eachprn_phaseshift = QZSPhShfts.GetPhaseShift(obs.Prn, header.qzss_obstypelist[k]);
+                                                    data[k] -= eachprn_phaseshift;
+                                                }
                                             }
 
                                             //  虽然这些语句长，但一次基本就搞定了PRN号菜能确定，写的搓，读的泪流满面
@@ -2158,7 +2175,7 @@ namespace RinexProcess
                                             if (strline.Length < 3)
                                                 break;
                                             pht.prns.Add(Convert.ToInt32(strline.Substring(1, 2)));
-                                            i += 3;
+                                            i += 4;
                                         }
                                     }
                                 }
@@ -2175,6 +2192,15 @@ namespace RinexProcess
                             i += 10;
                             strline = txtLine.Substring(i, 2).Trim();
                             int satCount = strline.Length > 0 ? Convert.ToInt32(strline) : 0;
+                            i += 2;
+                            for (int id = 0; id < satCount && id < 10; id++)
+                            {
+                                strline = txtLine.Substring(i + 1, 3).Trim();
+                                if (strline.Length < 3)
+                                    break;
+                                pht.prns.Add(Convert.ToInt32(strline.Substring(1, 2)));
+                                i += 4;
+                            }
                             break;
 
                         case "GLONASS SLOT / FRQ #":
@@ -2377,6 +2403,7 @@ namespace RinexProcess
                         {
                             if (!one.starttime.Equals(new GPStime()))
                             {
+                                one.nEpoch = CntObs - uPrePointsEpoches;
                                 header.listinfo.Add(one);
                                 one = null;
                             }
@@ -2402,6 +2429,7 @@ namespace RinexProcess
                         else if ((premode == 3) || (premode == 4 && prepremode == 3))
                         {
                             stopstarttime = oneObs.EpochTime.Clone();
+                            uPrePointsEpoches = CntObs;
                             one = new OneKinematic();
                             one.starttime = stopstarttime.Clone();
                             one.endtime = stopstarttime.Clone();
@@ -3057,7 +3085,7 @@ namespace RinexProcess
                                                 data[k] -= eachprn_phaseshift;
                                             }
                                         }
-                                        if (!header.rinexVersion.StartsWith("3.04"))
+                                        if (!IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("C1I", header.cmp_obstypelist)) >= 0 ||
                                                 (k = GetObsIdx("C1Q", header.cmp_obstypelist)) >= 0 ||
@@ -3071,7 +3099,7 @@ namespace RinexProcess
 
                                         }
 
-                                        if (!header.rinexVersion.StartsWith("3.04"))
+                                        if (!IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("L1I", header.cmp_obstypelist)) >= 0 ||
                                                 (k = GetObsIdx("L1Q", header.cmp_obstypelist)) >= 0 ||
@@ -3083,7 +3111,7 @@ namespace RinexProcess
                                                 obs.L1 = data[k];
                                             }
                                         }
-                                        if (!header.rinexVersion.StartsWith("3.04"))
+                                        if (!IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("S1I", header.cmp_obstypelist)) >= 0 ||
                                                 (k = GetObsIdx("S1Q", header.cmp_obstypelist)) >= 0 ||
@@ -3095,7 +3123,7 @@ namespace RinexProcess
                                                 obs.S1 = data[k];
                                             }
                                         }
-                                        if (!header.rinexVersion.StartsWith("3.04"))
+                                        if (!IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("D1I", header.cmp_obstypelist)) >= 0 ||
                                                 (k = GetObsIdx("D1Q", header.cmp_obstypelist)) >= 0 ||
@@ -3148,7 +3176,7 @@ namespace RinexProcess
                                         {
                                             obs.D5 = data[k];
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("C2I", header.cmp_obstypelist)) >= 0 ||
                                                 (k = GetObsIdx("C2Q", header.cmp_obstypelist)) >= 0 ||
@@ -3157,7 +3185,7 @@ namespace RinexProcess
                                                 obs.C1 = data[k];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("L2I", header.cmp_obstypelist)) >= 0 ||
                                                 (k = GetObsIdx("L2Q", header.cmp_obstypelist)) >= 0 ||
@@ -3166,7 +3194,7 @@ namespace RinexProcess
                                                 obs.L1 = data[k];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("S2I", header.cmp_obstypelist)) >= 0 ||
                                                 (k = GetObsIdx("S2Q", header.cmp_obstypelist)) >= 0 ||
@@ -3175,7 +3203,7 @@ namespace RinexProcess
                                                 obs.S1 = data[k];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("D2I", header.cmp_obstypelist)) >= 0 ||
                                                 (k = GetObsIdx("D2Q", header.cmp_obstypelist)) >= 0 ||
@@ -3184,63 +3212,63 @@ namespace RinexProcess
                                                 obs.D1 = data[k];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("C1", header.cmp_obstypelist)) >= 0)
                                             {
                                                 obs.P1_B1C = data[k];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("L1", header.cmp_obstypelist)) >= 0)
                                             {
                                                 obs.L1_B1C = data[k];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("S1", header.cmp_obstypelist)) >= 0)
                                             {
                                                 obs.S1_B1C = data[k];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("D1", header.cmp_obstypelist)) >= 0)
                                             {
                                                 obs.D1_B1C = data[k];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("C5", header.cmp_obstypelist)) >= 0)
                                             {
                                                 obs.P2_B2a = data[k];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("L5", header.cmp_obstypelist)) >= 0)
                                             {
                                                 obs.L2_B2a = data[k];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("S5", header.cmp_obstypelist)) >= 0)
                                             {
                                                 obs.S2_B2a = data[k];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("D5", header.cmp_obstypelist)) >= 0)
                                             {
                                                 obs.D2_B2a = data[k];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("C7D", header.cmp_obstypelist)) >= 0 ||
                                                 (k = GetObsIdx("C7P", header.cmp_obstypelist)) >= 0 ||
@@ -3249,7 +3277,7 @@ namespace RinexProcess
                                                 obs.P2_B2b = data[k];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("L7D", header.cmp_obstypelist)) >= 0 ||
                                                 (k = GetObsIdx("L7P", header.cmp_obstypelist)) >= 0 ||
@@ -3258,7 +3286,7 @@ namespace RinexProcess
                                                 obs.L2_B2b = data[k];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("S7D", header.cmp_obstypelist)) >= 0 ||
                                                 (k = GetObsIdx("S7P", header.cmp_obstypelist)) >= 0 ||
@@ -3267,7 +3295,7 @@ namespace RinexProcess
                                                 obs.S2_B2b = data[k];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("D7D", header.cmp_obstypelist)) >= 0 ||
                                                 (k = GetObsIdx("D7P", header.cmp_obstypelist)) >= 0 ||
@@ -3276,28 +3304,28 @@ namespace RinexProcess
                                                 obs.D2_B2b = data[k];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("C8", header.cmp_obstypelist)) >= 0)
                                             {
                                                 obs.P2_B2 = data[k];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("L8", header.cmp_obstypelist)) >= 0)
                                             {
                                                 obs.L2_B2 = data[k];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("S8", header.cmp_obstypelist)) >= 0)
                                             {
                                                 obs.S2_B2 = data[k];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (IsB1CVersion(header))
                                         {
                                             if ((k = GetObsIdx("D8", header.cmp_obstypelist)) >= 0)
                                             {
@@ -3345,7 +3373,7 @@ namespace RinexProcess
                     premode = mode;
                 }
                 //  基站盘点的信息先不管
-                if (one != null)
+                if (one != null && sr.EndOfStream)
                 {
                     if (!one.starttime.Equals(new GPStime()))
                     {
@@ -3360,6 +3388,10 @@ namespace RinexProcess
                 ok = false;
             }
             return ok;
+        }
+        private static bool IsB1CVersion(RinexHeader header)
+        {
+            return header.rinexVersion.StartsWith("3.04") || header.rinexVersion.StartsWith("3.05");
         }
         /// <summary>
         /// 返回ObsType类表中某类型数据的首次下标,
@@ -3730,20 +3762,6 @@ namespace RinexProcess
                                     tagpsSat.deltnDot = 0;
                                 }
                             }
-                            //  中圆轨道卫星和倾斜轨道卫星根据文件内容有可能读出的是dot{A}, 参照RTKLIB中的处理，对中圆、倾斜轨道卫星进行修正
-                            //  非参考星获得的为 dot{A}
-                            if (Math.Abs(tagpsSat.sA) < 4000 && tagpsSat.Adot != 0)
-                            {
-                                if (((tagpsSat.Prn <= 10 && tagpsSat.Prn >= 1) || tagpsSat.Prn == 13 || tagpsSat.Prn == 16 || tagpsSat.Prn == 38 ||
-                                    tagpsSat.Prn == 39 || tagpsSat.Prn == 40 || tagpsSat.Prn == 59 || tagpsSat.Prn == 60))//GEO/IGSO
-                                {
-                                    tagpsSat.sA = Math.Sqrt(42162200 + tagpsSat.sA);
-                                }
-                                else                                            //  MEO
-                                {
-                                    tagpsSat.sA = Math.Sqrt(27906100 + tagpsSat.sA);
-                                }
-                            }
                             if (tagpsSat.GpsWeek < 1356)
                             {
                                 tagpsSat.GpsWeek += 1356;
@@ -3781,6 +3799,20 @@ namespace RinexProcess
                             continue;
                         }
 
+                        //  中圆轨道卫星和倾斜轨道卫星根据文件内容有可能读出的是dot{A}, 参照RTKLIB中的处理，对中圆、倾斜轨道卫星进行修正
+                        //  非参考星获得的为 dot{A}
+                        if (Math.Abs(tagpsSat.sA) < 4000 && tagpsSat.Adot != 0)
+                        {
+                            if (((tagpsSat.Prn <= 10 && tagpsSat.Prn >= 1) || tagpsSat.Prn == 13 || tagpsSat.Prn == 16 || tagpsSat.Prn == 38 ||
+                                tagpsSat.Prn == 39 || tagpsSat.Prn == 40 || tagpsSat.Prn == 59 || tagpsSat.Prn == 60))//GEO/IGSO
+                            {
+                                tagpsSat.sA = Math.Sqrt(42162200 + tagpsSat.sA);
+                            }
+                            else                                            //  MEO
+                            {
+                                tagpsSat.sA = Math.Sqrt(27906100 + tagpsSat.sA);
+                            }
+                        }
                         bdsgypsat.Add(tagpsSat);
                     }
                     else if (sys == "E")
@@ -4005,9 +4037,9 @@ namespace RinexProcess
                     navdata.dW = bdsgypsat[i].W;
                     navdata.dOmegaDot = bdsgypsat[i].Omegadot;
                     navdata.dIdot = bdsgypsat[i].Idot;
-                    navdata.Adot = (int)bdsgypsat[i].Adot;
+                    navdata.Adot = bdsgypsat[i].Adot;
                     navdata.ulRefWeek = (ulong)bdsgypsat[i].GpsWeek; // 参考时间 (GPS time)
-                    navdata.deltnDot = (int)bdsgypsat[i].deltnDot;
+                    navdata.deltnDot = bdsgypsat[i].deltnDot;
                     navdata.dSatPrec = bdsgypsat[i].SateN;   // 卫星精度(m)
                     navdata.iSatHealth = (int)bdsgypsat[i].SateHealth;      // SV Health
                     navdata.dTGD = bdsgypsat[i].TGD;     // TGD
@@ -4346,20 +4378,6 @@ namespace RinexProcess
                                     tagpsSat.deltnDot = 0;
                                 }
                             }
-                            //  中圆轨道卫星和倾斜轨道卫星根据文件内容有可能读出的是dot{A}, 参照RTKLIB中的处理，对中圆、倾斜轨道卫星进行修正
-                            //  非参考星获得的为 dot{A}
-                            if (Math.Abs(tagpsSat.sA) < 4000 && tagpsSat.Adot != 0)
-                            {
-                                if (((tagpsSat.Prn <= 10 && tagpsSat.Prn >= 1) || tagpsSat.Prn == 13 || tagpsSat.Prn == 16 || tagpsSat.Prn == 38 ||
-                                    tagpsSat.Prn == 39 || tagpsSat.Prn == 40 || tagpsSat.Prn == 59 || tagpsSat.Prn == 60))//GEO/IGSO
-                                {
-                                    tagpsSat.sA = Math.Sqrt(42162200 + tagpsSat.sA);
-                                }
-                                else                                            //  MEO
-                                {
-                                    tagpsSat.sA = Math.Sqrt(27906100 + tagpsSat.sA);
-                                }
-                            }
                             if (tagpsSat.GpsWeek < 1356)
                             {
                                 tagpsSat.GpsWeek += 1356;
@@ -4397,6 +4415,20 @@ namespace RinexProcess
                             continue;
                         }
 
+                        //  中圆轨道卫星和倾斜轨道卫星根据文件内容有可能读出的是dot{A}, 参照RTKLIB中的处理，对中圆、倾斜轨道卫星进行修正
+                        //  非参考星获得的为 dot{A}
+                        if (Math.Abs(tagpsSat.sA) < 4000 && tagpsSat.Adot != 0)
+                        {
+                            if (((tagpsSat.Prn <= 10 && tagpsSat.Prn >= 1) || tagpsSat.Prn == 13 || tagpsSat.Prn == 16 || tagpsSat.Prn == 38 ||
+                                tagpsSat.Prn == 39 || tagpsSat.Prn == 40 || tagpsSat.Prn == 59 || tagpsSat.Prn == 60))//GEO/IGSO
+                            {
+                                tagpsSat.sA = Math.Sqrt(42162200 + tagpsSat.sA);
+                            }
+                            else                                            //  MEO
+                            {
+                                tagpsSat.sA = Math.Sqrt(27906100 + tagpsSat.sA);
+                            }
+                        }
                         bdsgypsat.Add(tagpsSat);
                     }
                 }
@@ -4434,9 +4466,9 @@ namespace RinexProcess
                     navdata.dW = bdsgypsat[i].W;
                     navdata.dOmegaDot = bdsgypsat[i].Omegadot;
                     navdata.dIdot = bdsgypsat[i].Idot;
-                    navdata.Adot = (int)bdsgypsat[i].Adot;
+                    navdata.Adot = bdsgypsat[i].Adot;
                     navdata.ulRefWeek = (ulong)bdsgypsat[i].GpsWeek; // 参考时间 (GPS time)
-                    navdata.deltnDot = (int)bdsgypsat[i].deltnDot;
+                    navdata.deltnDot = bdsgypsat[i].deltnDot;
                     navdata.dSatPrec = bdsgypsat[i].SateN;   // 卫星精度(m)
                     navdata.iSatHealth = (int)bdsgypsat[i].SateHealth;      // SV Health
                     navdata.dTGD = bdsgypsat[i].TGD;     // TGD
