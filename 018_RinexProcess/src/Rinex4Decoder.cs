@@ -33,10 +33,10 @@ namespace RinexProcess
         /// </summary>
         public int CntObs = 0;
         /// <summary>
-        /// Value of CntObs when the last site occupation was closed. Subtracting it from CntObs
-        /// gives the epochs that belong to the occupation now being closed. Example: closing at
-        /// CntObs 250 after an earlier close at 100 records 150 epochs, and this field then becomes
-        /// 250.
+        /// Value of CntObs when the current site occupation opened (or the last one closed).
+        /// Subtracting it from CntObs gives the epochs that belong to the occupation now being
+        /// closed. Example: closing at CntObs 250 after an opening at 100 records 150 epochs, and
+        /// this field then becomes 250.
         /// </summary>
         int uPrePointsEpoches;
         /// <summary>
@@ -50,7 +50,7 @@ namespace RinexProcess
         /// Site occupation currently open in the stepwise path, or null. It is created at the first
         /// data epoch after a flag-3 record, and its end time follows each later data epoch. It is
         /// appended to header.listinfo and set back to null when a flag-2, flag-3 or flag-4 record
-        /// closes it, or when a call returns.
+        /// closes it, or when a call reaches the end of the stream.
         /// </summary>
         GNSSBase.BaseCls.OneKinematic one;
 
@@ -146,9 +146,10 @@ namespace RinexProcess
                 {
                     header.rinexVersion = str.Substring(0, 9).Trim();
                     // Maps the version text to a small ordinal that later chooses the BeiDou code
-                    // layout. Any 2.x gives 1, and 3.02 to 3.05 give 5 to 8. Other versions, such
-                    // as 3.01 or 4.xx, leave header.rinexVersionNumber at whatever value the
-                    // header object already held, and that value then decides the BeiDou mapping.
+                    // layout. Any 2.x gives 1, 3.02 to 3.05 give 5 to 8, and 4.xx shares 8 with
+                    // 3.05. Other versions, such as 3.01, leave header.rinexVersionNumber at
+                    // whatever value the header object already held, and that value then decides
+                    // the BeiDou mapping.
                     if (header.rinexVersion.StartsWith("2"))
                     {
                         
@@ -166,7 +167,7 @@ namespace RinexProcess
                     {
                         header.rinexVersionNumber = 7;
                     }
-                    else if (header.rinexVersion.StartsWith("3.05"))
+                    else if (header.rinexVersion.StartsWith("3.05") || header.rinexVersion.StartsWith("4"))
                     {
                         header.rinexVersionNumber = 8;
                     }
@@ -474,7 +475,7 @@ namespace RinexProcess
                             // this text for BDT or GLO to decide whether to shift every epoch
                             // time. A line shorter than 51 characters throws here and fails the
                             // load.
-                            header.timetype = str.Substring(48, 3);
+                            header.timetype = str.Substring(48, 3).Trim();
                             break;
                         case "TIME OF LAST OBS":
                             // The same gpstime object is reused for the last-observation time;
@@ -531,7 +532,7 @@ namespace RinexProcess
                                 // continuations; any other line is passed over.
                                 if (str.Substring(0, 18).Trim().Length == 0 && str.Substring(iSatByte + 1, 3).Trim().Length == 3)
                                 {
-                                    // At most 10 tokens are read, 3 characters apart, from offset
+                                    // At most 10 tokens are read, 4 characters apart, from offset
                                     // 19. Reading stops early at the first token that trims to
                                     // fewer than 3 characters. Example: tokens G05 and G12 add
                                     // PRNs 5 and 12, and a blank third token ends the loop.
@@ -547,7 +548,7 @@ namespace RinexProcess
                                         // one system's table. Non-digit characters throw and fail
                                         // the load.
                                         phaseShift.prns.Add(Convert.ToInt32(strs.Substring(1, 2)));
-                                        iSatByte += 3;
+                                        iSatByte += 4;
 
                                     }
                                 }
@@ -573,13 +574,22 @@ namespace RinexProcess
                             phaseShift.dphi = strs.Length > 0 ? Convert.ToDouble(strs) : 0;
                             iSatByte += 10;
                             strs = str.Substring(iSatByte, 2).Trim();
-                            // The count is only checked for zero. Satellites on the starting line
-                            // itself are not collected here, so an entry without continuation
-                            // lines has an empty prns list.
+                            // A zero count ends the record. Otherwise up to 10 satellites on the
+                            // starting line itself are collected, 4 characters apart from offset
+                            // 19; continuation lines add the rest.
                             iSatCount = strs.Length > 0 ? Convert.ToInt32(strs) : 0;
                             if (iSatCount == 0)
                             {
                                 break;
+                            }
+                            for (int i = 0; i < 10 && i < iSatCount; i++)
+                            {
+                                strs = str.Substring(19 + 4 * i, 3).Trim();
+                                if (strs.Length < 3)
+                                {
+                                    break;
+                                }
+                                phaseShift.prns.Add(Convert.ToInt32(strs.Substring(1, 2)));
                             }
                             int ss = (iSatCount + 10 - 1) / 10;
                             break;
@@ -672,8 +682,8 @@ namespace RinexProcess
                 // one.
                 int movestep = -1;
                 int movesteppre = -1;
-                // Number of epochs in listObserv when the last occupation was closed; the next
-                // closure records the difference as its epoch count.
+                // Number of epochs in listObserv when the current occupation opened (or the last
+                // one closed); the next closure records the difference as its epoch count.
                 int lastbaseCnt = 0;
                 // ismove is set by flag 2 and makes later data epochs set the header's
                 // observationType to 1. statrecord is cleared by flag 2 and blocks flag-3 closing
@@ -857,12 +867,13 @@ namespace RinexProcess
                             // the reader aligned on epoch records.
                             fs.ReadLine();
                         }
-                        // Any open occupation with a start time is recorded as it stands when
-                        // moving starts; its nEpoch keeps whatever the constructor gave it.
+                        // Any open occupation with a start time is recorded when moving starts,
+                        // with the epochs read since it opened.
                         if (onekinematic != null)
                         {
                             if (!onekinematic.starttime.Equals(new GPStime()))
                             {
+                                onekinematic.nEpoch = listObserv.Count - lastbaseCnt;
                                 onelist.Add(onekinematic);
                                 onekinematic = null;
                             }
@@ -927,6 +938,7 @@ namespace RinexProcess
                             // give movestep 4 and movesteppre 3 at the data epoch, so the
                             // occupation starts here.
                             gps = oneObsv.EpochTime.Clone();
+                            lastbaseCnt = listObserv.Count;
                             onekinematic = new OneKinematic();
                             onekinematic.starttime = gps.Clone();
                             onekinematic.endtime = gps.Clone();
@@ -2618,7 +2630,7 @@ namespace RinexProcess
                                             break;
                                         }
                                         phaseShift.prns.Add(Convert.ToInt32(strs.Substring(1, 2)));
-                                        iSatByte += 3;
+                                        iSatByte += 4;
 
                                     }
                                 }
@@ -2642,6 +2654,16 @@ namespace RinexProcess
                             if (iSatCount == 0)
                             {
                                 break;
+                            }
+                            // Satellites on the starting line, as in Load_OFile.
+                            for (int i = 0; i < 10 && i < iSatCount; i++)
+                            {
+                                strs = str.Substring(19 + 4 * i, 3).Trim();
+                                if (strs.Length < 3)
+                                {
+                                    break;
+                                }
+                                phaseShift.prns.Add(Convert.ToInt32(strs.Substring(1, 2)));
                             }
                             int ss = (iSatCount + 10 - 1) / 10;
                             break;
@@ -2884,7 +2906,7 @@ namespace RinexProcess
                         {
                             if (!one.starttime.Equals(new GPStime()))
                             {
-
+                                one.nEpoch = CntObs - uPrePointsEpoches;
                                 header.listinfo.Add(one);
                                 one = null;
                             }
@@ -2928,6 +2950,7 @@ namespace RinexProcess
                             // The first data epoch after flag 3, directly or through flag 4, opens
                             // a new occupation here with the stored stop values.
                             stopstarttime = oneObs.EpochTime.Clone();
+                            uPrePointsEpoches = CntObs;
                             one = new OneKinematic();
                             one.starttime = stopstarttime.Clone();
                             one.endtime = stopstarttime.Clone();
@@ -2949,7 +2972,8 @@ namespace RinexProcess
                             rinexVersionNumber = double.Parse(header.rinexVersion);
                         }
                         // nsat satellite lines follow. Per-system decoding matches Load_OFile
-                        // except for the phase-shift tables and the BeiDou version test.
+                        // except for the phase-shift tables; BeiDou takes its layout from the
+                        // version number parsed above.
                         for (int i = 0; i < nsat; i++)
                         {
                             str = sr.ReadLine();
@@ -3588,10 +3612,9 @@ namespace RinexProcess
                                     }
                                 case 'C':
                                     {
-                                        // BeiDou decoding picks its mapping by whether the version
-                                        // text starts with "3.04", not by the ordinal that
-                                        // Load_OFile uses. Example: a 3.05 header takes the older
-                                        // mapping here but the newer one in Load_OFile.
+                                        // BeiDou decoding picks its mapping by the version number
+                                        // parsed from header.rinexVersion: 3.04 and later take
+                                        // the newer mapping, as the ordinal does in Load_OFile.
                                         CmpObsev Cmpsatdata = new CmpObsev();
                                         values = new double[header.cmp_obstypelist.Count];
                                         // PRN from columns 1 and 2.
@@ -3624,7 +3647,7 @@ namespace RinexProcess
 
                                         }
                                         //循环是将3.04之前有的替换为之前的，最后结果统一采用3.04的
-                                        if (!header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber < 3.04)
                                         {
                                             // Here the first candidate found is copied even when
                                             // its value is zero.
@@ -3635,7 +3658,7 @@ namespace RinexProcess
                                                 Cmpsatdata.C1 = values[tn];
                                             }
                                         }
-                                        if (!header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber < 3.04)
                                         {
                                             // Older-layout phase, strength and Doppler follow the
                                             // same first-present rule, zero values included.
@@ -3646,7 +3669,7 @@ namespace RinexProcess
                                                 Cmpsatdata.L1 = values[tn];
                                             }
                                         }
-                                        if (!header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber < 3.04)
                                         {
                                             if ((tn = GetObsIdx("S1I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("S1Q", header.cmp_obstypelist)) >= 0 ||
                                             (tn = GetObsIdx("S1X", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("S2I", header.cmp_obstypelist)) >= 0 ||
@@ -3655,7 +3678,7 @@ namespace RinexProcess
                                                 Cmpsatdata.S1 = values[tn];
                                             }
                                         }
-                                        if (!header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber < 3.04)
                                         {
                                             if ((tn = GetObsIdx("D1I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("D1Q", header.cmp_obstypelist)) >= 0 ||
                                            (tn = GetObsIdx("D1X", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("D2I", header.cmp_obstypelist)) >= 0 ||
@@ -3708,11 +3731,11 @@ namespace RinexProcess
                                             Cmpsatdata.D5 = values[tn];
                                         }
 
-                                        // For 3.04 headers, frequency-2 codes fill C1, L1, S1 and
-                                        // D1. The B1C, B2a, B2b and B2 fields are filled from
-                                        // frequency-1, frequency-5, frequency-7 D/P/Z and
+                                        // For 3.04 and later headers, frequency-2 codes fill C1,
+                                        // L1, S1 and D1. The B1C, B2a, B2b and B2 fields are filled
+                                        // from frequency-1, frequency-5, frequency-7 D/P/Z and
                                         // frequency-8 codes.
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber >= 3.04)
                                         {
                                             if ((tn = GetObsIdx("C2I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("C2Q", header.cmp_obstypelist)) >= 0 ||
                                            (tn = GetObsIdx("C2X", header.cmp_obstypelist)) >= 0)
@@ -3720,9 +3743,9 @@ namespace RinexProcess
                                                 Cmpsatdata.C1 = values[tn];
                                             }
                                         }
-                                        // For 3.04 headers, phase, strength and Doppler also come
-                                        // from frequency-2 codes.
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        // For 3.04 and later headers, phase, strength and Doppler
+                                        // also come from frequency-2 codes.
+                                        if (rinexVersionNumber >= 3.04)
                                         {
                                             if ((tn = GetObsIdx("L2I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("L2Q", header.cmp_obstypelist)) >= 0 ||
                                            (tn = GetObsIdx("L2X", header.cmp_obstypelist)) >= 0)
@@ -3730,7 +3753,7 @@ namespace RinexProcess
                                                 Cmpsatdata.L1 = values[tn];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber >= 3.04)
                                         {
                                             if ((tn = GetObsIdx("S2I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("S2Q", header.cmp_obstypelist)) >= 0 ||
                                            (tn = GetObsIdx("S2X", header.cmp_obstypelist)) >= 0)
@@ -3738,7 +3761,7 @@ namespace RinexProcess
                                                 Cmpsatdata.S1 = values[tn];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber >= 3.04)
                                         {
                                             if ((tn = GetObsIdx("D2I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("D2Q", header.cmp_obstypelist)) >= 0 ||
                                            (tn = GetObsIdx("D2X", header.cmp_obstypelist)) >= 0)
@@ -3747,7 +3770,7 @@ namespace RinexProcess
                                             }
                                         }
 
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber >= 3.04)
                                         {
                                             // Only the first code containing C1 is used, even if
                                             // its value is zero.
@@ -3756,21 +3779,21 @@ namespace RinexProcess
                                                 Cmpsatdata.P1_B1C=values[tn];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber >= 3.04)
                                         {
                                             if ((tn = GetObsIdx("L1", header.cmp_obstypelist)) >= 0)
                                             {
                                                 Cmpsatdata.L1_B1C=values[tn];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber >= 3.04)
                                         {
                                             if ((tn = GetObsIdx("S1", header.cmp_obstypelist)) >= 0)
                                             {
                                                 Cmpsatdata.S1_B1C=values[tn];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber >= 3.04)
                                         {
                                             if ((tn = GetObsIdx("D1", header.cmp_obstypelist)) >= 0)
                                             {
@@ -3778,7 +3801,7 @@ namespace RinexProcess
                                             }
                                         }
 
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber >= 3.04)
                                         {
                                             // Frequency-5 codes fill the B2a fields.
                                             if ((tn = GetObsIdx("C5", header.cmp_obstypelist)) >= 0)
@@ -3786,21 +3809,21 @@ namespace RinexProcess
                                                 Cmpsatdata.P2_B2a=values[tn];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber >= 3.04)
                                         {
                                             if ((tn = GetObsIdx("L5", header.cmp_obstypelist)) >= 0)
                                             {
                                                 Cmpsatdata.L2_B2a=values[tn];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber >= 3.04)
                                         {
                                             if ((tn = GetObsIdx("S5", header.cmp_obstypelist)) >= 0)
                                             {
                                                 Cmpsatdata.S2_B2a=values[tn];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber >= 3.04)
                                         {
                                             if ((tn = GetObsIdx("D5", header.cmp_obstypelist)) >= 0)
                                             {
@@ -3808,7 +3831,7 @@ namespace RinexProcess
                                             }
                                         }
 
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber >= 3.04)
                                         {
                                             // Frequency-7 D, P and Z codes fill the B2b fields.
                                             if ((tn = GetObsIdx("C7D", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("C7P", header.cmp_obstypelist)) >= 0 ||
@@ -3817,7 +3840,7 @@ namespace RinexProcess
                                                 Cmpsatdata.P2_B2b=values[tn];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber >= 3.04)
                                         {
                                             if ((tn = GetObsIdx("L7D", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("L7P", header.cmp_obstypelist)) >= 0 ||
                                            (tn = GetObsIdx("L7Z", header.cmp_obstypelist)) >= 0)
@@ -3825,7 +3848,7 @@ namespace RinexProcess
                                                 Cmpsatdata.L2_B2b=values[tn];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber >= 3.04)
                                         {
                                             if ((tn = GetObsIdx("S7D", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("S7P", header.cmp_obstypelist)) >= 0 ||
                                            (tn = GetObsIdx("S7Z", header.cmp_obstypelist)) >= 0)
@@ -3833,7 +3856,7 @@ namespace RinexProcess
                                                 Cmpsatdata.S2_B2b=values[tn];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber >= 3.04)
                                         {
                                             if ((tn = GetObsIdx("D7D", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("D7P", header.cmp_obstypelist)) >= 0 ||
                                            (tn = GetObsIdx("D7Z", header.cmp_obstypelist)) >= 0)
@@ -3842,7 +3865,7 @@ namespace RinexProcess
                                             }
                                         }
 
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber >= 3.04)
                                         {
                                             // Frequency-8 codes fill the B2 fields.
                                             if ((tn = GetObsIdx("C8", header.cmp_obstypelist)) >= 0)
@@ -3850,21 +3873,21 @@ namespace RinexProcess
                                                 Cmpsatdata.P2_B2=values[tn];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber >= 3.04)
                                         {
                                             if ((tn = GetObsIdx("L8", header.cmp_obstypelist)) >= 0)
                                             {
                                                 Cmpsatdata.L2_B2=values[tn];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber >= 3.04)
                                         {
                                             if ((tn = GetObsIdx("S8", header.cmp_obstypelist)) >= 0)
                                             {
                                                 Cmpsatdata.S2_B2=values[tn];
                                             }
                                         }
-                                        if (header.rinexVersion.StartsWith("3.04"))
+                                        if (rinexVersionNumber >= 3.04)
                                         {
                                             if ((tn = GetObsIdx("D8", header.cmp_obstypelist)) >= 0)
                                             {
@@ -3920,9 +3943,9 @@ namespace RinexProcess
                     premode = epochflag;
                 }
                 // This runs whenever the loop exits, after a decoded epoch as well as at end of
-                // stream. Any open occupation with a start time is appended to header.listinfo
-                // with nEpoch = CntObs - uPrePointsEpoches, then set to null, on that return.
-                if (one != null)
+                // stream. Only at end of stream is any open occupation with a start time appended
+                // to header.listinfo with nEpoch = CntObs - uPrePointsEpoches, then set to null.
+                if (one != null && sr.EndOfStream)
                 {
                     if (!one.starttime.Equals(new GPStime()))
                     {
@@ -4446,6 +4469,8 @@ namespace RinexProcess
                     nd.wn_op = (ulong)double.Parse(sLine.Substring(23, 19));
                     nd.lWeek = time.Week;
                     nd.lToc = time.Second;
+                    nd.ulRefWeek = (ulong)time.Week;
+                    nd.lToe = time.Second;
                     nd.referenceTime = new GPStime((int)nd.ulRefWeek, nd.lToe);
                 }
                 catch (Exception)
@@ -4545,6 +4570,8 @@ namespace RinexProcess
                     nd.wn_op = (ulong)double.Parse(sLine.Substring(23, 19));
                     nd.lWeek = time.Week;
                     nd.lToc = time.Second;
+                    nd.ulRefWeek = (ulong)time.Week;
+                    nd.lToe = time.Second;
                     nd.referenceTime = new GPStime((int)nd.ulRefWeek, nd.lToe);
                 }
                 catch (Exception)
@@ -4987,7 +5014,7 @@ namespace RinexProcess
                     // Eighth line: ISC1 from the first field; the second field is skipped; then
                     // two group delays.
                     nd.ISC1 = double.Parse(sLine.Substring(4, 19));
-                    nd.dTGD = (int)double.Parse(sLine.Substring(42, 19));
+                    nd.dTGD = double.Parse(sLine.Substring(42, 19));
                     nd.dTGD2 = double.Parse(sLine.Substring(61, 19));
                     sLine = fs.ReadLine();
                     // Ninth line: SISMAI, health, integrity flags and IODC.
@@ -5002,6 +5029,7 @@ namespace RinexProcess
                     nd.iIODE = (int)double.Parse(sLine.Substring(61, 19));
                     nd.lWeek = time.Week;
                     nd.lToc = time.Second;
+                    nd.ulRefWeek = (ulong)time.Week;
                     nd.referenceTime = new GPStime((int)nd.ulRefWeek, nd.lToe);
                 }
                 catch (Exception)
@@ -5110,6 +5138,7 @@ namespace RinexProcess
                     nd.iIODE = (int)double.Parse(sLine.Substring(61, 19));
                     nd.lWeek = time.Week;
                     nd.lToc = time.Second;
+                    nd.ulRefWeek = (ulong)time.Week;
                     nd.referenceTime = new GPStime((int)nd.ulRefWeek, nd.lToe);
                 }
                 catch (Exception)
@@ -5211,6 +5240,7 @@ namespace RinexProcess
                     nd.tom = double.Parse(sLine.Substring(4, 19));
                     nd.lWeek = time.Week;
                     nd.lToc = time.Second;
+                    nd.ulRefWeek = (ulong)time.Week;
                     nd.referenceTime = new GPStime((int)nd.ulRefWeek, nd.lToe);
                 }
                 catch (Exception)
@@ -5669,6 +5699,8 @@ namespace RinexProcess
                     nd.wn_op = (ulong)double.Parse(sLine.Substring(23, 19));
                     nd.lWeek = time.Week;
                     nd.lToc = time.Second;
+                    nd.ulRefWeek = (ulong)time.Week;
+                    nd.lToe = time.Second;
                     nd.referenceTime = new GPStime((int)nd.ulRefWeek, nd.lToe);
                 }
                 catch (Exception)
@@ -5766,6 +5798,8 @@ namespace RinexProcess
                     nd.wn_op = (ulong)double.Parse(sLine.Substring(23, 19));
                     nd.lWeek = time.Week;
                     nd.lToc = time.Second;
+                    nd.ulRefWeek = (ulong)time.Week;
+                    nd.lToe = time.Second;
                     nd.referenceTime = new GPStime((int)nd.ulRefWeek, nd.lToe);
                 }
                 catch (Exception)

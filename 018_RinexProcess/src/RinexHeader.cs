@@ -13,7 +13,7 @@ namespace RinexProcess
     {
         #region 版本/类型
         public string rinexVersion = "";
-        /// <summary>1 = 2.x, 5 = 3.02, 6 = 3.03, 7 = 3.04, 8 = 3.05</summary>
+        /// <summary>1 = 2.x, 5 = 3.02, 6 = 3.03, 7 = 3.04, 8 = 3.05 and 4.xx</summary>
         public int rinexVersionNumber;
         public string rinexFileType = "OBSERVATION DATA";
         public string defaultSatelliteSystem = "M (MIXED)";
