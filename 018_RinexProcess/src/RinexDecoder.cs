@@ -231,6 +231,8 @@ public class RinexDecoder
         int obstype_num = 0;
         string sLine = "";
         bool flag = false;
+        try
+        {
         while (!flag)
         {
             sLine = sr.ReadLine();
@@ -351,8 +353,12 @@ public class RinexDecoder
             }
         }
 
-        sr.Close();
         return true;
+        }
+        finally
+        {
+            sr.Close();
+        }
     }
     public static bool Load_OFile(string FILESTRING, List<EpochObserv> listObserv, ref RinexHeader header)
     {
@@ -2541,9 +2547,9 @@ public class RinexDecoder
                 cmpNavDt.dW = templist[i].W;
                 cmpNavDt.dOmegaDot = templist[i].Omegadot;
                 cmpNavDt.dIdot = templist[i].Idot;
-                cmpNavDt.Adot = (int)templist[i].Adot;
+                cmpNavDt.Adot = templist[i].Adot;
                 cmpNavDt.ulRefWeek = (ulong)templist[i].GpsWeek;
-                cmpNavDt.deltnDot = (int)templist[i].deltnDot;
+                cmpNavDt.deltnDot = templist[i].deltnDot;
                 cmpNavDt.dSatPrec = templist[i].SateN;
                 cmpNavDt.iSatHealth = (int)templist[i].SateHealth;
                 cmpNavDt.dTGD = templist[i].TGD;
@@ -2815,7 +2821,10 @@ public class RinexDecoder
 
         if (header.rinexVersion.Substring(0, 1) == "2")
         {
-            Load_ObsBaseHeader2X(sr, ref header);
+            if (!Load_ObsBaseHeader2X(sr, ref header))
+            {
+                return false;
+            }
         }
         else if (header.rinexVersion.Substring(0, 1) == "3")
         {
@@ -3028,7 +3037,6 @@ public class RinexDecoder
     private bool Load_ObsBaseHeader2X(StreamReader fs,ref RinexHeader header)
     {
         string sLine = "";
-        header = new RinexHeader();
 
         bool flag = false;
 
@@ -3381,6 +3389,7 @@ public class RinexDecoder
 
                     if (one != null && !one.starttime.Equals(new GPStime()))
                     {
+                        one.nEpoch = CntObs - uPrePointsEpoches;
                         header.listinfo.Add(one);
                         one = null;
                     }
@@ -3422,7 +3431,7 @@ public class RinexDecoder
                     {
                         //更新时间
                         stopstarttime = oneObserv.EpochTime.Clone();
-
+                        uPrePointsEpoches = CntObs;
                         one = new OneKinematic();
                         one.starttime = stopstarttime.Clone();
                         one.endtime = stopstarttime.Clone();
@@ -3927,7 +3936,7 @@ public class RinexDecoder
                 prepremode = premode;
                 premode = flagByte;
             }
-            if (one != null && !one.starttime.Equals(new GPStime()))
+            if (fs.EndOfStream && one != null && !one.starttime.Equals(new GPStime()))
             {
                 one.nEpoch = CntObs - uPrePointsEpoches;
                 header.listinfo.Add(one);
