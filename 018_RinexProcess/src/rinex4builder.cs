@@ -78,6 +78,7 @@ namespace RinexProcess
                     fstr = string.Format("> {0,4} {1,2:00} {2,2:00} {3,2:00} {4,2:00}{5,11:F7}", ttmp.Year, ttmp.Month, ttmp.Day, ttmp.Hour, ttmp.Minute, ttmp.Second+dsec);
                     sw.WriteLine(fstr + "  2  1");
                     sw.WriteLine("            *** FROM NOW ON KINEMATIC DATA! ***             COMMENT");
+                }
                     ems = new List<EpochObserv>();
                     if (NextKin != null)
                     {
@@ -94,8 +95,6 @@ namespace RinexProcess
                         }
                     }
                     for (int j = 0; j < ems.Count; j++) WriteOneEpochData(ems[j], sw,header);
-
-                }
             }
             if (ConvertStepMsg != null) ConvertStepMsg(null, new ConStepEventArgs(listinfo.Count, listinfo.Count, ""));
         }
