@@ -159,6 +159,30 @@ namespace AgriWeb.Tests
             work = DBFactory.ProjectDbAccess.Get<T_Works>(id);
             Assert.Null(work.qualifiedarea);
             Assert.Equal((short?)0, work.ispassed);
+
+            // a work of no area passes too, with no scale
+            new AuditController().With(Form(), Token).Pass(id, 0m, 0m);
+            work = DBFactory.ProjectDbAccess.Get<T_Works>(id);
+            Assert.Equal((short?)1, work.ispassed);
+            Assert.Null(work.qualifiedscale);
+        }
+
+        [Fact]
+        public void OwnersSearchedByTwoFieldsStayOwnersOfTheOrg()
+        {
+            int owner = DBFactory.AdminDbAccess.Add(new T_Users() { sysname = "awowner1", username = "awowner1", accounttype = 2 });
+            int link = DBFactory.AdminDbAccess.Add(new R_User_Org() { userid = owner, orgid = 99005 });
+            try
+            {
+                var search = "{\"sysname\":\"awowner\",\"username\":\"awowner\"}";
+                var list = JsonSerializer.DeserializeFromString<TableResult<T_Users>>(new OwnersController().With(Form("parentid", "99005"), Token).QueryQuick(Query(search)));
+                Assert.Equal(new[] { owner }, list.data.Select(u => u.id));
+            }
+            finally
+            {
+                DBFactory.AdminDbAccess.Delete<R_User_Org>(link);
+                DBFactory.AdminDbAccess.Delete<T_Users>(owner);
+            }
         }
 
         [Fact]

@@ -30,6 +30,11 @@ namespace CommonWeb.Tests
                 Assert.Single(Served.Post<TableResult<T_Users>>(cookie, "User/GetUsersByOrg", "query", Served.Query(sysname), "orgid", "2").data);
                 Assert.Empty(Served.Post<TableResult<T_Users>>(cookie, "User/GetUsersByOrg", "query", Served.Query(sysname), "orgid", "1").data);
 
+                // a reset password is a new one, shown once, that signs in
+                var pwd = Served.Parse(Served.Post(cookie, "User/ResetPwd", "id", user.id.ToString(), "sysname", sysname))["msg"];
+                Assert.NotEqual("123456", pwd);
+                Served.Login(sysname, pwd);
+
                 Served.Post(cookie, "User/Delete", "ids", "[" + user.id + "]");
                 Assert.Equal("null", Served.Post(cookie, "User/GetUser", "id", user.id.ToString()));
                 Assert.False(db.Exist<R_User_Org>(s => s.userid == user.id));
