@@ -110,6 +110,7 @@ namespace RinexProcess
                         dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second + timesec);
                     sw.WriteLine(str + "  2  1");
                     sw.WriteLine("            *** FROM NOW ON KINEMATIC DATA! ***             COMMENT");
+                }
 
                     pData = new List<BaseCls.EpochObserv>();
                     //处理动点
@@ -138,7 +139,6 @@ namespace RinexProcess
                     {
                         WriteOneEpochData(pData[ni], sw, header);
                     }
-                }
             }
 
             if (ConvertStepMsg != null)

@@ -44,7 +44,7 @@ namespace RinexProcess {
                 for (int x = 0; x < data.Length; x++) {
                     if (data[x].EpochTime >= info.starttime && data[x].EpochTime.datetime < info.endtime.datetime) el.Add(data[x]);
                 }
-                if (el.Count == 0) continue;
+                if (el.Count != 0) {
                 double sec; System.DateTime t = info.starttime.ConvertToDatetime(out sec);                
                 string strbuff = string.Format("> {0,4} {1,2:00} {2,2:00} {3,2:00} {4,2:00}{5,11 :F7}", t.Year, t.Month, t.Day, t.Hour, t.Minute, t.Second + sec);
                 sw.WriteLine(strbuff + "  3  4");
@@ -59,6 +59,7 @@ namespace RinexProcess {
                 strbuff = string.Format("> {0,4} {1,2:00} {2,2:00} {3,2:00} {4,2:00}{5,11 :F7}", t.Year, t.Month, t.Day, t.Hour, t.Minute, t.Second + sec);
                 sw.WriteLine(strbuff + "  2  1");
                 sw.WriteLine("            *** FROM NOW ON KINEMATIC DATA! ***             COMMENT");
+                }
                 el = new List<EpochObserv>();
                 if(info_next != null) {
                     for (int x = 0; x < data.Length; x++) {

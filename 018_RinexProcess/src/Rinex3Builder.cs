@@ -55,10 +55,8 @@ namespace RinexProcess
                         lstEpochObsevEx.Add(data[i]);
                     }
                 }
-                if (lstEpochObsevEx.Count == 0)
+                if (lstEpochObsevEx.Count != 0)
                 {
-                    continue;
-                }
                 tp1 = ohk.starttime;
                 //write first kinematic epoch 1
                 string sEpochTag = null;
@@ -88,6 +86,7 @@ namespace RinexProcess
                 sEpochTag = $"> {dttrue.Year,4} {dttrue.Month,2:00} {dttrue.Day,2:00} {dttrue.Hour,2:00} {dttrue.Minute,2:00}{dttrue.Second + fsSec0,11:F7}";
                 sw.WriteLine(sEpochTag + "  2  1");
                 sw.WriteLine("            *** FROM NOW ON KINEMATIC DATA! ***             COMMENT");
+                }
                 lstEpochObsevEx = new List<EpochObserv>();
                 if (ohk2 != null)
                 {
