@@ -8,11 +8,11 @@ using Xunit;
 
 namespace RinexProcess.Tests
 {
-    public class RinexBuilderMendTests : IDisposable
+    public class RinexBuilderTests : IDisposable
     {
         private readonly string outDir = Path.Combine(Path.GetTempPath(), "rinexprocess-tests-" + Guid.NewGuid().ToString("N"));
 
-        public RinexBuilderMendTests()
+        public RinexBuilderTests()
         {
             Directory.CreateDirectory(outDir);
         }
