@@ -157,7 +157,6 @@ namespace GNSSBase.BaseCls
 
         public static int Prn2SatIdx(int sys, int prn)
         {
-            int num = -1;
             switch (sys)
             {
                 case 0:
@@ -178,7 +177,7 @@ namespace GNSSBase.BaseCls
                 case 5:
                     return (((((prn + 0x20) + 0x1b) + 0x27) + 0x24) + 0x3f) - 1;
             }
-            return num;
+            return -1;
         }
 
         public static int GetSatSys(int Prn)
@@ -212,32 +211,31 @@ namespace GNSSBase.BaseCls
 
         public static int GetSatPrn_I(int sat)
         {
-            int num = sat;
-            if (num < 0x21)
+            if (sat < 0x21)
             {
-                return num;
+                return sat;
             }
-            if ((num > 0x21) && (num < 0x3d))
+            if ((sat > 0x21) && (sat < 0x3d))
             {
-                return (num - 0x21);
+                return (sat - 0x21);
             }
-            if ((num > 0x3d) && (num < 0x7d))
+            if ((sat > 0x3d) && (sat < 0x7d))
             {
-                return ((num - 0x21) - 0x1c);
+                return ((sat - 0x21) - 0x1c);
             }
-            if ((num > 0x7d) && (num < 0xa2))
+            if ((sat > 0x7d) && (sat < 0xa2))
             {
-                return (((num - 0x21) - 0x1c) - 0x40);
+                return (((sat - 0x21) - 0x1c) - 0x40);
             }
-            if ((num > 0xa2) && (num < 0xca))
+            if ((sat > 0xa2) && (sat < 0xca))
             {
-                return ((((num - 0x21) - 0x1c) - 0x40) - 0x25);
+                return ((((sat - 0x21) - 0x1c) - 0x40) - 0x25);
             }
-            if ((num > 0xca) && (num < 0xd5))
+            if ((sat > 0xca) && (sat < 0xd5))
             {
-                return (((((num - 0x21) - 0x1c) - 0x40) - 0x25) - 40);
+                return (((((sat - 0x21) - 0x1c) - 0x40) - 0x25) - 40);
             }
-            return num;
+            return sat;
         }
 
         public static string GetSatPrn(int Prn)
@@ -271,38 +269,38 @@ namespace GNSSBase.BaseCls
 
         public static int Sat2No(int sys, int prn)
         {
-            int num = 0;
+            int sat = 0;
             switch (sys)
             {
                 case 0:
-                    num = prn;
+                    sat = prn;
                     break;
 
                 case 1:
-                    num = prn + 0x21;
+                    sat = prn + 0x21;
                     break;
 
                 case 2:
-                    num = (prn + 0x21) + 0x1c;
+                    sat = (prn + 0x21) + 0x1c;
                     break;
 
                 case 3:
-                    num = ((prn + 0x21) + 0x1c) + 0x40;
+                    sat = ((prn + 0x21) + 0x1c) + 0x40;
                     break;
 
                 case 4:
-                    num = (((prn + 0x21) + 0x1c) + 0x40) + 0x25;
+                    sat = (((prn + 0x21) + 0x1c) + 0x40) + 0x25;
                     break;
 
                 case 5:
-                    num = ((((prn + 0x21) + 0x1c) + 0x40) + 0x25) + 40;
+                    sat = ((((prn + 0x21) + 0x1c) + 0x40) + 0x25) + 40;
                     break;
             }
-            if (GetSatSys(num) != sys)
+            if (GetSatSys(sat) != sys)
             {
-                num = 0;
+                sat = 0;
             }
-            return num;
+            return sat;
         }
 
         public static double GetGloL1Fre(int chel)
@@ -332,7 +330,7 @@ namespace GNSSBase.BaseCls
 
         public static double GetTKFromGT(GPStime gt, int UTCleap)
         {
-            return DateTimeToGloSecond(gt.datetime.Add(new TimeSpan((long) ((long) ((-UTCleap + 0x2a30) * 0x989680L)))));
+            return DateTimeToGloSecond(gt.datetime.Add(new TimeSpan((-UTCleap + 0x2a30) * 0x989680L)));
         }
 
         public static double GetTKFromUTC(GPStime utcTime)
@@ -342,55 +340,55 @@ namespace GNSSBase.BaseCls
 
         public static double DateTimeToGloSecond(DateTime t)
         {
-            return ((double) (((t.Hour * 0xe10) + (t.Minute * 60)) + t.Second)) + (((double) t.Millisecond) / 1000.0);
+            return (((t.Hour * 0xe10) + (t.Minute * 60)) + t.Second) + (t.Millisecond / 1000.0);
         }
 
         public static int GetUTCSecond(GPStime gpstime, double tk)
         {
-            double num = DateTimeToGloSecond(gpstime.datetime + new TimeSpan(108000000000L)) - tk;
-            if (num < -43200.0)
+            double seconds = DateTimeToGloSecond(gpstime.datetime + new TimeSpan(108000000000L)) - tk;
+            if (seconds < -43200.0)
             {
-                num += 86400.0;
+                seconds += 86400.0;
             }
-            return (int)num;
+            return (int)seconds;
         }
 
         public static double GetAziRad(double n, double e)
         {
-            double num2 = 0.0;
+            double azimuth = 0.0;
             if ((n != 0.0) && (e != 0.0))
             {
-                num2 = Math.Atan(e / n);
+                azimuth = Math.Atan(e / n);
                 if (n < 0.0)
                 {
-                    num2 += Math.PI;
+                    azimuth += Math.PI;
                 }
                 if ((n > 0.0) && (e < 0.0))
                 {
-                    num2 += 2 * Math.PI;
+                    azimuth += 2 * Math.PI;
                 }
             }
             if ((n == 0.0) && (e > 0.0))
             {
-                num2 = Math.PI / 2;
+                azimuth = Math.PI / 2;
             }
             if ((n == 0.0) && (e < 0.0))
             {
-                num2 = 3 * Math.PI / 2;
+                azimuth = 3 * Math.PI / 2;
             }
             if ((n > 0.0) && (e == 0.0))
             {
-                num2 = 0.0;
+                azimuth = 0.0;
             }
             if ((n < 0.0) && (e == 0.0))
             {
-                num2 = Math.PI;
+                azimuth = Math.PI;
             }
             if ((n == 0.0) && (e == 0.0))
             {
-                num2 = 0.0;
+                azimuth = 0.0;
             }
-            return num2;
+            return azimuth;
         }
 
         public static double CalPxishu_Yang(double VStd, double k0, double k1)
@@ -421,7 +419,7 @@ namespace GNSSBase.BaseCls
 
         public static void ChiSquare(int n, out double x975, out double x025)
         {
-            double[] numArray = new double[]
+            double[] chiSquareTable = new double[]
          { 0.001, 5.024, 0.051, 7.378, 0.216, 9.348, 0.484, 11.143, 0.831, 12.833, 1.237, 14.449, 1.69, 16.013, 2.18, 17.535,
            2.7, 19.023, 3.247, 20.483, 3.816, 21.92, 4.404, 23.337, 5.009, 24.736, 5.629, 26.119, 6.262, 27.488, 6.908, 28.845,
            7.564, 30.191, 8.231, 31.526, 8.907, 32.852, 9.591, 34.17, 10.283, 35.479, 10.982, 36.781, 11.689, 38.076, 12.401, 39.364,
@@ -431,43 +429,42 @@ namespace GNSSBase.BaseCls
             x975 = x025 = 0.0;
             if ((n > 0) && (n <= 0x2d))
             {
-                x975 = numArray[(2 * n) - 2];
-                x025 = numArray[(2 * n) - 1];
+                x975 = chiSquareTable[(2 * n) - 2];
+                x025 = chiSquareTable[(2 * n) - 1];
             }
             else if (n > 0x2d)
             {
-                x975 = 0.5 * Math.Pow(-1.96 + Math.Sqrt((double)((2 * n) - 1)), 2.0);
-                x025 = 0.5 * Math.Pow(1.96 + Math.Sqrt((double)((2 * n) - 1)), 2.0);
+                x975 = 0.5 * Math.Pow(-1.96 + Math.Sqrt((2 * n) - 1), 2.0);
+                x025 = 0.5 * Math.Pow(1.96 + Math.Sqrt((2 * n) - 1), 2.0);
             }
         }
 
         public static double chi2(int n, double x, out double f)
         {
-            double num3;
-            double num4;
-            double num5;
-            double num2 = 3.1415926535897931;
-            double num = x / 2.0;
+            double probability;
+            double k;
+            double term;
+            double halfX = x / 2.0;
             if ((n % 2) != 0)
             {
-                num5 = Math.Sqrt(num / num2) * Math.Exp(-num);
-                num3 = (2.0 * norm(Math.Sqrt(x))) - 1.0;
-                num4 = 0.5;
+                term = Math.Sqrt(halfX / Math.PI) * Math.Exp(-halfX);
+                probability = (2.0 * norm(Math.Sqrt(x))) - 1.0;
+                k = 0.5;
             }
             else
             {
-                num5 = num * Math.Exp(-num);
-                num3 = 1.0 - Math.Exp(-num);
-                num4 = 1.0;
+                term = halfX * Math.Exp(-halfX);
+                probability = 1.0 - Math.Exp(-halfX);
+                k = 1.0;
             }
-            while (num4 != (0.5 * n))
+            while (k != (0.5 * n))
             {
-                num3 -= num5 / num4;
-                num5 = (num5 * num) / num4;
-                num4 += 1.0;
+                probability -= term / k;
+                term = (term * halfX) / k;
+                k += 1.0;
             }
-            f = num5 / x;
-            return num3;
+            f = term / x;
+            return probability;
         }
 
         public static double re_chi2(int n, double p)
@@ -478,31 +475,31 @@ namespace GNSSBase.BaseCls
             }
             if (n == 1)
             {
-                double num = re_norm((1.0 - p) / 2.0);
-                return (num * num);
+                double quantile = re_norm((1.0 - p) / 2.0);
+                return (quantile * quantile);
             }
             if (n == 2)
             {
                 return (-2.0 * Math.Log(1.0 - p));
             }
-            double num2 = re_norm(p);
-            double num3 = 2.0 / (9.0 * n);
-            double num6 = (1.0 - num3) + (num2 * Math.Sqrt(num3));
-            num6 = ((n * num6) * num6) * num6;
+            double u = re_norm(p);
+            double h = 2.0 / (9.0 * n);
+            double x = (1.0 - h) + (u * Math.Sqrt(h));
+            x = ((n * x) * x) * x;
             while (true)
             {
-                double num4;
-                double f = chi2(n, num6, out num4);
-                if ((num4 + 1.0) == 1.0)
+                double density;
+                double f = chi2(n, x, out density);
+                if ((density + 1.0) == 1.0)
                 {
-                    return num6;
+                    return x;
                 }
-                double num5 = num6 - ((f - p) / num4);
-                if (Math.Abs((double)(num6 - num5)) < 0.001)
+                double next = x - ((f - p) / density);
+                if (Math.Abs(x - next) < 0.001)
                 {
-                    return num5;
+                    return next;
                 }
-                num6 = num5;
+                x = next;
             }
         }
 
@@ -516,14 +513,14 @@ namespace GNSSBase.BaseCls
             {
                 return 1.0;
             }
-            double num2 = Math.Abs(u) / Math.Sqrt(2.0);
-            double num = 1.0 + (num2 * (0.0705230784 + (num2 * (0.0422820123 + (num2 * (0.0092705272 + (num2 * (0.0001520143 + (num2 * (0.0002765672 + (num2 * 4.30638E-05)))))))))));
-            double num3 = 1.0 - Math.Pow(num, -16.0);
+            double z = Math.Abs(u) / Math.Sqrt(2.0);
+            double poly = 1.0 + (z * (0.0705230784 + (z * (0.0422820123 + (z * (0.0092705272 + (z * (0.0001520143 + (z * (0.0002765672 + (z * 4.30638E-05)))))))))));
+            double erf = 1.0 - Math.Pow(poly, -16.0);
             if (u < 0.0)
             {
-                return (0.5 - (0.5 * num3));
+                return (0.5 - (0.5 * erf));
             }
-            return (0.5 + (0.5 * num3));
+            return (0.5 + (0.5 * erf));
         }
 
         public static double re_norm(double p)
@@ -544,58 +541,57 @@ namespace GNSSBase.BaseCls
             {
                 return -re_norm(1.0 - p);
             }
-            double num = -Math.Log(4.0 * p * (1.0 - p));
-            num *= 1.570796288 + (num * (0.03706987906 + (num * (-0.0008364353589 + (num * (-0.0002250947176 + (num * (6.841218299E-06 + (num * (5.824238515E-06 + (num * (-1.04527497E-06 + (num * (8.360937017E-08 + (num * (-3.231081277E-09 + (num * (3.657763036E-11 + (num * 6.936233982E-13)))))))))))))))))));
-            return Math.Sqrt(num);
+            double y = -Math.Log(4.0 * p * (1.0 - p));
+            y *= 1.570796288 + (y * (0.03706987906 + (y * (-0.0008364353589 + (y * (-0.0002250947176 + (y * (6.841218299E-06 + (y * (5.824238515E-06 + (y * (-1.04527497E-06 + (y * (8.360937017E-08 + (y * (-3.231081277E-09 + (y * (3.657763036E-11 + (y * 6.936233982E-13)))))))))))))))))));
+            return Math.Sqrt(y);
         }
 
         public static double B(int n1, int n2, double x, ref double Ux)
         {
-            int num2 = 0;
-            int num3 = 0;
-            double num5 = 0.0;
-            double num = 3.1415926535897931;
+            int i = 0;
+            int j = 0;
+            double result = 0.0;
             if (((n1 % 2) != 0) && ((n2 % 2) != 0))
             {
-                Ux = Math.Sqrt(x * (1.0 - x)) / num;
-                num5 = 1.0 - ((2.0 * Math.Atan(Math.Sqrt((1.0 - x) / x))) / num);
-                num3 = 1;
-                num2 = 1;
+                Ux = Math.Sqrt(x * (1.0 - x)) / Math.PI;
+                result = 1.0 - ((2.0 * Math.Atan(Math.Sqrt((1.0 - x) / x))) / Math.PI);
+                j = 1;
+                i = 1;
             }
             if (((n1 % 2) != 0) && ((n2 % 2) == 0))
             {
                 Ux = (Math.Sqrt(x) * (1.0 - x)) / 2.0;
-                num5 = Math.Sqrt(x);
-                num2 = 1;
-                num3 = 2;
+                result = Math.Sqrt(x);
+                i = 1;
+                j = 2;
             }
             if (((n1 % 2) == 0) && ((n2 % 2) != 0))
             {
                 Ux = (x * Math.Sqrt(1.0 - x)) / 2.0;
-                num5 = 1.0 - Math.Sqrt(1.0 - x);
-                num2 = 2;
-                num3 = 1;
+                result = 1.0 - Math.Sqrt(1.0 - x);
+                i = 2;
+                j = 1;
             }
             if (((n1 % 2) == 0) && ((n2 % 2) == 0))
             {
                 Ux = x * (1.0 - x);
-                num5 = x;
-                num2 = 2;
-                num3 = 2;
+                result = x;
+                i = 2;
+                j = 2;
             }
-            while (num3 != n2)
+            while (j != n2)
             {
-                num5 += (2.0 * Ux) / num3;
-                Ux = ((Ux * (1.0 + (((double)num2) / ((double)(num3 + 0L))))) * (1.0 - x));
-                num3 += 2;
+                result += (2.0 * Ux) / j;
+                Ux = ((Ux * (1.0 + (((double)i) / ((double)(j + 0L))))) * (1.0 - x));
+                j += 2;
             }
-            while (num2 != n1)
+            while (i != n1)
             {
-                num5 -= (2.0 * Ux) / num2;
-                Ux = ((Ux * (1.0 + (((double)num3) / (0 + ((double)num2))))) * x);
-                num2 += 2;
+                result -= (2.0 * Ux) / i;
+                Ux = ((Ux * (1.0 + (((double)j) / (0 + ((double)i))))) * x);
+                i += 2;
             }
-            return num5;
+            return result;
         }
 
         public static double t(int nn, double t, ref double f)
@@ -604,46 +600,45 @@ namespace GNSSBase.BaseCls
             {
                 return 0.5;
             }
-            double x = (t * t) / ((double)(nn + (t * t)));
-            double num = 0.5 * B(1, nn, x, ref f);
-            num = (t < 0.0) ? (0.5 - num) : (0.5 + num);
+            double x = (t * t) / (nn + (t * t));
+            double p = 0.5 * B(1, nn, x, ref f);
+            p = (t < 0.0) ? (0.5 - p) : (0.5 + p);
             f /= Math.Abs(t);
-            return num;
+            return p;
         }
 
         public static double re_t(int n, double p)
         {
-            double num3;
+            double x;
             if (p < 0.5)
             {
                 return -re_t(n, 1.0 - p);
             }
-            double num = 3.1415926535897931;
             if (n == 1)
             {
-                num3 = Math.Tan(num * (p - 0.5));
+                x = Math.Tan(Math.PI * (p - 0.5));
             }
             else if (n == 2)
             {
-                double num2 = (2.0 * p) - 1.0;
-                num2 *= num2;
-                num3 = Math.Sqrt((2.0 * num2) / (1.0 - num2));
+                double y = (2.0 * p) - 1.0;
+                y *= y;
+                x = Math.Sqrt((2.0 * y) / (1.0 - y));
             }
             else
             {
-                num3 = re_norm(p) * Math.Sqrt(((double)n) / ((double)(n - 2L)));
+                x = re_norm(p) * Math.Sqrt(((double)n) / ((double)(n - 2L)));
                 while (true)
                 {
-                    double num4 = 0.0;
-                    double num5 = (t(n, num3, ref num4) - p) / num4;
-                    num3 -= num5;
-                    if (Math.Abs(num5) < 0.001)
+                    double density = 0.0;
+                    double step = (t(n, x, ref density) - p) / density;
+                    x -= step;
+                    if (Math.Abs(step) < 0.001)
                     {
                         break;
                     }
                 }
             }
-            return num3;
+            return x;
         }
     }
 }
