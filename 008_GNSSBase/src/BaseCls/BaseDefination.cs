@@ -227,7 +227,7 @@ namespace GNSSBase.BaseCls
             {
                 year -= 100;
             }
-            string text = string.Format("{0,-02:d2} {1,-02:00} {2,02:d} {3,2:d} {4,2:d} {5,2:d} {6,4:0.0} {7,19:e11} {8,19:e11} {9,19:e11}", new object[]
+            string line = string.Format("{0,-02:d2} {1,-02:00} {2,02:d} {3,2:d} {4,2:d} {5,2:d} {6,4:0.0} {7,19:e11} {8,19:e11} {9,19:e11}", new object[]
 			{
 				this.Prn,
 				year,
@@ -240,71 +240,71 @@ namespace GNSSBase.BaseCls
 				this.Clockv,
 				this.Clocka
 			});
-            text = text.Replace("e+0", "D+");
-            text = text.Replace("e-0", "D-");
-            fs.WriteLine(text);
-            text = string.Format("    {0,19:e11} {1,19:e11} {2,19:e11} {3,19:e11}", new object[]
+            line = line.Replace("e+0", "D+");
+            line = line.Replace("e-0", "D-");
+            fs.WriteLine(line);
+            line = string.Format("    {0,19:e11} {1,19:e11} {2,19:e11} {3,19:e11}", new object[]
 			{
 				this.IODE,
 				this.Crs,
 				this.deltan,
 				this.M0
 			});
-            text = text.Replace("e+0", "D+");
-            text = text.Replace("e-0", "D-");
-            fs.WriteLine(text);
-            text = string.Format("    {0,19:e11} {1,19:e11} {2,19:e11} {3,19:e11}", new object[]
+            line = line.Replace("e+0", "D+");
+            line = line.Replace("e-0", "D-");
+            fs.WriteLine(line);
+            line = string.Format("    {0,19:e11} {1,19:e11} {2,19:e11} {3,19:e11}", new object[]
 			{
 				this.Cuc,
 				this.E,
 				this.Cus,
 				this.sA
 			});
-            text = text.Replace("e+0", "D+");
-            text = text.Replace("e-0", "D-");
-            fs.WriteLine(text);
-            text = string.Format("    {0,19:e11} {1,19:e11} {2,19:e11} {3,19:e11}", new object[]
+            line = line.Replace("e+0", "D+");
+            line = line.Replace("e-0", "D-");
+            fs.WriteLine(line);
+            line = string.Format("    {0,19:e11} {1,19:e11} {2,19:e11} {3,19:e11}", new object[]
 			{
 				this.TOE,
 				this.Cic,
 				this.Omega,
 				this.Cis
 			});
-            text = text.Replace("e+0", "D+");
-            text = text.Replace("e-0", "D-");
-            fs.WriteLine(text);
-            text = string.Format("    {0,19:e11} {1,19:e11} {2,19:e11} {3,19:e11}", new object[]
+            line = line.Replace("e+0", "D+");
+            line = line.Replace("e-0", "D-");
+            fs.WriteLine(line);
+            line = string.Format("    {0,19:e11} {1,19:e11} {2,19:e11} {3,19:e11}", new object[]
 			{
 				this.I0,
 				this.Crc,
 				this.W,
 				this.Omegadot
 			});
-            text = text.Replace("e+0", "D+");
-            text = text.Replace("e-0", "D-");
-            fs.WriteLine(text);
-            text = string.Format("    {0,19:e11} {1,19:e11} {2,19:e11} {3,19:e11}", new object[]
+            line = line.Replace("e+0", "D+");
+            line = line.Replace("e-0", "D-");
+            fs.WriteLine(line);
+            line = string.Format("    {0,19:e11} {1,19:e11} {2,19:e11} {3,19:e11}", new object[]
 			{
 				this.Idot,
 				this.L2,
 				this.GpsWeek,
 				this.L2P
 			});
-            text = text.Replace("e+0", "D+");
-            text = text.Replace("e-0", "D-");
-            fs.WriteLine(text);
-            text = string.Format("    {0,19:e11} {1,19:e11} {2,19:e11} {3,19:e11}", new object[]
+            line = line.Replace("e+0", "D+");
+            line = line.Replace("e-0", "D-");
+            fs.WriteLine(line);
+            line = string.Format("    {0,19:e11} {1,19:e11} {2,19:e11} {3,19:e11}", new object[]
 			{
 				this.SateN,
 				this.SateHealth,
 				this.TGD,
 				this.IODC
 			});
-            text = text.Replace("e+0", "D+");
-            text = text.Replace("e-0", "D-");
-            fs.WriteLine(text);
+            line = line.Replace("e+0", "D+");
+            line = line.Replace("e-0", "D-");
+            fs.WriteLine(line);
 
-            text = string.Format("    {0,19:e11} {1,19:e11} {2,19:e11} {3,19:e11}", new object[]
+            line = string.Format("    {0,19:e11} {1,19:e11} {2,19:e11} {3,19:e11}", new object[]
 			{
 				this.Tom,                
 				this.fit,
@@ -312,9 +312,9 @@ namespace GNSSBase.BaseCls
                 0
                
 			});
-            text = text.Replace("e+0", "D+");
-            text = text.Replace("e-0", "D-");
-            fs.WriteLine(text);
+            line = line.Replace("e+0", "D+");
+            line = line.Replace("e-0", "D-");
+            fs.WriteLine(line);
         }
         public NavData GetNavData()
         {

@@ -12,25 +12,25 @@ namespace GNSSBase.BaseCls
         public DateTime ConvertToDatetime()
         {
             DateTime time = new DateTime(1980, 1, 6, 0, 0, 0);
-            if (double.IsNaN(Second) || double.IsNaN((double) Week))
+            if (double.IsNaN(Second) || double.IsNaN(Week))
             {
                 return time.AddSeconds(0.0);
             }
-            return time.AddSeconds((double) (((Week * 7) * 0x18) * 0xe10) + Second);
+            return time.AddSeconds((((Week * 7) * 0x18) * 0xe10) + Second);
         }
 
         public DateTime ConvertToDatetime(out double resSecond)
         {
             resSecond = 0;
             DateTime time = new DateTime(1980, 1, 6, 0, 0, 0);
-            if (double.IsNaN(Second) || double.IsNaN((double) Week))
+            if (double.IsNaN(Second) || double.IsNaN(Week))
             {
                 return time.AddSeconds(0.0);
             }
-            double num = (int)Second;
-            DateTime time2 = time.AddSeconds((double) (((Week * 7) * 0x18) * 0xe10) + num);
-            resSecond = Second - num;
-            return time2;
+            double wholeSeconds = (int)Second;
+            DateTime converted = time.AddSeconds((((Week * 7) * 0x18) * 0xe10) + wholeSeconds);
+            resSecond = Second - wholeSeconds;
+            return converted;
         }
 
         public ushort GetMJD()
@@ -141,8 +141,8 @@ namespace GNSSBase.BaseCls
 
         public static GPStime operator +(GPStime t1, double second)
         {
-            double t2 = -second;
-            return new GPStime(t1 - t2);
+            double negativeSecond = -second;
+            return new GPStime(t1 - negativeSecond);
         }
 
        
@@ -183,9 +183,9 @@ namespace GNSSBase.BaseCls
                 second -= 604800;
                 week += 1;
             }
-            int accientWeek = (int)(second/604800);
-            this.Week = week + accientWeek;
-            this.Second = second - accientWeek*604800;
+            int carryWeeks = (int)(second/604800);
+            this.Week = week + carryWeeks;
+            this.Second = second - carryWeeks*604800;
         }
 
         public GPStime(int timetype,int week,double second)
@@ -207,12 +207,12 @@ namespace GNSSBase.BaseCls
         /// <param name="second"></param>
         private void Epoch2GPStime(int year, int month, int day, int hour, int minute, double second)
         {
-            int ssecond = (int)second;
-            double ffsecond = second - ssecond;
-            if(ssecond>=60)
+            int wholeSecond = (int)second;
+            double fractionSecond = second - wholeSecond;
+            if(wholeSecond>=60)
             {
                 minute=minute +1;
-                ssecond = ssecond - 60;
+                wholeSecond = wholeSecond - 60;
             }
             if (minute >= 60)
             {
@@ -239,12 +239,12 @@ namespace GNSSBase.BaseCls
                 year += 0x76c;
             }
 
-            DateTime time = new DateTime(year, month, day, hour, minute, ssecond, 0);
-            DateTime time2 = new DateTime(1980, 1, 6, 0, 0, 0);
-            double totalSeconds = (time - time2).TotalSeconds;
+            DateTime time = new DateTime(year, month, day, hour, minute, wholeSecond, 0);
+            DateTime gpsEpoch = new DateTime(1980, 1, 6, 0, 0, 0);
+            double totalSeconds = (time - gpsEpoch).TotalSeconds;
             this.Week = ((int) totalSeconds) / 0x93a80;
             this.Second = totalSeconds % 604800.0;
-            this.Second += ffsecond;
+            this.Second += fractionSecond;
 
             int weekaccount = 0;
             if (this.Second < 0)
@@ -288,9 +288,9 @@ namespace GNSSBase.BaseCls
             if (obj is GPStime)
             {
                 GPStime gt = (GPStime)obj;
-                double gtoalsec = this.Week * 7 * 24 * 3600 + this.Second;
-                double ogtsec = gt.Week * 7 * 24 * 3600 + gt.Second;
-                return gtoalsec.CompareTo(ogtsec);
+                double thisSeconds = this.Week * 7 * 24 * 3600 + this.Second;
+                double otherSeconds = gt.Week * 7 * 24 * 3600 + gt.Second;
+                return thisSeconds.CompareTo(otherSeconds);
             }
             else
                 throw new Exception("The method or operation is not implemented.");
@@ -299,9 +299,9 @@ namespace GNSSBase.BaseCls
 
         public int CompareTo(GPStime gt)
         {
-            double gtoalsec = this.Week * 7 * 24 * 3600 + this.Second;
-            double ogtsec = gt.Week * 7 * 24 * 3600 + gt.Second;
-            return gtoalsec.CompareTo(ogtsec);
+            double thisSeconds = this.Week * 7 * 24 * 3600 + this.Second;
+            double otherSeconds = gt.Week * 7 * 24 * 3600 + gt.Second;
+            return thisSeconds.CompareTo(otherSeconds);
         }
         #endregion
 
