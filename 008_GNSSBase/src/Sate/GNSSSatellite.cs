@@ -28,27 +28,27 @@ namespace GNSSBase.Sate
                     // calculate satellite position
                     if (isUseSp3Eph)
                     {
-                        if (PreciseSatellite.GetPreciseClk(epochtime - (Ps / (2.99792458e8)), prn, out sateClk))
+                        if (PreciseSatellite.GetPreciseClk(epochtime - (Ps / Constant.C), prn, out sateClk))
                         {
-                            if (PreciseSatellite.GetPrecisePositionAndClk(epochtime - (Ps / (2.99792458e8) + sateClk), prn, out p0, out sateClk))
+                            if (PreciseSatellite.GetPrecisePositionAndClk(epochtime - (Ps / Constant.C + sateClk), prn, out p0, out sateClk))
                             {
                                 SpatialPosition p0dot;
                                 double eisqre = 0;
                                 Satellite.GetPositionBRDC(Softrunmode,
-                                    epochtime - (Ps / (2.99792458e8) + sateClk), prn,
+                                    epochtime - (Ps / Constant.C + sateClk), prn,
                                     out p0dot, out eisqre, out iode, out tgd);
 
                                 // consider the signal R(e) transmission time
                                 // R(e).dot=we*y/C, R(e) x, y, z coordinate
                                 SpatialPosition satePos0 = new SpatialPosition();
                                 double distance0 = SpatialPosition.Distance(rovPos, p0);
-                                rovClk = (Ps - distance0) / (2.99792458e8) + sateClk;
-                                double temptime0 = distance0 / (2.99792458e8);
+                                rovClk = (Ps - distance0) / Constant.C + sateClk;
+                                double temptime0 = distance0 / Constant.C;
                                 // for the rotation of the Earth
-                                satePos0.x = Math.Cos(7.2921151467e-05 * temptime0) * p0.x
-                                    + Math.Sin(7.2921151467e-05 * temptime0) * p0.y;
-                                satePos0.y = -1 * Math.Sin(7.2921151467e-05 * temptime0) * p0.x
-                                    + Math.Cos(7.2921151467e-05 * temptime0) * p0.y;
+                                satePos0.x = Math.Cos(Constant.we * temptime0) * p0.x
+                                    + Math.Sin(Constant.we * temptime0) * p0.y;
+                                satePos0.y = -1 * Math.Sin(Constant.we * temptime0) * p0.x
+                                    + Math.Cos(Constant.we * temptime0) * p0.y;
                                 satePos0.z = p0.z;
                                 satePos = satePos0.Clone();
                                 return true;
@@ -56,20 +56,20 @@ namespace GNSSBase.Sate
                         }
                     }
 
-                    if (Satellite.GetClockBRDC(Softrunmode, epochtime - (Ps / (2.99792458e8)), prn, out sateClk))
+                    if (Satellite.GetClockBRDC(Softrunmode, epochtime - (Ps / Constant.C), prn, out sateClk))
                     {
                         Satellite.GetPositionBRDC(Softrunmode,
-                             epochtime - (Ps / (2.99792458e8) + sateClk), prn, out p0, out sateClk, out iode, out tgd);
+                             epochtime - (Ps / Constant.C + sateClk), prn, out p0, out sateClk, out iode, out tgd);
                         // consider the signal transmission time
                         SpatialPosition satePos0 = new SpatialPosition();
                         double distance0 = SpatialPosition.Distance(rovPos, p0);
-                        rovClk = (Ps - distance0) / (2.99792458e8) + sateClk;
-                        double temptime0 = distance0 / (2.99792458e8);
+                        rovClk = (Ps - distance0) / Constant.C + sateClk;
+                        double temptime0 = distance0 / Constant.C;
                         // for the rotation of the Earth 
-                        satePos0.x = Math.Cos(7.2921151467e-05 * temptime0) * p0.x
-                            + Math.Sin(7.2921151467e-05 * temptime0) * p0.y;
-                        satePos0.y = -1 * Math.Sin(7.2921151467e-05 * temptime0) * p0.x
-                            + Math.Cos(7.2921151467e-05 * temptime0) * p0.y;
+                        satePos0.x = Math.Cos(Constant.we * temptime0) * p0.x
+                            + Math.Sin(Constant.we * temptime0) * p0.y;
+                        satePos0.y = -1 * Math.Sin(Constant.we * temptime0) * p0.x
+                            + Math.Cos(Constant.we * temptime0) * p0.y;
                         satePos0.z = p0.z;
                         satePos = satePos0.Clone();
                         return true;
@@ -82,27 +82,27 @@ namespace GNSSBase.Sate
                     // calculate satellite position
                     if (isUseSp3Eph)
                     {
-                        if (PreciseSatellite.GetPreciseClk(epochtime - (Ps / (2.99792458e8)), sv, out sateClk))
+                        if (PreciseSatellite.GetPreciseClk(epochtime - (Ps / Constant.C), sv, out sateClk))
                         {
-                            if (PreciseSatellite.GetPrecisePositionAndClk(epochtime - ((Ps / (2.99792458e8)) + sateClk), sv, out p1, out sateClk))
+                            if (PreciseSatellite.GetPrecisePositionAndClk(epochtime - ((Ps / Constant.C) + sateClk), sv, out p1, out sateClk))
                             {
                                 SpatialPosition p1dot;
                                 double eisqre = 0;
                                 GloSatellite.GetGloSatPosInPZ90(prnGlo,
-                                    epochtime - ((Ps / (2.99792458e8)) + sateClk), out p1dot, out eisqre, out channel, out iode);
+                                    epochtime - ((Ps / Constant.C) + sateClk), out p1dot, out eisqre, out channel, out iode);
                                 channel = (short)GloSatellite.GetChannel(prnGlo);
 
                                 // consider the signal R(e) transmission time
                                 // R(e).dot=we*y/C, R(e) x, y, z coordinate
                                 SpatialPosition satePos1 = new SpatialPosition();
                                 double distance1 = SpatialPosition.Distance(rovPos, p1);
-                                rovClk = (Ps - distance1) / (2.99792458e8) + sateClk;
-                                double temptime0 = distance1 / (2.99792458e8);
+                                rovClk = (Ps - distance1) / Constant.C + sateClk;
+                                double temptime0 = distance1 / Constant.C;
                                 //for the rotation of the Earth
-                                satePos1.x = Math.Cos(7.2921151467e-05 * temptime0) * p1.x
-                                    + Math.Sin(7.2921151467e-05 * temptime0) * p1.y;
-                                satePos1.y = -1 * Math.Sin(7.2921151467e-05 * temptime0) * p1.x
-                                    + Math.Cos(7.2921151467e-05 * temptime0) * p1.y;
+                                satePos1.x = Math.Cos(Constant.we * temptime0) * p1.x
+                                    + Math.Sin(Constant.we * temptime0) * p1.y;
+                                satePos1.y = -1 * Math.Sin(Constant.we * temptime0) * p1.x
+                                    + Math.Cos(Constant.we * temptime0) * p1.y;
                                 satePos1.z = p1.z;
                                 satePos = satePos1.Clone();
                                 return true;
@@ -110,20 +110,20 @@ namespace GNSSBase.Sate
                         }
                     }
 
-                    if (GloSatellite.GetGloSatClock(prnGlo, epochtime - (Ps / (2.99792458e8)), out sateClk, out channel))
+                    if (GloSatellite.GetGloSatClock(prnGlo, epochtime - (Ps / Constant.C), out sateClk, out channel))
                     {
                         GloSatellite.GetGloSatPosInPZ90(prnGlo,
-                             epochtime - (Ps / (2.99792458e8) + sateClk), out p1, out sateClk, out channel, out iode);
+                             epochtime - (Ps / Constant.C + sateClk), out p1, out sateClk, out channel, out iode);
                         // consider the signal transmission time
                         SpatialPosition satePos1 = new SpatialPosition();
                         double distance1 = SpatialPosition.Distance(rovPos, p1);
-                        rovClk = (Ps - distance1) / (2.99792458e8) + sateClk;
-                        double temptime0 = distance1 / (2.99792458e8);
+                        rovClk = (Ps - distance1) / Constant.C + sateClk;
+                        double temptime0 = distance1 / Constant.C;
                         // for the rotation of the Earth 
-                        satePos1.x = Math.Cos(7.2921151467e-05 * temptime0) * p1.x
-                            + Math.Sin(7.2921151467e-05 * temptime0) * p1.y;
-                        satePos1.y = -1 * Math.Sin(7.2921151467e-05 * temptime0) * p1.x
-                            + Math.Cos(7.2921151467e-05 * temptime0) * p1.y;
+                        satePos1.x = Math.Cos(Constant.we * temptime0) * p1.x
+                            + Math.Sin(Constant.we * temptime0) * p1.y;
+                        satePos1.y = -1 * Math.Sin(Constant.we * temptime0) * p1.x
+                            + Math.Cos(Constant.we * temptime0) * p1.y;
                         satePos1.z = p1.z;
 
                         //Convert from PZ-90 to WGS-84, 20121114
@@ -139,20 +139,20 @@ namespace GNSSBase.Sate
                 case 2:
                     int prnCmp = sv - 61;
                     SpatialPosition p2 = new SpatialPosition();
-                    if (CmpSatellite.GetClockBRDC(Softrunmode, epochtime - (Ps / (2.99792458e8)), prnCmp, out sateClk))
+                    if (CmpSatellite.GetClockBRDC(Softrunmode, epochtime - (Ps / Constant.C), prnCmp, out sateClk))
                     {
                         CmpSatellite.GetPositionBRDC(Softrunmode,
-                             epochtime - (Ps / (2.99792458e8) + sateClk), prnCmp, flag, out p2, out sateClk, out iode, out tgd);
+                             epochtime - (Ps / Constant.C + sateClk), prnCmp, flag, out p2, out sateClk, out iode, out tgd);
                         // consider the signal transmission time
                         SpatialPosition satePos2 = new SpatialPosition();
                         double distance2 = SpatialPosition.Distance(rovPos, p2);
-                        rovClk = (Ps - distance2) / (2.99792458e8) + sateClk;
-                        double temptime0 = distance2 / (2.99792458e8);
+                        rovClk = (Ps - distance2) / Constant.C + sateClk;
+                        double temptime0 = distance2 / Constant.C;
                         // for the rotation of the Earth  
-                        satePos2.x = Math.Cos(7.2921151467e-05 * temptime0) * p2.x
-                            + Math.Sin(7.2921151467e-05 * temptime0) * p2.y;
-                        satePos2.y = -1 * Math.Sin(7.2921151467e-05 * temptime0) * p2.x
-                            + Math.Cos(7.2921151467e-05 * temptime0) * p2.y;
+                        satePos2.x = Math.Cos(Constant.we * temptime0) * p2.x
+                            + Math.Sin(Constant.we * temptime0) * p2.y;
+                        satePos2.y = -1 * Math.Sin(Constant.we * temptime0) * p2.x
+                            + Math.Cos(Constant.we * temptime0) * p2.y;
                         satePos2.z = p2.z;
                         satePos = satePos2.Clone();
                         return true;
@@ -165,28 +165,28 @@ namespace GNSSBase.Sate
                     // calculate satellite position
                     if (isUseSp3Eph)
                     {
-                        if (PreciseSatellite.GetPreciseClk(epochtime - (Ps / (2.99792458e8)), sv, out sateClk))
+                        if (PreciseSatellite.GetPreciseClk(epochtime - (Ps / Constant.C), sv, out sateClk))
                         {
                             //sp3eph
-                            if (PreciseSatellite.GetPrecisePositionAndClk(epochtime - (Ps / (2.99792458e8) + sateClk), sv, out p3, out sateClk))
+                            if (PreciseSatellite.GetPrecisePositionAndClk(epochtime - (Ps / Constant.C + sateClk), sv, out p3, out sateClk))
                             {
                                 SpatialPosition p3dot;
                                 double eisqre = 0;
                                 GalSatellite.GetPositionBRDC(Softrunmode,
-                                    epochtime - (Ps / (2.99792458e8) + sateClk), prnGal,
+                                    epochtime - (Ps / Constant.C + sateClk), prnGal,
                                     out p3dot, out eisqre, out iode, out tgd);
 
                                 // consider the signal R(e) transmission time
                                 // R(e).dot=we*y/C, R(e) x, y, z coordinate
                                 SpatialPosition satePos3 = new SpatialPosition();
                                 double distance3 = SpatialPosition.Distance(rovPos, p3);
-                                rovClk = (Ps - distance3) / (2.99792458e8) + sateClk;
-                                double temptime0 = distance3 / (2.99792458e8);
+                                rovClk = (Ps - distance3) / Constant.C + sateClk;
+                                double temptime0 = distance3 / Constant.C;
                                 //for the rotation of the Earth 
-                                satePos3.x = Math.Cos(7.2921151467e-05 * temptime0) * p3.x
-                                    + Math.Sin(7.2921151467e-05 * temptime0) * p3.y;
-                                satePos3.y = -1 * Math.Sin(7.2921151467e-05 * temptime0) * p3.x
-                                    + Math.Cos(7.2921151467e-05 * temptime0) * p3.y;
+                                satePos3.x = Math.Cos(Constant.we * temptime0) * p3.x
+                                    + Math.Sin(Constant.we * temptime0) * p3.y;
+                                satePos3.y = -1 * Math.Sin(Constant.we * temptime0) * p3.x
+                                    + Math.Cos(Constant.we * temptime0) * p3.y;
                                 satePos3.z = p3.z;
                                 satePos = satePos3.Clone();
                                 return true;
@@ -194,20 +194,20 @@ namespace GNSSBase.Sate
                         }
                     }
 
-                    if (GalSatellite.GetClockBRDC(Softrunmode, epochtime - (Ps / (2.99792458e8)), prnGal, out sateClk))
+                    if (GalSatellite.GetClockBRDC(Softrunmode, epochtime - (Ps / Constant.C), prnGal, out sateClk))
                     {
                         GalSatellite.GetPositionBRDC(Softrunmode,
-                             epochtime - (Ps / (2.99792458e8) + sateClk), prnGal, out p3, out sateClk, out iode, out tgd);
+                             epochtime - (Ps / Constant.C + sateClk), prnGal, out p3, out sateClk, out iode, out tgd);
                         // consider the signal transmission time
                         SpatialPosition satePos3 = new SpatialPosition();
                         double distance3 = SpatialPosition.Distance(rovPos, p3);
-                        rovClk = (Ps - distance3) / (2.99792458e8) + sateClk;
-                        double temptime0 = distance3 / (2.99792458e8);
+                        rovClk = (Ps - distance3) / Constant.C + sateClk;
+                        double temptime0 = distance3 / Constant.C;
                         // for the rotation of the Earth 
-                        satePos3.x = Math.Cos(7.2921151467e-05 * temptime0) * p3.x
-                            + Math.Sin(7.2921151467e-05 * temptime0) * p3.y;
-                        satePos3.y = -1 * Math.Sin(7.2921151467e-05 * temptime0) * p3.x
-                            + Math.Cos(7.2921151467e-05 * temptime0) * p3.y;
+                        satePos3.x = Math.Cos(Constant.we * temptime0) * p3.x
+                            + Math.Sin(Constant.we * temptime0) * p3.y;
+                        satePos3.y = -1 * Math.Sin(Constant.we * temptime0) * p3.x
+                            + Math.Cos(Constant.we * temptime0) * p3.y;
                         satePos3.z = p3.z;
                         satePos = satePos3.Clone();
                         return true;
@@ -220,27 +220,27 @@ namespace GNSSBase.Sate
                     // calculate satellite position
                     if (isUseSp3Eph)
                     {
-                        if (PreciseSatellite.GetPreciseClk(epochtime - (Ps / (2.99792458e8)), prnQzss, out sateClk))
+                        if (PreciseSatellite.GetPreciseClk(epochtime - (Ps / Constant.C), prnQzss, out sateClk))
                         {
-                            if (PreciseSatellite.GetPrecisePositionAndClk(epochtime - (Ps / (2.99792458e8) + sateClk), prnQzss, out p5, out sateClk))
+                            if (PreciseSatellite.GetPrecisePositionAndClk(epochtime - (Ps / Constant.C + sateClk), prnQzss, out p5, out sateClk))
                             {
                                 SpatialPosition p0dot;
                                 double eisqre = 0;
                                 Satellite.GetPositionBRDC(Softrunmode,
-                                    epochtime - (Ps / (2.99792458e8) + sateClk), prnQzss,
+                                    epochtime - (Ps / Constant.C + sateClk), prnQzss,
                                     out p0dot, out eisqre, out iode, out tgd);
 
                                 // consider the signal R(e) transmission time
                                 // R(e).dot=we*y/C, R(e) x, y, z coordinate
                                 SpatialPosition satePos0 = new SpatialPosition();
                                 double distance0 = SpatialPosition.Distance(rovPos, p5);
-                                rovClk = (Ps - distance0) / (2.99792458e8) + sateClk;
-                                double temptime0 = distance0 / (2.99792458e8);
+                                rovClk = (Ps - distance0) / Constant.C + sateClk;
+                                double temptime0 = distance0 / Constant.C;
                                 // for the rotation of the Earth
-                                satePos0.x = Math.Cos(7.2921151467e-05 * temptime0) * p5.x
-                                    + Math.Sin(7.2921151467e-05 * temptime0) * p5.y;
-                                satePos0.y = -1 * Math.Sin(7.2921151467e-05 * temptime0) * p5.x
-                                    + Math.Cos(7.2921151467e-05 * temptime0) * p5.y;
+                                satePos0.x = Math.Cos(Constant.we * temptime0) * p5.x
+                                    + Math.Sin(Constant.we * temptime0) * p5.y;
+                                satePos0.y = -1 * Math.Sin(Constant.we * temptime0) * p5.x
+                                    + Math.Cos(Constant.we * temptime0) * p5.y;
                                 satePos0.z = p5.z;
                                 satePos = satePos0.Clone();
                                 return true;
@@ -248,20 +248,20 @@ namespace GNSSBase.Sate
                         }
                     }
 
-                    if (Satellite.GetClockBRDC(Softrunmode, epochtime - (Ps / (2.99792458e8)), prnQzss, out sateClk))
+                    if (Satellite.GetClockBRDC(Softrunmode, epochtime - (Ps / Constant.C), prnQzss, out sateClk))
                     {
                         Satellite.GetPositionBRDC(Softrunmode,
-                             epochtime - (Ps / (2.99792458e8) + sateClk), prnQzss, out p5, out sateClk, out iode, out tgd);
+                             epochtime - (Ps / Constant.C + sateClk), prnQzss, out p5, out sateClk, out iode, out tgd);
                         // consider the signal transmission time
                         SpatialPosition satePos0 = new SpatialPosition();
                         double distance0 = SpatialPosition.Distance(rovPos, p5);
-                        rovClk = (Ps - distance0) / (2.99792458e8) + sateClk;
-                        double temptime0 = distance0 / (2.99792458e8);
+                        rovClk = (Ps - distance0) / Constant.C + sateClk;
+                        double temptime0 = distance0 / Constant.C;
                         // for the rotation of the Earth 
-                        satePos0.x = Math.Cos(7.2921151467e-05 * temptime0) * p5.x
-                            + Math.Sin(7.2921151467e-05 * temptime0) * p5.y;
-                        satePos0.y = -1 * Math.Sin(7.2921151467e-05 * temptime0) * p5.x
-                            + Math.Cos(7.2921151467e-05 * temptime0) * p5.y;
+                        satePos0.x = Math.Cos(Constant.we * temptime0) * p5.x
+                            + Math.Sin(Constant.we * temptime0) * p5.y;
+                        satePos0.y = -1 * Math.Sin(Constant.we * temptime0) * p5.x
+                            + Math.Cos(Constant.we * temptime0) * p5.y;
                         satePos0.z = p5.z;
                         satePos = satePos0.Clone();
                         return true;
@@ -304,17 +304,17 @@ namespace GNSSBase.Sate
                         {
                             double distance0 = SpatialPosition.Distance(rovPos, p0);
                             rovClk = 0;
-                            if (PreciseSatellite.GetPrecisePositionAndClk(epochtime - (distance0 / (2.99792458e8) + rovClk),
+                            if (PreciseSatellite.GetPrecisePositionAndClk(epochtime - (distance0 / Constant.C + rovClk),
                                 prn, out p0, out sateClk))
                             {
                                 SpatialPosition satePos0 = new SpatialPosition();
                                 distance0 = SpatialPosition.Distance(rovPos, p0);
-                                double temptime0 = distance0 / (2.99792458e8);
+                                double temptime0 = distance0 / Constant.C;
                                 // for the rotation of the Earth
-                                satePos0.x = Math.Cos(7.2921151467e-05 * temptime0) * p0.x
-                                    + Math.Sin(7.2921151467e-05 * temptime0) * p0.y;
-                                satePos0.y = -1 * Math.Sin(7.2921151467e-05 * temptime0) * p0.x
-                                    + Math.Cos(7.2921151467e-05 * temptime0) * p0.y;
+                                satePos0.x = Math.Cos(Constant.we * temptime0) * p0.x
+                                    + Math.Sin(Constant.we * temptime0) * p0.y;
+                                satePos0.y = -1 * Math.Sin(Constant.we * temptime0) * p0.x
+                                    + Math.Cos(Constant.we * temptime0) * p0.y;
                                 satePos0.z = p0.z;
                                 satePos = satePos0.Clone();
                                 return true;
@@ -327,16 +327,16 @@ namespace GNSSBase.Sate
                         // consider the signal transmission time
                         double distance0 = SpatialPosition.Distance(rovPos, p0);
                         rovClk = 0;
-                        Satellite.GetPositionBRDC(Softrunmode, epochtime - (distance0 / (2.99792458e8) + rovClk), prn,
+                        Satellite.GetPositionBRDC(Softrunmode, epochtime - (distance0 / Constant.C + rovClk), prn,
                             out p0, out sateClk, out iode, out tgd);
                         SpatialPosition satePos0 = new SpatialPosition();
                         distance0 = SpatialPosition.Distance(rovPos, p0);
-                        double temptime0 = distance0 / (2.99792458e8);
+                        double temptime0 = distance0 / Constant.C;
                         // for the rotation of the Earth 
-                        satePos0.x = Math.Cos(7.2921151467e-05 * temptime0) * p0.x
-                            + Math.Sin(7.2921151467e-05 * temptime0) * p0.y;
-                        satePos0.y = -1 * Math.Sin(7.2921151467e-05 * temptime0) * p0.x
-                            + Math.Cos(7.2921151467e-05 * temptime0) * p0.y;
+                        satePos0.x = Math.Cos(Constant.we * temptime0) * p0.x
+                            + Math.Sin(Constant.we * temptime0) * p0.y;
+                        satePos0.y = -1 * Math.Sin(Constant.we * temptime0) * p0.x
+                            + Math.Cos(Constant.we * temptime0) * p0.y;
                         satePos0.z = p0.z;
                         satePos = satePos0.Clone();
                         return true;
@@ -352,16 +352,16 @@ namespace GNSSBase.Sate
                         // consider the signal transmission time
                         double distance1 = SpatialPosition.Distance(rovPos, p1);
                         rovClk = 0;
-                        GloSatellite.GetGloSatPosInPZ90(prnGlo, epochtime - (distance1 / (2.99792458e8) + rovClk), out p1,
+                        GloSatellite.GetGloSatPosInPZ90(prnGlo, epochtime - (distance1 / Constant.C + rovClk), out p1,
                             out sateClk, out channel, out iode);
                         SpatialPosition satePos1 = new SpatialPosition();
                         distance1 = SpatialPosition.Distance(rovPos, p1);
-                        double temptime0 = distance1 / (2.99792458e8);
+                        double temptime0 = distance1 / Constant.C;
                         // for the rotation of the Earth 
-                        satePos1.x = Math.Cos(7.2921151467e-05 * temptime0) * p1.x
-                            + Math.Sin(7.2921151467e-05 * temptime0) * p1.y;
-                        satePos1.y = -1 * Math.Sin(7.2921151467e-05 * temptime0) * p1.x
-                            + Math.Cos(7.2921151467e-05 * temptime0) * p1.y;
+                        satePos1.x = Math.Cos(Constant.we * temptime0) * p1.x
+                            + Math.Sin(Constant.we * temptime0) * p1.y;
+                        satePos1.y = -1 * Math.Sin(Constant.we * temptime0) * p1.x
+                            + Math.Cos(Constant.we * temptime0) * p1.y;
                         satePos1.z = p1.z;
 
                         //convert from PZ-90 to WGS-84, 20121114
@@ -383,15 +383,15 @@ namespace GNSSBase.Sate
                         SpatialPosition satePos2 = new SpatialPosition();
                         double distance2 = SpatialPosition.Distance(rovPos, p2);
                         rovClk = 0;
-                        CmpSatellite.GetPositionBRDC(Softrunmode, epochtime - (distance2 / (2.99792458e8) + rovClk), prnCmp, flag,
+                        CmpSatellite.GetPositionBRDC(Softrunmode, epochtime - (distance2 / Constant.C + rovClk), prnCmp, flag,
                             out p2, out sateClk, out iode, out tgd);
                         distance2 = SpatialPosition.Distance(rovPos, p2);
-                        double temptime0 = distance2 / (2.99792458e8);
+                        double temptime0 = distance2 / Constant.C;
                         // for the rotation of the Earth  
-                        satePos2.x = Math.Cos(7.2921151467e-05 * temptime0) * p2.x
-                            + Math.Sin(7.2921151467e-05 * temptime0) * p2.y;
-                        satePos2.y = -1 * Math.Sin(7.2921151467e-05 * temptime0) * p2.x
-                            + Math.Cos(7.2921151467e-05 * temptime0) * p2.y;
+                        satePos2.x = Math.Cos(Constant.we * temptime0) * p2.x
+                            + Math.Sin(Constant.we * temptime0) * p2.y;
+                        satePos2.y = -1 * Math.Sin(Constant.we * temptime0) * p2.x
+                            + Math.Cos(Constant.we * temptime0) * p2.y;
                         satePos2.z = p2.z;
                         satePos = satePos2.Clone();
                         return true;
@@ -406,16 +406,16 @@ namespace GNSSBase.Sate
                         // consider the signal transmission time
                         double distance3 = SpatialPosition.Distance(rovPos, p3);
                         rovClk = 0;
-                        GalSatellite.GetPositionBRDC(Softrunmode, epochtime - (distance3 / (2.99792458e8) + rovClk), prnGal,
+                        GalSatellite.GetPositionBRDC(Softrunmode, epochtime - (distance3 / Constant.C + rovClk), prnGal,
                             out p3, out sateClk, out iode, out tgd);
                         SpatialPosition satePos3 = new SpatialPosition();
                         distance3 = SpatialPosition.Distance(rovPos, p3);
-                        double temptime0 = distance3 / (2.99792458e8);
+                        double temptime0 = distance3 / Constant.C;
                         // for the rotation of the Earth 
-                        satePos3.x = Math.Cos(7.2921151467e-05 * temptime0) * p3.x
-                            + Math.Sin(7.2921151467e-05 * temptime0) * p3.y;
-                        satePos3.y = -1 * Math.Sin(7.2921151467e-05 * temptime0) * p3.x
-                            + Math.Cos(7.2921151467e-05 * temptime0) * p3.y;
+                        satePos3.x = Math.Cos(Constant.we * temptime0) * p3.x
+                            + Math.Sin(Constant.we * temptime0) * p3.y;
+                        satePos3.y = -1 * Math.Sin(Constant.we * temptime0) * p3.x
+                            + Math.Cos(Constant.we * temptime0) * p3.y;
                         satePos3.z = p3.z;
                         satePos = satePos3.Clone();
                         return true;
@@ -432,17 +432,17 @@ namespace GNSSBase.Sate
                         {
                             double distance5 = SpatialPosition.Distance(rovPos, p5);
                             rovClk = 0;
-                            if (PreciseSatellite.GetPrecisePositionAndClk(epochtime - (distance5 / (2.99792458e8) + rovClk),
+                            if (PreciseSatellite.GetPrecisePositionAndClk(epochtime - (distance5 / Constant.C + rovClk),
                                 prnQzss, out p5, out sateClk))
                             {
                                 SpatialPosition satePos5 = new SpatialPosition();
                                 distance5 = SpatialPosition.Distance(rovPos, p5);
-                                double temptime0 = distance5 / (2.99792458e8);
+                                double temptime0 = distance5 / Constant.C;
                                 // for the rotation of the Earth
-                                satePos5.x = Math.Cos(7.2921151467e-05 * temptime0) * p5.x
-                                    + Math.Sin(7.2921151467e-05 * temptime0) * p5.y;
-                                satePos5.y = -1 * Math.Sin(7.2921151467e-05 * temptime0) * p5.x
-                                    + Math.Cos(7.2921151467e-05 * temptime0) * p5.y;
+                                satePos5.x = Math.Cos(Constant.we * temptime0) * p5.x
+                                    + Math.Sin(Constant.we * temptime0) * p5.y;
+                                satePos5.y = -1 * Math.Sin(Constant.we * temptime0) * p5.x
+                                    + Math.Cos(Constant.we * temptime0) * p5.y;
                                 satePos5.z = p5.z;
                                 satePos = satePos5.Clone();
                                 return true;
@@ -455,16 +455,16 @@ namespace GNSSBase.Sate
                         // consider the signal transmission time
                         double distance5 = SpatialPosition.Distance(rovPos, p5);
                         rovClk = 0;
-                        Satellite.GetPositionBRDC(Softrunmode, epochtime - (distance5 / (2.99792458e8) + rovClk), prnQzss,
+                        Satellite.GetPositionBRDC(Softrunmode, epochtime - (distance5 / Constant.C + rovClk), prnQzss,
                             out p5, out sateClk, out iode, out tgd);
                         SpatialPosition satePos5 = new SpatialPosition();
                         distance5 = SpatialPosition.Distance(rovPos, p5);
-                        double temptime0 = distance5 / (2.99792458e8);
+                        double temptime0 = distance5 / Constant.C;
                         // for the rotation of the Earth 
-                        satePos5.x = Math.Cos(7.2921151467e-05 * temptime0) * p5.x
-                            + Math.Sin(7.2921151467e-05 * temptime0) * p5.y;
-                        satePos5.y = -1 * Math.Sin(7.2921151467e-05 * temptime0) * p5.x
-                            + Math.Cos(7.2921151467e-05 * temptime0) * p5.y;
+                        satePos5.x = Math.Cos(Constant.we * temptime0) * p5.x
+                            + Math.Sin(Constant.we * temptime0) * p5.y;
+                        satePos5.y = -1 * Math.Sin(Constant.we * temptime0) * p5.x
+                            + Math.Cos(Constant.we * temptime0) * p5.y;
                         satePos5.z = p5.z;
                         satePos = satePos5.Clone();
                         return true;

@@ -604,21 +604,21 @@ namespace GNSSBase.Sate
         public static double f1(double xi, double yi, double zi, double ui, double vi, double wi, double xl)
         {
             double R = Math.Sqrt(xi * xi + yi * yi + zi * zi);
-            return -398600.44 / Math.Pow(R, 3) * xi
+            return -Constant.GLO_GM / Math.Pow(R, 3) * xi
                 + -2.633277576645831e+10 / Math.Pow(R, 5) * xi * (1.0 - 5.0 * zi * zi / R / R)
                 + 5.3174941173225e-09 * xi + 0.0001458423 * vi + xl;
         }
         public static double f2(double xi, double yi, double zi, double ui, double vi, double wi, double yl)
         {
             double R = Math.Sqrt(xi * xi + yi * yi + zi * zi);
-            return -398600.44 / Math.Pow(R, 3) * yi
+            return -Constant.GLO_GM / Math.Pow(R, 3) * yi
                 + -2.633277576645831e+10 / Math.Pow(R, 5) * yi * (1.0 - 5.0 * zi * zi / R / R)
                 + 5.3174941173225e-09 * yi - 0.0001458423 * ui + yl;
         }
         public static double f3(double xi, double yi, double zi, double ui, double vi, double wi, double zl)
         {
             double R = Math.Sqrt(xi * xi + yi * yi + zi * zi);
-            return -398600.44 / Math.Pow(R, 3) * zi
+            return -Constant.GLO_GM / Math.Pow(R, 3) * zi
                 + -2.633277576645831e+10 / Math.Pow(R, 5) * zi * (3.0 - 5.0 * zi * zi / R / R) + zl;
         }
 

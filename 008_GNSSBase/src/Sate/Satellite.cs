@@ -220,7 +220,7 @@ namespace GNSSBase.Sate
             {
                 tsv += 604800.0;
             }
-            n0 = Math.Sqrt(3.986005E+14) / Math.Pow(eph.dSqr_A, 3) + eph.dDlta_N;
+            n0 = Math.Sqrt(Constant.GM) / Math.Pow(eph.dSqr_A, 3) + eph.dDlta_N;
             n = eph.dM0 + n0 * tsv;
             ek = n;
             i = 0;
@@ -248,7 +248,7 @@ namespace GNSSBase.Sate
             double temp5 = eph.dI + ik + eph.dIdot * tsv;
             xp = temp4 * Math.Cos(vk);
             yp = temp4 * Math.Sin(vk);
-            omegak = eph.dOmega + (eph.dOmegaDot - 7.2921151467E-5) * tsv - 7.2921151467E-5 * eph.lToe;
+            omegak = eph.dOmega + (eph.dOmegaDot - Constant.we) * tsv - Constant.we * eph.lToe;
             x = xp * Math.Cos(omegak) - yp * Math.Cos(temp5) * Math.Sin(omegak);
             y = xp * Math.Sin(omegak) + yp * Math.Cos(temp5) * Math.Cos(omegak);
             z = yp * Math.Sin(temp5);
@@ -331,7 +331,7 @@ namespace GNSSBase.Sate
             {
                 tsv += 604800.0;
             }
-            n0 = Math.Sqrt(3.986005E+14) / Math.Pow(eph.dSqr_A, 3) + eph.dDlta_N;
+            n0 = Math.Sqrt(Constant.GM) / Math.Pow(eph.dSqr_A, 3) + eph.dDlta_N;
             n = eph.dM0 + n0 * tsv;
             ek = n;
             i = 0;
@@ -359,7 +359,7 @@ namespace GNSSBase.Sate
             double temp5 = eph.dI + ik + eph.dIdot * tsv;
             xp = temp4 * Math.Cos(vk);
             yp = temp4 * Math.Sin(vk);
-            omegak = eph.dOmega + (eph.dOmegaDot - 7.2921151467E-5) * tsv - 7.2921151467E-5 * eph.lToe;
+            omegak = eph.dOmega + (eph.dOmegaDot - Constant.we) * tsv - Constant.we * eph.lToe;
             x = xp * Math.Cos(omegak) - yp * Math.Cos(temp5) * Math.Sin(omegak);
             y = xp * Math.Sin(omegak) + yp * Math.Cos(temp5) * Math.Cos(omegak);
             z = yp * Math.Sin(temp5);

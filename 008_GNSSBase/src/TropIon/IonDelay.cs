@@ -1,4 +1,5 @@
 using System;
+using GNSSBase.BaseCls;
 
 namespace GNSSBase.TropIon
 {
@@ -134,7 +135,7 @@ namespace GNSSBase.TropIon
                 {
                     T_iono = Fpp * 5E-9;
                 }
-                IonDelay = T_iono * 299792458.0;
+                IonDelay = T_iono * Constant.C;
 
                 ionMap = Fpp;
             }
