@@ -43,12 +43,12 @@ namespace GNSSBase.Sate
                                 SpatialPosition satePos0 = new SpatialPosition();
                                 double distance0 = SpatialPosition.Distance(rovPos, p0);
                                 rovClk = (Ps - distance0) / Constant.C + sateClk;
-                                double temptime0 = distance0 / Constant.C;
+                                double travelTime = distance0 / Constant.C;
                                 // for the rotation of the Earth
-                                satePos0.x = Math.Cos(Constant.we * temptime0) * p0.x
-                                    + Math.Sin(Constant.we * temptime0) * p0.y;
-                                satePos0.y = -1 * Math.Sin(Constant.we * temptime0) * p0.x
-                                    + Math.Cos(Constant.we * temptime0) * p0.y;
+                                satePos0.x = Math.Cos(Constant.we * travelTime) * p0.x
+                                    + Math.Sin(Constant.we * travelTime) * p0.y;
+                                satePos0.y = -1 * Math.Sin(Constant.we * travelTime) * p0.x
+                                    + Math.Cos(Constant.we * travelTime) * p0.y;
                                 satePos0.z = p0.z;
                                 satePos = satePos0.Clone();
                                 return true;
@@ -64,12 +64,12 @@ namespace GNSSBase.Sate
                         SpatialPosition satePos0 = new SpatialPosition();
                         double distance0 = SpatialPosition.Distance(rovPos, p0);
                         rovClk = (Ps - distance0) / Constant.C + sateClk;
-                        double temptime0 = distance0 / Constant.C;
+                        double travelTime = distance0 / Constant.C;
                         // for the rotation of the Earth 
-                        satePos0.x = Math.Cos(Constant.we * temptime0) * p0.x
-                            + Math.Sin(Constant.we * temptime0) * p0.y;
-                        satePos0.y = -1 * Math.Sin(Constant.we * temptime0) * p0.x
-                            + Math.Cos(Constant.we * temptime0) * p0.y;
+                        satePos0.x = Math.Cos(Constant.we * travelTime) * p0.x
+                            + Math.Sin(Constant.we * travelTime) * p0.y;
+                        satePos0.y = -1 * Math.Sin(Constant.we * travelTime) * p0.x
+                            + Math.Cos(Constant.we * travelTime) * p0.y;
                         satePos0.z = p0.z;
                         satePos = satePos0.Clone();
                         return true;
@@ -97,12 +97,12 @@ namespace GNSSBase.Sate
                                 SpatialPosition satePos1 = new SpatialPosition();
                                 double distance1 = SpatialPosition.Distance(rovPos, p1);
                                 rovClk = (Ps - distance1) / Constant.C + sateClk;
-                                double temptime0 = distance1 / Constant.C;
+                                double travelTime = distance1 / Constant.C;
                                 //for the rotation of the Earth
-                                satePos1.x = Math.Cos(Constant.we * temptime0) * p1.x
-                                    + Math.Sin(Constant.we * temptime0) * p1.y;
-                                satePos1.y = -1 * Math.Sin(Constant.we * temptime0) * p1.x
-                                    + Math.Cos(Constant.we * temptime0) * p1.y;
+                                satePos1.x = Math.Cos(Constant.we * travelTime) * p1.x
+                                    + Math.Sin(Constant.we * travelTime) * p1.y;
+                                satePos1.y = -1 * Math.Sin(Constant.we * travelTime) * p1.x
+                                    + Math.Cos(Constant.we * travelTime) * p1.y;
                                 satePos1.z = p1.z;
                                 satePos = satePos1.Clone();
                                 return true;
@@ -118,12 +118,12 @@ namespace GNSSBase.Sate
                         SpatialPosition satePos1 = new SpatialPosition();
                         double distance1 = SpatialPosition.Distance(rovPos, p1);
                         rovClk = (Ps - distance1) / Constant.C + sateClk;
-                        double temptime0 = distance1 / Constant.C;
+                        double travelTime = distance1 / Constant.C;
                         // for the rotation of the Earth 
-                        satePos1.x = Math.Cos(Constant.we * temptime0) * p1.x
-                            + Math.Sin(Constant.we * temptime0) * p1.y;
-                        satePos1.y = -1 * Math.Sin(Constant.we * temptime0) * p1.x
-                            + Math.Cos(Constant.we * temptime0) * p1.y;
+                        satePos1.x = Math.Cos(Constant.we * travelTime) * p1.x
+                            + Math.Sin(Constant.we * travelTime) * p1.y;
+                        satePos1.y = -1 * Math.Sin(Constant.we * travelTime) * p1.x
+                            + Math.Cos(Constant.we * travelTime) * p1.y;
                         satePos1.z = p1.z;
 
                         //Convert from PZ-90 to WGS-84, 20121114
@@ -147,12 +147,12 @@ namespace GNSSBase.Sate
                         SpatialPosition satePos2 = new SpatialPosition();
                         double distance2 = SpatialPosition.Distance(rovPos, p2);
                         rovClk = (Ps - distance2) / Constant.C + sateClk;
-                        double temptime0 = distance2 / Constant.C;
+                        double travelTime = distance2 / Constant.C;
                         // for the rotation of the Earth  
-                        satePos2.x = Math.Cos(Constant.we * temptime0) * p2.x
-                            + Math.Sin(Constant.we * temptime0) * p2.y;
-                        satePos2.y = -1 * Math.Sin(Constant.we * temptime0) * p2.x
-                            + Math.Cos(Constant.we * temptime0) * p2.y;
+                        satePos2.x = Math.Cos(Constant.we * travelTime) * p2.x
+                            + Math.Sin(Constant.we * travelTime) * p2.y;
+                        satePos2.y = -1 * Math.Sin(Constant.we * travelTime) * p2.x
+                            + Math.Cos(Constant.we * travelTime) * p2.y;
                         satePos2.z = p2.z;
                         satePos = satePos2.Clone();
                         return true;
@@ -181,12 +181,12 @@ namespace GNSSBase.Sate
                                 SpatialPosition satePos3 = new SpatialPosition();
                                 double distance3 = SpatialPosition.Distance(rovPos, p3);
                                 rovClk = (Ps - distance3) / Constant.C + sateClk;
-                                double temptime0 = distance3 / Constant.C;
+                                double travelTime = distance3 / Constant.C;
                                 //for the rotation of the Earth 
-                                satePos3.x = Math.Cos(Constant.we * temptime0) * p3.x
-                                    + Math.Sin(Constant.we * temptime0) * p3.y;
-                                satePos3.y = -1 * Math.Sin(Constant.we * temptime0) * p3.x
-                                    + Math.Cos(Constant.we * temptime0) * p3.y;
+                                satePos3.x = Math.Cos(Constant.we * travelTime) * p3.x
+                                    + Math.Sin(Constant.we * travelTime) * p3.y;
+                                satePos3.y = -1 * Math.Sin(Constant.we * travelTime) * p3.x
+                                    + Math.Cos(Constant.we * travelTime) * p3.y;
                                 satePos3.z = p3.z;
                                 satePos = satePos3.Clone();
                                 return true;
@@ -202,12 +202,12 @@ namespace GNSSBase.Sate
                         SpatialPosition satePos3 = new SpatialPosition();
                         double distance3 = SpatialPosition.Distance(rovPos, p3);
                         rovClk = (Ps - distance3) / Constant.C + sateClk;
-                        double temptime0 = distance3 / Constant.C;
+                        double travelTime = distance3 / Constant.C;
                         // for the rotation of the Earth 
-                        satePos3.x = Math.Cos(Constant.we * temptime0) * p3.x
-                            + Math.Sin(Constant.we * temptime0) * p3.y;
-                        satePos3.y = -1 * Math.Sin(Constant.we * temptime0) * p3.x
-                            + Math.Cos(Constant.we * temptime0) * p3.y;
+                        satePos3.x = Math.Cos(Constant.we * travelTime) * p3.x
+                            + Math.Sin(Constant.we * travelTime) * p3.y;
+                        satePos3.y = -1 * Math.Sin(Constant.we * travelTime) * p3.x
+                            + Math.Cos(Constant.we * travelTime) * p3.y;
                         satePos3.z = p3.z;
                         satePos = satePos3.Clone();
                         return true;
@@ -235,12 +235,12 @@ namespace GNSSBase.Sate
                                 SpatialPosition satePos0 = new SpatialPosition();
                                 double distance0 = SpatialPosition.Distance(rovPos, p5);
                                 rovClk = (Ps - distance0) / Constant.C + sateClk;
-                                double temptime0 = distance0 / Constant.C;
+                                double travelTime = distance0 / Constant.C;
                                 // for the rotation of the Earth
-                                satePos0.x = Math.Cos(Constant.we * temptime0) * p5.x
-                                    + Math.Sin(Constant.we * temptime0) * p5.y;
-                                satePos0.y = -1 * Math.Sin(Constant.we * temptime0) * p5.x
-                                    + Math.Cos(Constant.we * temptime0) * p5.y;
+                                satePos0.x = Math.Cos(Constant.we * travelTime) * p5.x
+                                    + Math.Sin(Constant.we * travelTime) * p5.y;
+                                satePos0.y = -1 * Math.Sin(Constant.we * travelTime) * p5.x
+                                    + Math.Cos(Constant.we * travelTime) * p5.y;
                                 satePos0.z = p5.z;
                                 satePos = satePos0.Clone();
                                 return true;
@@ -256,12 +256,12 @@ namespace GNSSBase.Sate
                         SpatialPosition satePos0 = new SpatialPosition();
                         double distance0 = SpatialPosition.Distance(rovPos, p5);
                         rovClk = (Ps - distance0) / Constant.C + sateClk;
-                        double temptime0 = distance0 / Constant.C;
+                        double travelTime = distance0 / Constant.C;
                         // for the rotation of the Earth 
-                        satePos0.x = Math.Cos(Constant.we * temptime0) * p5.x
-                            + Math.Sin(Constant.we * temptime0) * p5.y;
-                        satePos0.y = -1 * Math.Sin(Constant.we * temptime0) * p5.x
-                            + Math.Cos(Constant.we * temptime0) * p5.y;
+                        satePos0.x = Math.Cos(Constant.we * travelTime) * p5.x
+                            + Math.Sin(Constant.we * travelTime) * p5.y;
+                        satePos0.y = -1 * Math.Sin(Constant.we * travelTime) * p5.x
+                            + Math.Cos(Constant.we * travelTime) * p5.y;
                         satePos0.z = p5.z;
                         satePos = satePos0.Clone();
                         return true;
@@ -309,12 +309,12 @@ namespace GNSSBase.Sate
                             {
                                 SpatialPosition satePos0 = new SpatialPosition();
                                 distance0 = SpatialPosition.Distance(rovPos, p0);
-                                double temptime0 = distance0 / Constant.C;
+                                double travelTime = distance0 / Constant.C;
                                 // for the rotation of the Earth
-                                satePos0.x = Math.Cos(Constant.we * temptime0) * p0.x
-                                    + Math.Sin(Constant.we * temptime0) * p0.y;
-                                satePos0.y = -1 * Math.Sin(Constant.we * temptime0) * p0.x
-                                    + Math.Cos(Constant.we * temptime0) * p0.y;
+                                satePos0.x = Math.Cos(Constant.we * travelTime) * p0.x
+                                    + Math.Sin(Constant.we * travelTime) * p0.y;
+                                satePos0.y = -1 * Math.Sin(Constant.we * travelTime) * p0.x
+                                    + Math.Cos(Constant.we * travelTime) * p0.y;
                                 satePos0.z = p0.z;
                                 satePos = satePos0.Clone();
                                 return true;
@@ -331,12 +331,12 @@ namespace GNSSBase.Sate
                             out p0, out sateClk, out iode, out tgd);
                         SpatialPosition satePos0 = new SpatialPosition();
                         distance0 = SpatialPosition.Distance(rovPos, p0);
-                        double temptime0 = distance0 / Constant.C;
+                        double travelTime = distance0 / Constant.C;
                         // for the rotation of the Earth 
-                        satePos0.x = Math.Cos(Constant.we * temptime0) * p0.x
-                            + Math.Sin(Constant.we * temptime0) * p0.y;
-                        satePos0.y = -1 * Math.Sin(Constant.we * temptime0) * p0.x
-                            + Math.Cos(Constant.we * temptime0) * p0.y;
+                        satePos0.x = Math.Cos(Constant.we * travelTime) * p0.x
+                            + Math.Sin(Constant.we * travelTime) * p0.y;
+                        satePos0.y = -1 * Math.Sin(Constant.we * travelTime) * p0.x
+                            + Math.Cos(Constant.we * travelTime) * p0.y;
                         satePos0.z = p0.z;
                         satePos = satePos0.Clone();
                         return true;
@@ -356,12 +356,12 @@ namespace GNSSBase.Sate
                             out sateClk, out channel, out iode);
                         SpatialPosition satePos1 = new SpatialPosition();
                         distance1 = SpatialPosition.Distance(rovPos, p1);
-                        double temptime0 = distance1 / Constant.C;
+                        double travelTime = distance1 / Constant.C;
                         // for the rotation of the Earth 
-                        satePos1.x = Math.Cos(Constant.we * temptime0) * p1.x
-                            + Math.Sin(Constant.we * temptime0) * p1.y;
-                        satePos1.y = -1 * Math.Sin(Constant.we * temptime0) * p1.x
-                            + Math.Cos(Constant.we * temptime0) * p1.y;
+                        satePos1.x = Math.Cos(Constant.we * travelTime) * p1.x
+                            + Math.Sin(Constant.we * travelTime) * p1.y;
+                        satePos1.y = -1 * Math.Sin(Constant.we * travelTime) * p1.x
+                            + Math.Cos(Constant.we * travelTime) * p1.y;
                         satePos1.z = p1.z;
 
                         //convert from PZ-90 to WGS-84, 20121114
@@ -386,12 +386,12 @@ namespace GNSSBase.Sate
                         CmpSatellite.GetPositionBRDC(Softrunmode, epochtime - (distance2 / Constant.C + rovClk), prnCmp, flag,
                             out p2, out sateClk, out iode, out tgd);
                         distance2 = SpatialPosition.Distance(rovPos, p2);
-                        double temptime0 = distance2 / Constant.C;
+                        double travelTime = distance2 / Constant.C;
                         // for the rotation of the Earth  
-                        satePos2.x = Math.Cos(Constant.we * temptime0) * p2.x
-                            + Math.Sin(Constant.we * temptime0) * p2.y;
-                        satePos2.y = -1 * Math.Sin(Constant.we * temptime0) * p2.x
-                            + Math.Cos(Constant.we * temptime0) * p2.y;
+                        satePos2.x = Math.Cos(Constant.we * travelTime) * p2.x
+                            + Math.Sin(Constant.we * travelTime) * p2.y;
+                        satePos2.y = -1 * Math.Sin(Constant.we * travelTime) * p2.x
+                            + Math.Cos(Constant.we * travelTime) * p2.y;
                         satePos2.z = p2.z;
                         satePos = satePos2.Clone();
                         return true;
@@ -410,12 +410,12 @@ namespace GNSSBase.Sate
                             out p3, out sateClk, out iode, out tgd);
                         SpatialPosition satePos3 = new SpatialPosition();
                         distance3 = SpatialPosition.Distance(rovPos, p3);
-                        double temptime0 = distance3 / Constant.C;
+                        double travelTime = distance3 / Constant.C;
                         // for the rotation of the Earth 
-                        satePos3.x = Math.Cos(Constant.we * temptime0) * p3.x
-                            + Math.Sin(Constant.we * temptime0) * p3.y;
-                        satePos3.y = -1 * Math.Sin(Constant.we * temptime0) * p3.x
-                            + Math.Cos(Constant.we * temptime0) * p3.y;
+                        satePos3.x = Math.Cos(Constant.we * travelTime) * p3.x
+                            + Math.Sin(Constant.we * travelTime) * p3.y;
+                        satePos3.y = -1 * Math.Sin(Constant.we * travelTime) * p3.x
+                            + Math.Cos(Constant.we * travelTime) * p3.y;
                         satePos3.z = p3.z;
                         satePos = satePos3.Clone();
                         return true;
@@ -437,12 +437,12 @@ namespace GNSSBase.Sate
                             {
                                 SpatialPosition satePos5 = new SpatialPosition();
                                 distance5 = SpatialPosition.Distance(rovPos, p5);
-                                double temptime0 = distance5 / Constant.C;
+                                double travelTime = distance5 / Constant.C;
                                 // for the rotation of the Earth
-                                satePos5.x = Math.Cos(Constant.we * temptime0) * p5.x
-                                    + Math.Sin(Constant.we * temptime0) * p5.y;
-                                satePos5.y = -1 * Math.Sin(Constant.we * temptime0) * p5.x
-                                    + Math.Cos(Constant.we * temptime0) * p5.y;
+                                satePos5.x = Math.Cos(Constant.we * travelTime) * p5.x
+                                    + Math.Sin(Constant.we * travelTime) * p5.y;
+                                satePos5.y = -1 * Math.Sin(Constant.we * travelTime) * p5.x
+                                    + Math.Cos(Constant.we * travelTime) * p5.y;
                                 satePos5.z = p5.z;
                                 satePos = satePos5.Clone();
                                 return true;
@@ -459,12 +459,12 @@ namespace GNSSBase.Sate
                             out p5, out sateClk, out iode, out tgd);
                         SpatialPosition satePos5 = new SpatialPosition();
                         distance5 = SpatialPosition.Distance(rovPos, p5);
-                        double temptime0 = distance5 / Constant.C;
+                        double travelTime = distance5 / Constant.C;
                         // for the rotation of the Earth 
-                        satePos5.x = Math.Cos(Constant.we * temptime0) * p5.x
-                            + Math.Sin(Constant.we * temptime0) * p5.y;
-                        satePos5.y = -1 * Math.Sin(Constant.we * temptime0) * p5.x
-                            + Math.Cos(Constant.we * temptime0) * p5.y;
+                        satePos5.x = Math.Cos(Constant.we * travelTime) * p5.x
+                            + Math.Sin(Constant.we * travelTime) * p5.y;
+                        satePos5.y = -1 * Math.Sin(Constant.we * travelTime) * p5.x
+                            + Math.Cos(Constant.we * travelTime) * p5.y;
                         satePos5.z = p5.z;
                         satePos = satePos5.Clone();
                         return true;
