@@ -106,9 +106,9 @@ namespace GNSSBase.BaseCls
                 {
                     return false;
                 }
-                string str = dms[2].Substring(dms[2].Length - 1, 1);
+                string hemisphere = dms[2].Substring(dms[2].Length - 1, 1);
                 string strSec = "";
-                if (str == "S" || str == "W" || str == "N" || str == "E")
+                if (hemisphere == "S" || hemisphere == "W" || hemisphere == "N" || hemisphere == "E")
                 {
                     strSec = dms[2].Substring(0, dms[2].Length - 1);
                 }
@@ -117,7 +117,7 @@ namespace GNSSBase.BaseCls
                     strSec = dms[2].Substring(0, dms[2].Length);
                 }
                 result.sec = double.Parse(strSec);
-                if (str == "S" || str == "W")
+                if (hemisphere == "S" || hemisphere == "W")
                 {
                     result.sign = -1;
                 }
@@ -138,9 +138,9 @@ namespace GNSSBase.BaseCls
         {
             double deg = 0;
             if (this.sign == 1)
-                deg = this.deg + (((double)(this.min)) / 60) + ((double)(this.sec) / 3600);
+                deg = this.deg + (((double)(this.min)) / 60) + (this.sec / 3600);
             else
-                deg = (-1L) * this.deg - ((double)(this.min) / 60) - ((double)(this.sec) / 3600);
+                deg = (-1L) * this.deg - ((double)(this.min) / 60) - (this.sec / 3600);
 
             return (deg * System.Math.PI) / 180;
         }
@@ -263,11 +263,11 @@ namespace GNSSBase.BaseCls
             // 0, so it pairs with DEG2DMS: deg -12 and min 30 give -12.5.
             if (dms.deg > 0 || (dms.deg == 0 && dms.sign == 1))
             {
-                return dms.deg + (double)(dms.min) / 60 + (double)(dms.sec) / 3600;
+                return dms.deg + (double)(dms.min) / 60 + dms.sec / 3600;
             }
             else
             {
-                return dms.deg - (double)(dms.min) / 60 - (double)(dms.sec) / 3600;
+                return dms.deg - (double)(dms.min) / 60 - dms.sec / 3600;
             }
         }
 
@@ -497,16 +497,16 @@ namespace GNSSBase.BaseCls
             // Clearing first means a second call replaces the list rather than appending to it,
             // and the catch below clears again, so a failed read never leaves a partial list.
             Antenna.Antcal.Clear();
-            string str = dic + "\\ngs_abs.pcv";
+            string path = dic + "\\ngs_abs.pcv";
             try
             {
                 // FileMode.Open throws if the file does not exist; the catch turns that into an
                 // empty Antcal.
-                System.IO.FileStream fs = new FileStream(str, System.IO.FileMode.Open);
+                System.IO.FileStream fs = new FileStream(path, System.IO.FileMode.Open);
                 System.IO.StreamReader streamR = new System.IO.StreamReader(fs);
                 /*跳过第一行*/
                 streamR.ReadLine();
-                string s;
+                string line;
                 string antType;
                 double[] value = new double[10];
                 DateTime dataTime = default(System.DateTime);
@@ -516,36 +516,36 @@ namespace GNSSBase.BaseCls
                 // line after the failing one.
                 while (!streamR.EndOfStream)
                 {
-                    s = streamR.ReadLine();
+                    line = streamR.ReadLine();
                     /*排除掉卫星类型或者其他类型的天线（为啥文件里面又两个日期这么多没用的天线呢！郁闷啊！搞的费事。。。。不理解在第61个字符处如果出现了“|”则表明是卫星类型的不解析，其他就是解析其他的卫星类型（什么卫星的名称在第4到第20之间）*/
-                    if (s.Length < 62)
+                    if (line.Length < 62)
                     {
                         // Header lines need at least 62 characters so that index 61 exists for the
                         // check below.
                         continue;
                     }
-                    if (s[61] == '|')
+                    if (line[61] == '|')
                     {
                         continue;
                     }
-                    if (s == "")
+                    if (line == "")
                     {
                         continue;
                     }
                     // At least 80 characters are needed for the eight-character date field read
                     // next.
-                    if (s.Length < 80)
+                    if (line.Length < 80)
                     {
                         continue;
                     }
                     // Characters 72 to 79 must parse as a date under the zh-cn culture; lines
                     // without one are not treated as headers.
-                    if (!StrToDate(s.Substring(72, 8), ref dataTime))
+                    if (!StrToDate(line.Substring(72, 8), ref dataTime))
                     {
                         continue;
                     }
                     /*第一行*/
-                    antType = s.Substring(0, 20).Trim();
+                    antType = line.Substring(0, 20).Trim();
                     OneAntCal oneAntcal = new OneAntCal();
 
                     oneAntcal.m_AntType = antType;
@@ -559,23 +559,23 @@ namespace GNSSBase.BaseCls
                     oneAntcal.NUMBER_OF_FREQUENCIES = 2;
                     oneAntcal.m_OneAntCal = new OneFreqCal[2];
                     oneAntcal.m_OneAntCal[0] = new OneFreqCal();
-                    s = streamR.ReadLine();
+                    line = streamR.ReadLine();
                     // Decodef returns how many tokens the line had, so a line with any count other
                     // than 3, or with a bad number, skips this antenna.
-                    if (Antenna.Decodef(s, 3, oneAntcal.m_OneAntCal[0].m_PCO) != 3)
+                    if (Antenna.Decodef(line, 3, oneAntcal.m_OneAntCal[0].m_PCO) != 3)
                     {
                         continue;
                     }
-                    s = streamR.ReadLine();
-                    if (Antenna.Decodef(s, 10, oneAntcal.m_OneAntCal[0].m_PCV) != 10)
+                    line = streamR.ReadLine();
+                    if (Antenna.Decodef(line, 10, oneAntcal.m_OneAntCal[0].m_PCV) != 10)
                     {
                         continue;
                     }
-                    s = streamR.ReadLine();
+                    line = streamR.ReadLine();
                     // The second pattern line goes into the scratch array and is then copied to
                     // m_PCV indices 10 to 18, completing 19 values. value has 10 slots, so a
                     // 10-token line fails the count check instead of throwing.
-                    if (Antenna.Decodef(s, 9, value) != 9)
+                    if (Antenna.Decodef(line, 9, value) != 9)
                     {
                         continue;
                     }
@@ -588,20 +588,20 @@ namespace GNSSBase.BaseCls
 
                     /*第二行*/
                     oneAntcal.m_OneAntCal[1] = new OneFreqCal();
-                    s = streamR.ReadLine();
+                    line = streamR.ReadLine();
                     // The second frequency repeats the same three-line layout, and any failure
                     // discards the first frequency already decoded.
-                    if (Antenna.Decodef(s, 3, oneAntcal.m_OneAntCal[1].m_PCO) != 3)
+                    if (Antenna.Decodef(line, 3, oneAntcal.m_OneAntCal[1].m_PCO) != 3)
                     {
                         continue;
                     }
-                    s = streamR.ReadLine();
-                    if (Antenna.Decodef(s, 10, oneAntcal.m_OneAntCal[1].m_PCV) != 10)
+                    line = streamR.ReadLine();
+                    if (Antenna.Decodef(line, 10, oneAntcal.m_OneAntCal[1].m_PCV) != 10)
                     {
                         continue;
                     }
-                    s = streamR.ReadLine();
-                    if (Antenna.Decodef(s, 9, value) != 9)
+                    line = streamR.ReadLine();
+                    if (Antenna.Decodef(line, 9, value) != 9)
                     {
                         continue;
                     }
