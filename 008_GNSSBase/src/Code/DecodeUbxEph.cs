@@ -277,35 +277,35 @@ namespace Code
             NavData rslt = new NavData();
 
             uint PRN = BitConverter.ToUInt32(dat, 0);
-            byte[] resv1 = new byte[4];
-            Array.Copy(dat, 0, resv1, 0, resv1.Length);
+            byte[] wordBytes = new byte[4];
+            Array.Copy(dat, 0, wordBytes, 0, wordBytes.Length);
             // The satellite number is rebuilt by shifting in bytes 3 down to 0, which gives the
             // little-endian value on any machine byte order.
-            long aa = 0;
+            long satNumber = 0;
             for (int i = 3; i >= 0; i--)
             {
-                aa <<= 8;
-                aa |= Bits.getUInt(resv1[i]);
+                satNumber <<= 8;
+                satNumber |= Bits.getUInt(wordBytes[i]);
             }
-            PRN = (uint)aa;
+            PRN = (uint)satNumber;
 
 
             int[] sfid = new int[8];
-            resv1 = new byte[sfid.Length * 4];
-            Array.Copy(dat, 8, resv1, 0, 8 * 4);
+            wordBytes = new byte[sfid.Length * 4];
+            Array.Copy(dat, 8, wordBytes, 0, 8 * 4);
             // 256 bits, one 32-bit slot per word; the same array is reused for all three blocks.
-            bool[] bits = new bool[resv1.Length * 8];
+            bool[] bits = new bool[wordBytes.Length * 8];
             for (int j = 0; j < sfid.Length; j++)
             {
                 // Byte 3 of each little-endian word is written first (3 - i = 0), so word j lands
                 // big-endian in bits j*32 to j*32+31.
                 for (int i = 3; i >= 0; i--)
                 {
-                    bool[] bb = Bits.intToBits(Bits.getUInt(resv1[j * 4 + i]), 8);
-                    sfid[j] = (int)Bits.bitsToUInt(bb);
+                    bool[] byteBits = Bits.intToBits(Bits.getUInt(wordBytes[j * 4 + i]), 8);
+                    sfid[j] = (int)Bits.bitsToUInt(byteBits);
                     for (int k = 0; k < 8; k++)
                     {
-                        bits[(j * 8 * 4) + ((3 - i) * 8) + k] = bb[k];
+                        bits[(j * 8 * 4) + ((3 - i) * 8) + k] = byteBits[k];
                     }
                 }
             }
@@ -331,19 +331,19 @@ namespace Code
             double af0 = Bits.bitsTwoComplement(Bits.subset(bits, 232, 22)) * TWO_P_M31;
 
             int[] words = new int[8];
-            resv1 = new byte[words.Length * 4];
+            wordBytes = new byte[words.Length * 4];
             // The second block overwrites all 256 bits, so the first block's fields can no longer
             // be read from bits.
-            Array.Copy(dat, 40, resv1, 0, 8 * 4);
+            Array.Copy(dat, 40, wordBytes, 0, 8 * 4);
             for (int j = 0; j < words.Length; j++)
             {
                 for (int i = 3; i >= 0; i--)
                 {
-                    bool[] bb = Bits.intToBits(Bits.getUInt(resv1[j * 4 + i]), 8);
-                    words[j] = (int)Bits.bitsToUInt(bb);
+                    bool[] byteBits = Bits.intToBits(Bits.getUInt(wordBytes[j * 4 + i]), 8);
+                    words[j] = (int)Bits.bitsToUInt(byteBits);
                     for (int k = 0; k < 8; k++)
                     {
-                        bits[(j * 8 * 4) + ((3 - i) * 8) + k] = bb[k];
+                        bits[(j * 8 * 4) + ((3 - i) * 8) + k] = byteBits[k];
                     }
                 }
             }
@@ -366,19 +366,19 @@ namespace Code
             double FitIntFlg = Bits.bitsToUInt(Bits.subset(bits, 248, 1));
 
             int[] words2 = new int[8];
-            resv1 = new byte[words2.Length * 4];
+            wordBytes = new byte[words2.Length * 4];
             // The third block again overwrites bits and covers bytes 72 to 103, the end of the
             // required payload.
-            Array.Copy(dat, 72, resv1, 0, 8 * 4);
+            Array.Copy(dat, 72, wordBytes, 0, 8 * 4);
             for (int j = 0; j < words2.Length; j++)
             {
                 for (int i = 3; i >= 0; i--)
                 {
-                    bool[] bb = Bits.intToBits(Bits.getUInt(resv1[j * 4 + i]), 8);
-                    words2[j] = (int)Bits.bitsToUInt(bb);
+                    bool[] byteBits = Bits.intToBits(Bits.getUInt(wordBytes[j * 4 + i]), 8);
+                    words2[j] = (int)Bits.bitsToUInt(byteBits);
                     for (int k = 0; k < 8; k++)
                     {
-                        bits[(j * 8 * 4) + ((3 - i) * 8) + k] = bb[k];
+                        bits[(j * 8 * 4) + ((3 - i) * 8) + k] = byteBits[k];
                     }
                 }
             }

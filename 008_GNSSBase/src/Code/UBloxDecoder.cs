@@ -197,7 +197,6 @@ namespace Code
             // Scans each position that has at least 28 bytes after it for the sync pair. The class
             // is at +2, the id at +3 and the little-endian payload length at +4, so a full frame
             // is Msg_len + 8 bytes, including the two checksum bytes.
-            int zero = 0;
             int i = 0;
 
             for (i = 0; i < Buffer.Length - 28; i++)
@@ -222,17 +221,17 @@ namespace Code
                             // to seconds, then a signed 16-bit value and, at byte 6, a record
                             // count.
                             double Ex_time = BitConverter.ToInt32(Buffer, i) * 0.001;
-                            double Ex_wn = (double)BitConverter.ToInt16(Buffer, i + 4);
+                            double Ex_wn = BitConverter.ToInt16(Buffer, i + 4);
                             // The count is capped by how many 24-byte records fit after the 8-byte
                             // block header, so a 128-byte payload allows at most 5 records even if
                             // the count says 7.
                             int satNum = Math.Min((int)Buffer[i + 6], (Msg_len - 8) / 24);
                             i += 8;
-                            for (int indexx = 0; indexx < satNum; indexx++)
+                            for (int recordIndex = 0; recordIndex < satNum; recordIndex++)
                             {
                                 // Each record is 24 bytes: two doubles, a float at +16 and a
                                 // satellite number byte at +20.
-                                int rec = i + indexx * 24;
+                                int rec = i + recordIndex * 24;
                                 double ObsTime = BitConverter.ToDouble(Buffer, rec);
                                 double ObsPhase = BitConverter.ToDouble(Buffer, rec + 8);
                                 float ObsStreng = BitConverter.ToSingle(Buffer, rec + 16);
@@ -248,9 +247,9 @@ namespace Code
                         {
                             i += 6;
 
-                            byte[] temp = new byte[Msg_len];
-                            Array.Copy(Buffer, i, temp, 0, Msg_len);
-                            DecodeUbxEph.decode(temp);
+                            byte[] payload = new byte[Msg_len];
+                            Array.Copy(Buffer, i, payload, 0, Msg_len);
+                            DecodeUbxEph.decode(payload);
                         }
                     }
 
@@ -259,8 +258,7 @@ namespace Code
             // The loop normally ends at Buffer.Length - 28, and one less than that is reported as
             // used, so the last 29 bytes stay buffered. For a 100-byte buffer with no frame, 71
             // bytes are dropped and 29 kept; buffers of 28 bytes or fewer return 0.
-            zero = Math.Max(0, i - 1);
-            return zero;
+            return Math.Max(0, i - 1);
         }
 
 
