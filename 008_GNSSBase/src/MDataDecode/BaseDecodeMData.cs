@@ -261,33 +261,33 @@ namespace GNSSBase.MDataDecode
                     }
                     else
                     {
-                        int leng1 = BitConverter.ToInt32(leng, 0);
+                        int frameLength = BitConverter.ToInt32(leng, 0);
 
-                        if (leng1 < 0 || leng1 > byteBuffer.Length - 8)
+                        if (frameLength < 0 || frameLength > byteBuffer.Length - 8)
                         {
                             isHead = false;
                             m = 0;
                             continue;
                         }
 
-                        if ((currentIndex + 2 + leng1) > datalength) //2+leng1  8+（leng1+2）-6
+                        if ((currentIndex + 2 + frameLength) > datalength) //2+frameLength  8+（frameLength+2）-6
                         {
                             break;
                         }
 
-                        byte[] byt1 = new byte[8 + leng1];
-                        int j1 = 0;
+                        byte[] frame = new byte[8 + frameLength];
+                        int frameIndex = 0;
 
                         int ii;
-                        for (ii = currentIndex-6; ii < currentIndex + 2 + leng1; ii++)
+                        for (ii = currentIndex-6; ii < currentIndex + 2 + frameLength; ii++)
                         {
-                            byt1[j1++] = byteBuffer[ii];
+                            frame[frameIndex++] = byteBuffer[ii];
                         }
 
-                       OnRxChar(byt1);//调用方法
+                       OnRxChar(frame);//调用方法
 
                         m = 0;
-                        currentIndex = currentIndex + leng1 + 2;//指向新内容
+                        currentIndex = currentIndex + frameLength + 2;//指向新内容
 
                         for (int k = ii; k < datalength; k++)
                         {
@@ -432,11 +432,11 @@ namespace GNSSBase.MDataDecode
             mDString = mDS.mDataString;
             if ("0x0001" == mDS.msgId)
             {
-                string[] temp = mDString.Split(',');
+                string[] fields = mDString.Split(',');
 
-                if (temp.Length > 13)
+                if (fields.Length > 13)
                 {
-                    if (!double.TryParse(temp[3], out btm.PR))
+                    if (!double.TryParse(fields[3], out btm.PR))
                     {
                         btm.PR = 0;
                     }
@@ -445,19 +445,19 @@ namespace GNSSBase.MDataDecode
                         btm.PR *= 1000;//单位换算，与传感器库里的单位保持一致
                     }
 
-                    btm.PRID = temp[5];
+                    btm.PRID = fields[5];
 
-                    if (!double.TryParse(temp[7], out btm.TD))
+                    if (!double.TryParse(fields[7], out btm.TD))
                     {
                         btm.TD = 0;
                     }
 
-                    btm.TDID = temp[9];
-                    if (!double.TryParse(temp[11], out btm.HR))
+                    btm.TDID = fields[9];
+                    if (!double.TryParse(fields[11], out btm.HR))
                     {
                         btm.HR = 0;
                     }
-                    btm.HRID = temp[13].Trim();
+                    btm.HRID = fields[13].Trim();
 
                     sData = new SenseData();
                     sData.dataType = "PR";
@@ -481,24 +481,24 @@ namespace GNSSBase.MDataDecode
 
             if ("0x0002" == mDS.msgId)
             {
-                string[] temp = mDString.Split(new string[]{"="}, StringSplitOptions.RemoveEmptyEntries);
+                string[] fields = mDString.Split(new string[]{"="}, StringSplitOptions.RemoveEmptyEntries);
 
-                if (temp.Length > 3)
+                if (fields.Length > 3)
                 {
-                    if (!double.TryParse(temp[1].Substring(0, (temp[1].Length) - 7), out btm.PR))
+                    if (!double.TryParse(fields[1].Substring(0, (fields[1].Length) - 7), out btm.PR))
                     {
                         btm.PR = 0;
                     }
 
                     btm.PRID = null;
 
-                    if (!double.TryParse(temp[2].Substring(0, (temp[2].Length) - 5), out btm.TD))
+                    if (!double.TryParse(fields[2].Substring(0, (fields[2].Length) - 5), out btm.TD))
                     {
                         btm.TD = 0;
                     }
                     btm.TDID = null;
 
-                    if (!double.TryParse(temp[3].Substring(0, (temp[3].Length) - 2), out btm.HR))
+                    if (!double.TryParse(fields[3].Substring(0, (fields[3].Length) - 2), out btm.HR))
                     {
                         btm.HR = 0;
                     }
@@ -527,11 +527,11 @@ namespace GNSSBase.MDataDecode
 
             if ("0x0003" == mDS.msgId)
             {
-                string[] temp = mDString.Split(new string[]{" "}, StringSplitOptions.RemoveEmptyEntries);
+                string[] fields = mDString.Split(new string[]{" "}, StringSplitOptions.RemoveEmptyEntries);
 
-                if (temp.Length > 20)
+                if (fields.Length > 20)
                 {
-                    string s = temp[12].Trim();
+                    string s = fields[12].Trim();
                     if (!double.TryParse(s.Substring(0, s.Length - 1) + "." + s.Substring(s.Length - 1, 1), out btm.PR))
                     {
                         btm.PR = 0;
@@ -539,7 +539,7 @@ namespace GNSSBase.MDataDecode
 
                     btm.PRID = null;
 
-                    s = temp[4].Trim();
+                    s = fields[4].Trim();
                     if (double.TryParse(s.Substring(1, 2) + "." + s.Substring(3, 1), out btm.TD))
                     {
                         if ("1" == s.Substring(0, 1))
@@ -554,7 +554,7 @@ namespace GNSSBase.MDataDecode
 
                     btm.TDID = null;
 
-                    s = temp[9].Trim();
+                    s = fields[9].Trim();
                     if (!double.TryParse(s, out btm.HR))
                     {
                         btm.HR = 0;
@@ -605,15 +605,15 @@ namespace GNSSBase.MDataDecode
 
         private bool CRCD(byte[] msgMData)
         {
-            byte m = 0xff;
+            byte checksum = 0xff;
             int i;
 
             for (i = 15; i < msgMData.Length - 7; i++)
             {
-                m = (byte)(m ^ msgMData[i]);
+                checksum = (byte)(checksum ^ msgMData[i]);
             }
 
-            return (m == msgMData[i]);
+            return (checksum == msgMData[i]);
         }
         #endregion
     }

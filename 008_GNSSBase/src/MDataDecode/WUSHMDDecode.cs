@@ -49,26 +49,26 @@ namespace GNSSBase.MDataDecode
                     else
                     {//提取出有效数据并处理数据
 
-                        int leng1 = BitConverter.ToInt32(leng, 0);
-                        if (leng1 < 0 || leng1 > byteBuffer.Length)
+                        int frameLength = BitConverter.ToInt32(leng, 0);
+                        if (frameLength < 0 || frameLength > byteBuffer.Length)
                         {
                             isHead = false;
                             m = 0;
                         }
-                        else if (currentIndex + 2 + leng1 <= datalength)
+                        else if (currentIndex + 2 + frameLength <= datalength)
                         {
-                            byte[] wushData = new byte[8 + leng1];
+                            byte[] wushData = new byte[8 + frameLength];
                             int k = 0;
 
                             int q = 0;
                             q = currentIndex - 6;
-                            for (; q < currentIndex + 2 + leng1; q++)
+                            for (; q < currentIndex + 2 + frameLength; q++)
                             {
                                 wushData[k++] = byteBuffer[q];
                             }
                             OnRxChar(wushData);
                             m = 0;
-                            currentIndex = currentIndex + leng1 + 2;
+                            currentIndex = currentIndex + frameLength + 2;
                             for (int n = q; n < datalength; n++)
                             {
                                 byteBuffer[m++] = byteBuffer[n];
