@@ -231,8 +231,8 @@ namespace GNSSBase.Sate
             iode = 0;
             satClkVel = 0;
             int i = 0, j = 0;
-            GLONav temp = null;
-            double tempdt = double.MaxValue;
+            GLONav eph = null;
+            double minDt = double.MaxValue;
             double tdt;
             bool bfind = false;
 
@@ -272,12 +272,12 @@ namespace GNSSBase.Sate
                             if (tdt > 43200)
                                 tdt -= 86400;
                         }
-                        if (Math.Abs(tdt) < tempdt)
+                        if (Math.Abs(tdt) < minDt)
                         {
                             j = i;
-                            tempdt = Math.Abs(tdt);
+                            minDt = Math.Abs(tdt);
                             bfind = true;
-                            temp = EphemerisLists[j];
+                            eph = EphemerisLists[j];
                             iode = (int)EphemerisLists[i].Tk;
                         }
                     }
@@ -287,22 +287,22 @@ namespace GNSSBase.Sate
             if (!bfind)
                 return false;
             // 1時間以上は無効
-            if (tempdt > 3600)
+            if (minDt > 3600)
                 return false;
             #endregion
 
             #region prn情g整理
 
-            gt_new = gt - temp.leapseconds;
+            gt_new = gt - eph.leapseconds;
 
             //星g与えられたT（GPST -3）からedph中計Xguにﾈる,/GPST-GLONASST = UTC + 3
-            if (!temp.referenceTime.Equals(new GPStime(0, 0.0)))
+            if (!eph.referenceTime.Equals(new GPStime(0, 0.0)))
             {
-                tdt = gt_new - temp.referenceTime;
+                tdt = gt_new - eph.referenceTime;
             }
             else
             {
-                tdt = Constant.GetTKFromUTC(gt_new) - temp.Tb;
+                tdt = Constant.GetTKFromUTC(gt_new) - eph.Tb;
                 if (tdt < -43200)
                     tdt += 86400;
                 if (tdt > 43200)
@@ -310,11 +310,11 @@ namespace GNSSBase.Sate
             }
 
             //gKlnﾊ信Mnɷ
-            Clk = temp.TauN + temp.GammaN * tdt;
+            Clk = eph.TauN + eph.GammaN * tdt;
 
-            satClkVel = temp.GammaN; //ﾗl8.12
+            satClkVel = eph.GammaN; //ﾗl8.12
 
-            channel = (short)temp.channel;
+            channel = (short)eph.channel;
             #endregion
 
             #region RK算 躇u
@@ -336,18 +336,18 @@ namespace GNSSBase.Sate
             dYv = new double[i_k + 2];
             dZv = new double[i_k + 2];
 
-            dX[0] = temp.x;
-            dY[0] = temp.y;
-            dZ[0] = temp.z;
-            dXv[0] = temp.u;
-            dYv[0] = temp.v;
-            dZv[0] = temp.w;
+            dX[0] = eph.x;
+            dY[0] = eph.y;
+            dZ[0] = eph.z;
+            dXv[0] = eph.u;
+            dYv[0] = eph.v;
+            dZv[0] = eph.w;
 
             double dxL, dyL, dzL;
 
-            dxL = temp.xls;
-            dyL = temp.yls;
-            dzL = temp.zls;
+            dxL = eph.xls;
+            dyL = eph.yls;
+            dzL = eph.zls;
 
             double[,] K = new double[6, 4];
             for (i = 0; i < i_k + 1; i++)
@@ -438,8 +438,8 @@ namespace GNSSBase.Sate
             Clk = 0.0;
             channel = -99;
             int i = 0, j = 0;
-            GLONav temp = null;
-            double tempdt = double.MaxValue;
+            GLONav eph = null;
+            double minDt = double.MaxValue;
             double tdt;
             bool bfind = false;
 
@@ -472,12 +472,12 @@ namespace GNSSBase.Sate
                             if (tdt > 43200)
                                 tdt -= 86400;
                         }
-                        if (Math.Abs(tdt) < tempdt)
+                        if (Math.Abs(tdt) < minDt)
                         {
                             j = i;
-                            tempdt = Math.Abs(tdt);
+                            minDt = Math.Abs(tdt);
                             bfind = true;
-                            temp = EphemerisLists[j];
+                            eph = EphemerisLists[j];
                         }
                     }
                 }
@@ -486,31 +486,31 @@ namespace GNSSBase.Sate
             if (!bfind)
                 return false;
             // 4時間以上は方
-            if (tempdt > 14400)
+            if (minDt > 14400)
                 return false;
             #endregion
 
             #region prn情g整理
 
-            gt_new = gt - temp.leapseconds;
+            gt_new = gt - eph.leapseconds;
 
             //星g与えられたT（GPST -3）からedph中計Xguにﾈる,/GPST-GLONASST = UTC + 3
-            if (!temp.referenceTime.Equals(new GPStime(0, 0.0)))
+            if (!eph.referenceTime.Equals(new GPStime(0, 0.0)))
             {
-                tdt = gt_new - temp.referenceTime;
+                tdt = gt_new - eph.referenceTime;
             }
             else
             {
-                tdt = Constant.GetTKFromUTC(gt_new) - temp.Tb;
+                tdt = Constant.GetTKFromUTC(gt_new) - eph.Tb;
                 if (tdt < -43200)
                     tdt += 86400;
                 if (tdt > 43200)
                     tdt -= 86400;
             }
             //gKlnﾊ信Mnɷ
-            Clk = temp.TauN + temp.GammaN * tdt;
+            Clk = eph.TauN + eph.GammaN * tdt;
 
-            channel = (short)temp.channel;
+            channel = (short)eph.channel;
             #endregion
 
 

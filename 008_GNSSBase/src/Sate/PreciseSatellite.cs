@@ -304,15 +304,15 @@ namespace GNSSBase.Sate
             }
             for (i = begin; i <= end; i++)
             {
-                double temp = 1;
+                double basis = 1;
                 for (j = begin; j <= end; j++)
                 {
                     if (j != i)
                     {
-                        temp = temp * (t - x[j]) / (x[i] - x[j]);
+                        basis = basis * (t - x[j]) / (x[i] - x[j]);
                     }
                 }
-                result += temp * y[i];
+                result += basis * y[i];
             }
             return result;
         }
