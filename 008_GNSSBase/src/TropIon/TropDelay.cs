@@ -20,16 +20,16 @@ namespace GNSSBase.TropIon
         /// <param name="h">荷湿度</param>
         public static void SetAtmosphereParameter(double t, double p, double h)
         {
-            double temper = 25.0;
-            double presur = 1013.25;
-            double humilty = 50.0;
+            double defaultTemperature = 25.0;
+            double defaultPressure = 1013.25;
+            double defaultHumidity = 50.0;
             if (t > -50.0 && t < 100.0)
             {
                 m_dTS = t;
             }
             else
             {
-                m_dTS = temper;
+                m_dTS = defaultTemperature;
             }
             if (p > 500.0 && p < 2000.0)
             {
@@ -37,7 +37,7 @@ namespace GNSSBase.TropIon
             }
             else
             {
-                m_dPS = presur;
+                m_dPS = defaultPressure;
             }
             if (h > 0 && h < 100.0)
             {
@@ -45,7 +45,7 @@ namespace GNSSBase.TropIon
             }
             else
             {
-                m_dHS = humilty;
+                m_dHS = defaultHumidity;
             }
         }
         /// <summary>
@@ -150,9 +150,9 @@ namespace GNSSBase.TropIon
             double e = (H / 100.0) * Math.Exp(-37.2465 + 0.213166 * T - 0.000256908 * T * T);
             double HH = Height / 1000.0;
             double e2 = (H / 100.0) * 6.11 * Math.Pow(10, (7.5 * Td / (Td + 237.3)));
-            double temp = 1 - 0.00266 * Math.Cos(2 * B) - 0.00028 * HH;
-            double sd = 0.002277 * P / temp;
-            double sw = 0.002277 * (1255.0 / T + 0.05) * e2 / temp;
+            double gravityFactor = 1 - 0.00266 * Math.Cos(2 * B) - 0.00028 * HH;
+            double sd = 0.002277 * P / gravityFactor;
+            double sw = 0.002277 * (1255.0 / T + 0.05) * e2 / gravityFactor;
             double mapd = 1.0 / (Math.Sin(Ele) + 0.00143 / (Math.Tan(Ele) + 0.0455));
             double mapw = 1.0 / (Math.Sin(Ele) + 0.00035 / (Math.Tan(Ele) + 0.017));
             return (sd * mapd + sw * mapw);
