@@ -72,7 +72,7 @@ namespace GNSSBase.BaseCls {
             byte[] resdata = new byte[160];
             byte[] check = new byte[2];
 
-            byte flag = 0;//标志
+            byte collectStatus = 0;//标志
             OneKinematic oneppk = null;
 
             try {
@@ -120,7 +120,7 @@ namespace GNSSBase.BaseCls {
                             continue;
                         }
 
-                        flag = resdata[4];
+                        collectStatus = resdata[4];
                         nWeek = BitConverter.ToInt32(resdata, 5);
                         //历元GPS时间
                         double dmsofweek = BitConverter.ToDouble(resdata, 9);
@@ -130,7 +130,7 @@ namespace GNSSBase.BaseCls {
                         //大地高
                         double user_height = BitConverter.ToDouble(resdata, 33);
 
-                        switch (flag) {
+                        switch (collectStatus) {
                             case (byte)GARVIVEX_PPK_COLLECTSTATUS.START_POINT_COLLECT: {
                                     oneppk = new OneKinematic();
                                     namelength = 0;
