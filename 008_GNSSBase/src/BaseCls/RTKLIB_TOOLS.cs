@@ -489,7 +489,7 @@ namespace GNSSBase.BaseCls
         {
             /* if time diff between sat clock and gtime is more than 12 hr,
             correct sat clock */
-            GPStime aaa;
+            GPStime gloTime;
             double tt, diff;
             int week = 0;
 
@@ -497,20 +497,20 @@ namespace GNSSBase.BaseCls
             {
                 _time.datetime = DateTime.UtcNow;
             }
-            aaa=_time+(10800.0);
-            tt=time2gpst(aaa,ref week);
+            gloTime=_time+(10800.0);
+            tt=time2gpst(gloTime,ref week);
             diff= fmod(tt, 86400.0);
             tt -= diff;
             if (tod < diff - 43200.0) tod += 86400.0;
             else if (tod > diff + 43200.0) tod -= 86400.0;
-           aaa=gpst2time(week, tt + tod);
-            _time = utc2gpst(aaa - (10800.0));
+           gloTime=gpst2time(week, tt + tod);
+            _time = utc2gpst(gloTime - (10800.0));
         }
         public static void adjday_glot_msm(ref GPStime _time, double tod,ulong dow)
         {
             /* if time diff between sat clock and gtime is more than 12 hr,
             correct sat clock */
-            GPStime aaa;
+            GPStime gloTime;
             double tt1, tt, diff;
             int week=0;
 
@@ -518,25 +518,25 @@ namespace GNSSBase.BaseCls
             {
                 _time.datetime =DateTime.UtcNow ;
             }
-            aaa=_time+(10800.0);
+            gloTime=_time+(10800.0);
             if (dow < 0 || 7 < dow)
             {
-                tt = time2gpst(aaa, ref week);
+                tt = time2gpst(gloTime, ref week);
                 diff = fmod(tt, 86400.0);
                 tt -= diff;
                 if (tod < diff - 43200.0) tod += 86400.0;
                 else if (tod > diff + 43200.0) tod -= 86400.0;
-                aaa = gpst2time(week, tt + tod);
+                gloTime = gpst2time(week, tt + tod);
             }
             else
             {
-                (tt1) = time2gpst(aaa,ref week);
+                (tt1) = time2gpst(gloTime,ref week);
                 tt = dow * 86400.0 + tod;
                 if (tt < tt1 - 302400.0) tt += 604800.0;
           else if (tt > tt1 + 302400.0) tt -= 604800.0;
-                aaa = gpst2time(week, tt);
+                gloTime = gpst2time(week, tt);
             }
-            _time = utc2gpst((aaa - (10800.0)));
+            _time = utc2gpst((gloTime - (10800.0)));
         }
 
         #endregion
