@@ -157,7 +157,7 @@ namespace GNSSBase.Position
 
     public  class PositionTransform
     {
-        const double b1 = 6378137;                //地球半径长半轴  单位
+        const double a1 = 6378137;                //地球半径长半轴  单位
         const double f1 = (1 / 298.257223563);    //椭球扁率
         const double e1 = (2 * f1 - f1 * f1);     //第一偏心率平方
 
@@ -174,7 +174,7 @@ namespace GNSSBase.Position
             F = wgsPosition.b;
             H = wgsPosition.h;
 
-            N = b1 / Math.Sqrt(1 - e1 * Math.Pow(Math.Sin(F), 2));
+            N = a1 / Math.Sqrt(1 - e1 * Math.Pow(Math.Sin(F), 2));
             double xwgs = (N + H) * Math.Cos(F) * Math.Cos(L);
             double ywgs = (N + H) * Math.Cos(F) * Math.Sin(L);
             double zwgs = (N * (1 - e1) + H) * Math.Sin(F);
@@ -207,14 +207,14 @@ namespace GNSSBase.Position
             {
                 prevB = B;
                 t = Math.Sqrt(1 - e1 * Math.Sin(B) * Math.Sin(B));
-                N = b1 / t;
+                N = a1 / t;
                 if (Math.Abs(carPosition.z) < 1e-12)
                 {
                     B = 0;
                 }
                 else
                 {
-                    B = Math.Atan(Math.Tan(B0) * (1 + e1 * b1 * Math.Sin(B) / carPosition.z / t));
+                    B = Math.Atan(Math.Tan(B0) * (1 + e1 * a1 * Math.Sin(B) / carPosition.z / t));
                 }
                 H = r * Math.Cos(B0) / Math.Cos(B) - N;
             } while (Math.Abs(B - prevB) > 1e-11);
