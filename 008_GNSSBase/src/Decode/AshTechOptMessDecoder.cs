@@ -110,12 +110,12 @@ namespace GNSSBase.Decode
 
         public static double GetGloL1Wavelenth(int c)
         {
-            return 299792458d / (GLO_FREQU_L1_BASE + (double)c * GLO_FREQU_L1_STEP);
+            return 299792458d / (GLO_FREQU_L1_BASE + c * GLO_FREQU_L1_STEP);
         }
 
         public static double GetGloL2Wavelenth(int c)
         {
-            return 299792458d / (GLO_FREQU_L2_BASE + (double)c * GLO_FREQU_L2_STEP);
+            return 299792458d / (GLO_FREQU_L2_BASE + c * GLO_FREQU_L2_STEP);
         }
 
         /// <summary>
@@ -369,7 +369,7 @@ namespace GNSSBase.Decode
         /// <returns>crc校验码</returns>
         public static UInt32 CRC24(long size, byte[] buf)
         {
-            UInt32 crc = (UInt32)0;
+            UInt32 crc = 0;
 
             for (int i = 0; i < size; ++i)
             {
@@ -378,7 +378,7 @@ namespace GNSSBase.Decode
                 {
                     crc <<= 1;
                     if ((crc & 0x1000000) > 0)
-                        crc ^= (UInt32)0x01864cfb;
+                        crc ^= 0x01864cfb;
                 }
             }
             return (crc);
@@ -393,10 +393,10 @@ namespace GNSSBase.Decode
         private bool ParseDataBody(byte[] Buffer, out int end)
         {
             //消息类型  //
-            ulong messtype = (ulong)GetBitUInt64(Buffer, (indexofdata * 8 + 24), 12);
+            ulong messtype = GetBitUInt64(Buffer, (indexofdata * 8 + 24), 12);
 
             //预留信息
-            ulong receserv = (ulong)GetBitUInt64(Buffer, (indexofdata * 8 + 24 + 12), 4);
+            ulong receserv = GetBitUInt64(Buffer, (indexofdata * 8 + 24 + 12), 4);
 
             //--CRC码校验--//
             ulong crcvalue = GetBitUInt64(Buffer, indexofdata * 8 + 24 + _MsgLength * 8, 24); //24是对帧头和数据区的长度
@@ -551,75 +551,75 @@ namespace GNSSBase.Decode
                         GetBitUInt64(Buffer, startindex, 2);
                         startindex += 2;
 
-                        double Idot = (double)GetBitInt64(Buffer, startindex, 14) * Math.Pow(2, -43) * Math.PI;
+                        double Idot = GetBitInt64(Buffer, startindex, 14) * Math.Pow(2, -43) * Math.PI;
                         startindex += 14;
 
                         //IODE数据龄期
                         ulong IODE = GetBitUInt64(Buffer, startindex, 8);
                         startindex += 8;
 
-                        double toc = (double)GetBitUInt64(Buffer, startindex, 16) * Math.Pow(2, 4);//unit:s
+                        double toc = GetBitUInt64(Buffer, startindex, 16) * Math.Pow(2, 4);//unit:s
                         startindex += 16;
 
-                        double af2 = (double)GetBitInt64(Buffer, startindex, 8) * Math.Pow(2, -55);
+                        double af2 = GetBitInt64(Buffer, startindex, 8) * Math.Pow(2, -55);
                         startindex += 8;
 
-                        double af1 = (double)GetBitInt64(Buffer, startindex, 16) * Math.Pow(2, -43);
+                        double af1 = GetBitInt64(Buffer, startindex, 16) * Math.Pow(2, -43);
                         startindex += 16;
 
-                        double af0 = (double)GetBitInt64(Buffer, startindex, 22) * Math.Pow(2, -31);
+                        double af0 = GetBitInt64(Buffer, startindex, 22) * Math.Pow(2, -31);
                         startindex += 22;
 
                         //IODC数据龄期
                         ulong IODC = GetBitUInt64(Buffer, startindex, 10);
                         startindex += 10;
 
-                        double Crs = (double)GetBitInt64(Buffer, startindex, 16) * Math.Pow(2, -5);//unit:m
+                        double Crs = GetBitInt64(Buffer, startindex, 16) * Math.Pow(2, -5);//unit:m
                         startindex += 16;
 
-                        double deltaN = (double)GetBitInt64(Buffer, startindex, 16) * Math.Pow(2, -43) * Math.PI;//unit:semi-circles
+                        double deltaN = GetBitInt64(Buffer, startindex, 16) * Math.Pow(2, -43) * Math.PI;//unit:semi-circles
                         startindex += 16;
 
-                        double M0 = (double)GetBitInt64(Buffer, startindex, 32) * Math.Pow(2, -31) * Math.PI;//unit:semi-circles
+                        double M0 = GetBitInt64(Buffer, startindex, 32) * Math.Pow(2, -31) * Math.PI;//unit:semi-circles
                         startindex += 32;
 
-                        double Cuc = (double)GetBitInt64(Buffer, startindex, 16) * Math.Pow(2, -29);//unit:rad
+                        double Cuc = GetBitInt64(Buffer, startindex, 16) * Math.Pow(2, -29);//unit:rad
                         startindex += 16;
 
-                        double ecc = (double)GetBitUInt64(Buffer, startindex, 32) * Math.Pow(2, -33);
+                        double ecc = GetBitUInt64(Buffer, startindex, 32) * Math.Pow(2, -33);
                         startindex += 32;
 
-                        double Cus = (double)GetBitInt64(Buffer, startindex, 16) * Math.Pow(2, -29);
+                        double Cus = GetBitInt64(Buffer, startindex, 16) * Math.Pow(2, -29);
                         startindex += 16;
 
-                        double Sqr_A = (double)GetBitUInt64(Buffer, startindex, 32) * Math.Pow(2, -19);//unit:m^1/2
+                        double Sqr_A = GetBitUInt64(Buffer, startindex, 32) * Math.Pow(2, -19);//unit:m^1/2
                         startindex += 32;
 
-                        double toe = (double)GetBitUInt64(Buffer, startindex, 16) * Math.Pow(2, 4);//unit:s
+                        double toe = GetBitUInt64(Buffer, startindex, 16) * Math.Pow(2, 4);//unit:s
                         startindex += 16;
 
-                        double Cic = (double)GetBitInt64(Buffer, startindex, 16) * Math.Pow(2, -29);
+                        double Cic = GetBitInt64(Buffer, startindex, 16) * Math.Pow(2, -29);
                         startindex += 16;
 
-                        double OMEGA = (double)GetBitInt64(Buffer, startindex, 32) * Math.Pow(2, -31) * Math.PI;//unit:semi-circles
+                        double OMEGA = GetBitInt64(Buffer, startindex, 32) * Math.Pow(2, -31) * Math.PI;//unit:semi-circles
                         startindex += 32;
 
-                        double Cis = (double)GetBitInt64(Buffer, startindex, 16) * Math.Pow(2, -29);
+                        double Cis = GetBitInt64(Buffer, startindex, 16) * Math.Pow(2, -29);
                         startindex += 16;
 
-                        double Io = (double)GetBitInt64(Buffer, startindex, 32) * Math.Pow(2, -31) * Math.PI;//unit:semi-circles
+                        double Io = GetBitInt64(Buffer, startindex, 32) * Math.Pow(2, -31) * Math.PI;//unit:semi-circles
                         startindex += 32;
 
-                        double Crc = (double)GetBitInt64(Buffer, startindex, 16) * Math.Pow(2, -5);//ulit:m
+                        double Crc = GetBitInt64(Buffer, startindex, 16) * Math.Pow(2, -5);//ulit:m
                         startindex += 16;
 
-                        double omega = (double)GetBitInt64(Buffer, startindex, 32) * Math.Pow(2, -31) * Math.PI;//unit:semi-circles
+                        double omega = GetBitInt64(Buffer, startindex, 32) * Math.Pow(2, -31) * Math.PI;//unit:semi-circles
                         startindex += 32;
 
-                        double OMEGADOT = (double)GetBitInt64(Buffer, startindex, 24) * Math.Pow(2, -43) * Math.PI;//unit:semi-circles
+                        double OMEGADOT = GetBitInt64(Buffer, startindex, 24) * Math.Pow(2, -43) * Math.PI;//unit:semi-circles
                         startindex += 24;
 
-                        double TGD = (double)GetBitInt64(Buffer, startindex, 8) * (double)Math.Pow(2, -31);//unit:s
+                        double TGD = GetBitInt64(Buffer, startindex, 8) * (double)Math.Pow(2, -31);//unit:s
                         startindex += 8;
 
                         //卫星健康状况
@@ -721,36 +721,36 @@ namespace GNSSBase.Decode
                         ulong tUTC = GetBitUInt64(Buffer, startindex, 7) * 15 * 60;
                         startindex += 7;
 
-                        double X = (double)GetSignBitInt64(Buffer, startindex, 24) * (double)Math.Pow(2, -20);   //km
+                        double X = GetSignBitInt64(Buffer, startindex, 24) * (double)Math.Pow(2, -20);   //km
                         startindex += 24;
 
-                        double Vx = (double)GetSignBitInt64(Buffer, startindex, 27) * (double)Math.Pow(2, -11);  //km/s
+                        double Vx = GetSignBitInt64(Buffer, startindex, 27) * (double)Math.Pow(2, -11);  //km/s
                         startindex += 27;
 
-                        double weaclelX = (double)GetSignBitInt64(Buffer, startindex, 5) * (double)Math.Pow(2, -30);
+                        double weaclelX = GetSignBitInt64(Buffer, startindex, 5) * (double)Math.Pow(2, -30);
                         startindex += 5;
 
-                        double y = (double)GetSignBitInt64(Buffer, startindex, 24) * (double)Math.Pow(2, -20); //km
+                        double y = GetSignBitInt64(Buffer, startindex, 24) * (double)Math.Pow(2, -20); //km
                         startindex += 24;
 
-                        double Vy = (double)GetSignBitInt64(Buffer, startindex, 27) * (double)Math.Pow(2, -11);
+                        double Vy = GetSignBitInt64(Buffer, startindex, 27) * (double)Math.Pow(2, -11);
                         startindex += 27;
 
-                        double weaclelY = (double)GetSignBitInt64(Buffer, startindex, 5) * (double)Math.Pow(2, -30);
+                        double weaclelY = GetSignBitInt64(Buffer, startindex, 5) * (double)Math.Pow(2, -30);
                         startindex += 5;
 
-                        double z = (double)GetSignBitInt64(Buffer, startindex, 24) * (double)Math.Pow(2, -20); //km
+                        double z = GetSignBitInt64(Buffer, startindex, 24) * (double)Math.Pow(2, -20); //km
                         startindex += 24;
 
-                        double Vz = (double)GetSignBitInt64(Buffer, startindex, 27) * (double)Math.Pow(2, -11); //km/s
+                        double Vz = GetSignBitInt64(Buffer, startindex, 27) * (double)Math.Pow(2, -11); //km/s
                         startindex += 27;
 
-                        double weaclelZ = (double)GetSignBitInt64(Buffer, startindex, 5) * (double)Math.Pow(2, -30);
+                        double weaclelZ = GetSignBitInt64(Buffer, startindex, 5) * (double)Math.Pow(2, -30);
                         startindex += 5;
 
                         ulong SAK = GetBitUInt64(Buffer, startindex, 1);
                         startindex += 1;
-                        double GammaN = (double)GetSignBitInt64(Buffer, startindex, 11) * (double)Math.Pow(2, -40);
+                        double GammaN = GetSignBitInt64(Buffer, startindex, 11) * (double)Math.Pow(2, -40);
                         startindex += 11;
 
                         ulong StateFlag2ParMark = GetBitUInt64(Buffer, startindex, 2);
@@ -759,7 +759,7 @@ namespace GNSSBase.Decode
                         ulong IODE = GetBitUInt64(Buffer, startindex, 1);
                         startindex += 1;
 
-                        double TauN = (double)GetSignBitInt64(Buffer, startindex, 22) * (double)Math.Pow(2, -30);
+                        double TauN = GetSignBitInt64(Buffer, startindex, 22) * (double)Math.Pow(2, -30);
                         startindex += 22;
 
                         GetSignBitInt64(Buffer, startindex, 5);
@@ -806,7 +806,7 @@ namespace GNSSBase.Decode
 
                         //把数据保存成标准格式                            
                         glo.prn = (int)reseap;
-                        glo.Tb = (ulong)tUTC;
+                        glo.Tb = tUTC;
                         glo.TauN = -TauN;
                         glo.GammaN = GammaN;
                         glo.Tk = EpochTime;
@@ -964,7 +964,7 @@ namespace GNSSBase.Decode
                         nav.ulPRN = prn;
                         nav.lWeek = (long)week;
                         nav.iSatHealth = (int)satHealth;
-                        nav.dSatPrec = (double)accuracy;
+                        nav.dSatPrec = accuracy;
                         nav.dIdot = Idot;
                         nav.iIODE = (int)aode;
                         nav.lToe = toe;
@@ -1007,7 +1007,7 @@ namespace GNSSBase.Decode
                                 timeToc.Week = (int)nav.lWeek;
                                 timeToc.Second = nav.lToc;
                                 if (nav.ulPRN == existnav.ulPRN && timecurrent.TotalSecond > 0 && Math.Abs(timecurrent - timeinlist) < 0.05 &&
-                                   timeToc.TotalSecond > 0 && Math.Abs((double)nav.lToc - (double)existnav.lToc) < 0.05)
+                                   timeToc.TotalSecond > 0 && Math.Abs(nav.lToc - existnav.lToc) < 0.05)
                                 {
                                     bIsRepeated = true;
                                     break;
@@ -1196,7 +1196,7 @@ namespace GNSSBase.Decode
                     //类型二
                     else if (FlgEmbedTime == 1)
                     {
-                        double frostPart = (double)GetBitUInt64(Buffer, startindex, 8) * 0.005; //单位：秒
+                        double frostPart = GetBitUInt64(Buffer, startindex, 8) * 0.005; //单位：秒
                         startindex += 8; //小数部分
 
                         //there maybe exist the case that GNSSFlagEpoch set 1 at the first time
@@ -1298,7 +1298,7 @@ namespace GNSSBase.Decode
                                     ulong SigIndiSatMask2 = GetBitUInt64(Buffer, startindex, 32);
                                     startindex += 32;
 
-                                    EpochSatMask = (ulong)((SigIndiSatMask1 << 32) | SigIndiSatMask2);
+                                    EpochSatMask = (SigIndiSatMask1 << 32) | SigIndiSatMask2;
 
                                     SigIndiMask = GetBitUInt64(Buffer, startindex, 32);
                                     startindex += 32;
@@ -1327,7 +1327,7 @@ namespace GNSSBase.Decode
                                     ulong SigIndiSatMask2 = GetBitUInt64(Buffer, startindex, 8);
                                     startindex += 8;
 
-                                    EpochSatMask = (ulong)((SigIndiSatMask1 << 8) | SigIndiSatMask2);
+                                    EpochSatMask = (SigIndiSatMask1 << 8) | SigIndiSatMask2;
 
                                     SigIndiMask = GetBitUInt64(Buffer, startindex, 24);
                                     startindex += 24;
@@ -1409,7 +1409,7 @@ namespace GNSSBase.Decode
                                 {
                                     for (int j = 0; j < indexsat.Count; j++)
                                     {
-                                        MB2Obslist[j].SuppleSatData.Azimuth = (uint)GetBitUInt64(Buffer, startindex, 8) * (uint)2; startindex += 8;  //卫星方位角
+                                        MB2Obslist[j].SuppleSatData.Azimuth = (uint)GetBitUInt64(Buffer, startindex, 8) * 2; startindex += 8;  //卫星方位角
 
                                         MB2Obslist[j].SuppleSatData.Elevation = (uint)GetBitUInt64(Buffer, startindex, 7); startindex += 7; //卫星高度角
 
@@ -1486,10 +1486,10 @@ namespace GNSSBase.Decode
                                                 MB2Obslist[j / indexsig.Count].Sigals[j % SigNum].SuppleSignalData.ChannalNumber = (uint)GetBitUInt64(Buffer, startindex, 8);
                                                 startindex += 8; //通道号
 
-                                                MB2Obslist[j / indexsig.Count].Sigals[j % SigNum].SuppleSignalData.fineDoppler = (double)GetBitInt64(Buffer, startindex, 15) * 0.0001;
+                                                MB2Obslist[j / indexsig.Count].Sigals[j % SigNum].SuppleSignalData.fineDoppler = GetBitInt64(Buffer, startindex, 15) * 0.0001;
                                                 startindex += 15; //精确多普勒
 
-                                                MB2Obslist[j / indexsig.Count].Sigals[j % SigNum].SuppleSignalData.SmoothingResu = (double)GetBitInt64(Buffer, startindex, 11) * 0.02;
+                                                MB2Obslist[j / indexsig.Count].Sigals[j % SigNum].SuppleSignalData.SmoothingResu = GetBitInt64(Buffer, startindex, 11) * 0.02;
                                                 startindex += 11; //卡尔曼滤波分辨
 
                                                 MB2Obslist[j / indexsig.Count].Sigals[j % SigNum].SuppleSignalData.SmoothingCount = (uint)GetBitUInt64(Buffer, startindex, 8);
@@ -1576,10 +1576,10 @@ namespace GNSSBase.Decode
                                                 MB2Obslist[j / indexsig.Count].Sigals[j % SigNum].SuppleSignalData.ChannalNumber = (uint)GetBitInt64(Buffer, startindex, 8);
                                                 startindex += 8; //通道号
 
-                                                MB2Obslist[j / indexsig.Count].Sigals[j % SigNum].SuppleSignalData.fineDoppler = (double)GetBitInt64(Buffer, startindex, 15) * 0.0001;
+                                                MB2Obslist[j / indexsig.Count].Sigals[j % SigNum].SuppleSignalData.fineDoppler = GetBitInt64(Buffer, startindex, 15) * 0.0001;
                                                 startindex += 15; //精确多普勒频移
 
-                                                MB2Obslist[j / indexsig.Count].Sigals[j % SigNum].SuppleSignalData.SmoothingResu = (double)GetBitInt64(Buffer, startindex, 16) * 0.002 / 32;
+                                                MB2Obslist[j / indexsig.Count].Sigals[j % SigNum].SuppleSignalData.SmoothingResu = GetBitInt64(Buffer, startindex, 16) * 0.002 / 32;
                                                 startindex += 16;
 
                                                 startindex += 3;
@@ -1844,7 +1844,7 @@ namespace GNSSBase.Decode
                                     }
                                 }
 
-                                double value = ((int)MB2Obslist[i].Sigals[j].IntegCycleCarrier + (double)MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * GpsL1Wavelength;
+                                double value = (MB2Obslist[i].Sigals[j].IntegCycleCarrier + MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * GpsL1Wavelength;
                                 gps.L1 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                                   GpsL1CarrierAmbiguity, value) / GpsL1Wavelength;
                                 continue;
@@ -1860,7 +1860,7 @@ namespace GNSSBase.Decode
                                 gps.P2 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                         CodeAmbiguity, MB2Obslist[i].Sigals[j].finePseudoRange * (double)PhaseBuasePrecision);
 
-                                double CarrierCy = ((int)MB2Obslist[i].Sigals[j].IntegCycleCarrier + (double)MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * GpsL2Wavelength;
+                                double CarrierCy = (MB2Obslist[i].Sigals[j].IntegCycleCarrier + MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * GpsL2Wavelength;
                                 gps.L2 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                                   GpsL2CarrierAmbiguity, CarrierCy) / GpsL2Wavelength;
 
@@ -1877,7 +1877,7 @@ namespace GNSSBase.Decode
                                 gps.P5 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                         CodeAmbiguity, MB2Obslist[i].Sigals[j].finePseudoRange * (double)PhaseBuasePrecision);
 
-                                double CarrierCy = ((int)MB2Obslist[i].Sigals[j].IntegCycleCarrier + (double)MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * GpsL5Wavelength;
+                                double CarrierCy = (MB2Obslist[i].Sigals[j].IntegCycleCarrier + MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * GpsL5Wavelength;
                                 gps.L5 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                                   GpsL5CarrierAmbiguity, CarrierCy) / GpsL5Wavelength;
 
@@ -1935,7 +1935,7 @@ namespace GNSSBase.Decode
                             glo_obs.C1 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                     CodeAmbiguity, MB2Obslist[i].Sigals[j].finePseudoRange * (double)PhaseBuasePrecision);
 
-                            double CarrierCy = ((int)MB2Obslist[i].Sigals[j].IntegCycleCarrier + (double)MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * GetGloL1Wavelenth(glo_obs.channel);
+                            double CarrierCy = (MB2Obslist[i].Sigals[j].IntegCycleCarrier + MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * GetGloL1Wavelenth(glo_obs.channel);
                             glo_obs.L1 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                                   GpsL1CarrierAmbiguity / GpsL1Wavelength * GetGloL1Wavelenth(glo_obs.channel), CarrierCy) / GetGloL1Wavelenth(glo_obs.channel);
 
@@ -1946,7 +1946,7 @@ namespace GNSSBase.Decode
                             glo_obs.P1 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                         CodeAmbiguity, MB2Obslist[i].Sigals[j].finePseudoRange * (double)PhaseBuasePrecision);
 
-                            double CarrierCy = ((int)MB2Obslist[i].Sigals[j].IntegCycleCarrier + (double)MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * GetGloL1Wavelenth(glo_obs.channel);
+                            double CarrierCy = (MB2Obslist[i].Sigals[j].IntegCycleCarrier + MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * GetGloL1Wavelenth(glo_obs.channel);
                             glo_obs.L1 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                               GpsL1CarrierAmbiguity / GpsL1Wavelength * GetGloL1Wavelenth(glo_obs.channel), CarrierCy) / GetGloL1Wavelenth(glo_obs.channel);
 
@@ -1959,7 +1959,7 @@ namespace GNSSBase.Decode
                                 glo_obs.P2 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                         CodeAmbiguity, MB2Obslist[i].Sigals[j].finePseudoRange * (double)PhaseBuasePrecision);
 
-                                double CarrierCy = ((int)MB2Obslist[i].Sigals[j].IntegCycleCarrier + (double)MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * GetGloL2Wavelenth(glo_obs.channel);
+                                double CarrierCy = (MB2Obslist[i].Sigals[j].IntegCycleCarrier + MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * GetGloL2Wavelenth(glo_obs.channel);
                                 glo_obs.L2 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                                   GpsL2CarrierAmbiguity / GpsL2Wavelength * GetGloL2Wavelenth(glo_obs.channel), CarrierCy) / GetGloL2Wavelenth(glo_obs.channel);
 
@@ -2003,7 +2003,7 @@ namespace GNSSBase.Decode
                                 bds.C1 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                         CodeAmbiguity, MB2Obslist[i].Sigals[j].finePseudoRange * (double)PhaseBuasePrecision);
 
-                                double CarrierCy = ((int)MB2Obslist[i].Sigals[j].IntegCycleCarrier + (double)MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * BdsB1Wavelength;
+                                double CarrierCy = (MB2Obslist[i].Sigals[j].IntegCycleCarrier + MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * BdsB1Wavelength;
                                 bds.L1 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                                              BdsB1CarrierAmbiguity, CarrierCy) / BdsB1Wavelength;
                                 bds.S1 = MB2Obslist[i].Sigals[j].SNR * FreBaseScale;
@@ -2019,7 +2019,7 @@ namespace GNSSBase.Decode
                                 bds.P5 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                         CodeAmbiguity, MB2Obslist[i].Sigals[j].finePseudoRange * (double)PhaseBuasePrecision);
 
-                                double CarrierCy = ((int)MB2Obslist[i].Sigals[j].IntegCycleCarrier + (double)MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * BdsB2Wavelength;
+                                double CarrierCy = (MB2Obslist[i].Sigals[j].IntegCycleCarrier + MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * BdsB2Wavelength;
                                 bds.L5 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                                              BdsB2CarrierAmbiguity, CarrierCy) / BdsB2Wavelength;
                                 bds.S5 = MB2Obslist[i].Sigals[j].SNR * FreBaseScale;
@@ -2035,7 +2035,7 @@ namespace GNSSBase.Decode
                                 bds.P2 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                         CodeAmbiguity, MB2Obslist[i].Sigals[j].finePseudoRange * (double)PhaseBuasePrecision);
 
-                                double CarrierCy = ((int)MB2Obslist[i].Sigals[j].IntegCycleCarrier + (double)MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * BdsB3Wavelength;
+                                double CarrierCy = (MB2Obslist[i].Sigals[j].IntegCycleCarrier + MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * BdsB3Wavelength;
                                 bds.L2 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                                             BdsB3CarrierAmbiguity, CarrierCy) / BdsB3Wavelength;
                                 bds.S2 = MB2Obslist[i].Sigals[j].SNR * FreBaseScale;
@@ -2074,7 +2074,7 @@ namespace GNSSBase.Decode
             }
             else
             {
-                DifferenceTime = (double)intMillsec + (double)roughRange / 1024;
+                DifferenceTime = intMillsec + (double)roughRange / 1024;
                 PseudoRoughDistance = 299792.458* DifferenceTime;
                 Ambiguous = Math.Round(PseudoRoughDistance / resolution)* resolution + fineRange;
                 double dif = Ambiguous - PseudoRoughDistance;

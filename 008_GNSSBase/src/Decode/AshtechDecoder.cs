@@ -183,7 +183,7 @@ namespace GNSSBase.Decode
                         GpsSat.GpsWeek = gpsweek;
                         GpsSat.Crc = Crc;
                         GpsSat.TGD = Tgd;
-                        GPStime gpstime = new GPStime(gpsweek, (double)t_oc);
+                        GPStime gpstime = new GPStime(gpsweek, t_oc);
                         GpsSat.TOC = gpstime.datetime;
 
                         bool isexist = false;

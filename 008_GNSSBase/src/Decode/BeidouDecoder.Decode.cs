@@ -38,7 +38,7 @@ namespace GNSSBase.Decode
                         if (msgid == 1047 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 224)	//北斗星历
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
                             if (crc == crc32)
                             {
                                 uint prn = System.BitConverter.ToUInt32(Buffer, i);	// PRN
@@ -191,7 +191,7 @@ namespace GNSSBase.Decode
                         else if (msgid == 1122 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 224)	//伽利略星历
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
                             if (crc == crc32)
                             {
                                 uint prn = System.BitConverter.ToUInt32(Buffer, i);	// PRN
@@ -330,7 +330,7 @@ namespace GNSSBase.Decode
                                         }
                                     }
 
-                                    GPStime time = new GPStime((int)galNav.ulRefWeek, (double)toe);
+                                    GPStime time = new GPStime((int)galNav.ulRefWeek, toe);
                                     galNav.referenceTime = time;//参考时刻
                                     if (E5aVaildFlag)
                                     {
@@ -373,7 +373,7 @@ namespace GNSSBase.Decode
                         else if ((msgid == 7 || msgid == 14) && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 224)	// GPS/QZS/北斗广播星历
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
                             if (crc == crc32)
                             {
                                 uint prn = System.BitConverter.ToUInt32(Buffer, i);	// PRN
@@ -590,7 +590,7 @@ namespace GNSSBase.Decode
                         if (msgid == 41 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 102)	//GPS-LNAV 原始子帧
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
                             if (crc == crc32)
                             {
                                 uint prn = System.BitConverter.ToUInt32(Buffer, i);
@@ -627,7 +627,7 @@ namespace GNSSBase.Decode
                                     }
                                     if (TLM == 1)
                                     {
-                                        TGD = (double)GetBitInt64(pageBuffer[j], DBS_PRN_PLUS, 8) * TWOM31;
+                                        TGD = GetBitInt64(pageBuffer[j], DBS_PRN_PLUS, 8) * TWOM31;
                                         IODC = (int)((GetBitUInt64(pageBuffer[j], 70, 2) << 8) + GetBitUInt64(pageBuffer[j], 168, 8));
                                         URA = (uint)GetBitUInt64(pageBuffer[j], 60, 4);
                                     }
@@ -766,7 +766,7 @@ namespace GNSSBase.Decode
                                 oGPSSat.IODC = IODC;
                                 GPStime gpstime = new GPStime();
                                 gpstime.Week = (int)reference_GPS_WN;
-                                gpstime.Second = (double)toc;
+                                gpstime.Second = toc;
                                 oGPSSat.TOC = gpstime.datetime;
 
                                 bool isExit = false;
@@ -791,7 +791,7 @@ namespace GNSSBase.Decode
                         else if (msgid == 723 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 144)	//GLO Nav
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
                             if (crc == crc32)
                             {
                                 Int16 nslot = System.BitConverter.ToInt16(Buffer, i);
@@ -806,7 +806,7 @@ namespace GNSSBase.Decode
 
                                 Int16 nbweek = System.BitConverter.ToInt16(Buffer, i);
                                 i = i + 2;
-                                double dtime = (double)System.BitConverter.ToUInt32(Buffer, i) / 1000.0;
+                                double dtime = System.BitConverter.ToUInt32(Buffer, i) / 1000.0;
                                 i = i + 4;
                                 ulong leapseconds = System.BitConverter.ToUInt32(Buffer, i);     // leapseconds
                                 i = i + 4;
@@ -863,7 +863,7 @@ namespace GNSSBase.Decode
                                 uint N = System.BitConverter.ToUInt32(Buffer, i);
 
                                 GLONav temp_gloNav = new GLONav();
-                                temp_gloNav.referenceTime = new GPStime((int)nbweek, dtime) - (double)leapseconds;		// 卫星参考时差同步
+                                temp_gloNav.referenceTime = new GPStime(nbweek, dtime) - leapseconds;		// 卫星参考时差同步
                                 temp_gloNav.prn = nslot - 37;
                                 temp_gloNav.Tb = Constant.GetTKFromUTC(temp_gloNav.referenceTime);
                                 if (temp_gloNav.prn > 0 && port_addr != 20)
@@ -896,7 +896,7 @@ namespace GNSSBase.Decode
                         else if (msgid == 8 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 112)  // GPS电离层与UTC参数
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
 
                             double A0 = System.BitConverter.ToDouble(Buffer, i);
                             i = i + 8;
@@ -957,7 +957,7 @@ namespace GNSSBase.Decode
                         else if (msgid == 2010 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 112)  // 北斗电离层与UTC参数
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
 
                             double A0 = System.BitConverter.ToDouble(Buffer, i);
                             i = i + 8;
@@ -1018,8 +1018,8 @@ namespace GNSSBase.Decode
                         else if (msgid == 140 && Buffer.Length - i >= (datalen + 4))  // 压缩观测值
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
-                            uint crc_Cal = CalculateBlockCRC32(Buffer, (int)(i - (int)headerLong), (int)(headerLong + datalen));
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
+                            uint crc_Cal = CalculateBlockCRC32(Buffer, i - (int)headerLong, (int)(headerLong + datalen));
                             if (crc == crc_Cal)
                             {
                                 List<MGNSSObsev> obsList = new List<MGNSSObsev>();
@@ -1462,8 +1462,8 @@ namespace GNSSBase.Decode
                         else if ((msgid == 43 || msgid == 6005) && Buffer.Length - i >= (datalen + 4))  // 观测值
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
-                            uint crc_Cal = CalculateBlockCRC32(Buffer, (int)(i - (int)headerLong), (int)(headerLong + datalen));
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
+                            uint crc_Cal = CalculateBlockCRC32(Buffer, i - (int)headerLong, (int)(headerLong + datalen));
                             if (crc == crc_Cal)
                             {
                                 List<MGNSSObsev> obsList = new List<MGNSSObsev>();
@@ -1846,7 +1846,7 @@ namespace GNSSBase.Decode
                         if (msgid == 3000 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 228)	//北斗CNAV星历
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
                             if (crc == crc32)
                             {
                                 uint prn = Buffer[i];
@@ -2004,8 +2004,8 @@ namespace GNSSBase.Decode
                         else if (msgid == 10001 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 81 && Encoding.ASCII.GetString(Buffer, i, 3).Equals("IMU"))	//IMU原始数据
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
-                            uint crc_Cal = CalculateBlockCRC32(Buffer, (int)(i - (int)headerLong), (int)(headerLong + datalen));
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
+                            uint crc_Cal = CalculateBlockCRC32(Buffer, i - (int)headerLong, (int)(headerLong + datalen));
                             if (crc == crc_Cal)
                             {
                                 i += 4;
@@ -2054,8 +2054,8 @@ namespace GNSSBase.Decode
                         else if (msgid == 10002 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 260 && Encoding.ASCII.GetString(Buffer, i, 4) == "GNSS")	//新组合结果数据
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
-                            uint crc_Cal = CalculateBlockCRC32(Buffer, (int)(i - (int)headerLong), (int)(headerLong + datalen));
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
+                            uint crc_Cal = CalculateBlockCRC32(Buffer, i - (int)headerLong, (int)(headerLong + datalen));
                             if (crc == crc_Cal)
                             {
                                 i += 5;
@@ -2192,8 +2192,8 @@ namespace GNSSBase.Decode
                         else if (msgid == 10003 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 99 && Encoding.ASCII.GetString(Buffer, i, 4) == "GNSS")
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
-                            uint crc_Cal = CalculateBlockCRC32(Buffer, (int)(i - (int)headerLong), (int)(headerLong + datalen));
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
+                            uint crc_Cal = CalculateBlockCRC32(Buffer, i - (int)headerLong, (int)(headerLong + datalen));
                             if (crc == crc_Cal)
                             {
                                 i += 5;
@@ -2276,8 +2276,8 @@ namespace GNSSBase.Decode
                         else if (msgid == 10004 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 34 && Encoding.ASCII.GetString(Buffer, i, 5) == "EVENT")
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
-                            uint crc_Cal = CalculateBlockCRC32(Buffer, (int)(i - (int)headerLong), (int)(headerLong + datalen));
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
+                            uint crc_Cal = CalculateBlockCRC32(Buffer, i - (int)headerLong, (int)(headerLong + datalen));
                             if (crc == crc_Cal)
                             {
                                 i += 6;
@@ -2308,8 +2308,8 @@ namespace GNSSBase.Decode
                         else if (msgid == 10005 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 104 && (Encoding.ASCII.GetString(Buffer, i, 7)== "CFG_UAV"))
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
-                            uint crc_Cal = CalculateBlockCRC32(Buffer, (int)(i - (int)headerLong), (int)(headerLong + datalen));
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
+                            uint crc_Cal = CalculateBlockCRC32(Buffer, i - (int)headerLong, (int)(headerLong + datalen));
                             if (crc == crc_Cal)
                             {
                                 i += 8;
@@ -2373,8 +2373,8 @@ namespace GNSSBase.Decode
                         else if (msgid == 10006 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 151 && (Encoding.ASCII.GetString(Buffer, i, 8) == "CFG_CMOS"))
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
-                            uint crc_Cal = CalculateBlockCRC32(Buffer, (int)(i - (int)headerLong), (int)(headerLong + datalen));
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
+                            uint crc_Cal = CalculateBlockCRC32(Buffer, i - (int)headerLong, (int)(headerLong + datalen));
                             if (crc == crc_Cal)
                             {
                                 i += 9;
@@ -2459,8 +2459,8 @@ namespace GNSSBase.Decode
                         else if (msgid == 309 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 28)
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
-                            uint crc_Cal = CalculateBlockCRC32(Buffer, (int)(i - (int)headerLong), (int)(headerLong + datalen));
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
+                            uint crc_Cal = CalculateBlockCRC32(Buffer, i - (int)headerLong, (int)(headerLong + datalen));
                             uint trig = System.BitConverter.ToUInt32(Buffer, i);
                             i += 1;
                             uint pol = System.BitConverter.ToUInt32(Buffer, i);
@@ -2468,9 +2468,9 @@ namespace GNSSBase.Decode
                             i += 2;
                             uint clockoffset = System.BitConverter.ToUInt32(Buffer, i);
                             i += 4;
-                            uint timeOfStrobeTowMs = (uint)System.BitConverter.ToUInt32(Buffer, i);
+                            uint timeOfStrobeTowMs = System.BitConverter.ToUInt32(Buffer, i);
                             i += 4;
-                            uint timeOfStrobeTowNs = (uint)System.BitConverter.ToUInt32(Buffer, i);
+                            uint timeOfStrobeTowNs = System.BitConverter.ToUInt32(Buffer, i);
                             i += 4;
                             i += 4;
                             uint wn = System.BitConverter.ToUInt32(Buffer, i);
@@ -2515,8 +2515,8 @@ namespace GNSSBase.Decode
                         if (msgid == 12 && Buffer.Length - i >= (datalen + 4))	//观测值
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
-                            uint crc_Cal = CalculateBlockCRC32(Buffer, (int)(i - (int)headerLong), (int)(headerLong + datalen));
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
+                            uint crc_Cal = CalculateBlockCRC32(Buffer, i - (int)headerLong, (int)(headerLong + datalen));
                             if (crc == crc_Cal)
                             {
                                 List<MGNSSObsev> obsList = new List<MGNSSObsev>();
@@ -2804,7 +2804,7 @@ namespace GNSSBase.Decode
                                         if (obsList[k].sysFlag == 0)
                                         {
                                             GpsObsev gpsObsev = new GpsObsev();
-                                            gpsObsev.Prn = (short)(obsList[k].Prn);
+                                            gpsObsev.Prn = obsList[k].Prn;
                                             gpsObsev.S1 = obsList[k].S1;
                                             gpsObsev.S2 = obsList[k].S2;
                                             gpsObsev.S5 = obsList[k].S5;
@@ -2823,7 +2823,7 @@ namespace GNSSBase.Decode
                                         if (obsList[k].sysFlag == 1)
                                         {
                                             GlonassObsev gloObj = new GlonassObsev();                     // 开始赋值
-                                            gloObj.Prn = (short)(obsList[k].Prn);
+                                            gloObj.Prn = obsList[k].Prn;
                                             gloObj.S1 = obsList[k].S1;
                                             gloObj.S2 = obsList[k].S2;
                                             gloObj.S5 = obsList[k].S5;
@@ -2843,7 +2843,7 @@ namespace GNSSBase.Decode
                                         if (obsList[k].sysFlag == 2)
                                         {
                                             SbasObsev sbObj = new SbasObsev();                     // 开始赋值
-                                            sbObj.Prn = (short)(obsList[k].Prn);
+                                            sbObj.Prn = obsList[k].Prn;
                                             sbObj.S1 = obsList[k].S1;
                                             sbObj.S2 = obsList[k].S2;
                                             sbObj.S5 = obsList[k].S5;
@@ -2861,7 +2861,7 @@ namespace GNSSBase.Decode
                                         else if (obsList[k].sysFlag == 4)
                                         {
                                             CmpObsev cmObj = new CmpObsev();                              // 开始赋值
-                                            cmObj.Prn = (short)(obsList[k].Prn);
+                                            cmObj.Prn = obsList[k].Prn;
                                             cmObj.S1 = obsList[k].S1;
                                             cmObj.S2 = obsList[k].S2;
                                             cmObj.S5 = obsList[k].S5;
@@ -2893,7 +2893,7 @@ namespace GNSSBase.Decode
                                         else if (obsList[k].sysFlag == 3)
                                         {
                                             GalileoObsev galObj = new GalileoObsev();                     // 开始赋值
-                                            galObj.prn = (short)(obsList[k].Prn);
+                                            galObj.prn = obsList[k].Prn;
                                             galObj.S[0] = (float)obsList[k].S1;
                                             galObj.S[1] = (float)obsList[k].S2;
                                             galObj.S[2] = (float)obsList[k].S5;
@@ -2915,7 +2915,7 @@ namespace GNSSBase.Decode
                                         else if (obsList[k].sysFlag == 5)
                                         {
                                             QzsObsev qzObj = new QzsObsev();                              // 开始赋值
-                                            qzObj.Prn = (short)(obsList[k].Prn);
+                                            qzObj.Prn = obsList[k].Prn;
                                             qzObj.S1 = obsList[k].S1;
                                             qzObj.S2 = obsList[k].S2;
                                             qzObj.S5 = obsList[k].S5;
@@ -2986,7 +2986,7 @@ namespace GNSSBase.Decode
                         else if (msgid == 15 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 232)	//北斗星历
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
                             if (crc == crc32)
                             {
                                 uint prn = System.BitConverter.ToUInt32(Buffer, i);	// PRN
@@ -3126,7 +3126,7 @@ namespace GNSSBase.Decode
                         else if (msgid == 16 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 224)	//伽利略星历
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
                             if (crc == crc32)
                             {
                                 uint prn = System.BitConverter.ToUInt32(Buffer, i);	// PRN
@@ -3247,7 +3247,7 @@ namespace GNSSBase.Decode
                                     galNav.dOmegaDot = odot;
                                     galNav.dIdot = i0dot;
 
-                                    GPStime time = new GPStime((int)galNav.ulRefWeek, (double)toe);
+                                    GPStime time = new GPStime((int)galNav.ulRefWeek, toe);
                                     galNav.referenceTime = time;//参考时刻
                                     if (E5aVaildFlag)
                                     {
@@ -3289,7 +3289,7 @@ namespace GNSSBase.Decode
                         else if (msgid == 14 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 224)	// GPS/北斗广播星历
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
                             if (crc == crc32)
                             {
                                 uint prn = System.BitConverter.ToUInt32(Buffer, i);	// PRN
@@ -3481,7 +3481,7 @@ namespace GNSSBase.Decode
                         else if (msgid == 17 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 144)	//GLO Nav
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
                             if (crc == crc32)
                             {
                                 Int16 nslot = System.BitConverter.ToInt16(Buffer, i);
@@ -3496,7 +3496,7 @@ namespace GNSSBase.Decode
 
                                 Int16 nbweek = System.BitConverter.ToInt16(Buffer, i);
                                 i = i + 2;
-                                double dtime = (double)System.BitConverter.ToUInt32(Buffer, i) / 1000.0;
+                                double dtime = System.BitConverter.ToUInt32(Buffer, i) / 1000.0;
                                 i = i + 4;
                                 ulong leapseconds = System.BitConverter.ToUInt32(Buffer, i);     // leapseconds
                                 i = i + 4;
@@ -3552,7 +3552,7 @@ namespace GNSSBase.Decode
                                 uint N = System.BitConverter.ToUInt32(Buffer, i);
 
                                 GLONav temp_gloNav = new GLONav();
-                                temp_gloNav.referenceTime = new GPStime((int)nbweek, dtime) - (double)leapseconds;		// 卫星参考时差同步
+                                temp_gloNav.referenceTime = new GPStime(nbweek, dtime) - leapseconds;		// 卫星参考时差同步
                                 temp_gloNav.prn = nslot - 37;
                                 temp_gloNav.Tb = Constant.GetTKFromUTC(temp_gloNav.referenceTime);
                                 if (temp_gloNav.prn > 0 && port_addr != 20)
@@ -3585,7 +3585,7 @@ namespace GNSSBase.Decode
                         else if (msgid == 8 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 64)	//GPS电离层参数
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
 
                             double A0 = System.BitConverter.ToDouble(Buffer, i);
                             i = i + 8;
@@ -3629,7 +3629,7 @@ namespace GNSSBase.Decode
                         else if (msgid == 19 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 44)	// GPS UTC参数
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
 
                             uint A0 = System.BitConverter.ToUInt32(Buffer, i);
                             i = i + 4;
@@ -3670,7 +3670,7 @@ namespace GNSSBase.Decode
                         else if (msgid == 4 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 64)  // 北斗电离层参数
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
 
                             double A0 = System.BitConverter.ToDouble(Buffer, i);
                             i = i + 8;
@@ -3714,7 +3714,7 @@ namespace GNSSBase.Decode
                         else if (msgid == 2012 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 44)  // 北斗UTC参数
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
 
                             uint A0 = System.BitConverter.ToUInt32(Buffer, i);
                             i = i + 4;
@@ -3755,7 +3755,7 @@ namespace GNSSBase.Decode
                         else if (msgid == 108 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 232)	//北斗星历
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
                             if (crc == crc32)
                             {
                                 uint prn = System.BitConverter.ToUInt32(Buffer, i);	// PRN
@@ -3898,7 +3898,7 @@ namespace GNSSBase.Decode
                         else if (msgid == 2999 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 260)	//北斗CNAV星历
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
                             if (crc == crc32)
                             {
                                 uint prn = Buffer[i];
@@ -4083,7 +4083,7 @@ namespace GNSSBase.Decode
                         else if (msgid == 109 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 224)	//伽利略星历
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
                             if (crc == crc32)
                             {
                                 uint prn = System.BitConverter.ToUInt32(Buffer, i);	// PRN
@@ -4243,7 +4243,7 @@ namespace GNSSBase.Decode
                                         }
                                     }
 
-                                    GPStime time = new GPStime((int)galNav.ulRefWeek, (double)toe);
+                                    GPStime time = new GPStime((int)galNav.ulRefWeek, toe);
                                     galNav.referenceTime = time;//参考时刻
                                     if (E5aVaildFlag)
                                     {
@@ -4285,7 +4285,7 @@ namespace GNSSBase.Decode
                         else if (msgid == 106 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 224)	// GPS/QZS/北斗广播星历
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
                             if (crc == crc32)
                             {
                                 uint prn = System.BitConverter.ToUInt32(Buffer, i);	// PRN
@@ -4500,7 +4500,7 @@ namespace GNSSBase.Decode
                         else if (msgid == 107 && Buffer.Length - i >= (datalen + 4) && Buffer.Length - i >= 144)	//GLONASS星历
                         {
                             UInt64 crc = System.BitConverter.ToUInt32(Buffer, (i + datalen));
-                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), (uint)(headerLong + datalen), Buffer);
+                            uint crc32 = CalculateBlockCRC32_2((uint)(i - headerLong), headerLong + datalen, Buffer);
                             if (crc == crc32)
                             {
                                 Int16 nslot = System.BitConverter.ToInt16(Buffer, i);
@@ -4515,7 +4515,7 @@ namespace GNSSBase.Decode
 
                                 Int16 nbweek = System.BitConverter.ToInt16(Buffer, i);
                                 i = i + 2;
-                                double dtime = (double)System.BitConverter.ToUInt32(Buffer, i) / 1000.0;
+                                double dtime = System.BitConverter.ToUInt32(Buffer, i) / 1000.0;
                                 i = i + 4;
                                 ulong leapRaw = System.BitConverter.ToUInt32(Buffer, i);     // leapseconds
                                 i = i + 4;
@@ -4571,7 +4571,7 @@ namespace GNSSBase.Decode
                                 uint N = System.BitConverter.ToUInt32(Buffer, i);
 
                                 GLONav temp_gloNav = new GLONav();
-                                temp_gloNav.referenceTime = new GPStime((int)nbweek, dtime) - (double)leapseconds;		// 卫星参考时差同步
+                                temp_gloNav.referenceTime = new GPStime(nbweek, dtime) - leapseconds;		// 卫星参考时差同步
                                 temp_gloNav.prn = nslot - 37;
                                 temp_gloNav.Tb = Constant.GetTKFromUTC(temp_gloNav.referenceTime);
                                 if (temp_gloNav.prn > 0 && port_addr != 20)

@@ -185,19 +185,19 @@ namespace GNSSBase.Decode
                         GetBitUInt64(_data, offset + 6, 1);
                         GetBitUInt64(_data, offset + 7, 1);
                         offset += 8; /* Message Number + Type of message */
-                        var epoch = ((double)(GetBitUInt64(_data, offset, 18))) / 1.0E3;
+                        var epoch = GetBitUInt64(_data, offset, 18) / 1.0E3;
                         var clockSteeringInd = GetBitUInt64(_data, offset + 18, 2);
                         var extClockInd = GetBitUInt64(_data, offset + 20, 12);
                         offset += 32;/* Epoch + clock steering indicator + external clock source indicator */
 
-                        var X = ((double)(GetBitInt64(_data, offset, 34))) / 1.0E3;/* XYZ coordinate*/
-                        var singleresSTN = ((double)(GetBitInt64(_data, offset + 34, 14))) / 1.0E3;/* XYZ coordinate*/
+                        var X = GetBitInt64(_data, offset, 34) / 1.0E3;/* XYZ coordinate*/
+                        var singleresSTN = GetBitInt64(_data, offset + 34, 14) / 1.0E3;/* XYZ coordinate*/
                         offset += 48;
-                        var Y = ((double)(GetBitInt64(_data, offset, 34))) / 1.0E3;/* XYZ coordinate*/
-                        var doubleresSTN = ((double)(GetBitInt64(_data, offset + 34, 14))) / 1.0E3;/* XYZ coordinate*/
+                        var Y = GetBitInt64(_data, offset, 34) / 1.0E3;/* XYZ coordinate*/
+                        var doubleresSTN = GetBitInt64(_data, offset + 34, 14) / 1.0E3;/* XYZ coordinate*/
                         offset += 48;
-                        var Z = ((double)(GetBitInt64(_data, offset, 34))) / (1.0E3);/* XYZ coordinate*/
-                        var trippleresSTN = ((double)(GetBitInt64(_data, offset + 34, 14))) / 1.0E3;/* XYZ coordinate*/
+                        var Z = GetBitInt64(_data, offset, 34) / (1.0E3);/* XYZ coordinate*/
+                        var trippleresSTN = GetBitInt64(_data, offset + 34, 14) / 1.0E3;/* XYZ coordinate*/
                         offset += 48;
                         var invalidstnID = GetBitUInt64(_data, offset, 4);
                         PosXYZList.Add(new double[] { X, Y, Z });
@@ -207,7 +207,7 @@ namespace GNSSBase.Decode
                     {
                         var nsat = _data[index + 4 + 1] & 0x1F;
                         offset = (index + 4 + 2) * 8; /* First 2 vary per message anyway */
-                        var epoch = ((double)(GetBitUInt64(_data, offset, 18))) / 1.0E3;
+                        var epoch = GetBitUInt64(_data, offset, 18) / 1.0E3;
                         var clksteering = GetBitUInt64(_data, offset + 18, 2);
                         var extclk = GetBitInt64(_data, offset + 20, 12);//ExtClockInd
                         Trace.WriteLine(string.Format("Time = {0}  ", epoch));
@@ -278,7 +278,7 @@ namespace GNSSBase.Decode
                         GetBitUInt64(_data, offset + 6, 1);
                         GetBitUInt64(_data, offset + 7, 1);
                         offset += 8; /* Message Number + Type of message */
-                        var epoch = ((double)(GetBitUInt64(_data, offset, 18))) / (1.0E3);
+                        var epoch = GetBitUInt64(_data, offset, 18) / (1.0E3);
                         var clockSteeringInd = GetBitUInt64(_data, offset + 18, 2);
                         var extClockInd = GetBitUInt64(_data, offset + 20, 12);
                         offset += 32; /* Epoch + clock steering indicator + external clock source indicator */
@@ -309,14 +309,14 @@ namespace GNSSBase.Decode
                     {
                         CMR2idx = -1;
                         offset = 8 * 8;
-                        var X = ((double)(GetBitInt64(CMR2Buff, offset, 34))) / 1.0E3;/* XYZ coordinate*/
-                        var singleresSTN = ((double)(GetBitInt64(_data, offset + 34, 14))) / 1.0E3;/* XYZ coordinate*/
+                        var X = GetBitInt64(CMR2Buff, offset, 34) / 1.0E3;/* XYZ coordinate*/
+                        var singleresSTN = GetBitInt64(_data, offset + 34, 14) / 1.0E3;/* XYZ coordinate*/
                         offset += 48;
-                        var Y = ((double)(GetBitInt64(CMR2Buff, offset, 34))) / 1.0E3;/* XYZ coordinate*/
-                        var doubleresSTN = ((double)(GetBitInt64(_data, offset + 34, 14))) / 1.0E3;/* XYZ coordinate*/
+                        var Y = GetBitInt64(CMR2Buff, offset, 34) / 1.0E3;/* XYZ coordinate*/
+                        var doubleresSTN = GetBitInt64(_data, offset + 34, 14) / 1.0E3;/* XYZ coordinate*/
                         offset += 48;
-                        var Z = ((double)(GetBitInt64(CMR2Buff, offset, 34))) / (1.0E3);/* XYZ coordinate*/
-                        var trippleresSTN = ((double)(GetBitInt64(_data, offset + 34, 14))) / 1.0E3;/* XYZ coordinate*/
+                        var Z = GetBitInt64(CMR2Buff, offset, 34) / (1.0E3);/* XYZ coordinate*/
+                        var trippleresSTN = GetBitInt64(_data, offset + 34, 14) / 1.0E3;/* XYZ coordinate*/
                         offset += 48;
 
                     }

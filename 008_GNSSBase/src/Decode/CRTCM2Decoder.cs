@@ -247,7 +247,7 @@ namespace GNSSBase.Decode
 
                         if (word_cnt == 2)
                         {
-                            h.fZCount = (Single)(msgbuff[1] >> 17 & 0x1fff);
+                            h.fZCount = msgbuff[1] >> 17 & 0x1fff;
                             h.iSequence = (msgbuff[1] >> 14) & 0x7UL;
                             h.iMsgLength = (msgbuff[1] >> 9 & 0x1fUL);
                             h.iHealth = (msgbuff[1] >> 6) & 0x7UL;

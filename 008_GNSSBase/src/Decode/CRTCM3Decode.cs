@@ -638,16 +638,16 @@ namespace GNSSBase.Decode
                             long phaserangl1 = GetBitInt64(this._data, curindex + 31, 20);
                             ulong lockindicator1 = GetBitUInt64(this._data, curindex + 51, 7);
                             ulong ambiguityindicator = GetBitUInt64(this._data, curindex + 58, 8);
-                            double psudorange = (double)rangl1 * 0.02 + (double)ambiguityindicator * 299792.458;
-                            double phaserange = (double)rangl1 * 0.02 + phaserangl1 * 0.0005 + (double)ambiguityindicator * 299792.458;
+                            double psudorange = rangl1 * 0.02 + ambiguityindicator * 299792.458;
+                            double phaserange = rangl1 * 0.02 + phaserangl1 * 0.0005 + ambiguityindicator * 299792.458;
 
                             phaserange = phaserange / GPS_WaveLength_L1;
                             double cnr = GetBitUInt64(this._data, curindex + 66, 8) * 0.25;
                             ulong codeindicator2 = GetBitUInt64(this._data, curindex + 74, 2);
                             long psudorange2 = GetBitInt64(this._data, curindex + 76, 14);
                             long phaserangl2 = GetBitInt64(this._data, curindex + 90, 20);
-                            double psudorange2f = (double)rangl1 * 0.02 + psudorange2 * 0.02 + (double)ambiguityindicator * 299792.458;
-                            double phaserangel2f = (double)rangl1 * 0.02 + phaserangl2 * 0.0005 + (double)ambiguityindicator * 299792.458;
+                            double psudorange2f = rangl1 * 0.02 + psudorange2 * 0.02 + ambiguityindicator * 299792.458;
+                            double phaserangel2f = rangl1 * 0.02 + phaserangl2 * 0.0005 + ambiguityindicator * 299792.458;
                             phaserangel2f = phaserangel2f / GPS_WaveLength_L2;
                             ulong lockindicator2 = GetBitUInt64(this._data, curindex + 110, 7);
                             double cnr2 = GetBitUInt64(this._data, curindex + 117, 8) * 0.25;
@@ -763,8 +763,8 @@ namespace GNSSBase.Decode
                             long phaserangl1 = GetBitInt64(this._data, curindex + 32, 20);
                             ulong lockindicator1 = GetBitUInt64(this._data, curindex + 52, 7);
                             ulong ambiguityindicator = GetBitUInt64(this._data, curindex + 59, 8);
-                            double psudorange = (double)rangl1 * 0.02 + (double)ambiguityindicator * 299792.458;
-                            double phaserange = (double)rangl1 * 0.02 + phaserangl1 * 0.0005 + (double)ambiguityindicator * 299792.458;
+                            double psudorange = rangl1 * 0.02 + ambiguityindicator * 299792.458;
+                            double phaserange = rangl1 * 0.02 + phaserangl1 * 0.0005 + ambiguityindicator * 299792.458;
 
                             phaserange = phaserange / B1_CMP;
                             double cnr = GetBitUInt64(this._data, curindex + 67, 8) * 0.25;
@@ -778,8 +778,8 @@ namespace GNSSBase.Decode
                             long phaserangl2 = GetBitInt64(this._data, curindex + 101, 20);
                             ulong lockindicator2 = GetBitUInt64(this._data, curindex + 121, 7);
                             ulong ambiguityindicator2 = GetBitUInt64(this._data, curindex + 128, 8);
-                            double psudorange2f = (double)psudorange2 * 0.02 + (double)ambiguityindicator2 * 299792.458;
-                            double phaserangel2f = (double)psudorange2 * 0.02 + phaserangl2 * 0.0005 + (double)ambiguityindicator2 * 299792.458;
+                            double psudorange2f = psudorange2 * 0.02 + ambiguityindicator2 * 299792.458;
+                            double phaserangel2f = psudorange2 * 0.02 + phaserangl2 * 0.0005 + ambiguityindicator2 * 299792.458;
                             phaserangel2f = phaserangel2f / B2_CMP;
                             double cnr2 = GetBitUInt64(this._data, curindex + 136, 8) * 0.25;
                             if (psudorange2 == 524288 || phaserangl2 == -524288)
@@ -797,8 +797,8 @@ namespace GNSSBase.Decode
                                 long phaserangl3 = GetBitInt64(this._data, curindex + 170, 20);
                                 ulong lockindicator3 = GetBitUInt64(this._data, curindex + 190, 7);
                                 ulong ambiguityindicator3 = GetBitUInt64(this._data, curindex + 197, 8);
-                                psudorange3f = (double)psudorange3 * 0.02 + (double)ambiguityindicator3 * 299792.458;
-                                phaserange3f = (double)psudorange3 * 0.02 + phaserangl3 * 0.0005 + (double)ambiguityindicator3 * 299792.458;
+                                psudorange3f = psudorange3 * 0.02 + ambiguityindicator3 * 299792.458;
+                                phaserange3f = psudorange3 * 0.02 + phaserangl3 * 0.0005 + ambiguityindicator3 * 299792.458;
                                 phaserange3f = phaserange3f / B5_CMP;
                                 cnr3 = GetBitUInt64(this._data, curindex + 205, 8) * 0.25;
                                 if (psudorange3 == 524288 || phaserangl3 == -524288)
@@ -942,7 +942,7 @@ namespace GNSSBase.Decode
                             }
                         }
                         GloOneObserv tempgloobs = new GloOneObserv();
-                        tempgloobs.tk = (double)glominute / 1000.0;
+                        tempgloobs.tk = glominute / 1000.0;
 
                         tempgloobs.GlonassObsevN = gloobslist.ToArray();
                         tempgloobs.obsnum = tempgloobs.GlonassObsevN.Length;
@@ -983,7 +983,7 @@ namespace GNSSBase.Decode
                         ulong codeOnL2 = GetBitUInt64(this._data, curindex + 20, 2);//L2码
                         double Idot = GetBitInt64(this._data, curindex + 22, 14) / Math.Pow(2, 43) * Math.PI;//轨道倾角变化率
                         ulong IODE = GetBitUInt64(this._data, curindex + 36, 8);//星历数据期数
-                        double toc = (double)GetBitUInt64(this._data, curindex + 44, 16) * Math.Pow(2, 4);//钟差参考时间
+                        double toc = GetBitUInt64(this._data, curindex + 44, 16) * Math.Pow(2, 4);//钟差参考时间
                         double af2 = GetBitInt64(this._data, curindex + 60, 8) / Math.Pow(2, 55);//钟差二阶项
                         double af1 = GetBitInt64(this._data, curindex + 68, 16) / Math.Pow(2, 43);//钟差一阶项
                         double af0 = GetBitInt64(this._data, curindex + 84, 22) / Math.Pow(2, 31);//钟差零阶项
@@ -995,7 +995,7 @@ namespace GNSSBase.Decode
                         double e = GetBitUInt64(this._data, curindex + 196, 32) / Math.Pow(2, 33);//轨道偏心率
                         double cus = GetBitInt64(this._data, curindex + 228, 16) / Math.Pow(2, 29);//昇交距角正弦调和
                         double sqra = GetBitUInt64(this._data, curindex + 244, 32) / Math.Pow(2, 19);//长半轴的平方根
-                        double toe = (double)GetBitUInt64(this._data, curindex + 276, 16) * Math.Pow(2, 4);//星历参考时间
+                        double toe = GetBitUInt64(this._data, curindex + 276, 16) * Math.Pow(2, 4);//星历参考时间
                         double cic = GetBitInt64(this._data, curindex + 292, 16) / Math.Pow(2, 29);//轨道倾角余弦调和
                         double omega0 = GetBitInt64(this._data, curindex + 308, 32) / Math.Pow(2, 31) * Math.PI;//周内整秒时的升交点经度
                         double cis = GetBitInt64(this._data, curindex + 340, 16) / Math.Pow(2, 29);//轨道倾角正弦调和
@@ -1276,7 +1276,7 @@ namespace GNSSBase.Decode
                         glocodephasebias.RefID = (int)idlen1230;
                         glocodephasebias.Indicator = (int)aligmentmode;
                         
-                        if ((isSigMask & (ulong)0x01) == (ulong)0x01)
+                        if ((isSigMask & 0x01) == 0x01)
                         {
                             long CPBias = GetBitInt64(this._data, curindex, 16);
                             curindex += 16;
@@ -1284,7 +1284,7 @@ namespace GNSSBase.Decode
                             glocodephasebias.CPBias[0] = CPBias;
 
                         }
-                        if (((isSigMask & (ulong)0x02)>>1) == (ulong)0x01)
+                        if (((isSigMask & 0x02) >>1) == 0x01)
                         {
                             long CPBias = GetBitInt64(this._data, curindex, 16);
                             curindex += 16;
@@ -1292,7 +1292,7 @@ namespace GNSSBase.Decode
                             glocodephasebias.CPBias[1] = CPBias;
 
                         }
-                        if (((isSigMask & (ulong)0x04) >> 2) == (ulong)0x01)
+                        if (((isSigMask & 0x04) >> 2) == 0x01)
                         {
                             long CPBias = GetBitInt64(this._data, curindex, 16);
                             curindex += 16;
@@ -1300,7 +1300,7 @@ namespace GNSSBase.Decode
                             glocodephasebias.CPBias[2] = CPBias;
 
                         }
-                        if (((isSigMask & (ulong)0x08) >> 3) == (ulong)0x01)
+                        if (((isSigMask & 0x08) >> 3) == 0x01)
                         {
                             long CPBias = GetBitInt64(this._data, curindex, 16);
                             curindex += 16;
@@ -1917,7 +1917,7 @@ namespace GNSSBase.Decode
                         GPSWeek = (int)cmpwn;
                         double cmpidot = GetBitInt64(this._data, curindex + 22, 14) / Math.Pow(2, 43) * Math.PI;//轨道倾角变化率
                         ulong cmpiode = GetBitUInt64(this._data, curindex + 36, 8);
-                        double cmptoc = (double)GetBitUInt64(this._data, curindex + 44, 16) * Math.Pow(2, 4);//钟差参考时间
+                        double cmptoc = GetBitUInt64(this._data, curindex + 44, 16) * Math.Pow(2, 4);//钟差参考时间
                         double cmpaf2 = GetBitInt64(this._data, curindex + 60, 8) / Math.Pow(2, 55);//钟差二阶项
                         double cmpaf1 = GetBitInt64(this._data, curindex + 68, 16) / Math.Pow(2, 43);//钟差一阶项
                         double cmpaf0 = GetBitInt64(this._data, curindex + 84, 22) / Math.Pow(2, 31);//钟差零阶项
@@ -1929,7 +1929,7 @@ namespace GNSSBase.Decode
                         double cmpe = GetBitUInt64(this._data, curindex + 196, 32) / Math.Pow(2, 33);//轨道偏心率
                         double cmpCus = GetBitInt64(this._data, curindex + 228, 16) / Math.Pow(2, 29);//昇交距角正弦调和
                         double cmpsqra = GetBitUInt64(this._data, curindex + 244, 32) / Math.Pow(2, 19);//长半轴的平方根
-                        double cmptoe = (double)GetBitUInt64(this._data, curindex + 276, 16) * Math.Pow(2, 4);//星历参考时间
+                        double cmptoe = GetBitUInt64(this._data, curindex + 276, 16) * Math.Pow(2, 4);//星历参考时间
                         double cmpCic = GetBitInt64(this._data, curindex + 292, 16) / Math.Pow(2, 29);//轨道倾角余弦调和
                         double cmpOmega = GetBitInt64(this._data, curindex + 308, 32) / Math.Pow(2, 31) * Math.PI;//周内整秒时的升交点经度
                         double cmpCis = GetBitInt64(this._data, curindex + 340, 16) / Math.Pow(2, 29);//轨道倾角正弦调和
@@ -1977,7 +1977,7 @@ namespace GNSSBase.Decode
                     {
                         curindex = curindex + 24 + 12;
                         ulong qzsprn = GetBitUInt64(this._data, curindex, 4);
-                        double toc = (double)GetBitUInt64(this._data, curindex + 4, 16) * Math.Pow(2, 4);//钟差参考时间
+                        double toc = GetBitUInt64(this._data, curindex + 4, 16) * Math.Pow(2, 4);//钟差参考时间
                         double af2 = GetBitInt64(this._data, curindex + 20, 8) / Math.Pow(2, 55);//钟差二阶项
                         double af1 = GetBitInt64(this._data, curindex + 28, 16) / Math.Pow(2, 43);//钟差一阶项
                         double af0 = GetBitInt64(this._data, curindex + 44, 22) / Math.Pow(2, 31);//钟差零阶项
@@ -1989,7 +1989,7 @@ namespace GNSSBase.Decode
                         double e = GetBitUInt64(this._data, curindex + 154, 32) / Math.Pow(2, 33);//轨道偏心率
                         double cus = GetBitInt64(this._data, curindex + 186, 16) / Math.Pow(2, 29);//昇交距角正弦调和
                         double sqra = GetBitUInt64(this._data, curindex + 202, 32) / Math.Pow(2, 19);//长半轴的平方根
-                        double toe = (double)GetBitUInt64(this._data, curindex + 234, 16) * Math.Pow(2, 4);//星历参考时间
+                        double toe = GetBitUInt64(this._data, curindex + 234, 16) * Math.Pow(2, 4);//星历参考时间
                         double cic = GetBitInt64(this._data, curindex + 250, 16) / Math.Pow(2, 29);//轨道倾角余弦调和
                         double omega0 = GetBitInt64(this._data, curindex + 266, 32) / Math.Pow(2, 31) * Math.PI;//周内整秒时的升交点经度
                         double cis = GetBitInt64(this._data, curindex + 298, 16) / Math.Pow(2, 29);//轨道倾角正弦调和

@@ -309,7 +309,7 @@ namespace GNSSBase.Decode
                                     eph.dAf0 = af0;
                                     eph.dAf1 = af1;
                                     eph.dAf2 = af2;
-                                    eph.iIODE = (int)iodc2;
+                                    eph.iIODE = iodc2;
                                     eph.dCrs = crs;
                                     eph.dDlta_N = delta_n;
                                     eph.dM0 = m0;
@@ -355,7 +355,7 @@ namespace GNSSBase.Decode
                                     eph.dAf0 = af0;
                                     eph.dAf1 = af1;
                                     eph.dAf2 = af2;
-                                    eph.iIODE = (int)iodc2;
+                                    eph.iIODE = iodc2;
                                     eph.dCrs = crs;
                                     eph.dDlta_N = delta_n;
                                     eph.dM0 = m0;
@@ -849,7 +849,7 @@ namespace GNSSBase.Decode
                                 Int32 n = BitConverter.ToInt32(Buffer, i);
 
                                 GLONav eph = new GLONav();
-                                eph.referenceTime = new GPStime((int)week, d_reference_time) - (double)leap;//GPS roughly
+                                eph.referenceTime = new GPStime((int)week, d_reference_time) - leap;//GPS roughly
                                 eph.Tb = Constant.GetTKFromUTC(eph.referenceTime);
                                 eph.prn = slot - 37;
 
@@ -965,7 +965,7 @@ namespace GNSSBase.Decode
                         {
                             UInt64 u_checksum = BitConverter.ToUInt32(Buffer, i + msglength);
                             UInt64 u_calc_crc = CalculateBlockCRC32_2((uint)(i - headerlength), headerlength + msglength, Buffer);
-                            UInt64 uiTemp = CalculateBlockCRC32(Buffer, (int)(i - headerlength), (int)headerlength + (int)msglength);
+                            UInt64 uiTemp = CalculateBlockCRC32(Buffer, (int)(i - headerlength), (int)headerlength + msglength);
 
                             if (uiTemp == u_checksum)
                             {
@@ -1229,7 +1229,7 @@ namespace GNSSBase.Decode
                         {
                             UInt64 u_checksum = BitConverter.ToUInt32(Buffer, i + msglength);
                             UInt64 u_calc_crc = CalculateBlockCRC32_2((uint)(i - headerlength), headerlength + msglength, Buffer);
-                            UInt64 uiTemp = CalculateBlockCRC32(Buffer, (int)(i - headerlength), (int)headerlength + (int)msglength);
+                            UInt64 uiTemp = CalculateBlockCRC32(Buffer, (int)(i - headerlength), (int)headerlength + msglength);
 
                             if (uiTemp == u_checksum)
                             {
