@@ -306,8 +306,8 @@ namespace GNSSBase.Decode
                         {
                             continue;
                         }
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         if (calValue != crcValue)
                         {
                             cursor--;
@@ -463,8 +463,8 @@ namespace GNSSBase.Decode
 
                     if (messageID == 2371 && Buffer.Length - cursor >= messageLen + 4)
                     {
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         if (calValue != crcValue)
                         {
                             cursor--;
@@ -483,8 +483,8 @@ namespace GNSSBase.Decode
                         uint dateb = (System.BitConverter.ToUInt32(Buffer, cursor));
                         cursor += 4;
 
-                        uint SatHealth = (uint)(dateb & 3);
-                        uint SatN = (uint)((dateb & 480) >> 5);
+                        uint SatHealth = dateb & 3;
+                        uint SatN = (dateb & 480) >> 5;
 
                         uint IODE = (System.BitConverter.ToUInt32(Buffer, cursor));
                         cursor += 4;
@@ -634,8 +634,8 @@ namespace GNSSBase.Decode
                     if (messageID == 2374 && Buffer.Length - cursor >= messageLen + 4)
                     {
 
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         if (calValue != crcValue)
                         {
                             cursor--;
@@ -654,8 +654,8 @@ namespace GNSSBase.Decode
                         uint dateb = (System.BitConverter.ToUInt32(Buffer, cursor));
                         cursor += 4;
 
-                        uint SatHealth = (uint)(dateb & 3);
-                        uint SatN = (uint)((dateb & 480) >> 5);
+                        uint SatHealth = dateb & 3;
+                        uint SatN = (dateb & 480) >> 5;
 
                         uint IODE = (System.BitConverter.ToUInt32(Buffer, cursor));
                         cursor += 4;
@@ -803,8 +803,8 @@ namespace GNSSBase.Decode
                     if (messageID == 2375 && Buffer.Length - cursor >= messageLen + 4)
                     {
 
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         if (calValue != crcValue)
                         {
                             cursor--;
@@ -823,8 +823,8 @@ namespace GNSSBase.Decode
                         uint dateb = (System.BitConverter.ToUInt32(Buffer, cursor));
                         cursor += 4;
 
-                        uint SatHealth = (uint)(dateb & 3);
-                        uint SatN = (uint)((dateb & 480) >> 5);
+                        uint SatHealth = dateb & 3;
+                        uint SatN = (dateb & 480) >> 5;
 
                         uint IODE = (System.BitConverter.ToUInt32(Buffer, cursor));
                         cursor += 4;
@@ -971,8 +971,8 @@ namespace GNSSBase.Decode
 
                     if (messageID == 1047 && Buffer.Length - cursor >= messageLen + 4)
                     {
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         if (calValue != crcValue)
                         {
                             cursor--;
@@ -1112,8 +1112,8 @@ namespace GNSSBase.Decode
                     }
                     else if (messageID == 1122 && Buffer.Length - cursor >= messageLen + 4)
                     {
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         if (calValue != crcValue)
                         {
                             cursor--;
@@ -1239,7 +1239,7 @@ namespace GNSSBase.Decode
                                 if (E5bHS != 0)
                                     gal.dataSource |= (1 << 2);
                             }
-                            GPStime referenceTime = new GPStime((int)gal.ulRefWeek, (double)toe);
+                            GPStime referenceTime = new GPStime((int)gal.ulRefWeek, toe);
                             gal.referenceTime = referenceTime;
                             if (F_NAV)
                             {
@@ -1281,8 +1281,8 @@ namespace GNSSBase.Decode
                     {
                         if (Buffer.Length - cursor >= messageLen + 4)
                         {
-                            ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                            ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                            ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                            ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                             if (calValue != crcValue)
                             {
                                 cursor--;
@@ -1522,8 +1522,8 @@ namespace GNSSBase.Decode
                     }
                     if (messageID == 41 && Buffer.Length - cursor >= messageLen + 4)
                     {
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         if (calValue != crcValue)
                         {
                             cursor--;
@@ -1623,7 +1623,7 @@ namespace GNSSBase.Decode
                         MACRO_MAKE_EPH_WORD(ref wt2, 21, 1, 21, 2, Raw_Ephemeris);
                         omg = ((wt1 << 16) | wt2) * PITWOM31;
 
-                        wt1 = (ushort)Raw_Ephemeris[22, 0];
+                        wt1 = Raw_Ephemeris[22, 0];
                         MACRO_SET_UPPER(ref wt1);
                         MACRO_MAKE_EPH_WORD(ref wt2, 22, 1, 22, 2, Raw_Ephemeris);
                         omgd = (wt1 << 16 | wt2) * PITWOM43;
@@ -1655,14 +1655,14 @@ namespace GNSSBase.Decode
                         double lAf2Base2 = 16;
                         toc = wt1 * lAf2Base2;
 
-                        wt1 = (ushort)Raw_Ephemeris[6, 0];
+                        wt1 = Raw_Ephemeris[6, 0];
                         MACRO_SET_UPPER(ref wt1);
                         af2 = ((short)wt1) * TWOM55;
 
                         MACRO_MAKE_EPH_WORD(ref wt1, 6, 1, 6, 2, Raw_Ephemeris);
                         af1 = ((short)wt1) * TWOM43;
 
-                        wt1 = (ushort)Raw_Ephemeris[7, 0];
+                        wt1 = Raw_Ephemeris[7, 0];
                         MACRO_SET_UPPER(ref wt1);
                         MACRO_MAKE_EPH_WORD(ref wt2, 7, 1, 7, 2, Raw_Ephemeris);
                         wt2 = (ushort)(wt2 & 0xfffc); // Zero out Code on L2 flag and 1 unknown bit
@@ -1718,8 +1718,8 @@ namespace GNSSBase.Decode
                     }
                     else if (messageID == 723 && Buffer.Length - cursor >= messageLen + 4)
                     {
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         if (calValue != crcValue)
                         {
                             cursor--;
@@ -1835,8 +1835,8 @@ namespace GNSSBase.Decode
 
                     else if (messageID == 8 && Buffer.Length - cursor >= messageLen + 4)
                     {
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         if (calValue != crcValue)
                         {
                             cursor--;
@@ -1898,8 +1898,8 @@ namespace GNSSBase.Decode
                     }
                     else if (messageID == 2010 && Buffer.Length - cursor >= messageLen + 4)
                     {
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         if (calValue != crcValue)
                         {
                             cursor--;
@@ -1961,8 +1961,8 @@ namespace GNSSBase.Decode
                     }
                     else if (messageID == 140 && Buffer.Length - cursor >= messageLen + 4)
                     {
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         ulong check = CalculateBlockCRC32(Buffer, (int)(cursor - headerLen), (int)(headerLen + messageLen));
 
                         if (check == crcValue)
@@ -2002,7 +2002,7 @@ namespace GNSSBase.Decode
                                     tmpValueA = tmpValueA * POW_2_N7;
                                     adr = System.BitConverter.ToInt32(Buffer, cursor + 12) / 256.0;
                                     //载噪比
-                                    LockTime = ((double)((((System.BitConverter.ToUInt16(Buffer, cursor + 20)) & 0x3ff) >> 5) + 20));
+                                    LockTime = (((System.BitConverter.ToUInt16(Buffer, cursor + 20)) & 0x3ff) >> 5) + 20;
                                     int SatSystemtype = (byte)((trackStat & 0x70000) >> 16);
                                     int SatSignaltype = (byte)((trackStat & 0x3E00000) >> 21);
                                     int sat = changeUBPrn2SatNo(SatSystemtype, trackStat1);
@@ -2361,7 +2361,7 @@ namespace GNSSBase.Decode
                                 Observ gps_epoch_obs = new Observ();
                                 GPStime gpst = new GPStime();
                                 gpst.Week = (int)WN;
-                                gpst.Second = (double)MS / 1000.0;
+                                gpst.Second = MS / 1000.0;
                                 gps_epoch_obs.Gpstime = gpst;
                                 gps_epoch_obs.GpsObsevN = GpsEpoch.ToArray();
                                 gps_epoch_obs.obsnum = gps_epoch_obs.GpsObsevN.Length;
@@ -2413,8 +2413,8 @@ namespace GNSSBase.Decode
                     }
                     else if ((messageID == 43 || messageID == 6005) && Buffer.Length - cursor >= messageLen + 4)
                     {
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         ulong check = CalculateBlockCRC32(Buffer, (int)(cursor - headerLen), (int)(headerLen + messageLen));
 
                         if (check == crcValue)
@@ -2792,7 +2792,7 @@ namespace GNSSBase.Decode
                                 Observ gps_epoch_obs = new Observ();
                                 GPStime gpst = new GPStime();
                                 gpst.Week = (int)WN;
-                                gpst.Second = (double)MS / 1000.0;
+                                gpst.Second = MS / 1000.0;
                                 gps_epoch_obs.Gpstime = gpst;
                                 gps_epoch_obs.GpsObsevN = GpsEpoch.ToArray();
                                 gps_epoch_obs.obsnum = gps_epoch_obs.GpsObsevN.Length;
@@ -2844,8 +2844,8 @@ namespace GNSSBase.Decode
                     }
                     if (messageID == 3000 && Buffer.Length - cursor >= messageLen + 4)
                     {
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         if (calValue != crcValue)
                         {
                             cursor--;
@@ -2957,7 +2957,7 @@ namespace GNSSBase.Decode
                             continue;
                         }
                         bds.lToc = Toc;
-                        bds.lWeek = (uint)Week;
+                        bds.lWeek = Week;
                         bds.dAf0 = Af0;
                         bds.dAf1 = Af1;
                         bds.dAf2 = Af2;
@@ -3011,8 +3011,8 @@ namespace GNSSBase.Decode
                         String strTp = Encoding.ASCII.GetString(Buffer, cursor, 3);
                         if (strTp.Equals("IMU"))
                         {
-                            ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                            ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                            ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                            ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                             ulong check = CalculateBlockCRC32(Buffer, (int)(cursor - headerLen), (int)(headerLen + messageLen));
 
                             if (check == crcValue)
@@ -3057,8 +3057,8 @@ namespace GNSSBase.Decode
                         String strTp = Encoding.ASCII.GetString(Buffer, cursor, 4);
                         if (strTp.Equals("GNSS"))
                         {
-                            ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                            ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                            ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                            ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                             ulong check = CalculateBlockCRC32(Buffer, (int)(cursor - headerLen), (int)(headerLen + messageLen));
 
                             if (check == crcValue)
@@ -3163,8 +3163,8 @@ namespace GNSSBase.Decode
                         String strTp = Encoding.ASCII.GetString(Buffer, cursor, 4);
                         if (strTp.Equals("GNSS"))
                         {
-                            ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                            ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                            ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                            ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                             ulong check = CalculateBlockCRC32(Buffer, (int)(cursor - headerLen), (int)(headerLen + messageLen));
 
                             if (check == crcValue)
@@ -3235,8 +3235,8 @@ namespace GNSSBase.Decode
                         String strTp = Encoding.ASCII.GetString(Buffer, cursor, 5);
                         if (strTp.Equals("EVENT"))
                         {
-                            ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                            ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                            ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                            ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                             ulong check = CalculateBlockCRC32(Buffer, (int)(cursor - headerLen), (int)(headerLen + messageLen));
 
                             if (check == crcValue)
@@ -3271,8 +3271,8 @@ namespace GNSSBase.Decode
                         String strTp = Encoding.ASCII.GetString(Buffer, cursor, 7);
                         if (strTp.Equals("CFG_UAV"))
                         {
-                            ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                            ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                            ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                            ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                             ulong check = CalculateBlockCRC32(Buffer, (int)(cursor - headerLen), (int)(headerLen + messageLen));
 
                             if (check == crcValue)
@@ -3340,8 +3340,8 @@ namespace GNSSBase.Decode
                         String strTp = Encoding.ASCII.GetString(Buffer, cursor, 8);
                         if (strTp.Equals("CFG_CMOS"))
                         {
-                            ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                            ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                            ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                            ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                             ulong check = CalculateBlockCRC32(Buffer, (int)(cursor - headerLen), (int)(headerLen + messageLen));
 
                             if (check == crcValue)
@@ -3424,8 +3424,8 @@ namespace GNSSBase.Decode
                     }
                     else if (messageID == 309 && Buffer.Length - cursor >= messageLen + 4)
                     {
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         ulong check = CalculateBlockCRC32(Buffer, (int)(cursor - headerLen), (int)(headerLen + messageLen));
                         if (calValue != crcValue)
                         {
@@ -3479,8 +3479,8 @@ namespace GNSSBase.Decode
 
                     if (messageID == 15 && Buffer.Length - cursor >= messageLen + 4)//BDS
                     {
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         if (calValue != crcValue)
                         {
                             cursor--;
@@ -3644,8 +3644,8 @@ namespace GNSSBase.Decode
 
                     else if (messageID == 16 && Buffer.Length - cursor >= messageLen + 4)//GAL
                     {
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         if (calValue != crcValue)
                         {
                             cursor--;
@@ -3787,7 +3787,7 @@ namespace GNSSBase.Decode
                             gal.dW = OmN;
                             gal.dOmegaDot = OmDot;
                             gal.dIdot = IDot;
-                            GPStime referenceTime = new GPStime((int)gal.ulRefWeek, (double)toe);
+                            GPStime referenceTime = new GPStime((int)gal.ulRefWeek, toe);
                             gal.referenceTime = referenceTime;
                             if (F_NAV)
                             {
@@ -3826,8 +3826,8 @@ namespace GNSSBase.Decode
 
                     else if (messageID == 14 && Buffer.Length - cursor >= messageLen + 4)//GPS
                     {
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         if (calValue != crcValue)
                         {
                             cursor--;
@@ -4039,8 +4039,8 @@ namespace GNSSBase.Decode
 
                     else if (messageID == 17 && Buffer.Length - cursor >= messageLen + 4)//GLO
                     {
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         if (calValue != crcValue)
                         {
                             cursor--;
@@ -4155,8 +4155,8 @@ namespace GNSSBase.Decode
 
                     else if (messageID == 8 && Buffer.Length - cursor >= messageLen + 4)
                     {
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         if (calValue != crcValue)
                         {
                             cursor--;
@@ -4201,8 +4201,8 @@ namespace GNSSBase.Decode
                     }
                     else if (messageID == 19 && Buffer.Length - cursor >= messageLen + 4)
                     {
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         if (calValue != crcValue)
                         {
                             cursor--;
@@ -4245,8 +4245,8 @@ namespace GNSSBase.Decode
 
                     else if (messageID == 4 && Buffer.Length - cursor >= messageLen + 4)
                     {
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         if (calValue != crcValue)
                         {
                             cursor--;
@@ -4291,8 +4291,8 @@ namespace GNSSBase.Decode
                     }
                     else if (messageID == 2012 && Buffer.Length - cursor >= messageLen + 4)
                     {
-                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + (int)messageLen);
-                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), (uint)(headerLen + messageLen), Buffer);
+                        ulong crcValue = System.BitConverter.ToUInt32(Buffer, cursor + messageLen);
+                        ulong calValue = CalculateBlockCRC32_2((uint)(cursor - headerLen), headerLen + messageLen, Buffer);
                         if (calValue != crcValue)
                         {
                             cursor--;
@@ -4473,7 +4473,7 @@ namespace GNSSBase.Decode
             uint w;
             w = (uint)new GPStime(DateTime.UtcNow).Week;
             if (w < 1560) w = 1560;
-            return week + (uint)(((w - week + 512) / 1024) * 1024);
+            return week + ((w - week + 512) / 1024) * 1024;
         }
 
     }

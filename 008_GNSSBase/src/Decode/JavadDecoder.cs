@@ -563,7 +563,7 @@ namespace GNSSBase.Decode
                         if ((iobstype == 0) || (iobsidx < 0))
                             continue;
 
-                        double Phase = (double)psValue / 1024.0;
+                        double Phase = psValue / 1024.0;
 
                         Phase = phase(psValue, obsbuf.prev[prn - 1, iobsidx], ref obsbuf.rollovers[prn - 1, iobsidx]);
                         
@@ -768,7 +768,7 @@ namespace GNSSBase.Decode
                 int snrValue;
                 for (int kk = 0; kk < obsbuf.n && kk < 213; kk++)
                 {
-                    snrValue = (byte)buff[i];
+                    snrValue = buff[i];
                     i += 1;
                     if (snrValue == 255)
                     {
@@ -784,7 +784,7 @@ namespace GNSSBase.Decode
                     if (settag(ref obsbuf.gt, curGpsTime) != 0)
                     {
                         int iobstype = getobstype(sig, sat_sys);//OBS Type
-                        double Value=(double)(snrValue);
+                        double Value= snrValue;
                         
                         setobsvalue(iobstype, MiscellType.SNR, Value, ref obsbuf.mgnssobs[kk]);
                     }
@@ -817,7 +817,7 @@ namespace GNSSBase.Decode
                 int snrValue;
                 for (int kk = 0; kk < obsbuf.n && kk < 213; kk++)
                 {
-                    snrValue = (byte)buff[i];
+                    snrValue = buff[i];
                     i += 1;
                     if (snrValue == 255)
                     {
@@ -856,16 +856,16 @@ namespace GNSSBase.Decode
                 return -1;
             }
             i += 5;
-            int iWeek = (int)BitConverter.ToUInt16(buff, i);
+            int iWeek = BitConverter.ToUInt16(buff, i);
             i += 2;
 
-            int iMonth = (int)(buff[i]);
+            int iMonth = buff[i];
             i += 1;
 
-            int iDay = (int)(buff[i]);
+            int iDay = buff[i];
             i += 1;
 
-            timeBase = (int)(buff[i]);
+            timeBase = buff[i];
             i += 1;
 
             int Hour = 0;
@@ -904,7 +904,7 @@ namespace GNSSBase.Decode
                 return -1;
             }
             index += 5;
-            int snLen = (int)len - 5 - 1;
+            int snLen = len - 5 - 1;
             int kk;
             int numEp270 = 0;
             int[] iNdex270 = new int[213];
@@ -938,7 +938,7 @@ namespace GNSSBase.Decode
             {
                 return -1;
             }
-            obsbuf.n = (int)len - 5 - 1;
+            obsbuf.n = len - 5 - 1;
             index += 5;
             for (int kk = 0; kk < obsbuf.n && kk < 213; kk++)
             {
@@ -975,7 +975,7 @@ namespace GNSSBase.Decode
                 return -1;
             }
             index += 5;
-            tod = (double)BitConverter.ToUInt32(buff, index) * 0.001;
+            tod = BitConverter.ToUInt32(buff, index) * 0.001;
             index += 4;
             if (curGpsTime.Week <= 0)
             {
@@ -1029,7 +1029,7 @@ namespace GNSSBase.Decode
             }
             index += 5;
             double TODF;
-            TODF = (double)BitConverter.ToUInt32(buff, index) * 0.001;
+            TODF = BitConverter.ToUInt32(buff, index) * 0.001;
             index += 4;
             if (System.Math.Abs((double)(TODF - tod)) > 1e-12)
             {
@@ -1092,23 +1092,23 @@ namespace GNSSBase.Decode
         {
             int k = startindex + 5;
            
-            uint prn = (uint)buff[k];
+            uint prn = buff[k];
             k += 1;
             if (Constant.Sat2No(sys, (int)prn) <= 0)
             {
                 return -1;
             }
 
-            UInt32 TOM = (UInt32)BitConverter.ToUInt32(buff, k);
+            UInt32 TOM = BitConverter.ToUInt32(buff, k);
             k += 4;
 
-            uint L2 = (uint)buff[k];
+            uint L2 = buff[k];
             k += 1;
 
-            short IODC = (short)BitConverter.ToInt16(buff, k);
+            short IODC = BitConverter.ToInt16(buff, k);
             k += 2;
 
-            int TOC = (int)BitConverter.ToInt32(buff, k);
+            int TOC = BitConverter.ToInt32(buff, k);
             k += 4;
 
             
@@ -1116,15 +1116,15 @@ namespace GNSSBase.Decode
             k += 1;
 
             uint T_Flag;
-            T_Flag = (uint)buff[k];
+            T_Flag = buff[k];
             k += 1;
 
-            short Week = (short)BitConverter.ToInt16(buff, k);
+            short Week = BitConverter.ToInt16(buff, k);
             k += 2;
 
             double[] dAAA = new double[2];
 
-            dAAA[0] = (double)BitConverter.ToSingle(buff, k);
+            dAAA[0] = BitConverter.ToSingle(buff, k);
             k += 4;
             float Af2 = (float)BitConverter.ToSingle(buff, k);
             k += 4;
@@ -1135,10 +1135,10 @@ namespace GNSSBase.Decode
             float Af0 = (float)BitConverter.ToSingle(buff, k);
             k += 4;
 
-            int TOE = (int)BitConverter.ToInt32(buff, k);
+            int TOE = BitConverter.ToInt32(buff, k);
             k += 4;
 
-            short IODE_ = (short)BitConverter.ToInt16(buff, k);
+            short IODE_ = BitConverter.ToInt16(buff, k);
             k += 2;
 
             double sqrA = (double)BitConverter.ToDouble(buff, k);
@@ -1197,7 +1197,7 @@ namespace GNSSBase.Decode
                 gpsnav.dAf0 = Af0;
                 gpsnav.dAf1 = Af1;
                 gpsnav.dAf2 = Af2;
-                gpsnav.iIODE = (int)IODE_;
+                gpsnav.iIODE = IODE_;
 
                 gpsnav.dCrs = Crs;
                 gpsnav.dDlta_N = dn;
@@ -1260,7 +1260,7 @@ namespace GNSSBase.Decode
                 galnav.ulPRN = prn;
                 galnav.dataSource = 0;
                 galnav.dIdot = IDOT;
-                galnav.iIODE = (int)IODE_;
+                galnav.iIODE = IODE_;
                 galnav.lToc = TOC;
 
                 galnav.dAf2 = Af2;
@@ -1284,9 +1284,9 @@ namespace GNSSBase.Decode
                 Week += 1024;
                 galnav.lWeek = Week;
                 galnav.ulRefWeek = (ulong)Week;
-                dAAA[0] = (double)BitConverter.ToSingle(buff, k);
+                dAAA[0] = BitConverter.ToSingle(buff, k);
                 k += 4;
-                dAAA[1] = (double)BitConverter.ToSingle(buff, k);
+                dAAA[1] = BitConverter.ToSingle(buff, k);
                 k += 17;
 
                 galnav.dTGD[0] = dAAA[0];
@@ -1313,7 +1313,7 @@ namespace GNSSBase.Decode
             }
             else if (sys == SYS_CMP)
             {
-                dAAA[1] = (double)BitConverter.ToSingle(buff, k);
+                dAAA[1] = BitConverter.ToSingle(buff, k);
                 k += 4;
                 CMPNav cmpNav = new CMPNav();
 
@@ -1322,7 +1322,7 @@ namespace GNSSBase.Decode
                 cmpNav.dAf0 = Af0;
                 cmpNav.dAf1 = Af1;
                 cmpNav.dAf2 = Af2;
-                cmpNav.iIODE = (int)IODE_;
+                cmpNav.iIODE = IODE_;
                 cmpNav.dCrs = Crs;
                 cmpNav.dDlta_N = dn;
                 cmpNav.dM0 = M0;
@@ -1335,7 +1335,7 @@ namespace GNSSBase.Decode
                 cmpNav.dOmega = ω;
                 cmpNav.dCis = Cis;
                 cmpNav.dI= i0;
-                cmpNav.dCrc = (float)Crc;
+                cmpNav.dCrc = Crc;
                 cmpNav.dW =Omega0;
                 cmpNav.dOmegaDot = Omegadot;
                 cmpNav.dIdot = IDOT;
@@ -1343,13 +1343,13 @@ namespace GNSSBase.Decode
                 cmpNav.dTGD = dAAA[0];
                 cmpNav.dTGD2 = dAAA[1];
                 cmpNav.dIODC = IODC;
-                cmpNav.iIODE = (int)IODE_;
-                GPStime gpst_tmp = new GPStime((int)Week, (double)TOM);
+                cmpNav.iIODE = IODE_;
+                GPStime gpst_tmp = new GPStime(Week, TOM);
                 gpst_tmp -= 14;
                 cmpNav.tom = gpst_tmp.Second;
                 cmpNav.ulRefWeek = (ulong)(Week);
-                cmpNav.lWeek = (int)(Week);
-                GPStime gpst = new GPStime((int)cmpNav.ulRefWeek, (double)TOE);
+                cmpNav.lWeek = Week;
+                GPStime gpst = new GPStime((int)cmpNav.ulRefWeek, TOE);
                 cmpNav.referenceTime = gpst.Clone();
                 bool bHaveSaved = false;
                 for (int m = 0; m < BDSNavs.Count; m++)
@@ -1397,7 +1397,7 @@ namespace GNSSBase.Decode
                 return -1;
             }
             i += 5;
-            UInt32 prn = (UInt32)buff[i];
+            UInt32 prn = buff[i];
             i += 1;
             if (Constant.Sat2No(SYS_GLO, (int)prn) <= 0)
             {
@@ -1490,7 +1490,7 @@ namespace GNSSBase.Decode
             glonav.w = w / 1000.0;
             glonav.zls = zls / 1000.0;
 
-            dtt = curGpsTime - (double)glonav.leapseconds - glonav.referenceTime;
+            dtt = curGpsTime - glonav.leapseconds - glonav.referenceTime;
             if (Math.Abs(dtt) > 3600)
             {
                 return 0;
@@ -2098,13 +2098,13 @@ namespace GNSSBase.Decode
             {
                 w = 1560;
             }
-            return week + (((uint)(w - week + 512)) / 1024) * 1024; 
+            return week + ((w - week + 512) / 1024) * 1024; 
         }
         double phase(uint curr, uint prev, ref long rollovers)
         {
             ulong wrap_threshold = ((ulong)(1) << 30);
             ulong toRads     = ((ulong)(1) <<16);
-            double delta = (double)prev - (double)curr;
+            double delta = prev - (double)curr;
             bool wrap = false;
 
             if (Math.Abs(delta) > (2.0 * wrap_threshold))

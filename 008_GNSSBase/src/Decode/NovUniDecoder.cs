@@ -170,7 +170,7 @@ namespace GNSSBase.Decode
                         if (MsgId == 1047 && (Buffer.Length - ipos >= MsgLen + 4))//BD星历 1047
                         {
                             UInt64 uCrc = System.BitConverter.ToUInt32(Buffer, ipos + MsgLen);
-                            UInt64 cal_crc = CalculateBlockCRC32_2((uint)(ipos - hlAD), (uint)(hlAD + MsgLen), Buffer);
+                            UInt64 cal_crc = CalculateBlockCRC32_2((uint)(ipos - hlAD), hlAD + MsgLen, Buffer);
                             if (cal_crc == uCrc && MsgLen >= 224)//校验后有头的全部数据
                             {
                                 uint uPRN = System.BitConverter.ToUInt32(Buffer, ipos);
@@ -237,7 +237,7 @@ namespace GNSSBase.Decode
                                 ipos += 8;
                                 double a2 = System.BitConverter.ToDouble(Buffer, ipos);
                                 ipos += 8;
-                                int gpsen = (int)System.BitConverter.ToUInt16(Buffer, ipos);
+                                int gpsen = System.BitConverter.ToUInt16(Buffer, ipos);
                                 ipos += 4;
                                 double gpstime = System.BitConverter.ToDouble(Buffer, ipos);
                                 ipos += 8;
@@ -294,7 +294,7 @@ namespace GNSSBase.Decode
                         else if (MsgId == 7 && (Buffer.Length - ipos >= MsgLen + 4))//GPS电文数据 7
                         {
                             UInt64 uCrc = System.BitConverter.ToUInt32(Buffer, ipos + MsgLen);
-                            UInt64 cal_crc = CalculateBlockCRC32_2((uint)(ipos - hlAD), (uint)(hlAD + MsgLen), Buffer);
+                            UInt64 cal_crc = CalculateBlockCRC32_2((uint)(ipos - hlAD), hlAD + MsgLen, Buffer);
                             if (cal_crc == uCrc && MsgLen >= 224)//校验后有头的全部数据
                             {
                                 uint uPRN = System.BitConverter.ToUInt32(Buffer, ipos);
@@ -356,7 +356,7 @@ namespace GNSSBase.Decode
                                 ipos += 8;
                                 double a2 = System.BitConverter.ToDouble(Buffer, ipos);
                                 ipos += 8;
-                                int gpsen = (int)System.BitConverter.ToUInt16(Buffer, ipos);
+                                int gpsen = System.BitConverter.ToUInt16(Buffer, ipos);
                                 ipos += 4;
                                 double gpstime = System.BitConverter.ToDouble(Buffer, ipos);
                                 ipos += 8;
@@ -466,7 +466,7 @@ namespace GNSSBase.Decode
                         if (MsgId == 41 && (Buffer.Length - ipos >= MsgLen + 4))//GPS原始星历 41
                         {
                             UInt64 uCrc = System.BitConverter.ToUInt32(Buffer, ipos + MsgLen);
-                            UInt64 cal_crc = CalculateBlockCRC32_2((uint)(ipos - hlAD), (uint)(hlAD + MsgLen), Buffer);
+                            UInt64 cal_crc = CalculateBlockCRC32_2((uint)(ipos - hlAD), hlAD + MsgLen, Buffer);
                             if (cal_crc == uCrc && MsgLen >= 102)//校验后有头的全部数据
                             {
                                 uint uPRN = System.BitConverter.ToUInt32(Buffer, ipos);
@@ -527,7 +527,7 @@ namespace GNSSBase.Decode
                                     }
                                 }
                                 MACRO_MAKE_EPH_WORD(ref hword, 15, 0, 15, 1, hex_ephemeris);
-                                double toe = (uint)hword;
+                                double toe = hword;
                                 toe *= 16.0;
                                 MACRO_MAKE_EPH_WORD(ref hword, 9, 2, 10, 0, hex_ephemeris);
                                 MACRO_MAKE_EPH_WORD(ref lword, 10, 1, 10, 2, hex_ephemeris);
@@ -596,7 +596,7 @@ namespace GNSSBase.Decode
                                 cis *= NovUniDecoder.TWOM29;
                                 MACRO_MAKE_EPH_WORD(ref hword, 5, 1, 5, 2, hex_ephemeris);
                                 double tow = 16.0;
-                                double Weekless_tow = (uint)hword * tow;
+                                double Weekless_tow = hword * tow;
                                 hword = hex_ephemeris[6, 0];
                                 MACRO_SET_UPPER(ref hword);
                                 double af2 = (Int16)hword;
@@ -646,7 +646,7 @@ namespace GNSSBase.Decode
                                 bool is_same_nav = false;
                                 for (i = 0; i < GPSNavs.Count; i++)
                                 {
-                                    if ((int)GPSNavs[i].ulPRN == (int)satinfo.Prn && GPSNavs[i].lToe == satinfo.TOE)
+                                    if ((int)GPSNavs[i].ulPRN == satinfo.Prn && GPSNavs[i].lToe == satinfo.TOE)
                                     {
                                         is_same_nav = true;
                                         break;
@@ -665,7 +665,7 @@ namespace GNSSBase.Decode
                         else if (MsgId == 723 && (Buffer.Length - ipos >= MsgLen + 4))//Glonass星历数据 723
                         {
                             UInt64 uCrc = System.BitConverter.ToUInt32(Buffer, ipos + MsgLen);
-                            UInt64 cal_crc = CalculateBlockCRC32_2((uint)(ipos - hlAD), (uint)(hlAD + MsgLen), Buffer);
+                            UInt64 cal_crc = CalculateBlockCRC32_2((uint)(ipos - hlAD), hlAD + MsgLen, Buffer);
                             if (cal_crc == uCrc && MsgLen >= 144)//校验后有头的全部数据
                             {
                                 int uPRN = System.BitConverter.ToInt16(Buffer, ipos);
@@ -726,7 +726,7 @@ namespace GNSSBase.Decode
 
                                 GLONav navinfo = new GLONav();
 
-                                navinfo.referenceTime = new GPStime((int)MsgWeek, tb1) - (double)(leapSecond1);
+                                navinfo.referenceTime = new GPStime((int)MsgWeek, tb1) - leapSecond1;
                                 navinfo.Tb = Constant.GetTKFromUTC(navinfo.referenceTime);
                                 navinfo.prn = uPRN - 37;
                                 if (navinfo.prn > 0)
@@ -759,7 +759,7 @@ namespace GNSSBase.Decode
                         else if (MsgId == 8 && (Buffer.Length - ipos >= MsgLen + 4))//电离层参数 8
                         {
                             UInt64 uCrc = System.BitConverter.ToUInt32(Buffer, ipos + MsgLen);
-                            UInt64 cal_crc = CalculateBlockCRC32_2((uint)(ipos - hlAD), (uint)(hlAD + MsgLen), Buffer);
+                            UInt64 cal_crc = CalculateBlockCRC32_2((uint)(ipos - hlAD), hlAD + MsgLen, Buffer);
                             if (cal_crc == uCrc && MsgLen >= 112)//校验后有头的全部数据
                             {
                                 double alpha0 = System.BitConverter.ToDouble(Buffer, ipos);
@@ -819,7 +819,7 @@ namespace GNSSBase.Decode
                         else if (MsgId == 140 && (Buffer.Length - ipos >= MsgLen + 4))//GPS/GLONASS观测数据 140
                         {
                             UInt64 uCrc = System.BitConverter.ToUInt32(Buffer, ipos + MsgLen);
-                            UInt64 cal_crc2 = CalculateBlockCRC32_2((uint)(ipos - hlAD), (uint)(hlAD + MsgLen), Buffer);
+                            UInt64 cal_crc2 = CalculateBlockCRC32_2((uint)(ipos - hlAD), hlAD + MsgLen, Buffer);
                             UInt64 cal_crc = CalculateBlockCRC32(Buffer, (int)(ipos - hlAD), (int)(hlAD + MsgLen));
                             if (cal_crc == uCrc)//校验后有头的全部数据
                             {
@@ -831,7 +831,7 @@ namespace GNSSBase.Decode
                                     Gpsobsdata.Add(GPSobs);
                                 }
 
-                                int nsat = (int)System.BitConverter.ToInt16(Buffer, ipos);
+                                int nsat = System.BitConverter.ToInt16(Buffer, ipos);
                                 int msgEnd = ipos + MsgLen;
                                 if (nsat <= 852)
                                 {
@@ -1132,7 +1132,7 @@ namespace GNSSBase.Decode
                         {
                             UInt64 uCrc = System.BitConverter.ToUInt32(Buffer, ipos + MsgLen);
 
-                            UInt64 cal_crc2 = CalculateBlockCRC32_2((uint)(ipos - hlAD), (uint)(hlAD + MsgLen), Buffer);
+                            UInt64 cal_crc2 = CalculateBlockCRC32_2((uint)(ipos - hlAD), hlAD + MsgLen, Buffer);
 
                             UInt64 cal_crc = CalculateBlockCRC32(Buffer, (int)(ipos - hlAD), (int)(hlAD + MsgLen));
 
@@ -1146,7 +1146,7 @@ namespace GNSSBase.Decode
                                     Gpsobsdata.Add(GPSobs);
                                 }
 
-                                int nsat = (int)System.BitConverter.ToInt16(Buffer, ipos);
+                                int nsat = System.BitConverter.ToInt16(Buffer, ipos);
                                 int msgEnd = ipos + MsgLen;
                                 ipos += 4;
                                 if (nsat <= 852)
@@ -1513,7 +1513,7 @@ namespace GNSSBase.Decode
             UInt64 tempUint = 0;
             for (int i = 0; i < byteCount; i++)
             {
-                tempUint = (tempUint << 8) | (UInt64)(data[byteStart + i]);
+                tempUint = (tempUint << 8) | data[byteStart + i];
             }
             tempUint = (tempUint << ((64 - byteCount * 8) + bitsStart)) >> (64 - bitsLength);
             UInt64 mask = 1;
@@ -1521,7 +1521,7 @@ namespace GNSSBase.Decode
             mask = tempUint & mask;
             if (mask >= 1)
             {
-                mask = (UInt64)(0xFFFFFFFFFFFFFFFF << bitsLength);
+                mask = 0xFFFFFFFFFFFFFFFF << bitsLength;
                 tempUint = tempUint | mask;
             }
             return (Int64)tempUint;

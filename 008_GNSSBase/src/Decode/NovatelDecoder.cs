@@ -136,7 +136,7 @@ namespace GNSSBase.Decode
                     {
                         if ((Buffer.Length - i) < (messageLength + 4))
                             continue;
-                        ulong origcrc = BitConverter.ToUInt32(Buffer, i + (int) messageLength);
+                        ulong origcrc = BitConverter.ToUInt32(Buffer, i + messageLength);
                         var newcrc = CalculateBlockCRC32_2((uint) (i - headerLen), headerLen + messageLength,
                             Buffer);
                         if (newcrc != origcrc)
@@ -257,7 +257,7 @@ namespace GNSSBase.Decode
                     {
                         if ((Buffer.Length - i) < (messageLength + 4))
                             continue;
-                        ulong origcrc = BitConverter.ToUInt32(Buffer, i + (int) messageLength);
+                        ulong origcrc = BitConverter.ToUInt32(Buffer, i + messageLength);
                         var newcrc = CalculateBlockCRC32_2((uint) (i - headerLen), headerLen + messageLength,
                             Buffer);
                         if (newcrc != origcrc)
@@ -380,7 +380,7 @@ namespace GNSSBase.Decode
                     {
                         if ((Buffer.Length - i) < (messageLength + 4))
                             continue;
-                        ulong origcrc = BitConverter.ToUInt32(Buffer, i + (int) messageLength);
+                        ulong origcrc = BitConverter.ToUInt32(Buffer, i + messageLength);
                         var newcrc = CalculateBlockCRC32_2((uint) (i - headerLen), headerLen + messageLength,
                             Buffer);
                         if (newcrc != origcrc)
@@ -522,7 +522,7 @@ namespace GNSSBase.Decode
                     {
                         if ((Buffer.Length - i) < (messageLength + 4))
                             continue;
-                        ulong origcrc = BitConverter.ToUInt32(Buffer, i + (int) messageLength);
+                        ulong origcrc = BitConverter.ToUInt32(Buffer, i + messageLength);
                         var newcrc = CalculateBlockCRC32_2((uint) (i - headerLen), headerLen + messageLength,
                             Buffer);
                         if (newcrc != origcrc)
@@ -623,7 +623,7 @@ namespace GNSSBase.Decode
                         if ((prn >= 1) && (prn <= 36))
                         {
                             GALNav galnav = new GALNav();
-                            galnav.ulPRN = (uint)(prn);
+                            galnav.ulPRN = prn;
                             galnav.lWeek = week;
                             galnav.ulRefWeek = week;
                             galnav.iIODE = (int)(iodNav);
@@ -647,7 +647,7 @@ namespace GNSSBase.Decode
                             galnav.dW = omega;
                             galnav.dOmegaDot = OMEGADOT;
                             galnav.dIdot = IDOT;
-                            var refTime = new GPStime((int)galnav.ulRefWeek, (double)toe);
+                            var refTime = new GPStime((int)galnav.ulRefWeek, toe);
                             galnav.referenceTime = refTime;
                             if (gf1)
                             {
@@ -693,7 +693,7 @@ namespace GNSSBase.Decode
                     {
                         if ((Buffer.Length - i) < (messageLength + 4))
                             continue;
-                        ulong origcrc = BitConverter.ToUInt32(Buffer, i + (int) messageLength);
+                        ulong origcrc = BitConverter.ToUInt32(Buffer, i + messageLength);
                         var newcrc = CalculateBlockCRC32_2((uint) (i - headerLen), headerLen + messageLength,
                             Buffer);
                         if (newcrc != origcrc)
@@ -859,7 +859,7 @@ namespace GNSSBase.Decode
                         bdsnav.IODC = iodc;
                         var tm = new GPStime();
                         tm.Week = (int) week1;
-                        tm.Second = (double) TOC;
+                        tm.Second = TOC;
                         bdsnav.TOC = tm.datetime;
 
                         bool bHas = false;
@@ -886,7 +886,7 @@ namespace GNSSBase.Decode
                     {
                         if ((Buffer.Length - i) < (messageLength + 4))
                             continue;
-                        ulong origcrc = BitConverter.ToUInt32(Buffer, i + (int) messageLength);
+                        ulong origcrc = BitConverter.ToUInt32(Buffer, i + messageLength);
                         var newcrc = CalculateBlockCRC32_2((uint) (i - headerLen), headerLen + messageLength,
                             Buffer);
                         if (newcrc != origcrc)
@@ -956,7 +956,7 @@ namespace GNSSBase.Decode
                         i += 4;
 
                         var glonav = new GLONav();
-                        glonav.referenceTime = new GPStime(day_, Time) - (double)HoursSinceUTC;
+                        glonav.referenceTime = new GPStime(day_, Time) - HoursSinceUTC;
                         glonav.Tb = Constant.GetTKFromUTC(glonav.referenceTime);
                         glonav.prn = prn - 37;
                         if (glonav.prn > 0 && timeStatus != 20)
@@ -989,7 +989,7 @@ namespace GNSSBase.Decode
                     {
                         if ((Buffer.Length - i) < (messageLength + 4))
                             continue;
-                        ulong origcrc = BitConverter.ToUInt32(Buffer, i + (int) messageLength);
+                        ulong origcrc = BitConverter.ToUInt32(Buffer, i + messageLength);
                         var newcrc = CalculateBlockCRC32_2((uint) (i - headerLen), headerLen + messageLength,
                             Buffer);
                         if (newcrc != origcrc)
@@ -1047,8 +1047,8 @@ namespace GNSSBase.Decode
                     {
                         if ((Buffer.Length - i) < (messageLength + 4))
                             continue;
-                        ulong origcrc = BitConverter.ToUInt32(Buffer, i + (int) messageLength);
-                        var newcrc = CalculateBlockCRC32(Buffer, i - (int) headerLen, (int) headerLen + (int) messageLength);
+                        ulong origcrc = BitConverter.ToUInt32(Buffer, i + messageLength);
+                        var newcrc = CalculateBlockCRC32(Buffer, i - (int) headerLen, (int) headerLen + messageLength);
                         if (newcrc != origcrc)
                         {
                             i--;
@@ -1342,14 +1342,14 @@ namespace GNSSBase.Decode
                             var ground_gps_obs_data = new Observ();
                             var temp_ground_h_gpst = new GPStime();
                             temp_ground_h_gpst.Week = (int)week;
-                            temp_ground_h_gpst.Second = (double)(gpsms) / 1000.0;
+                            temp_ground_h_gpst.Second = gpsms / 1000.0;
                             ground_gps_obs_data.Gpstime = temp_ground_h_gpst;
                             ground_gps_obs_data.GpsObsevN = gpsObs.ToArray();
                             ground_gps_obs_data.obsnum = ground_gps_obs_data.GpsObsevN.Length;
 
                             var ground_glo_obs_data = new GloOneObserv();
                             ground_glo_obs_data.GlonassObsevN = gloObs.ToArray();
-                            ground_glo_obs_data.obsnum = (int)gloObs.Count;
+                            ground_glo_obs_data.obsnum = gloObs.Count;
 
                             var ground_cmp_obs_data = new CmpOneObserv();
                             ground_cmp_obs_data.CmpObsevN = bdsObs.ToArray();
@@ -1384,8 +1384,8 @@ namespace GNSSBase.Decode
                     {
                         if ((Buffer.Length - i) < (messageLength + 4))
                             continue;
-                        ulong origcrc = BitConverter.ToUInt32(Buffer, i + (int) messageLength);
-                        var newcrc = CalculateBlockCRC32(Buffer, i - (int) headerLen, (int) headerLen + (int) messageLength);
+                        ulong origcrc = BitConverter.ToUInt32(Buffer, i + messageLength);
+                        var newcrc = CalculateBlockCRC32(Buffer, i - (int) headerLen, (int) headerLen + messageLength);
                         if (newcrc != origcrc)
                         {
                             i--;
@@ -1843,14 +1843,14 @@ namespace GNSSBase.Decode
                         var ground_gps_obs_data = new Observ();
                         var temp_ground_h_gpst = new GPStime();
                         temp_ground_h_gpst.Week = (int)week;
-                        temp_ground_h_gpst.Second = (double)(gpsms) / 1000.0;
+                        temp_ground_h_gpst.Second = gpsms / 1000.0;
                         ground_gps_obs_data.Gpstime = temp_ground_h_gpst;
                         ground_gps_obs_data.GpsObsevN = gpsObs.ToArray();
                         ground_gps_obs_data.obsnum = ground_gps_obs_data.GpsObsevN.Length;
 
                         var ground_glo_obs_data = new GloOneObserv();
                         ground_glo_obs_data.GlonassObsevN = gloObs.ToArray();
-                        ground_glo_obs_data.obsnum = (int)gloObs.Count;
+                        ground_glo_obs_data.obsnum = gloObs.Count;
 
                         var ground_cmp_obs_data = new CmpOneObserv();
                         ground_cmp_obs_data.CmpObsevN = bdsObs.ToArray();
@@ -1891,8 +1891,8 @@ namespace GNSSBase.Decode
                     {
                         if ((Buffer.Length - i) < (messageLength + 4))
                             continue;
-                        ulong origcrc = BitConverter.ToUInt32(Buffer, i + (int) messageLength);
-                        var newcrc = CalculateBlockCRC32(Buffer, i - (int) headerLen, (int) headerLen + (int) messageLength);
+                        ulong origcrc = BitConverter.ToUInt32(Buffer, i + messageLength);
+                        var newcrc = CalculateBlockCRC32(Buffer, i - (int) headerLen, (int) headerLen + messageLength);
                         if (newcrc != origcrc)
                         {
                             i--;
@@ -2132,14 +2132,14 @@ namespace GNSSBase.Decode
                             var ground_gps_obs_data = new Observ();
                             var temp_ground_h_gpst = new GPStime();
                             temp_ground_h_gpst.Week = (int)week;
-                            temp_ground_h_gpst.Second = (double)(gpsms) / 1000.0;
+                            temp_ground_h_gpst.Second = gpsms / 1000.0;
                             ground_gps_obs_data.Gpstime = temp_ground_h_gpst;
                             ground_gps_obs_data.GpsObsevN = gpsObs.ToArray();
                             ground_gps_obs_data.obsnum = ground_gps_obs_data.GpsObsevN.Length;
 
                             var ground_glo_obs_data = new GloOneObserv();
                             ground_glo_obs_data.GlonassObsevN = gloObs.ToArray();
-                            ground_glo_obs_data.obsnum = (int)gloObs.Count;
+                            ground_glo_obs_data.obsnum = gloObs.Count;
 
                             var ground_cmp_obs_data = new CmpOneObserv();
                             ground_cmp_obs_data.CmpObsevN = bdsObs.ToArray();
@@ -2217,7 +2217,7 @@ namespace GNSSBase.Decode
         public static ulong CalculateBlockCRC32_2(uint start, uint len, byte[] buf)
         {
             byte[] data = new byte[len];
-            Array.Copy(buf, (long) start, data, 0L, (long) len);
+            Array.Copy(buf, start, data, 0L, len);
             return CalculateBlockCRC32_2(data, len);
         }
         private ulong CRC32Value(ulong i)
@@ -2267,7 +2267,7 @@ namespace GNSSBase.Decode
             // 顺序组合各数据字节
             for (int i = 0; i < bytesLength; i++)
             {
-                result = (result << 8) + (byte)(data[startIndex + i]);
+                result = (result << 8) + data[startIndex + i];
             }
             // 移除结束字节的高偏移
             result = result << (64 - bytesLength * 8 + bitOffset) >> (64 - bitsLength);
@@ -2287,7 +2287,7 @@ namespace GNSSBase.Decode
             // 顺序组合各数据字节
             for (int i = 0; i < bytesLength; i++)
             {
-                result = (result << 8) + (byte)(data[startIndex + i]);
+                result = (result << 8) + data[startIndex + i];
             }
             // 移除结束字节的高偏移
             result = result << (64 - bytesLength * 8 + bitOffset) >> (64 - bitsLength);
@@ -2319,7 +2319,7 @@ namespace GNSSBase.Decode
             ulong result = 0;
             int sigbitsLength = bitsLength - 1;
             result = GetBitUInt64_cmp2(data, bitStart, sigbitsLength);
-            int temp = (int)((data[(bitStart + sigbitsLength) / 8] << (7 - ((bitStart + sigbitsLength) % 8))) & 0xff) >> 7 & 0x01;
+            int temp = ((data[(bitStart + sigbitsLength) / 8] << (7 - ((bitStart + sigbitsLength) % 8))) & 0xff) >> 7 & 0x01;
             return temp == 1 ? (long)result - (uint)(1 << sigbitsLength) : (long)result;
         }
 
@@ -2360,13 +2360,13 @@ namespace GNSSBase.Decode
         public static double TWOM24 = TWOM23 / 2.0;
         public static double TWOM27 = TWOM24 / 8.0;
         public static double TWOM29 = TWOM23 / 64.0;
-        public static double TWOM30 = TWOM29 / (double)2;
-        public static double TWOM31 = TWOM30 / (double)2;
-        public static double TWOM33 = TWOM31 / (double)4;
-        public static double TWOM38 = TWOM33 / (double)32;
-        public static double TWOM43 = TWOM38 / (double)32;
-        public static double TWOM50 = TWOM43 / (double)128;
-        public static double TWOM55 = TWOM50 / (double)32;
+        public static double TWOM30 = TWOM29 / 2;
+        public static double TWOM31 = TWOM30 / 2;
+        public static double TWOM33 = TWOM31 / 4;
+        public static double TWOM38 = TWOM33 / 32;
+        public static double TWOM43 = TWOM38 / 32;
+        public static double TWOM50 = TWOM43 / 128;
+        public static double TWOM55 = TWOM50 / 32;
         public static double TWOM3125 = 0.25 * TWOM31;
         // Scale factors Positive Exponents
         public static double TWOP11 = 2048.0;

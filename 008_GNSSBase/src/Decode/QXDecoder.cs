@@ -269,7 +269,7 @@ namespace GNSSBase.Decode
 
                     if (!typedic.ContainsKey((int)MessageID))
                     {
-                        typedic.Add((int)MessageID, (int)MessageType);
+                        typedic.Add((int)MessageID, MessageType);
                     }
                     i += (int)CHECKSUM;
                     #region 星历消息帧
@@ -277,7 +277,7 @@ namespace GNSSBase.Decode
                     if (MessageID == 0x47 && Buffer.Length - i >= MessageType + 4)
                     {
                         check = System.BitConverter.ToUInt32(Buffer, i + MessageType);
-                        if (CalculateBlockCRC32_2((uint)(i - CHECKSUM), (uint)CHECKSUM + MessageType, Buffer) == check && Buffer.Length - i >= 200)
+                        if (CalculateBlockCRC32_2((uint)(i - CHECKSUM), CHECKSUM + MessageType, Buffer) == check && Buffer.Length - i >= 200)
                         {
                             #region 接收星历数据
 
@@ -472,7 +472,7 @@ namespace GNSSBase.Decode
                                     //对NavigationData[SatId]类型对象进行赋值
                                     lToc = Toc,
                                     lWeek = WN + 1356,
-                                    ulPRN = (uint)(SatID - 140),
+                                    ulPRN = SatID - 140,
                                     dAf0 = Af0,
                                     dAf1 = Af1,
                                     dAf2 = Af2,
@@ -533,7 +533,7 @@ namespace GNSSBase.Decode
                     if (MessageID == 412 && Buffer.Length - i >= MessageType + 4)
                     {
                         check = System.BitConverter.ToUInt32(Buffer, i + MessageType);
-                        if (CalculateBlockCRC32_2((uint)(i - CHECKSUM), (uint)CHECKSUM + MessageType, Buffer) == check && Buffer.Length - i >= 412)
+                        if (CalculateBlockCRC32_2((uint)(i - CHECKSUM), CHECKSUM + MessageType, Buffer) == check && Buffer.Length - i >= 412)
                         {
                             #region 接收北斗电文数据
 
@@ -561,8 +561,8 @@ namespace GNSSBase.Decode
                                 uint SatType = (uint)GetSplitValue(ReadBlock[0], false, 61, 13, -1, -1);
                                 uint HealthBits = (uint)GetSplitValue(ReadBlock[0], false, 49, 4, -1, -1);
                                 uint AODC = (uint)GetSplitValue(ReadBlock[0], false, 43, 1, -1, -1);
-                                double TGD = (double)GetSplitValue(ReadBlock[0], true, 99, 10, -1, -1) * 1e-10;
-                                double IODC = (double)GetSplitValue(ReadBlock[0], false, 44, 5, -1, -1);
+                                double TGD = GetSplitValue(ReadBlock[0], true, 99, 10, -1, -1) * 1e-10;
+                                double IODC = GetSplitValue(ReadBlock[0], false, 44, 5, -1, -1);
 
                                 double toc = (double)GetSplitValue(ReadBlock[0], false, 74, 9, 91, 8) * 8;
                                 double Af0 = GetSplitValue(ReadBlock[0], true, 226, 7, 241, 17) * Math.Pow(2, -33);
@@ -629,8 +629,8 @@ namespace GNSSBase.Decode
                                 uint SatType = (uint)GetSplitValue(ReadBlock[0], false, 65, 13, -1, -1);
                                 uint HealthBits = (uint)GetSplitValue(ReadBlock[0], false, 61, 4, -1, -1);
                                 uint AODC = (uint)GetSplitValue(ReadBlock[0], false, 47, 1, -1, -1);
-                                double TGD = (double)GetSplitValue(ReadBlock[0], true, 103, 10, -1, -1) * 1e-10;
-                                double IODC = (double)GetSplitValue(ReadBlock[0], false, 48, 5, -1, -1);
+                                double TGD = GetSplitValue(ReadBlock[0], true, 103, 10, -1, -1) * 1e-10;
+                                double IODC = GetSplitValue(ReadBlock[0], false, 48, 5, -1, -1);
 
                                 double toc = (double)GetSplitValue(ReadBlock[0], false, 78, 5, 91, 12) * 8;
                                 double Af0 = GetSplitValue(ReadBlock[2], true, 101, 12, 121, 12) * Math.Pow(2, -33);
@@ -725,7 +725,7 @@ namespace GNSSBase.Decode
                     if (MessageID == 41 && Buffer.Length - i >= MessageType + 4)
                     {
                         check = System.BitConverter.ToUInt32(Buffer, i + MessageType);
-                        if (CalculateBlockCRC32_2((uint)(i - CHECKSUM), (uint)CHECKSUM + MessageType, Buffer) == check && Buffer.Length - i >= 102)
+                        if (CalculateBlockCRC32_2((uint)(i - CHECKSUM), CHECKSUM + MessageType, Buffer) == check && Buffer.Length - i >= 102)
                         {
                             #region 接收星历数据
                             uint PRN = System.BitConverter.ToUInt32(Buffer, i);
@@ -922,7 +922,7 @@ namespace GNSSBase.Decode
                     if (MessageID == 723 && Buffer.Length - i >= MessageType + 4)
                     {
                         check = System.BitConverter.ToUInt32(Buffer, i + MessageType);
-                        if (CalculateBlockCRC32_2((uint)(i - CHECKSUM), (uint)CHECKSUM + MessageType, Buffer) == check && Buffer.Length - i >= 140)
+                        if (CalculateBlockCRC32_2((uint)(i - CHECKSUM), CHECKSUM + MessageType, Buffer) == check && Buffer.Length - i >= 140)
                         {
                             #region 接收GLO星历数据
                             int PRN = System.BitConverter.ToInt16(Buffer, i); i += 2;
@@ -961,7 +961,7 @@ namespace GNSSBase.Decode
                             ulong age = System.BitConverter.ToUInt32(Buffer, i); i += 4;
 
                             GLONav GLOglob = new GLONav();
-                            GLOglob.referenceTime = new GPStime((int)wk, refSecond) - (double)timeOffset;
+                            GLOglob.referenceTime = new GPStime((int)wk, refSecond) - timeOffset;
                             GLOglob.Tb = Constant.GetTKFromUTC(GLOglob.referenceTime);
                             GLOglob.prn = PRN - 37;
                             if (GLOglob.prn > 0)
@@ -1001,7 +1001,7 @@ namespace GNSSBase.Decode
                     if (MessageID == 792 && Buffer.Length - i >= MessageType + 4)
                     {
                         check = System.BitConverter.ToUInt32(Buffer, i + MessageType);
-                        if (CalculateBlockCRC32_2((uint)(i - CHECKSUM), (uint)CHECKSUM + MessageType, Buffer) == check && Buffer.Length - i >= 66)
+                        if (CalculateBlockCRC32_2((uint)(i - CHECKSUM), CHECKSUM + MessageType, Buffer) == check && Buffer.Length - i >= 66)
                         {
                             #region 接收GLO电文数据
 
@@ -1065,7 +1065,7 @@ namespace GNSSBase.Decode
                     if (MessageID == 8 && Buffer.Length - i >= MessageType + 4)
                     {
                         check = System.BitConverter.ToUInt32(Buffer, i + MessageType);
-                        if (CalculateBlockCRC32_2((uint)(i - CHECKSUM), (uint)CHECKSUM + MessageType, Buffer) == check && Buffer.Length - i >= 100)
+                        if (CalculateBlockCRC32_2((uint)(i - CHECKSUM), CHECKSUM + MessageType, Buffer) == check && Buffer.Length - i >= 100)
                         {
                             #region 接收电离层
 
@@ -1136,7 +1136,7 @@ namespace GNSSBase.Decode
                     if (MessageID == 140 && Buffer.Length - i >= MessageType + 4)///原始观测数据
                     {
                         check = System.BitConverter.ToUInt32(Buffer, i + MessageType);
-                        CalculateBlockCRC32_2((uint)(i - CHECKSUM), (uint)CHECKSUM + MessageType, Buffer);
+                        CalculateBlockCRC32_2((uint)(i - CHECKSUM), CHECKSUM + MessageType, Buffer);
                         if (CalculateBlockCRC32(Buffer, (int)(i - CHECKSUM), (int)CHECKSUM + MessageType) == check)
                         {
                             List<GpsObsev> GnssObsev = new List<GpsObsev>();
@@ -1177,8 +1177,8 @@ namespace GNSSBase.Decode
 
                                     uint GPresult1 = System.BitConverter.ToUInt32(Buffer, i + 7);
                                     GPresult1 = GPresult1 >> 4;
-                                    GPresult1 = (uint)(GPresult1 & 0x0000000f);
-                                    Pr = (double)(System.BitConverter.ToUInt32(Buffer, i + 8) * (double)16 + (double)GPresult1);//伪距
+                                    GPresult1 = GPresult1 & 0x0000000f;
+                                    Pr = (double)(System.BitConverter.ToUInt32(Buffer, i + 8) * (double)16 + GPresult1);//伪距
                                     Pr = Pr / 128;
 
                                     Cp = (double)(System.BitConverter.ToInt32(Buffer, i + 12)) / 256;
@@ -1432,7 +1432,7 @@ namespace GNSSBase.Decode
 
                                 GloOneObserv One_Epoch_O_F = new GloOneObserv();
                                 One_Epoch_O_F.GlonassObsevN = UsefulGloObsev.ToArray();
-                                One_Epoch_O_F.obsnum = (int)UsefulGloObsev.Count;
+                                One_Epoch_O_F.obsnum = UsefulGloObsev.Count;
 
                                 CmpOneObserv One_Epoch_O_C = new CmpOneObserv();
                                 One_Epoch_O_C.CmpObsevN = UsefulCmpObsev.ToArray();
@@ -1466,7 +1466,7 @@ namespace GNSSBase.Decode
                     if (MessageID == 43 && Buffer.Length - i >= MessageType + 4)
                     {
                         check = System.BitConverter.ToUInt32(Buffer, i + MessageType);
-                        CalculateBlockCRC32_2((uint)(i - CHECKSUM), (uint)CHECKSUM + MessageType, Buffer);
+                        CalculateBlockCRC32_2((uint)(i - CHECKSUM), CHECKSUM + MessageType, Buffer);
                         if (CalculateBlockCRC32(Buffer, (int)(i - CHECKSUM), (int)CHECKSUM + MessageType) == check)
                         {
                             List<GpsObsev> GnssObsev = new List<GpsObsev>();
@@ -1731,7 +1731,7 @@ namespace GNSSBase.Decode
 
                                 GloOneObserv One_Epoch_O_F = new GloOneObserv();
                                 One_Epoch_O_F.GlonassObsevN = UsefulGloObsev.ToArray();
-                                One_Epoch_O_F.obsnum = (int)UsefulGloObsev.Count;
+                                One_Epoch_O_F.obsnum = UsefulGloObsev.Count;
 
                                 CmpOneObserv One_Epoch_O_C = new CmpOneObserv();
                                 One_Epoch_O_C.CmpObsevN = UsefulCmpObsev.ToArray();
@@ -1766,7 +1766,7 @@ namespace GNSSBase.Decode
                     if (MessageID == 1696 && Buffer.Length - i >= MessageType + 4)
                     {
                         check = System.BitConverter.ToUInt32(Buffer, i + MessageType);
-                        if (CalculateBlockCRC32_2((uint)(i - CHECKSUM), (uint)CHECKSUM + MessageType, Buffer) == check && Buffer.Length - i >= 196)
+                        if (CalculateBlockCRC32_2((uint)(i - CHECKSUM), CHECKSUM + MessageType, Buffer) == check && Buffer.Length - i >= 196)
                         {
                             #region 接收星历数据
 
@@ -1966,7 +1966,7 @@ namespace GNSSBase.Decode
             {
                 if ((ulTemp2 & 1) == 1)
                 {
-                    ulTemp2 = (ulong)((ulTemp2 >> 1) ^ Polynomial);
+                    ulTemp2 = (ulTemp2 >> 1) ^ Polynomial;
                 }
                 else
                 {

@@ -2342,19 +2342,19 @@ namespace GNSSBase.Decode
                 nav.iSatHealth = eph.health;
                 if (eph.indexURA <= 49)
                 {
-                    nav.dSatPrec = (double)eph.indexURA * 0.01;
+                    nav.dSatPrec = eph.indexURA * 0.01;
                 }
                 else if (eph.indexURA <= 74)
                 {
-                    nav.dSatPrec = 0.5 + ((double)eph.indexURA - 50) * 0.02;
+                    nav.dSatPrec = 0.5 + (eph.indexURA - 50) * 0.02;
                 }
                 else if (eph.indexURA <= 99)
                 {
-                    nav.dSatPrec = 1 + ((double)eph.indexURA - 75) * 0.04;
+                    nav.dSatPrec = 1 + (eph.indexURA - 75) * 0.04;
                 }
                 else if (eph.indexURA <= 125)
                 {
-                    nav.dSatPrec = 2 + ((double)eph.indexURA - 100) * 0.16;
+                    nav.dSatPrec = 2 + (eph.indexURA - 100) * 0.16;
                 }
                 else
                 {
@@ -2397,7 +2397,7 @@ namespace GNSSBase.Decode
             curposN++;
             curposN += 4;
             MyCopy(data, temp3, 4, curposN);
-            double nft = (double)(BitConverter.ToUInt32(temp3, 0));
+            double nft = BitConverter.ToUInt32(temp3, 0);
             nft -= 3600 * 3;
             curposN++;
             byte mode = data[curposN];
@@ -2458,7 +2458,7 @@ namespace GNSSBase.Decode
             MyCopy(data, temp1, 8, curposN);
             double utcs = BitConverter.ToDouble(temp1, 0);
 
-            GPStime gpstime = new GPStime((int)iyear, tow);
+            GPStime gpstime = new GPStime(iyear, tow);
             GLONav eph = new GLONav();
 
             eph.referenceTime = gpstime - leapsecond;

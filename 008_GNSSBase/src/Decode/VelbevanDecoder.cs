@@ -147,13 +147,13 @@ namespace GNSSBase.Decode
                 if ((Buffer[bufReadIdx] == 0xAA) && (Buffer[bufReadIdx + 1] == 0x44) && (Buffer[bufReadIdx + 2] == 0x12))
                 {
                     this.decodeState = 1;
-                    uint ulHeaderLength = (uint)Buffer[bufReadIdx + 3];
+                    uint ulHeaderLength = Buffer[bufReadIdx + 3];
 
-                    ushort messageID = (ushort)BitConverter.ToUInt16(Buffer, bufReadIdx + 4);
-                    ushort messageLength = (ushort)BitConverter.ToUInt16(Buffer, bufReadIdx + 8);
+                    ushort messageID = BitConverter.ToUInt16(Buffer, bufReadIdx + 4);
+                    ushort messageLength = BitConverter.ToUInt16(Buffer, bufReadIdx + 8);
                     if (messageLength > 10000) continue;
                     uint timeState = Buffer[bufReadIdx + 13];
-                    uint week = (uint)BitConverter.ToUInt16(Buffer, bufReadIdx + 14);
+                    uint week = BitConverter.ToUInt16(Buffer, bufReadIdx + 14);
                     if (week < 1024 && week > 500)
                     {
                         week += 1024;
@@ -175,9 +175,9 @@ namespace GNSSBase.Decode
                   
                     if ((Buffer.Length - bufReadIdx) >= (ulHeaderLength + messageLength + 4))
                     {
-                        ulong frameCrc = (UInt32)BitConverter.ToUInt32(Buffer, (int)(bufReadIdx + ulHeaderLength + messageLength));
+                        ulong frameCrc = BitConverter.ToUInt32(Buffer, (int)(bufReadIdx + ulHeaderLength + messageLength));
 
-                        if (CalculateBlockCRC32_2((uint)bufReadIdx, (uint)ulHeaderLength + messageLength, Buffer) == frameCrc)
+                        if (CalculateBlockCRC32_2((uint)bufReadIdx, ulHeaderLength + messageLength, Buffer) == frameCrc)
                         {
                             bufReadIdx += (int)ulHeaderLength;
 
@@ -187,19 +187,19 @@ namespace GNSSBase.Decode
                                 CMPNav nav = new CMPNav();
 
                                 //prn
-                                uint prn = (uint)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                uint prn = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
-                                uint ulRefWeek = (uint)BitConverter.ToUInt32(Buffer, bufReadIdx) + 1356;
+                                uint ulRefWeek = BitConverter.ToUInt32(Buffer, bufReadIdx) + 1356;
                                 bufReadIdx += 4;
                                 double dSatPrec = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
-                                uint iSatHealth = (uint)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                uint iSatHealth = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
                                 double dTGD = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
-                                double dIODC = (double)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                double dIODC = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
-                                double lToc = (uint)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                double lToc = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
                                 double dAf0 = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
@@ -207,9 +207,9 @@ namespace GNSSBase.Decode
                                 bufReadIdx += 8;
                                 double dAf2 = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
-                                uint iIODE = (uint)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                uint iIODE = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
-                                double lToe = (double)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                double lToe = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
                                 double dSqr_A = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
@@ -304,19 +304,19 @@ namespace GNSSBase.Decode
                                 NavData nav = new NavData();
 
                                 //prn
-                                UInt32 prn = (UInt32)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                UInt32 prn = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
                                 double toe = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
-                                UInt32 health = (UInt32)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                UInt32 health = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
-                                UInt32 iodc = (UInt32)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                UInt32 iodc = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
-                                UInt32 reserved0 = (UInt32)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                UInt32 reserved0 = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
-                                UInt32 ephWeek = (UInt32)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                UInt32 ephWeek = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
-                                UInt32 reserved1 = (UInt32)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                UInt32 reserved1 = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
                                 double ma = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
@@ -370,7 +370,7 @@ namespace GNSSBase.Decode
                                 bufReadIdx += 8;
                                 double omegaDot = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
-                                double dIodc = (uint)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                double dIodc = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
                                 double toc = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
@@ -631,19 +631,19 @@ namespace GNSSBase.Decode
 
                             if (messageID == 723 && (Buffer.Length - bufReadIdx) >= (messageLength + 4))
                             {
-                                int prn = (int)BitConverter.ToInt16(Buffer, bufReadIdx);
+                                int prn = BitConverter.ToInt16(Buffer, bufReadIdx);
                                 bufReadIdx += 2;
-                                int channel_frq = (int)BitConverter.ToInt16(Buffer, bufReadIdx);
+                                int channel_frq = BitConverter.ToInt16(Buffer, bufReadIdx);
                                 bufReadIdx += 2;
                                 byte bits = Buffer[bufReadIdx];
                                 bufReadIdx++;
                                 byte reserve0 = Buffer[bufReadIdx];
                                 bufReadIdx++;
-                                int day = (int)BitConverter.ToInt16(Buffer, bufReadIdx);
+                                int day = BitConverter.ToInt16(Buffer, bufReadIdx);
                                 bufReadIdx += 2;
-                                double SecondOfDay = (UInt32)BitConverter.ToUInt32(Buffer, bufReadIdx) / 1000.0;
+                                double SecondOfDay = BitConverter.ToUInt32(Buffer, bufReadIdx) / 1000.0;
                                 bufReadIdx += 4;
-                                UInt64 leapseconds = (UInt32)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                UInt64 leapseconds = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
                                 leapseconds = 10800 - leapseconds;
                                 UInt16 reserve1 = BitConverter.ToUInt16(Buffer, bufReadIdx);
@@ -652,9 +652,9 @@ namespace GNSSBase.Decode
                                 bufReadIdx++;
                                 byte reserve3 = Buffer[bufReadIdx];
                                 bufReadIdx++;
-                                UInt32 reserve4 = (UInt32)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                UInt32 reserve4 = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
-                                UInt32 status = (UInt32)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                UInt32 status = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
                                 double x = (double)BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
@@ -687,15 +687,15 @@ namespace GNSSBase.Decode
                                 {
                                     Tk += 86400;
                                 }
-                                UInt32 NA_used = (UInt32)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                UInt32 NA_used = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
-                                UInt32 tn_time = (UInt32)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                UInt32 tn_time = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
-                                UInt64 N4 = (UInt32)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                UInt64 N4 = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
-                                UInt32 KP = (UInt32)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                UInt32 KP = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 GLONav glonassEph = new GLONav();
-                                glonassEph.referenceTime = new GPStime(day, SecondOfDay) - (double)leapseconds;
+                                glonassEph.referenceTime = new GPStime(day, SecondOfDay) - leapseconds;
                                 glonassEph.Tb = GNSSBase.BaseCls.Constant.GetTKFromUTC(glonassEph.referenceTime);
                                 glonassEph.prn = prn - 37;
                                 if (glonassEph.prn > 0 && timeState != 20)
@@ -749,17 +749,17 @@ namespace GNSSBase.Decode
                                 bufReadIdx += 8;
                                 double dBeta3 = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
-                                uint ulWeek = (uint)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                uint ulWeek = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
                                 double dA0 = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
                                 double dA1 = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
-                                uint ulTot = (uint)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                uint ulTot = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
-                                int nTLS = (int)BitConverter.ToInt32(Buffer, bufReadIdx);
+                                int nTLS = BitConverter.ToInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
-                                int nWNT = (int)BitConverter.ToInt32(Buffer, bufReadIdx);
+                                int nWNT = BitConverter.ToInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
                                 double dA4 = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
@@ -800,7 +800,7 @@ namespace GNSSBase.Decode
                                     GpsObsev mGpsObsev = new GpsObsev();
                                     listEpoch.Add(mGpsObsev);
                                 }
-                                short error = (short)BitConverter.ToInt16(Buffer, bufReadIdx);
+                                short error = BitConverter.ToInt16(Buffer, bufReadIdx);
                                 if (error > 852)
                                 {
                                     bufReadIdx--;
@@ -825,16 +825,16 @@ namespace GNSSBase.Decode
                                     trackStatus = BitConverter.ToInt32(Buffer, bufReadIdx);
                                     prn = Buffer[bufReadIdx + 17];
                                     double DOPpler = 0;
-                                    uint doppler0 = (uint)BitConverter.ToUInt32(Buffer, bufReadIdx + 4);
+                                    uint doppler0 = BitConverter.ToUInt32(Buffer, bufReadIdx + 4);
                                     doppler0 &= 0x0FFFFFFF;
                                     if ((doppler0 >> 27) == 1)
                                         doppler0 |= 0xF0000000;
                                     DOPpler = (int)doppler0 / 256.0;
-                                    uint Psr_low = (uint)Buffer[bufReadIdx + 7];
+                                    uint Psr_low = Buffer[bufReadIdx + 7];
                                     Psr_low = (Psr_low >> 4) & 0x0F;
-                                    psrMes = (uint)BitConverter.ToUInt32(Buffer, bufReadIdx + 8) * 16.0 + Psr_low;
+                                    psrMes = BitConverter.ToUInt32(Buffer, bufReadIdx + 8) * 16.0 + Psr_low;
                                     psrMes = psrMes / 128.0;
-                                    adrMes = (int)BitConverter.ToInt32(Buffer, bufReadIdx + 12) / 256.0;
+                                    adrMes = BitConverter.ToInt32(Buffer, bufReadIdx + 12) / 256.0;
                                     dValue = ((BitConverter.ToUInt16(Buffer, bufReadIdx + 20) & (uint)(0x3FF)) >> 5) + 20;
                                     int mSatSys = (byte)((trackStatus & 0x70000) >> 16);	//卫星系统；
                                     int mSatSigTyp = (byte)((trackStatus & 0x03E00000) >> 21);		//信号类型；
@@ -1119,8 +1119,8 @@ namespace GNSSBase.Decode
                                     GpsObsev mGpsObsev = new GpsObsev();
                                     listEpoch.Add(mGpsObsev);
                                 }
-                                short nForeRefStnNum = (short)BitConverter.ToInt16(Buffer, bufReadIdx);
-                                int nNotUse1 = (int)BitConverter.ToInt16(Buffer, bufReadIdx + 2);
+                                short nForeRefStnNum = BitConverter.ToInt16(Buffer, bufReadIdx);
+                                int nNotUse1 = BitConverter.ToInt16(Buffer, bufReadIdx + 2);
                                 int obsnum = nForeRefStnNum + nNotUse1;
                                 if (obsnum > 852)
                                 {
@@ -1155,16 +1155,16 @@ namespace GNSSBase.Decode
                                         continue;
                                     }
                                     double DOPpler = 0;
-                                    uint doppler0 = (uint)BitConverter.ToUInt32(Buffer, bufReadIdx + 12);
+                                    uint doppler0 = BitConverter.ToUInt32(Buffer, bufReadIdx + 12);
                                     doppler0 &= 0x0FFFFFFF;
                                     if ((doppler0 >> 27) == 1)
                                         doppler0 |= 0xF0000000;
                                     DOPpler = (int)doppler0 / 256.0;
-                                    uint Psr_low = (uint)Buffer[bufReadIdx + 15];
+                                    uint Psr_low = Buffer[bufReadIdx + 15];
                                     Psr_low = (Psr_low >> 4) & 0x0F;
-                                    psrMes = (uint)BitConverter.ToUInt32(Buffer, bufReadIdx + 16) * 16.0 + Psr_low;
+                                    psrMes = BitConverter.ToUInt32(Buffer, bufReadIdx + 16) * 16.0 + Psr_low;
                                     psrMes = psrMes / 128.0;
-                                    adrMes = (int)BitConverter.ToInt32(Buffer, bufReadIdx + 20) / 256.0;
+                                    adrMes = BitConverter.ToInt32(Buffer, bufReadIdx + 20) / 256.0;
                                     dValue = ((BitConverter.ToUInt16(Buffer, bufReadIdx + 4) & (uint)(0x1FF)) >> 4) + 20;
                                     int mSatSys = (byte)((trackStatus & 0x70000) >> 16);	//卫星系统；
                                     int mSatSigTyp = (byte)((trackStatus & 0x03E00000) >> 21);		//信号类型；
@@ -1430,7 +1430,7 @@ namespace GNSSBase.Decode
                                     numpackages = 0;
                                 }
 
-                                ulong crc43 = (ulong)BitConverter.ToUInt32(Buffer, (int)(bufReadIdx + messageLength));
+                                ulong crc43 = BitConverter.ToUInt32(Buffer, bufReadIdx + messageLength);
 
                                 if (CalculateBlockCRC32(Buffer, (int)(bufReadIdx - ulHeaderLength), (int)ulHeaderLength + messageLength) == crc43)
                                 {
@@ -1442,7 +1442,7 @@ namespace GNSSBase.Decode
                                         MGNSSObsev mGpsObsev = new MGNSSObsev();
                                         listEpoch.Add(mGpsObsev);
                                     }
-                                    int error = (int)BitConverter.ToInt16(Buffer, bufReadIdx);
+                                    int error = BitConverter.ToInt16(Buffer, bufReadIdx);
                                     bufReadIdx += 4;
                                     if (error > 852)
                                     {
@@ -1487,7 +1487,7 @@ namespace GNSSBase.Decode
                                         float cn0 = (BitConverter.ToSingle(Buffer, bufReadIdx));
                                         bufReadIdx += 4;
                                         bufReadIdx += 4;
-                                        int iTrackingStatus = (int)BitConverter.ToInt32(Buffer, bufReadIdx);
+                                        int iTrackingStatus = BitConverter.ToInt32(Buffer, bufReadIdx);
                                         bufReadIdx += 4;
                                         int mSatSys = (byte)((iTrackingStatus & 0x70000) >> 16);	//卫星系统；
                                         int mSatSigTyp = (byte)((iTrackingStatus & 0x03E00000) >> 21);		//信号类型；
@@ -1778,31 +1778,31 @@ namespace GNSSBase.Decode
                             #region GALILEO
                             if (messageID == 1122 && (Buffer.Length - bufReadIdx) >= (messageLength + 4))
                             {
-                                UInt32 prn = (UInt32)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                UInt32 prn = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
                                 bool isOK1 = Convert.ToBoolean(BitConverter.ToUInt32(Buffer, bufReadIdx));
                                 bufReadIdx += 4;
                                 bool isOK2 = Convert.ToBoolean(BitConverter.ToUInt32(Buffer, bufReadIdx));
                                 bufReadIdx += 4;
-                                byte iodnav0 = (byte)Buffer[bufReadIdx];
+                                byte iodnav0 = Buffer[bufReadIdx];
                                 bufReadIdx++;
-                                byte health0 = (byte)Buffer[bufReadIdx];
+                                byte health0 = Buffer[bufReadIdx];
                                 bufReadIdx++;
-                                byte iodnavTOE0 = (byte)Buffer[bufReadIdx];
+                                byte iodnavTOE0 = Buffer[bufReadIdx];
                                 bufReadIdx++;
-                                byte iodnavTOEhighbit0 = (byte)Buffer[bufReadIdx];
+                                byte iodnavTOEhighbit0 = Buffer[bufReadIdx];
                                 bufReadIdx++;
-                                byte iodnav1 = (byte)Buffer[bufReadIdx];
+                                byte iodnav1 = Buffer[bufReadIdx];
                                 bufReadIdx++;
-                                byte health1 = (byte)Buffer[bufReadIdx];
+                                byte health1 = Buffer[bufReadIdx];
                                 bufReadIdx++;
-                                byte iodnavTOE1 = (byte)Buffer[bufReadIdx];
+                                byte iodnavTOE1 = Buffer[bufReadIdx];
                                 bufReadIdx++;
-                                byte iodnavTOEhighbit1 = (byte)Buffer[bufReadIdx];
+                                byte iodnavTOEhighbit1 = Buffer[bufReadIdx];
                                 bufReadIdx++;
-                                UInt32 Iod_nav = (UInt32)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                UInt32 Iod_nav = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
-                                UInt32 toe = (UInt32)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                UInt32 toe = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
                                 double sqrt_A = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
@@ -1844,7 +1844,7 @@ namespace GNSSBase.Decode
                                 bufReadIdx += 8;
                                 double omegaDot = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
-                                uint toc = (uint)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                uint toc = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
                                 double Af0 = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
@@ -1852,7 +1852,7 @@ namespace GNSSBase.Decode
                                 bufReadIdx += 8;
                                 double Af2 = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
-                                uint tocF = (uint)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                uint tocF = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
                                 double Af0F = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
@@ -1864,7 +1864,7 @@ namespace GNSSBase.Decode
                                 bufReadIdx += 8;
                                 double tgd1 = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
-                                UInt32 reserved = (UInt32)BitConverter.ToUInt32(Buffer, bufReadIdx);
+                                UInt32 reserved = BitConverter.ToUInt32(Buffer, bufReadIdx);
 
                                 bufReadIdx += 4;
                                 if ((prn >= 1) && (prn <= 36))
@@ -1872,7 +1872,7 @@ namespace GNSSBase.Decode
                                     GALNav nav = new GALNav();
                                     nav.ulPRN = prn;
                                     nav.lWeek = week;
-                                    nav.ulRefWeek = (UInt32)week;
+                                    nav.ulRefWeek = week;
                                     nav.iIODE = (int)Iod_nav;
                                     nav.dTGD[0] = tgd0;
                                     nav.dTGD[1] = tgd1;
@@ -1892,7 +1892,7 @@ namespace GNSSBase.Decode
                                     nav.dW = w;
                                     nav.dOmegaDot = omegaDot;
                                     nav.dIdot = iDot;
-                                    GPStime gpsTime = new GPStime((int)nav.ulRefWeek, (double)toe);
+                                    GPStime gpsTime = new GPStime((int)nav.ulRefWeek, toe);
                                     nav.referenceTime = gpsTime;
                                     if (isOK1)
                                     {
@@ -2031,7 +2031,7 @@ namespace GNSSBase.Decode
             while (ulCount-- != 0)
             {
                 ulTemp1 = (ulCRC >> 8) & 0x00FFFFFF;
-                ulTemp2 = CRC32Value((ulCRC ^ ((UInt64)bts[stindex + i])) & 0xff);
+                ulTemp2 = CRC32Value((ulCRC ^ bts[stindex + i]) & 0xff);
                 i++;
                 ulCRC = ulTemp1 ^ ulTemp2;
             }
@@ -2078,7 +2078,7 @@ namespace GNSSBase.Decode
             powidx = result & powidx;
             if (powidx >= 1)
             {
-                powidx = (UInt64)(0xFFFFFFFFFFFFFFFF << (int)bitsLength);
+                powidx = 0xFFFFFFFFFFFFFFFF << bitsLength;
                 result = result | powidx;
             }
             return (Int64)result;

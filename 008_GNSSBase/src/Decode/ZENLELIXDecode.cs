@@ -428,7 +428,7 @@ namespace GNSSBase.Decode
                             gpsOBVList.Clear();
                             for (k = 0; k < 12; ++k)
                             {
-                                prn = (short)m_Bodydata[12 + k * 24 + 0];
+                                prn = m_Bodydata[12 + k * 24 + 0];
                                 if (prn > 0 && prn <= 32)
                                 {
                                     L1energy[0] = m_Bodydata[12 + k * 24 + 1];
@@ -447,7 +447,7 @@ namespace GNSSBase.Decode
                                 }
                             }
                             gpsobs = new Observ();
-                            gpsobs.Gpstime = new GPStime((int)week, second);
+                            gpsobs.Gpstime = new GPStime(week, second);
                             gpsobs.GpsObsevN = gpsOBVList.ToArray();
                             gpsobs.obsnum = gpsobs.GpsObsevN.Length;
 
@@ -465,14 +465,14 @@ namespace GNSSBase.Decode
                                         GNSSObservs.Add(epochGNSSObs);
                                         _bIs_1004Finished = true;
                                         epochGNSSObs = new EpochObserv();
-                                        epochGNSSObs.EpochTime = new GPStime((int)week, second);
+                                        epochGNSSObs.EpochTime = new GPStime(week, second);
                                         epochGNSSObs.Gps = gpsobs;
                                     }
                                 }
                                 else
                                 {
                                     epochGNSSObs = new EpochObserv();
-                                    epochGNSSObs.EpochTime = new GPStime((int)week, second);
+                                    epochGNSSObs.EpochTime = new GPStime(week, second);
                                     epochGNSSObs.Gps = gpsobs;
                                 }
                             }
@@ -745,7 +745,7 @@ namespace GNSSBase.Decode
                             if ((gpsOBVList != null) && (gpsOBVList.Count != 0))
                             {
                                 gpsobs = new Observ();
-                                gpsobs.Gpstime = new GPStime((int)week, second);
+                                gpsobs.Gpstime = new GPStime(week, second);
                                 gpsobs.GpsObsevN = gpsOBVList.ToArray();
                                 gpsobs.obsnum = gpsobs.GpsObsevN.Length;
                                 if(epochGNSSObs!=null)
@@ -760,14 +760,14 @@ namespace GNSSBase.Decode
                                         GNSSObservs.Add(epochGNSSObs);
                                         _bIs_1004Finished = true;
                                         epochGNSSObs = new EpochObserv();
-                                        epochGNSSObs.EpochTime = new GPStime((int)week, second);
+                                        epochGNSSObs.EpochTime = new GPStime(week, second);
                                         epochGNSSObs.Gps = gpsobs;
                                     }
                                 }
                                 else
                                 {
                                     epochGNSSObs = new EpochObserv();
-                                    epochGNSSObs.EpochTime = new GPStime((int)week, second);
+                                    epochGNSSObs.EpochTime = new GPStime(week, second);
                                     epochGNSSObs.Gps = gpsobs;
                                 }
                             }
@@ -968,14 +968,14 @@ namespace GNSSBase.Decode
                                         GNSSObservs.Add(epochGNSSObs);
                                         _bIs_1004Finished = true;
                                         epochGNSSObs = new EpochObserv();
-                                        epochGNSSObs.EpochTime = new GPStime((int)week, second);
+                                        epochGNSSObs.EpochTime = new GPStime(week, second);
                                         epochGNSSObs.Glo = glonassobs;
                                     }
                                 }
                                 else
                                 {
                                     epochGNSSObs = new EpochObserv();
-                                    epochGNSSObs.EpochTime = new GPStime((int)week, second);
+                                    epochGNSSObs.EpochTime = new GPStime(week, second);
                                     epochGNSSObs.Glo = glonassobs;
                                 }
                                 
@@ -1316,14 +1316,14 @@ namespace GNSSBase.Decode
                                         GNSSObservs.Add(epochGNSSObs);
                                         _bIs_1004Finished = true;
                                         epochGNSSObs = new EpochObserv();
-                                        epochGNSSObs.EpochTime = new GPStime((int)week, second);
+                                        epochGNSSObs.EpochTime = new GPStime(week, second);
                                         epochGNSSObs.Cmp = cmpobs;
                                     }
                                 }
                                 else
                                 {
                                     epochGNSSObs = new EpochObserv();
-                                    epochGNSSObs.EpochTime = new GPStime((int)week, second);
+                                    epochGNSSObs.EpochTime = new GPStime(week, second);
                                     epochGNSSObs.Cmp = cmpobs;
                                 }
 
