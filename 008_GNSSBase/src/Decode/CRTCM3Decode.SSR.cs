@@ -60,8 +60,7 @@ namespace GNSSBase.Decode
         {
             int np = (sys == 4) ? 5 : 6;
             int prn = (int)GetBitUInt64(data, i, np); i += np;
-            int sat = Constant.Sat2No(sys == 4 ? Constant.glosysm : Constant.gpssysm, prn);
-            return sat;
+            return Constant.Sat2No(sys == 4 ? Constant.glosysm : Constant.gpssysm, prn);
         }
 
         private static bool ssr_length_ok(byte[] data, int i)

@@ -250,9 +250,7 @@ namespace GNSSBase.Decode
             public static String byteToStr(int b)
             {
                 bool[] bits = rollByteToBits(b);
-                String str = bitsToStr(bits);
-
-                return str;
+                return bitsToStr(bits);
             }
 
             /**
