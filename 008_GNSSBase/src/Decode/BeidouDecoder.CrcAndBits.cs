@@ -225,8 +225,8 @@ namespace GNSSBase.Decode
         public static double TWOP12_INTEGER = (4096.0);			/* 2^12  :Integer twelve bit two's complement Integer */
         public static double TWOP16_INTEGER = (65536.0);			/* 2^16  :Integer sixteen bit two's complement Integer */
 
-        public static double PITWOM31 = (3.141592653589793 * TWOM31);    // Quazi constant
-        public static double PITWOM43 = (3.141592653589793 * TWOM43);    // Quazi constant
+        public static double PITWOM31 = (Math.PI * TWOM31);    // Quazi constant
+        public static double PITWOM43 = (Math.PI * TWOM43);    // Quazi constant
 
 
 

@@ -12,7 +12,7 @@ namespace GNSSBase.Decode
         private static double TWO_P_M33 = Math.Pow(2.0, -33.0);
         private static double TWO_P_M43 = Math.Pow(2.0, -43.0);
         private static double TWO_P_M55 = Math.Pow(2.0, -55.0);
-        private static double PI = 3.1415926535897931;
+        private static double PI = Math.PI;
         public static NavData decode(byte[] dat)
         {
             NavData eph = new NavData();

@@ -1554,8 +1554,8 @@ namespace GNSSBase.Decode
         public static double TWOP16 = TWOP14 * 4.0;
         public static double TWOP12_INTEGER = 4096.0;
         public static double TWOP16_INTEGER = 65536.0;
-        public static double PITWOM31 = 3.1415926535897932 * TWOM31;
-        public static double PITWOM43 = 3.1415926535897932 * TWOM43;
+        public static double PITWOM31 = Math.PI * TWOM31;
+        public static double PITWOM43 = Math.PI * TWOM43;
         public static double RootGM = 1.9964980540940e7;
         public static double OMEGA = 7.2921151467E-5;     /* rad/s */
 
