@@ -110,12 +110,12 @@ namespace GNSSBase.Decode
 
         public static double GetGloL1Wavelenth(int c)
         {
-            return 299792458d / (GLO_FREQU_L1_BASE + c * GLO_FREQU_L1_STEP);
+            return Constant.C / (GLO_FREQU_L1_BASE + c * GLO_FREQU_L1_STEP);
         }
 
         public static double GetGloL2Wavelenth(int c)
         {
-            return 299792458d / (GLO_FREQU_L2_BASE + c * GLO_FREQU_L2_STEP);
+            return Constant.C / (GLO_FREQU_L2_BASE + c * GLO_FREQU_L2_STEP);
         }
 
         /// <summary>
