@@ -97,16 +97,16 @@ namespace GNSSBase.Decode
         private const double GpsL2Wavelength = 0.24421021342456825;
         private const double GpsL5Wavelength = 0.25482804879085386;
         private const double BdsB1Wavelength = 0.19203948631027648;
-        private const double BdsB2Wavelength = 0.2363324646044209;
-        private const double BdsB3Wavelength = 0.2483493695843067;
+        private const double BdsB3Wavelength = 0.2363324646044209;
+        private const double BdsB2Wavelength = 0.2483493695843067;
 
         //载波相位模糊度（米）
         private const double GpsL1CarrierAmbiguity = 779.4428837821025;
         private const double GpsL2CarrierAmbiguity = 1000.2850341870316;
         private const double GpsL5CarrierAmbiguity = 1043.7756878473374;
         private const double BdsB1CarrierAmbiguity = 786.5937359268925;
-        private const double BdsB2CarrierAmbiguity = 968.017775019708;
-        private const double BdsB3CarrierAmbiguity = 1017.2390178173202;
+        private const double BdsB3CarrierAmbiguity = 968.017775019708;
+        private const double BdsB2CarrierAmbiguity = 1017.2390178173202;
 
         public static double GetGloL1Wavelenth(int c)
         {
@@ -2019,9 +2019,9 @@ namespace GNSSBase.Decode
                                 bds.P5 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                         CodeAmbiguity, MB2Obslist[i].Sigals[j].finePseudoRange * (double)PhaseBuasePrecision);
 
-                                double CarrierCy = (MB2Obslist[i].Sigals[j].IntegCycleCarrier + MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * BdsB2Wavelength;
+                                double CarrierCy = (MB2Obslist[i].Sigals[j].IntegCycleCarrier + MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * BdsB3Wavelength;
                                 bds.L5 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
-                                                                             BdsB2CarrierAmbiguity, CarrierCy) / BdsB2Wavelength;
+                                                                             BdsB3CarrierAmbiguity, CarrierCy) / BdsB3Wavelength;
                                 bds.S5 = MB2Obslist[i].Sigals[j].SNR * FreBaseScale;
 
                                 continue;
@@ -2035,9 +2035,9 @@ namespace GNSSBase.Decode
                                 bds.P2 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
                                                         CodeAmbiguity, MB2Obslist[i].Sigals[j].finePseudoRange * (double)PhaseBuasePrecision);
 
-                                double CarrierCy = (MB2Obslist[i].Sigals[j].IntegCycleCarrier + MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * BdsB3Wavelength;
+                                double CarrierCy = (MB2Obslist[i].Sigals[j].IntegCycleCarrier + MB2Obslist[i].Sigals[j].FractionalCycle * L1CarrieCycleBaseQuanty) * BdsB2Wavelength;
                                 bds.L2 = RestoreFullMea(MB2Obslist[i].intMillsec, MB2Obslist[i].roughRange,
-                                                                            BdsB3CarrierAmbiguity, CarrierCy) / BdsB3Wavelength;
+                                                                            BdsB2CarrierAmbiguity, CarrierCy) / BdsB2Wavelength;
                                 bds.S2 = MB2Obslist[i].Sigals[j].SNR * FreBaseScale;
 
                                 continue;
