@@ -431,7 +431,7 @@ namespace GNSSBase.Decode
                         startindex += 8;
 
                         byte[] asc = new byte[byte.MaxValue];
-                        int num2;
+                        int charNum1;
                         for (int i = 0; i < charNum_A3; i++)
                         {
                             asc[i] = (byte)GetBitUInt64(Buffer, startindex, 8);
@@ -440,14 +440,14 @@ namespace GNSSBase.Decode
                         string schar = Encoding.ASCII.GetString(asc, 0, charNum_A3);
                         GetBitUInt64(Buffer, startindex, 8);
                         startindex += 8;
-                        num2 = (int)GetBitUInt64(Buffer, startindex, 8);
+                        charNum1 = (int)GetBitUInt64(Buffer, startindex, 8);
                         startindex += 8;
-                        for (int i = 0; i < num2; i++)
+                        for (int i = 0; i < charNum1; i++)
                         {
                             asc[i] = (byte)GetBitUInt64(Buffer, startindex, 8);
                             startindex += 8;
                         }
-                        string schar1 = Encoding.ASCII.GetString(asc, 0, num2);
+                        string schar1 = Encoding.ASCII.GetString(asc, 0, charNum1);
                     }
                     else if (epochflag == 2)
                     {
@@ -462,23 +462,23 @@ namespace GNSSBase.Decode
                             startindex += 8;
                         }
                         string schar = Encoding.ASCII.GetString(asc, 0, charNum_A3);
-                        int num = (int)GetBitUInt64(Buffer, startindex, 8);
+                        int charNum1 = (int)GetBitUInt64(Buffer, startindex, 8);
                         startindex += 8;
-                        for (int i = 0; i < num; i++)
+                        for (int i = 0; i < charNum1; i++)
                         {
                             asc[i] = (byte)GetBitUInt64(Buffer, startindex, 8);
                             startindex += 8;
                         }
-                        string schar1 = Encoding.ASCII.GetString(asc, 0, num);
+                        string schar1 = Encoding.ASCII.GetString(asc, 0, charNum1);
 
-                        int num2 = (int)GetBitUInt64(Buffer, startindex, 8);
+                        int charNum2 = (int)GetBitUInt64(Buffer, startindex, 8);
                         startindex += 8;
-                        for (int i = 0; i < num2; i++)
+                        for (int i = 0; i < charNum2; i++)
                         {
                             asc[i] = (byte)GetBitUInt64(Buffer, startindex, 8);
                             startindex += 8;
                         }
-                        string schar2 = Encoding.ASCII.GetString(asc, 0, num2);
+                        string schar2 = Encoding.ASCII.GetString(asc, 0, charNum2);
                     }
                     else if (epochflag == 8)
                     {
