@@ -225,7 +225,7 @@ namespace GNSSBase.Decode
                             int prn = Buffer[i + 1];
                             GpsObsev GpsObserv1 = new GpsObsev();
                             GpsObserv1.Prn = (short)prn;
-                            int str = Buffer[i + 8];
+                            int snr1 = Buffer[i + 8];
                             double L1 = BitConverter.ToDouble(this.InverBye(Buffer, i + 10, 8), 0);
                             double P1 = BitConverter.ToDouble(this.InverBye(Buffer, i + 10 + 8, 8), 0);
                             double D1 = BitConverter.ToInt32(this.InverBye(Buffer, i + 10 + 8 + 8, 4), 0) / 10000.0;
@@ -233,10 +233,10 @@ namespace GNSSBase.Decode
                             GpsObserv1.L1 = L1;
                             GpsObserv1.C1 = P1 * CLight;
                             GpsObserv1.D1 = D1;
-                            GpsObserv1.S1 = str;
+                            GpsObserv1.S1 = snr1;
                             i = i + 29;
                             i = i + 29;
-                            int str2 = Buffer[i + 8];
+                            int snr2 = Buffer[i + 8];
                             double L2 = BitConverter.ToDouble(this.InverBye(Buffer, i + 10, 8), 0);
                             double P2 = BitConverter.ToDouble(this.InverBye(Buffer, i + 10 + 8, 8), 0);
                             double D2 = BitConverter.ToInt32(this.InverBye(Buffer, i + 10 + 8 + 8, 4), 0) / 10000.0;
@@ -244,7 +244,7 @@ namespace GNSSBase.Decode
                             GpsObserv1.L2 = L2;
                             GpsObserv1.P2 = P2 * CLight;
                             GpsObserv1.D2 = D2;
-                            GpsObserv1.S2 = str2;
+                            GpsObserv1.S2 = snr2;
                             if (Math.Abs(GpsObserv1.C1) < 1E-10 || double.IsInfinity(GpsObserv1.L2) || double.IsInfinity(GpsObserv1.P2))
                             {
                                 GpsObserv1.P2 = 0;
