@@ -45,10 +45,10 @@ namespace GNSSBase.Decode
             int i = 0;
             while (ulCount-- != 0x00)
             {
-                ulong num2 = (crc >> 8) & 0x00ffffff;
-                ulong num1 = CRC32Value_2(((int)crc ^ uBuffer[i++]) & 0xff);
+                ulong shiftedCrc = (crc >> 8) & 0x00ffffff;
+                ulong tableValue = CRC32Value_2(((int)crc ^ uBuffer[i++]) & 0xff);
 
-                crc = num2 ^ num1;
+                crc = shiftedCrc ^ tableValue;
 
             }
 
@@ -92,11 +92,11 @@ namespace GNSSBase.Decode
             int i = 0;
             while (ulCount-- != 0x00)
             {
-                ulong num2 = (crc >> 8) & 0x00ffffff;
-                ulong num1 = CRC32Value((crc ^ bts[stindex + i]) & 0xff);
+                ulong shiftedCrc = (crc >> 8) & 0x00ffffff;
+                ulong tableValue = CRC32Value((crc ^ bts[stindex + i]) & 0xff);
                 i++;
 
-                crc = num2 ^ num1;
+                crc = shiftedCrc ^ tableValue;
             }
 
             return (uint)crc;
