@@ -487,21 +487,21 @@ namespace GNSSBase.Decode
                             {
                                 UInt16 sn = 0;
                                 int WN = 0;
-                                int aac = 0, bbs = 0;
+                                int rawField = 0, highPart = 0;
                                 double SISAI = 0;
                                 SISAI = ((System.BitConverter.ToUInt32(m_Bodydata, 15) & 1073733632) >> 13) * 6.0;
                                 sn = System.BitConverter.ToUInt16(m_Bodydata, 18);
                                 WN = (ushort)(((sn & 16368) >> 4));
                                 WN += 1024;
                                 WN = adjgpsweek(WN);
-                                aac = Change(m_Bodydata, 36, 4);
+                                rawField = Change(m_Bodydata, 36, 4);
 
-                                aac = Change(m_Bodydata, 42, 1);
-                                double af0 = (aac) / Math.Pow(2.0, 55);
+                                rawField = Change(m_Bodydata, 42, 1);
+                                double af0 = (rawField) / Math.Pow(2.0, 55);
 
 
-                                aac = Change(m_Bodydata, 40, 2);
-                                double af1 = (aac) / Math.Pow(2.0, 43);
+                                rawField = Change(m_Bodydata, 40, 2);
+                                double af1 = (rawField) / Math.Pow(2.0, 43);
 
                                 sbyte ByteTemp = (sbyte)m_Bodydata[47];
                                 sn = (System.BitConverter.ToUInt16(m_Bodydata, 45));
@@ -512,33 +512,33 @@ namespace GNSSBase.Decode
                                 sn = (ushort)((sn & 16320) >> 6);
                                 double IODE = sn;
 
-                                aac = Change(m_Bodydata, 56, 2);
-                                double C_rs = aac / Math.Pow(2.0, 5);
+                                rawField = Change(m_Bodydata, 56, 2);
+                                double C_rs = rawField / Math.Pow(2.0, 5);
 
-                                aac = Change(m_Bodydata, 61, 2);
-                                double AN = aac / Math.Pow(2.0, 43) * Math.PI;
+                                rawField = Change(m_Bodydata, 61, 2);
+                                double AN = rawField / Math.Pow(2.0, 43) * Math.PI;
 
-                                aac = Change(m_Bodydata, 60, 1);
-                                bbs = aac << 24;
-                                aac = Change(m_Bodydata, 64, 3);
-                                double M0 = (bbs + aac) / Math.Pow(2.0, 31) * Math.PI;
+                                rawField = Change(m_Bodydata, 60, 1);
+                                highPart = rawField << 24;
+                                rawField = Change(m_Bodydata, 64, 3);
+                                double M0 = (highPart + rawField) / Math.Pow(2.0, 31) * Math.PI;
 
-                                aac = Change(m_Bodydata, 69, 2);
-                                double C_uc = aac / Math.Pow(2.0, 29);
+                                rawField = Change(m_Bodydata, 69, 2);
+                                double C_uc = rawField / Math.Pow(2.0, 29);
 
-                                aac = Change(m_Bodydata, 68, 1);
-                                bbs = aac << 24;
-                                aac = Change(m_Bodydata, 72, 3);
-                                double e = (bbs + aac) / Math.Pow(2.0, 33);
+                                rawField = Change(m_Bodydata, 68, 1);
+                                highPart = rawField << 24;
+                                rawField = Change(m_Bodydata, 72, 3);
+                                double e = (highPart + rawField) / Math.Pow(2.0, 33);
 
-                                aac = Change(m_Bodydata, 77, 2);
-                                double C_us = aac / Math.Pow(2.0, 29);
+                                rawField = Change(m_Bodydata, 77, 2);
+                                double C_us = rawField / Math.Pow(2.0, 29);
 
                                 sn = (System.BitConverter.ToUInt16(m_Bodydata, 76));
                                 sn = (ushort)(((sn & 16320) >> 6));
-                                bbs = sn << 24;
+                                highPart = sn << 24;
                                 v = Change(m_Bodydata, 80, 3);
-                                double sqrA = (((uint)(bbs + v)) / Math.Pow(2.0, 19));
+                                double sqrA = (((uint)(highPart + v)) / Math.Pow(2.0, 19));
 
 
                                 sn = (ushort)Change(m_Bodydata, 85, 2);
@@ -563,39 +563,39 @@ namespace GNSSBase.Decode
                                     WN = CurWeek;
                                 }
 
-                                aac = Change(m_Bodydata, 97, 2);
-                                double C_ic = aac / Math.Pow(2.0, 29);
+                                rawField = Change(m_Bodydata, 97, 2);
+                                double C_ic = rawField / Math.Pow(2.0, 29);
 
-                                aac = Change(m_Bodydata, 96, 1);
-                                bbs = aac << 24;
-                                aac = Change(m_Bodydata, 100, 3);
-                                double OMEGA0 = (bbs + aac) / Math.Pow(2.0, 31) * Math.PI;
+                                rawField = Change(m_Bodydata, 96, 1);
+                                highPart = rawField << 24;
+                                rawField = Change(m_Bodydata, 100, 3);
+                                double OMEGA0 = (highPart + rawField) / Math.Pow(2.0, 31) * Math.PI;
 
-                                aac = Change(m_Bodydata, 105, 2);
-                                double C_is = aac / Math.Pow(2.0, 29);
+                                rawField = Change(m_Bodydata, 105, 2);
+                                double C_is = rawField / Math.Pow(2.0, 29);
 
-                                aac = Change(m_Bodydata, 104, 1);
-                                bbs = aac << 24;
-                                aac = Change(m_Bodydata, 108, 3);
-                                double incl = (bbs + aac) / Math.Pow(2.0, 31) * Math.PI;
+                                rawField = Change(m_Bodydata, 104, 1);
+                                highPart = rawField << 24;
+                                rawField = Change(m_Bodydata, 108, 3);
+                                double incl = (highPart + rawField) / Math.Pow(2.0, 31) * Math.PI;
 
-                                aac = Change(m_Bodydata, 113, 2);
-                                double C_rc = aac / 32.0;
+                                rawField = Change(m_Bodydata, 113, 2);
+                                double C_rc = rawField / 32.0;
 
-                                aac = Change(m_Bodydata, 112, 1);
-                                bbs = aac << 24;
-                                aac = Change(m_Bodydata, 116, 3);
-                                double omega = (bbs + aac) / Math.Pow(2.0, 31) * Math.PI;
+                                rawField = Change(m_Bodydata, 112, 1);
+                                highPart = rawField << 24;
+                                rawField = Change(m_Bodydata, 116, 3);
+                                double omega = (highPart + rawField) / Math.Pow(2.0, 31) * Math.PI;
 
                                 ByteTemp = (sbyte)m_Bodydata[123];
-                                aac = (System.BitConverter.ToInt32(m_Bodydata, 120));
-                                aac = (aac & 16777152) >> 6;
-                                double Omega_Dot = ((sbyte)((ByteTemp & 0x3f) << 2) * 256 * 256 + aac) / Math.Pow(2.0, 43) * Math.PI;
+                                rawField = (System.BitConverter.ToInt32(m_Bodydata, 120));
+                                rawField = (rawField & 16777152) >> 6;
+                                double Omega_Dot = ((sbyte)((ByteTemp & 0x3f) << 2) * 256 * 256 + rawField) / Math.Pow(2.0, 43) * Math.PI;
 
 
                                 ByteTemp = (sbyte)m_Bodydata[126];
-                                aac = m_Bodydata[125];
-                                double Idot = ((sbyte)((ByteTemp & 0x3f) << 2) * 64 + aac) / Math.Pow(2.0, 43) * Math.PI;
+                                rawField = m_Bodydata[125];
+                                double Idot = ((sbyte)((ByteTemp & 0x3f) << 2) * 64 + rawField) / Math.Pow(2.0, 43) * Math.PI;
                                 NavData gpsnf = new NavData();
                                 gpsnf.ulPRN = SvID;
                                 gpsnf.dIdot = Idot;
