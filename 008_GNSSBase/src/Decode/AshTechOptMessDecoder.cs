@@ -687,7 +687,7 @@ namespace GNSSBase.Decode
                         startindex += 12;
 
                         //GLONAS卫星PRN号
-                        ulong reseap = GetBitUInt64(Buffer, startindex, 6);
+                        ulong gloPrn = GetBitUInt64(Buffer, startindex, 6);
                         startindex += 6;
 
                         //频道号
@@ -805,7 +805,7 @@ namespace GNSSBase.Decode
                         end = Math.Max(0, startindex / 8 - 6);
 
                         //把数据保存成标准格式                            
-                        glo.prn = (int)reseap;
+                        glo.prn = (int)gloPrn;
                         glo.Tb = tUTC;
                         glo.TauN = -TauN;
                         glo.GammaN = GammaN;
