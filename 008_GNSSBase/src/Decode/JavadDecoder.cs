@@ -1122,9 +1122,9 @@ namespace GNSSBase.Decode
             short Week = BitConverter.ToInt16(buff, k);
             k += 2;
 
-            double[] dAAA = new double[2];
+            double[] tgd = new double[2];
 
-            dAAA[0] = BitConverter.ToSingle(buff, k);
+            tgd[0] = BitConverter.ToSingle(buff, k);
             k += 4;
             float Af2 = (float)BitConverter.ToSingle(buff, k);
             k += 4;
@@ -1222,7 +1222,7 @@ namespace GNSSBase.Decode
                 gpsnav.dIdot = IDOT;
                 gpsnav.iSatHealth = (int)T_Flag;
 
-                gpsnav.dTGD = dAAA[0];
+                gpsnav.dTGD = tgd[0];
 
                 gpsnav.dIODC = IODC;
                 gpsnav.dSatPrec = SatPrec;
@@ -1284,13 +1284,13 @@ namespace GNSSBase.Decode
                 Week += 1024;
                 galnav.lWeek = Week;
                 galnav.ulRefWeek = (ulong)Week;
-                dAAA[0] = BitConverter.ToSingle(buff, k);
+                tgd[0] = BitConverter.ToSingle(buff, k);
                 k += 4;
-                dAAA[1] = BitConverter.ToSingle(buff, k);
+                tgd[1] = BitConverter.ToSingle(buff, k);
                 k += 17;
 
-                galnav.dTGD[0] = dAAA[0];
-                galnav.dTGD[1] = dAAA[1];
+                galnav.dTGD[0] = tgd[0];
+                galnav.dTGD[1] = tgd[1];
                 galnav.iSatHealth = (int)T_Flag;
                 galnav.referenceTime = new GPStime((int)(galnav.ulRefWeek), galnav.lToe);
                 galnav.tom = TOM;
@@ -1313,7 +1313,7 @@ namespace GNSSBase.Decode
             }
             else if (sys == SYS_CMP)
             {
-                dAAA[1] = BitConverter.ToSingle(buff, k);
+                tgd[1] = BitConverter.ToSingle(buff, k);
                 k += 4;
                 CMPNav cmpNav = new CMPNav();
 
@@ -1340,8 +1340,8 @@ namespace GNSSBase.Decode
                 cmpNav.dOmegaDot = Omegadot;
                 cmpNav.dIdot = IDOT;
                 cmpNav.iSatHealth = (int)T_Flag;
-                cmpNav.dTGD = dAAA[0];
-                cmpNav.dTGD2 = dAAA[1];
+                cmpNav.dTGD = tgd[0];
+                cmpNav.dTGD2 = tgd[1];
                 cmpNav.dIODC = IODC;
                 cmpNav.iIODE = IODE_;
                 GPStime gpst_tmp = new GPStime(Week, TOM);
