@@ -411,44 +411,44 @@ namespace GNSSBase.Decode
 
                             if (SatID <= 32)
                             {
-                                NavData teg = new NavData();//创建存储一颗卫星一个历元的对象
+                                NavData nav = new NavData();//创建存储一颗卫星一个历元的对象
 
                                 //对NavigationData[SatId]类型对象进行赋值
-                                teg.ulPRN = SatID;
-                                teg.lToc = Toc;
-                                teg.lWeek = WN;
-                                teg.dAf0 = Af0;
-                                teg.dAf1 = Af1;
-                                teg.dAf2 = Af2;
-                                teg.iIODE = (int)IODE;
-                                teg.dCrs = Crs;
-                                teg.dDlta_N = DeltaN;
-                                teg.dM0 = M0;
-                                teg.dCuc = Cuc;
-                                teg.dE = e;
-                                teg.dCus = Cus;
-                                teg.dSqr_A = RootA;
-                                teg.lToe = Toe;
-                                teg.dCic = Cic;
-                                teg.dOmega = Omega;
-                                teg.dCis = Cis;
-                                teg.dI = I0;
-                                teg.dCrc = Crc;
-                                teg.dW = W;
-                                teg.dOmegaDot = OmegaDot;
-                                teg.ulRefWeek = WN;
-                                teg.dIdot = Idot;
-                                teg.iSatHealth = (int)HealthBits;
-                                teg.dTGD = TGD;
-                                teg.dIODC = IODC;
+                                nav.ulPRN = SatID;
+                                nav.lToc = Toc;
+                                nav.lWeek = WN;
+                                nav.dAf0 = Af0;
+                                nav.dAf1 = Af1;
+                                nav.dAf2 = Af2;
+                                nav.iIODE = (int)IODE;
+                                nav.dCrs = Crs;
+                                nav.dDlta_N = DeltaN;
+                                nav.dM0 = M0;
+                                nav.dCuc = Cuc;
+                                nav.dE = e;
+                                nav.dCus = Cus;
+                                nav.dSqr_A = RootA;
+                                nav.lToe = Toe;
+                                nav.dCic = Cic;
+                                nav.dOmega = Omega;
+                                nav.dCis = Cis;
+                                nav.dI = I0;
+                                nav.dCrc = Crc;
+                                nav.dW = W;
+                                nav.dOmegaDot = OmegaDot;
+                                nav.ulRefWeek = WN;
+                                nav.dIdot = Idot;
+                                nav.iSatHealth = (int)HealthBits;
+                                nav.dTGD = TGD;
+                                nav.dIODC = IODC;
 
-                                GPStime g = new GNSSBase.BaseCls.GPStime((int)teg.ulRefWeek, Toe);
-                                teg.referenceTime = g;
+                                GPStime g = new GNSSBase.BaseCls.GPStime((int)nav.ulRefWeek, Toe);
+                                nav.referenceTime = g;
 
                                 bool have = false;
                                 for (int g_i = 0; g_i < GPSNavs.Count; g_i++)
                                 {
-                                    if (GPSNavs[g_i].ulPRN == teg.ulPRN && GPSNavs[g_i].lToe == teg.lToe)
+                                    if (GPSNavs[g_i].ulPRN == nav.ulPRN && GPSNavs[g_i].lToe == nav.lToe)
                                     {
                                         have = true;
                                         break;
@@ -456,7 +456,7 @@ namespace GNSSBase.Decode
                                 }
                                 if (!have)
                                 {
-                                    GPSNavs.Add(teg);
+                                    GPSNavs.Add(nav);
                                     //更新状态位
                                     this._bIs_GPSNavFinished = true;
                                 }
@@ -553,7 +553,7 @@ namespace GNSSBase.Decode
                                 i += 40;
                             }
                             //卫星i的星历通过信息填补
-                            CMPNav teg = new CMPNav();
+                            CMPNav nav = new CMPNav();
 
                             if (SatID > 5)//MEO -- IGSO
                             {
@@ -594,33 +594,33 @@ namespace GNSSBase.Decode
                                 double Cic = GetSplitValue(ReadBlock[2], true, 106, 7, 121, 11) * TWOM31;
                                 double Cis = GetSplitValue(ReadBlock[2], true, 164, 9, 181, 9) * TWOM31;
 
-                                teg.lToc = toc;
-                                teg.lWeek = BDGPSTOW + 1356;
-                                teg.ulPRN = SatID;
-                                teg.dAf0 = Af0;
-                                teg.dAf1 = Af1;
-                                teg.dAf2 = Af2;
-                                teg.iIODE = (int)AODE;
-                                teg.dCrs = Crs;
-                                teg.dDlta_N = deltan;
-                                teg.dM0 = M0;
-                                teg.dCuc = Cuc;
-                                teg.dE = e;
-                                teg.dCus = Cus;
-                                teg.dSqr_A = sA;
-                                teg.lToe = lToe;
-                                teg.dCic = Cic;
-                                teg.dOmega = Omega;
-                                teg.dCis = Cis;
-                                teg.dI = I0;
-                                teg.dCrc = Crc;
-                                teg.dW = W;
-                                teg.dOmegaDot = OmegaDot;
-                                teg.dIdot = Idot;
-                                teg.ulRefWeek = BDGPSTOW + 1356;
-                                teg.iSatHealth = (int)AODC;
-                                teg.dTGD = TGD;
-                                teg.dIODC = IODC;
+                                nav.lToc = toc;
+                                nav.lWeek = BDGPSTOW + 1356;
+                                nav.ulPRN = SatID;
+                                nav.dAf0 = Af0;
+                                nav.dAf1 = Af1;
+                                nav.dAf2 = Af2;
+                                nav.iIODE = (int)AODE;
+                                nav.dCrs = Crs;
+                                nav.dDlta_N = deltan;
+                                nav.dM0 = M0;
+                                nav.dCuc = Cuc;
+                                nav.dE = e;
+                                nav.dCus = Cus;
+                                nav.dSqr_A = sA;
+                                nav.lToe = lToe;
+                                nav.dCic = Cic;
+                                nav.dOmega = Omega;
+                                nav.dCis = Cis;
+                                nav.dI = I0;
+                                nav.dCrc = Crc;
+                                nav.dW = W;
+                                nav.dOmegaDot = OmegaDot;
+                                nav.dIdot = Idot;
+                                nav.ulRefWeek = BDGPSTOW + 1356;
+                                nav.iSatHealth = (int)AODC;
+                                nav.dTGD = TGD;
+                                nav.dIODC = IODC;
 
                             }
                             else//GEO
@@ -666,43 +666,43 @@ namespace GNSSBase.Decode
                                 double Cis = GetSplitValue(ReadBlock[6], true, 63, 18, -1, -1) * TWOM31;
 
                         
-                                teg.lToc = toc;
-                                teg.lWeek = BDGPSTOW + 1356;
-                                teg.ulPRN = SatID;
-                                teg.dAf0 = Af0;
-                                teg.dAf1 = Af1;
-                                teg.dAf2 = Af2;
-                                teg.iIODE = (int)AODE;
-                                teg.dCrs = Crs;
-                                teg.dDlta_N = deltan;
-                                teg.dM0 = M0;
-                                teg.dCuc = Cuc;
-                                teg.dE = e;
-                                teg.dCus = Cus;
-                                teg.dSqr_A = sA;
-                                teg.lToe = lToe;
-                                teg.dCic = Cic;
-                                teg.dOmega = Omega;
-                                teg.dCis = Cis;
-                                teg.dI = I0;
-                                teg.dCrc = Crc;
-                                teg.dW = W;
-                                teg.dOmegaDot = OmegaDot;
-                                teg.dIdot = Idot;
-                                teg.ulRefWeek = BDGPSTOW + 1356;
-                                teg.iSatHealth = (int)AODC;
-                                teg.dTGD = TGD;
-                                teg.dIODC = IODC;
+                                nav.lToc = toc;
+                                nav.lWeek = BDGPSTOW + 1356;
+                                nav.ulPRN = SatID;
+                                nav.dAf0 = Af0;
+                                nav.dAf1 = Af1;
+                                nav.dAf2 = Af2;
+                                nav.iIODE = (int)AODE;
+                                nav.dCrs = Crs;
+                                nav.dDlta_N = deltan;
+                                nav.dM0 = M0;
+                                nav.dCuc = Cuc;
+                                nav.dE = e;
+                                nav.dCus = Cus;
+                                nav.dSqr_A = sA;
+                                nav.lToe = lToe;
+                                nav.dCic = Cic;
+                                nav.dOmega = Omega;
+                                nav.dCis = Cis;
+                                nav.dI = I0;
+                                nav.dCrc = Crc;
+                                nav.dW = W;
+                                nav.dOmegaDot = OmegaDot;
+                                nav.dIdot = Idot;
+                                nav.ulRefWeek = BDGPSTOW + 1356;
+                                nav.iSatHealth = (int)AODC;
+                                nav.dTGD = TGD;
+                                nav.dIODC = IODC;
 
 
                             }
 
-                            GPStime g = new GNSSBase.BaseCls.GPStime((int)teg.ulRefWeek, teg.lToe);
-                            teg.referenceTime = g;
+                            GPStime g = new GNSSBase.BaseCls.GPStime((int)nav.ulRefWeek, nav.lToe);
+                            nav.referenceTime = g;
                             bool have = false;
                             for (int g_i = 0; g_i < BeidouNavs.Count; g_i++)
                             {
-                                if (BeidouNavs[g_i].ulPRN == teg.ulPRN && BeidouNavs[g_i].lToe == teg.lToe)
+                                if (BeidouNavs[g_i].ulPRN == nav.ulPRN && BeidouNavs[g_i].lToe == nav.lToe)
                                 {
                                     have = true;
                                     break;
@@ -710,7 +710,7 @@ namespace GNSSBase.Decode
                             }
                             if (!have)
                             {
-                                BeidouNavs.Add(teg);
+                                BeidouNavs.Add(nav);
                                 //更新状态位
                                 this._bIs_BDSNavFinished = true;
                             }
