@@ -619,7 +619,7 @@ namespace GNSSBase.Decode
                         double OMEGADOT = GetBitInt64(Buffer, startindex, 24) * Math.Pow(2, -43) * Math.PI;//unit:semi-circles
                         startindex += 24;
 
-                        double TGD = GetBitInt64(Buffer, startindex, 8) * (double)Math.Pow(2, -31);//unit:s
+                        double TGD = GetBitInt64(Buffer, startindex, 8) * Math.Pow(2, -31);//unit:s
                         startindex += 8;
 
                         //卫星健康状况
@@ -721,36 +721,36 @@ namespace GNSSBase.Decode
                         ulong tUTC = GetBitUInt64(Buffer, startindex, 7) * 15 * 60;
                         startindex += 7;
 
-                        double X = GetSignBitInt64(Buffer, startindex, 24) * (double)Math.Pow(2, -20);   //km
+                        double X = GetSignBitInt64(Buffer, startindex, 24) * Math.Pow(2, -20);   //km
                         startindex += 24;
 
-                        double Vx = GetSignBitInt64(Buffer, startindex, 27) * (double)Math.Pow(2, -11);  //km/s
+                        double Vx = GetSignBitInt64(Buffer, startindex, 27) * Math.Pow(2, -11);  //km/s
                         startindex += 27;
 
-                        double weaclelX = GetSignBitInt64(Buffer, startindex, 5) * (double)Math.Pow(2, -30);
+                        double weaclelX = GetSignBitInt64(Buffer, startindex, 5) * Math.Pow(2, -30);
                         startindex += 5;
 
-                        double y = GetSignBitInt64(Buffer, startindex, 24) * (double)Math.Pow(2, -20); //km
+                        double y = GetSignBitInt64(Buffer, startindex, 24) * Math.Pow(2, -20); //km
                         startindex += 24;
 
-                        double Vy = GetSignBitInt64(Buffer, startindex, 27) * (double)Math.Pow(2, -11);
+                        double Vy = GetSignBitInt64(Buffer, startindex, 27) * Math.Pow(2, -11);
                         startindex += 27;
 
-                        double weaclelY = GetSignBitInt64(Buffer, startindex, 5) * (double)Math.Pow(2, -30);
+                        double weaclelY = GetSignBitInt64(Buffer, startindex, 5) * Math.Pow(2, -30);
                         startindex += 5;
 
-                        double z = GetSignBitInt64(Buffer, startindex, 24) * (double)Math.Pow(2, -20); //km
+                        double z = GetSignBitInt64(Buffer, startindex, 24) * Math.Pow(2, -20); //km
                         startindex += 24;
 
-                        double Vz = GetSignBitInt64(Buffer, startindex, 27) * (double)Math.Pow(2, -11); //km/s
+                        double Vz = GetSignBitInt64(Buffer, startindex, 27) * Math.Pow(2, -11); //km/s
                         startindex += 27;
 
-                        double weaclelZ = GetSignBitInt64(Buffer, startindex, 5) * (double)Math.Pow(2, -30);
+                        double weaclelZ = GetSignBitInt64(Buffer, startindex, 5) * Math.Pow(2, -30);
                         startindex += 5;
 
                         ulong SAK = GetBitUInt64(Buffer, startindex, 1);
                         startindex += 1;
-                        double GammaN = GetSignBitInt64(Buffer, startindex, 11) * (double)Math.Pow(2, -40);
+                        double GammaN = GetSignBitInt64(Buffer, startindex, 11) * Math.Pow(2, -40);
                         startindex += 11;
 
                         ulong StateFlag2ParMark = GetBitUInt64(Buffer, startindex, 2);
@@ -759,7 +759,7 @@ namespace GNSSBase.Decode
                         ulong IODE = GetBitUInt64(Buffer, startindex, 1);
                         startindex += 1;
 
-                        double TauN = GetSignBitInt64(Buffer, startindex, 22) * (double)Math.Pow(2, -30);
+                        double TauN = GetSignBitInt64(Buffer, startindex, 22) * Math.Pow(2, -30);
                         startindex += 22;
 
                         GetSignBitInt64(Buffer, startindex, 5);

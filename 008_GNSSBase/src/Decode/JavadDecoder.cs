@@ -1126,13 +1126,13 @@ namespace GNSSBase.Decode
 
             tgd[0] = BitConverter.ToSingle(buff, k);
             k += 4;
-            float Af2 = (float)BitConverter.ToSingle(buff, k);
+            float Af2 = BitConverter.ToSingle(buff, k);
             k += 4;
 
-            float Af1 = (float)BitConverter.ToSingle(buff, k);
+            float Af1 = BitConverter.ToSingle(buff, k);
             k += 4;
 
-            float Af0 = (float)BitConverter.ToSingle(buff, k);
+            float Af0 = BitConverter.ToSingle(buff, k);
             k += 4;
 
             int TOE = BitConverter.ToInt32(buff, k);
@@ -1141,22 +1141,22 @@ namespace GNSSBase.Decode
             short IODE_ = BitConverter.ToInt16(buff, k);
             k += 2;
 
-            double sqrA = (double)BitConverter.ToDouble(buff, k);
+            double sqrA = BitConverter.ToDouble(buff, k);
             k += 8;
 
-            double ECC = (double)BitConverter.ToDouble(buff, k);
+            double ECC = BitConverter.ToDouble(buff, k);
             k += 8;
 
-            double M0 = (double)BitConverter.ToDouble(buff, k) * SC2RAD;
+            double M0 = BitConverter.ToDouble(buff, k) * SC2RAD;
             k += 8;
 
-            double ω = (double)BitConverter.ToDouble(buff, k) * SC2RAD;
+            double ω = BitConverter.ToDouble(buff, k) * SC2RAD;
             k += 8;
 
-            double i0 = (double)BitConverter.ToDouble(buff, k) * SC2RAD;
+            double i0 = BitConverter.ToDouble(buff, k) * SC2RAD;
             k += 8;
 
-            double Omega0 = (double)BitConverter.ToDouble(buff, k) * SC2RAD;
+            double Omega0 = BitConverter.ToDouble(buff, k) * SC2RAD;
             k += 8;
 
             double dn = (double)BitConverter.ToSingle(buff, k) * SC2RAD;
@@ -1168,22 +1168,22 @@ namespace GNSSBase.Decode
             double IDOT = (double)BitConverter.ToSingle(buff, k) * SC2RAD;
             k += 4;
 
-            float Crc = (float)BitConverter.ToSingle(buff, k);
+            float Crc = BitConverter.ToSingle(buff, k);
             k += 4;
 
-            float Crs = (float)BitConverter.ToSingle(buff, k);
+            float Crs = BitConverter.ToSingle(buff, k);
             k += 4;
 
-            float Cuc = (float)BitConverter.ToSingle(buff, k);
+            float Cuc = BitConverter.ToSingle(buff, k);
             k += 4;
 
-            float Cus = (float)BitConverter.ToSingle(buff, k);
+            float Cus = BitConverter.ToSingle(buff, k);
             k += 4;
 
-            float Cic = (float)BitConverter.ToSingle(buff, k);
+            float Cic = BitConverter.ToSingle(buff, k);
             k += 4;
 
-            float Cis = (float)BitConverter.ToSingle(buff, k);
+            float Cis = BitConverter.ToSingle(buff, k);
             k += 4;
 
             double sqrt_A = sqrA * sqrA;
@@ -1420,11 +1420,11 @@ namespace GNSSBase.Decode
             i += 2;
 
 
-            double x = (double)BitConverter.ToDouble(buff, i) * 1000;
+            double x = BitConverter.ToDouble(buff, i) * 1000;
             i += 8;
-            double y = (double)BitConverter.ToDouble(buff, i) * 1000;
+            double y = BitConverter.ToDouble(buff, i) * 1000;
             i += 8;
-            double z = (double)BitConverter.ToDouble(buff, i) * 1000;
+            double z = BitConverter.ToDouble(buff, i) * 1000;
             i += 8;
             double u = (double)BitConverter.ToSingle(buff, i) * 1000;
             i += 4;

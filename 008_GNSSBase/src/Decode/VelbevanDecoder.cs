@@ -656,7 +656,7 @@ namespace GNSSBase.Decode
                                 bufReadIdx += 4;
                                 UInt32 status = BitConverter.ToUInt32(Buffer, bufReadIdx);
                                 bufReadIdx += 4;
-                                double x = (double)BitConverter.ToDouble(Buffer, bufReadIdx);
+                                double x = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
                                 double y = BitConverter.ToDouble(Buffer, bufReadIdx);
                                 bufReadIdx += 8;
