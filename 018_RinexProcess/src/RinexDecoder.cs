@@ -2188,7 +2188,7 @@ public class RinexDecoder
             }
             sr.Close();
 
-            int flag2 = 0;
+            int matchIndex = 0;
             // 把templist星历转换为标准RINEX格式
             for (int i = 0; i < templist.Count; i++)
             {
@@ -2229,14 +2229,14 @@ public class RinexDecoder
                 NavDt.dIODC = (int)templist[i].IODC;
                 NavDt.referenceTime = new GPStime((int)NavDt.ulRefWeek, NavDt.lToe);
 
-                for (flag2 = 0; flag2 < list.Count; flag2++)
+                for (matchIndex = 0; matchIndex < list.Count; matchIndex++)
                 {
-                    if (NavDt.ulPRN == list[flag2].ulPRN && NavDt.referenceTime.Week == list[flag2].referenceTime.Week
-                     && Math.Abs(NavDt.referenceTime.Second - list[flag2].referenceTime.Second) < 0.5)
+                    if (NavDt.ulPRN == list[matchIndex].ulPRN && NavDt.referenceTime.Week == list[matchIndex].referenceTime.Week
+                     && Math.Abs(NavDt.referenceTime.Second - list[matchIndex].referenceTime.Second) < 0.5)
                         break;
                 }
 
-                if (flag2 == list.Count)
+                if (matchIndex == list.Count)
                 {
                     list.Add(NavDt);
                 }
@@ -2285,7 +2285,7 @@ public class RinexDecoder
             }
 
             GLONav Temstr = new GLONav();
-            int flag2 = 0;
+            int matchIndex = 0;
 
             while (!sr.EndOfStream)
             {
@@ -2341,15 +2341,15 @@ public class RinexDecoder
                     continue;
                 }
 
-                flag2 = 0;
-                for (; flag2 < listSat.Count; flag2++)
+                matchIndex = 0;
+                for (; matchIndex < listSat.Count; matchIndex++)
                 {
-                    if (Temstr.prn == listSat[flag2].prn && Temstr.referenceTime.Week == listSat[flag2].referenceTime.Week
-                     && Math.Abs(Temstr.referenceTime.Second - listSat[flag2].referenceTime.Second) < 0.5)
+                    if (Temstr.prn == listSat[matchIndex].prn && Temstr.referenceTime.Week == listSat[matchIndex].referenceTime.Week
+                     && Math.Abs(Temstr.referenceTime.Second - listSat[matchIndex].referenceTime.Second) < 0.5)
                         break;
                 }
 
-                if (flag2 == listSat.Count)
+                if (matchIndex == listSat.Count)
                 {
                     listSat.Add(Temstr);
                 }
@@ -2516,7 +2516,7 @@ public class RinexDecoder
             }
             sr.Close();
 
-            int flag2 = 0;
+            int matchIndex = 0;
 
             for (int i = 0; i < templist.Count; i++)
             {
@@ -2559,14 +2559,14 @@ public class RinexDecoder
                 cmpNavDt.ISC1 = templist[i].Isc;
                 cmpNavDt.referenceTime = new GPStime((int)cmpNavDt.ulRefWeek, cmpNavDt.lToe);
 
-                for (flag2 = 0; flag2 < list.Count; flag2++)
+                for (matchIndex = 0; matchIndex < list.Count; matchIndex++)
                 {
-                    if (cmpNavDt.ulPRN == list[flag2].ulPRN && cmpNavDt.referenceTime.Week == list[flag2].referenceTime.Week
-                     && Math.Abs(cmpNavDt.referenceTime.Second - list[flag2].referenceTime.Second) < 0.5 && cmpNavDt.SigType == list[flag2].SigType)
+                    if (cmpNavDt.ulPRN == list[matchIndex].ulPRN && cmpNavDt.referenceTime.Week == list[matchIndex].referenceTime.Week
+                     && Math.Abs(cmpNavDt.referenceTime.Second - list[matchIndex].referenceTime.Second) < 0.5 && cmpNavDt.SigType == list[matchIndex].SigType)
                         break;
                 }
 
-                if (flag2 == list.Count)
+                if (matchIndex == list.Count)
                 {
                     list.Add(cmpNavDt);
                 }
@@ -2723,7 +2723,7 @@ public class RinexDecoder
             }
             sr.Close();
 
-            int flag2 = 0;
+            int matchIndex = 0;
             // 把templist星历转换为标准RINEX格式
             for (int i = 0; i < templist.Count; i++)
             {
@@ -2764,14 +2764,14 @@ public class RinexDecoder
                 NavDt.dIODC = (int)templist[i].IODC;
                 NavDt.referenceTime = new GPStime((int)NavDt.ulRefWeek, NavDt.lToe);
 
-                for (flag2 = 0; flag2 < list.Count; flag2++)
+                for (matchIndex = 0; matchIndex < list.Count; matchIndex++)
                 {
-                    if (NavDt.ulPRN == list[flag2].ulPRN && NavDt.referenceTime.Week == list[flag2].referenceTime.Week
-                     && Math.Abs(NavDt.referenceTime.Second - list[flag2].referenceTime.Second) < 0.5)
+                    if (NavDt.ulPRN == list[matchIndex].ulPRN && NavDt.referenceTime.Week == list[matchIndex].referenceTime.Week
+                     && Math.Abs(NavDt.referenceTime.Second - list[matchIndex].referenceTime.Second) < 0.5)
                         break;
                 }
 
-                if (flag2 == list.Count)
+                if (matchIndex == list.Count)
                 {
                     list.Add(NavDt);
                 }
