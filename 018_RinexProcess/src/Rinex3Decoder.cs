@@ -180,27 +180,27 @@ namespace RinexProcess
                             case "SYS / # / OBS TYPES":
                                 char csys = strLine[0];
 
-                                int num1 = 0;
-                                int num2 = 0;
+                                int obsTypeCount = 0;
+                                int obsTypeLineCount = 0;
                                 if (strLine.Substring(3, 3).Trim().Length > 0)
                                 {
-                                    num1 = Convert.ToInt32(strLine.Substring(3, 3).Trim());
-                                    num2 = num1 % 13 == 0 ? num1 / 13 : num1 / 13 + 1;
+                                    obsTypeCount = Convert.ToInt32(strLine.Substring(3, 3).Trim());
+                                    obsTypeLineCount = obsTypeCount % 13 == 0 ? obsTypeCount / 13 : obsTypeCount / 13 + 1;
                                 }
 
                                 switch (csys)
                                 {
                                     case 'G':
                                         header.gps_obstypelist = new List<string>();
-                                        for (j = 0; j < num2; j++)
+                                        for (j = 0; j < obsTypeLineCount; j++)
                                         {
                                             for (k = 0; k < 13; k++)
                                             {
-                                                if (k + j * 13 >= num1)
+                                                if (k + j * 13 >= obsTypeCount)
                                                     break;
                                                 header.gps_obstypelist.Add(strLine.Substring(6 + 4 * k, 4).Trim());
                                             }
-                                            if (k + j * 13 < num1)
+                                            if (k + j * 13 < obsTypeCount)
                                             {
                                                 strLine = file.ReadLine();
                                             }
@@ -208,15 +208,15 @@ namespace RinexProcess
                                         break;
                                     case 'J':
                                         header.qzss_obstypelist = new List<string>();
-                                        for (j = 0; j < num2; j++)
+                                        for (j = 0; j < obsTypeLineCount; j++)
                                         {
                                             for (k = 0; k < 13; k++)
                                             {
-                                                if (k + j * 13 >= num1)
+                                                if (k + j * 13 >= obsTypeCount)
                                                     break;
                                                 header.qzss_obstypelist.Add(strLine.Substring(6 + 4 * k, 4).Trim());
                                             }
-                                            if (k + j * 13 < num1)
+                                            if (k + j * 13 < obsTypeCount)
                                             {
                                                 strLine = file.ReadLine();
                                             }
@@ -224,15 +224,15 @@ namespace RinexProcess
                                         break;
                                     case 'R':
                                         header.glo_obstypelist = new List<string>();
-                                        for (j = 0; j < num2; j++)
+                                        for (j = 0; j < obsTypeLineCount; j++)
                                         {
                                             for (k = 0; k < 13; k++)
                                             {
-                                                if (k + j * 13 >= num1)
+                                                if (k + j * 13 >= obsTypeCount)
                                                     break;
                                                 header.glo_obstypelist.Add(strLine.Substring(6 + 4 * k, 4).Trim());
                                             }
-                                            if (k + j * 13 < num1)
+                                            if (k + j * 13 < obsTypeCount)
                                             {
                                                 strLine = file.ReadLine();
                                             }
@@ -240,15 +240,15 @@ namespace RinexProcess
                                         break;
                                     case 'E':
                                         header.gal_obstypelist = new List<string>();
-                                        for (j = 0; j < num2; j++)
+                                        for (j = 0; j < obsTypeLineCount; j++)
                                         {
                                             for (k = 0; k < 13; k++)
                                             {
-                                                if (k + j * 13 >= num1)
+                                                if (k + j * 13 >= obsTypeCount)
                                                     break;
                                                 header.gal_obstypelist.Add(strLine.Substring(6 + 4 * k, 4).Trim());
                                             }
-                                            if (k + j * 13 < num1)
+                                            if (k + j * 13 < obsTypeCount)
                                             {
                                                 strLine = file.ReadLine();
                                             }
@@ -256,15 +256,15 @@ namespace RinexProcess
                                         break;
                                     case 'S':
                                         header.sbas_obstypelist = new List<string>();
-                                        for (j = 0; j < num2; j++)
+                                        for (j = 0; j < obsTypeLineCount; j++)
                                         {
                                             for (k = 0; k < 13; k++)
                                             {
-                                                if (k + j * 13 >= num1)
+                                                if (k + j * 13 >= obsTypeCount)
                                                     break;
                                                 header.sbas_obstypelist.Add(strLine.Substring(6 + 4 * k, 4).Trim());
                                             }
-                                            if (k + j * 13 < num1)
+                                            if (k + j * 13 < obsTypeCount)
                                             {
                                                 strLine = file.ReadLine();
                                             }
@@ -272,15 +272,15 @@ namespace RinexProcess
                                         break;
                                     case 'C':
                                         header.cmp_obstypelist = new List<string>();
-                                        for (j = 0; j < num2; j++)
+                                        for (j = 0; j < obsTypeLineCount; j++)
                                         {
                                             for (k = 0; k < 13; k++)
                                             {
-                                                if (k + j * 13 >= num1)
+                                                if (k + j * 13 >= obsTypeCount)
                                                     break;
                                                 header.cmp_obstypelist.Add(strLine.Substring(6 + 4 * k, 4).Trim());
                                             }
-                                            if (k + j * 13 < num1)
+                                            if (k + j * 13 < obsTypeCount)
                                             {
 
                                                 strLine = file.ReadLine();
@@ -2019,27 +2019,27 @@ namespace RinexProcess
                         case "SYS / # / OBS TYPES":
                             char csys = txtLine[0];
 
-                            int num1 = 0;
-                            int num2 = 0;
+                            int obsTypeCount = 0;
+                            int obsTypeLineCount = 0;
                             if (txtLine.Substring(3, 3).Trim().Length > 0)
                             {
-                                num1 = Convert.ToInt32(txtLine.Substring(3, 3).Trim());
-                                num2 = num1 % 13 == 0 ? num1 / 13 : num1 / 13 + 1;
+                                obsTypeCount = Convert.ToInt32(txtLine.Substring(3, 3).Trim());
+                                obsTypeLineCount = obsTypeCount % 13 == 0 ? obsTypeCount / 13 : obsTypeCount / 13 + 1;
                             }
 
                             switch (csys)
                             {
                                 case 'G':
                                     header.gps_obstypelist = new List<string>();
-                                    for (j = 0; j < num2; j++)
+                                    for (j = 0; j < obsTypeLineCount; j++)
                                     {
                                         for (k = 0; k < 13; k++)
                                         {
-                                            if (k + j * 13 >= num1)
+                                            if (k + j * 13 >= obsTypeCount)
                                                 break;
                                             header.gps_obstypelist.Add(txtLine.Substring(6 + 4 * k, 4).Trim());
                                         }
-                                        if (k + j * 13 < num1)
+                                        if (k + j * 13 < obsTypeCount)
                                         {
                                             txtLine = sr.ReadLine();
                                         }
@@ -2047,15 +2047,15 @@ namespace RinexProcess
                                     break;
                                 case 'R':
                                     header.glo_obstypelist = new List<string>();
-                                    for (j = 0; j < num2; j++)
+                                    for (j = 0; j < obsTypeLineCount; j++)
                                     {
                                         for (k = 0; k < 13; k++)
                                         {
-                                            if (k + j * 13 >= num1)
+                                            if (k + j * 13 >= obsTypeCount)
                                                 break;
                                             header.glo_obstypelist.Add(txtLine.Substring(6 + 4 * k, 4).Trim());
                                         }
-                                        if (k + j * 13 < num1)
+                                        if (k + j * 13 < obsTypeCount)
                                         {
                                             txtLine = sr.ReadLine();
                                         }
@@ -2063,15 +2063,15 @@ namespace RinexProcess
                                     break;
                                 case 'E':
                                     header.gal_obstypelist = new List<string>();
-                                    for (j = 0; j < num2; j++)
+                                    for (j = 0; j < obsTypeLineCount; j++)
                                     {
                                         for (k = 0; k < 13; k++)
                                         {
-                                            if (k + j * 13 >= num1)
+                                            if (k + j * 13 >= obsTypeCount)
                                                 break;
                                             header.gal_obstypelist.Add(txtLine.Substring(6 + 4 * k, 4).Trim());
                                         }
-                                        if (k + j * 13 < num1)
+                                        if (k + j * 13 < obsTypeCount)
                                         {
                                             txtLine = sr.ReadLine();
                                         }
@@ -2079,15 +2079,15 @@ namespace RinexProcess
                                     break;
                                 case 'S':
                                     header.sbas_obstypelist = new List<string>();
-                                    for (j = 0; j < num2; j++)
+                                    for (j = 0; j < obsTypeLineCount; j++)
                                     {
                                         for (k = 0; k < 13; k++)
                                         {
-                                            if (k + j * 13 >= num1)
+                                            if (k + j * 13 >= obsTypeCount)
                                                 break;
                                             header.sbas_obstypelist.Add(txtLine.Substring(6 + 4 * k, 4).Trim());
                                         }
-                                        if (k + j * 13 < num1)
+                                        if (k + j * 13 < obsTypeCount)
                                         {
                                             txtLine = sr.ReadLine();
                                         }
@@ -2095,15 +2095,15 @@ namespace RinexProcess
                                     break;
                                 case 'C':
                                     header.cmp_obstypelist = new List<string>();
-                                    for (j = 0; j < num2; j++)
+                                    for (j = 0; j < obsTypeLineCount; j++)
                                     {
                                         for (k = 0; k < 13; k++)
                                         {
-                                            if (k + j * 13 >= num1)
+                                            if (k + j * 13 >= obsTypeCount)
                                                 break;
                                             header.cmp_obstypelist.Add(txtLine.Substring(6 + 4 * k, 4).Trim());
                                         }
-                                        if (k + j * 13 < num1)
+                                        if (k + j * 13 < obsTypeCount)
                                         {
 
                                             txtLine = sr.ReadLine();
@@ -3432,25 +3432,25 @@ namespace RinexProcess
         public static double GetGPSObs(string type, List<string> obstype, double[] val)
         {
             int i = 0;
-            int num = 0;
-            string str;
-            string[] str1 = new string[] { "P", "C", "W", "S", "L", "X", "Y", "M", "D" };
-            string[] str2 = new string[] { "" };
-            string[] str3 = new string[] { "I", "Q", "X" };
+            int suffixCount = 0;
+            string obsCode;
+            string[] l1l2Suffixes = new string[] { "P", "C", "W", "S", "L", "X", "Y", "M", "D" };
+            string[] suffixes = new string[] { "" };
+            string[] l5Suffixes = new string[] { "I", "Q", "X" };
 
             if (type[1] == '1')
             {
-                num = 8; str2 = str1;
+                suffixCount = 8; suffixes = l1l2Suffixes;
             }
             else if (type[1] == '2')
             {
-                num = 9; str2 = str1;
+                suffixCount = 9; suffixes = l1l2Suffixes;
             }
             else if (type[1] == '5')
             {
-                num = 3; str2 = str3;
+                suffixCount = 3; suffixes = l5Suffixes;
             }
-            for (int j = 0; j < num; j++)
+            for (int j = 0; j < suffixCount; j++)
             {
 
                 if ((type[0] == 'C') && (j == 0)) //从首位开始
@@ -3461,22 +3461,22 @@ namespace RinexProcess
                 {
                     type = "C5";
                 }
-                str = type + str2[j]; //C5 转 C5I
+                obsCode = type + suffixes[j]; //C5 转 C5I
 
                 if (type[0] == 'P' && type[1] != '5')
                 {
                     if (type[1] == '1')
                     {
-                        str = "C1P";
+                        obsCode = "C1P";
                         if (j > 0)
                             break;
                     }
                     else
                     {
-                        str = "C2" + str2[j];
+                        obsCode = "C2" + suffixes[j];
                     }
                 }
-                if ((i = obstype.IndexOf(str)) >= 0) //若存在（返回值为index下标）通过下标找到 数据
+                if ((i = obstype.IndexOf(obsCode)) >= 0) //若存在（返回值为index下标）通过下标找到 数据
                 {
                     if (val[i] != 0)
                     {

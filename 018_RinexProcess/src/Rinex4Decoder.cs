@@ -4008,29 +4008,29 @@ namespace RinexProcess
         public static double GetGPSObs(string type, List<string> obstype, double[] val)
         {
             int idx = 0;
-            int num = 0;
+            int suffixCount = 0;
             string obs;
-            string[] masks = { "P", "C", "W", "S", "L", "X", "Y", "M", "D" };
-            string[] ems = { "" };
-            string[] os = { "I", "Q", "X" };
-            // Frequency 1 tries the first 8 suffixes of masks, frequency 2 all 9, and frequency 5
+            string[] l1l2Suffixes = { "P", "C", "W", "S", "L", "X", "Y", "M", "D" };
+            string[] suffixes = { "" };
+            string[] l5Suffixes = { "I", "Q", "X" };
+            // Frequency 1 tries the first 8 suffixes of l1l2Suffixes, frequency 2 all 9, and frequency 5
             // the three suffixes I, Q and X. Any other digit tries nothing, so the result is 0.
             if (type[1] == '1')
             {
-                num = 8;
-                ems = masks;
+                suffixCount = 8;
+                suffixes = l1l2Suffixes;
             }
             else if (type[1] == '2')
             {
-                num = 9;
-                ems = masks;
+                suffixCount = 9;
+                suffixes = l1l2Suffixes;
             }
             else if (type[1] == '5')
             {
-                num = 3;
-                ems = os;
+                suffixCount = 3;
+                suffixes = l5Suffixes;
             }
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < suffixCount; i++)
             {
                 // For C types the P suffix is skipped. Example: "C1" tries C1C, C1W, C1S, C1L,
                 // C1X, C1Y and C1M in that order. For "L1" every suffix is tried, starting with
@@ -4045,7 +4045,7 @@ namespace RinexProcess
                 {
                     type = "C5";
                 }
-                obs = type + ems[i];
+                obs = type + suffixes[i];
                 // P1 looks only for C1P and breaks after one try. P2 tries C2 with every suffix,
                 // from C2P to C2D.
                 if (type[0] == 'P' && type[1] != '5')
@@ -4059,7 +4059,7 @@ namespace RinexProcess
                     }
                     else
                     {
-                        obs = "C2" + ems[i];
+                        obs = "C2" + suffixes[i];
                     }
                 }
 
