@@ -944,59 +944,59 @@ namespace RinexProcess
             }
 
             int i = 0;
-            int ab = 0;
-            double[] fake1, fake2, fake3;
+            int typeIdx = 0;
+            double[] obsValues, lliValues, strengthValues;
 
             double time_sec;
 
             DateTime dt = data.EpochTime.ConvertToDatetime(out time_sec);
 
-            string drt = "";
+            string line = "";
 
-            drt = string.Format("> {0,4} {1,2:00} {2,2:00} {3,2:00} {4,2:00}{5,11:F7}",
+            line = string.Format("> {0,4} {1,2:00} {2,2:00} {3,2:00} {4,2:00}{5,11:F7}",
                 dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second + time_sec);
 
-            int sv1 = 0;
+            int satCount = 0;
             if (header.RUsedSys_Act[0] == 1)
             {
                 if (data.Gps.obsnum > 0)
                 {
-                    sv1 += data.Gps.obsnum;
+                    satCount += data.Gps.obsnum;
                 }
             }
             if (header.RUsedSys_Act[1] == 1)
             {
                 if (data.Glo.obsnum > 0)
                 {
-                    sv1 += data.Glo.obsnum;
+                    satCount += data.Glo.obsnum;
                 }
             }
             if (header.RUsedSys_Act[2] == 1)
             {
                 if (data.Cmp.obsnum > 0)
                 {
-                    sv1 += data.Cmp.obsnum;
+                    satCount += data.Cmp.obsnum;
                 }
             }
             if (header.RUsedSys_Act[3] == 1)
             {
                 if (data.Gal.obsnum > 0)
                 {
-                    sv1 += data.Gal.obsnum;
+                    satCount += data.Gal.obsnum;
                 }
             }
             if (header.RUsedSys_Act[4] == 1)
             {
                 if (data.Sbas.sbasobsnum > 0)
                 {
-                    sv1 += data.Sbas.sbasobsnum;
+                    satCount += data.Sbas.sbasobsnum;
                 }
             }
             if (header.RUsedSys_Act[5] == 1)
             {
                 if (data.Qzs.qzsobsnum > 0)
                 {
-                    sv1 += data.Qzs.qzsobsnum;
+                    satCount += data.Qzs.qzsobsnum;
                 }
             }
 
@@ -1008,7 +1008,7 @@ namespace RinexProcess
                     {
                         if (1 == judgeObsValue(0, i, data, header))
                         {
-                            sv1 -= 1;
+                            satCount -= 1;
                         }
 
                     }
@@ -1023,7 +1023,7 @@ namespace RinexProcess
                     {
                         if (1 == judgeObsValue(1, i, data, header))
                         {
-                            sv1 -= 1;
+                            satCount -= 1;
                         }
                     }
                 }
@@ -1037,7 +1037,7 @@ namespace RinexProcess
                     {
                         if (1 == judgeObsValue(2, i, data, header))
                         {
-                            sv1 -= 1;
+                            satCount -= 1;
                         }
                     }
                 }
@@ -1051,7 +1051,7 @@ namespace RinexProcess
                     {
                         if (1 == judgeObsValue(3, i, data, header))
                         {
-                            sv1 -= 1;
+                            satCount -= 1;
                         }
                     }
                 }
@@ -1064,7 +1064,7 @@ namespace RinexProcess
                     {
                         if (1 == judgeObsValue(4, i, data, header))
                         {
-                            sv1 -= 1;
+                            satCount -= 1;
                         }
                     }
                 }
@@ -1078,18 +1078,18 @@ namespace RinexProcess
                     {
                         if (1 == judgeObsValue(5, i, data, header))
                         {
-                            sv1 -= 1;
+                            satCount -= 1;
                         }
                     }
                 }
             }
 
-            if (sv1 <= 0)
+            if (satCount <= 0)
             {
                 return;
             }
-            drt += "0".PadLeft(3) + sv1.ToString().PadLeft(3);
-            sw.WriteLine(drt);
+            line += "0".PadLeft(3) + satCount.ToString().PadLeft(3);
+            sw.WriteLine(line);
 
             if (header.RUsedSys_Act[0] == 1)
             {
@@ -1099,78 +1099,78 @@ namespace RinexProcess
                     {
                         if (header.exsats[RinexHeader.satno(data.Gps.GpsObsevN[i].Prn, 0)] == 1) continue;
 
-                        fake1 = new double[header.gps_obstypelist.Count]; fake2 = new double[header.gps_obstypelist.Count]; fake3 = new double[header.gps_obstypelist.Count];
-                        if ((ab = header.gps_obstypelist.IndexOf("C1C")) >= 0)
+                        obsValues = new double[header.gps_obstypelist.Count]; lliValues = new double[header.gps_obstypelist.Count]; strengthValues = new double[header.gps_obstypelist.Count];
+                        if ((typeIdx = header.gps_obstypelist.IndexOf("C1C")) >= 0)
                         {
-                            fake1[ab] = data.Gps.GpsObsevN[i].C1; fake2[ab] = data.Gps.GpsObsevN[i].LLI1; fake3[ab] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S1 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Gps.GpsObsevN[i].C1; lliValues[typeIdx] = data.Gps.GpsObsevN[i].LLI1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S1 / 6.0), 1), 9);
                         }
-                        if ((ab = header.gps_obstypelist.IndexOf("L1C")) >= 0)
+                        if ((typeIdx = header.gps_obstypelist.IndexOf("L1C")) >= 0)
                         {
-                            fake1[ab] = data.Gps.GpsObsevN[i].L1; fake2[ab] = data.Gps.GpsObsevN[i].LLI1; fake3[ab] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S1 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Gps.GpsObsevN[i].L1; lliValues[typeIdx] = data.Gps.GpsObsevN[i].LLI1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S1 / 6.0), 1), 9);
                         }
-                        if ((ab = header.gps_obstypelist.IndexOf("S1C")) >= 0)
+                        if ((typeIdx = header.gps_obstypelist.IndexOf("S1C")) >= 0)
                         {
-                            fake1[ab] = data.Gps.GpsObsevN[i].S1; fake2[ab] = data.Gps.GpsObsevN[i].LLI1; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Gps.GpsObsevN[i].S1; lliValues[typeIdx] = data.Gps.GpsObsevN[i].LLI1; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((ab = header.gps_obstypelist.IndexOf("D1C")) >= 0)
+                        if ((typeIdx = header.gps_obstypelist.IndexOf("D1C")) >= 0)
                         {
-                            fake1[ab] = data.Gps.GpsObsevN[i].D1; fake2[ab] = data.Gps.GpsObsevN[i].LLI1; fake3[ab] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S1 / 6.0), 1), 9);
-                        }
-
-                        if ((ab = header.gps_obstypelist.IndexOf("C1P")) >= 0)
-                        {
-                            fake1[ab] = data.Gps.GpsObsevN[i].P1; fake2[ab] = data.Gps.GpsObsevN[i].LLI1P; fake3[ab] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S1P / 6.0), 1), 9);
-                        }
-                        if ((ab = header.gps_obstypelist.IndexOf("L1P")) >= 0)
-                        {
-                            fake1[ab] = data.Gps.GpsObsevN[i].L1P; fake2[ab] = data.Gps.GpsObsevN[i].LLI1P; fake3[ab] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S1P / 6.0), 1), 9);
-                        }
-                        if ((ab = header.gps_obstypelist.IndexOf("S1P")) >= 0)
-                        {
-                            fake1[ab] = data.Gps.GpsObsevN[i].S1P; fake2[ab] = data.Gps.GpsObsevN[i].LLI1P; fake3[ab] = 0.0;
-                        }
-                        if ((ab = header.gps_obstypelist.IndexOf("D1P")) >= 0)
-                        {
-                            fake1[ab] = data.Gps.GpsObsevN[i].D1P; fake2[ab] = data.Gps.GpsObsevN[i].LLI1P; fake3[ab] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S1P / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Gps.GpsObsevN[i].D1; lliValues[typeIdx] = data.Gps.GpsObsevN[i].LLI1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S1 / 6.0), 1), 9);
                         }
 
-                        if ((ab = header.gps_obstypelist.IndexOf("L2W")) >= 0)
+                        if ((typeIdx = header.gps_obstypelist.IndexOf("C1P")) >= 0)
                         {
-                            fake1[ab] = data.Gps.GpsObsevN[i].L2; fake2[ab] = data.Gps.GpsObsevN[i].LLI2; fake3[ab] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S2 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Gps.GpsObsevN[i].P1; lliValues[typeIdx] = data.Gps.GpsObsevN[i].LLI1P; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S1P / 6.0), 1), 9);
                         }
-                        if ((ab = header.gps_obstypelist.IndexOf("C2W")) >= 0)
+                        if ((typeIdx = header.gps_obstypelist.IndexOf("L1P")) >= 0)
                         {
-                            fake1[ab] = data.Gps.GpsObsevN[i].P2; fake2[ab] = data.Gps.GpsObsevN[i].LLI2; fake3[ab] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S2 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Gps.GpsObsevN[i].L1P; lliValues[typeIdx] = data.Gps.GpsObsevN[i].LLI1P; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S1P / 6.0), 1), 9);
                         }
-                        if ((ab = header.gps_obstypelist.IndexOf("S2W")) >= 0)
+                        if ((typeIdx = header.gps_obstypelist.IndexOf("S1P")) >= 0)
                         {
-                            fake1[ab] = data.Gps.GpsObsevN[i].S2; fake2[ab] = data.Gps.GpsObsevN[i].LLI2; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Gps.GpsObsevN[i].S1P; lliValues[typeIdx] = data.Gps.GpsObsevN[i].LLI1P; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((ab = header.gps_obstypelist.IndexOf("D2W")) >= 0)
+                        if ((typeIdx = header.gps_obstypelist.IndexOf("D1P")) >= 0)
                         {
-                            fake1[ab] = data.Gps.GpsObsevN[i].D2; fake2[ab] = data.Gps.GpsObsevN[i].LLI2; fake3[ab] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S2 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Gps.GpsObsevN[i].D1P; lliValues[typeIdx] = data.Gps.GpsObsevN[i].LLI1P; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S1P / 6.0), 1), 9);
                         }
-                        if ((ab = header.gps_obstypelist.IndexOf("L5X")) >= 0)
+
+                        if ((typeIdx = header.gps_obstypelist.IndexOf("L2W")) >= 0)
                         {
-                            fake1[ab] = data.Gps.GpsObsevN[i].L5; fake2[ab] = data.Gps.GpsObsevN[i].LLI5; fake3[ab] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S5 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Gps.GpsObsevN[i].L2; lliValues[typeIdx] = data.Gps.GpsObsevN[i].LLI2; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S2 / 6.0), 1), 9);
                         }
-                        if ((ab = header.gps_obstypelist.IndexOf("C5X")) >= 0)
+                        if ((typeIdx = header.gps_obstypelist.IndexOf("C2W")) >= 0)
                         {
-                            fake1[ab] = data.Gps.GpsObsevN[i].P5; fake2[ab] = data.Gps.GpsObsevN[i].LLI5; fake3[ab] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S5 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Gps.GpsObsevN[i].P2; lliValues[typeIdx] = data.Gps.GpsObsevN[i].LLI2; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S2 / 6.0), 1), 9);
                         }
-                        if ((ab = header.gps_obstypelist.IndexOf("D5X")) >= 0)
+                        if ((typeIdx = header.gps_obstypelist.IndexOf("S2W")) >= 0)
                         {
-                            fake1[ab] = data.Gps.GpsObsevN[i].D5; fake2[ab] = data.Gps.GpsObsevN[i].LLI5; fake3[ab] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S5 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Gps.GpsObsevN[i].S2; lliValues[typeIdx] = data.Gps.GpsObsevN[i].LLI2; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((ab = header.gps_obstypelist.IndexOf("S5X")) >= 0)
+                        if ((typeIdx = header.gps_obstypelist.IndexOf("D2W")) >= 0)
                         {
-                            fake1[ab] = data.Gps.GpsObsevN[i].S5; fake2[ab] = data.Gps.GpsObsevN[i].LLI5; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Gps.GpsObsevN[i].D2; lliValues[typeIdx] = data.Gps.GpsObsevN[i].LLI2; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S2 / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.gps_obstypelist.IndexOf("L5X")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Gps.GpsObsevN[i].L5; lliValues[typeIdx] = data.Gps.GpsObsevN[i].LLI5; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S5 / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.gps_obstypelist.IndexOf("C5X")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Gps.GpsObsevN[i].P5; lliValues[typeIdx] = data.Gps.GpsObsevN[i].LLI5; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S5 / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.gps_obstypelist.IndexOf("D5X")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Gps.GpsObsevN[i].D5; lliValues[typeIdx] = data.Gps.GpsObsevN[i].LLI5; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[i].S5 / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.gps_obstypelist.IndexOf("S5X")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Gps.GpsObsevN[i].S5; lliValues[typeIdx] = data.Gps.GpsObsevN[i].LLI5; strengthValues[typeIdx] = 0.0;
                         }
 
                         bool flag = false;
-                        for (int ab1 = 0; ab1 < header.gps_obstypelist.Count; ab1++)
+                        for (int typeNo = 0; typeNo < header.gps_obstypelist.Count; typeNo++)
                         {
-                            if (fake1[ab1] > 0)
+                            if (obsValues[typeNo] > 0)
                             {
                                 flag = true;
                             }
@@ -1180,16 +1180,16 @@ namespace RinexProcess
                             continue;
                         }
 
-                        drt = string.Format("G{0,2:00}", data.Gps.GpsObsevN[i].Prn);
-                        for (int ab1 = 0; ab1 < header.gps_obstypelist.Count; ab1++)
+                        line = string.Format("G{0,2:00}", data.Gps.GpsObsevN[i].Prn);
+                        for (int typeNo = 0; typeNo < header.gps_obstypelist.Count; typeNo++)
                         {
-                            string sss1 = " ";
-                            string sss2 = " ";
-                            if (fake1[ab1] != 0 && header.gps_obstypelist[ab1].IndexOf("L") >= 0) sss1 = string.Format("{0:D}", (int)fake2[ab1]);
-                            if (fake1[ab1] != 0 && (int)(fake3[ab1]) != 0) sss2 = string.Format("{0:D}", (int)fake3[ab1]);
-                            drt += (string.Format("{0,14:F3}", fake1[ab1]) + sss1 + sss2);
+                            string lliText = " ";
+                            string strengthText = " ";
+                            if (obsValues[typeNo] != 0 && header.gps_obstypelist[typeNo].IndexOf("L") >= 0) lliText = string.Format("{0:D}", (int)lliValues[typeNo]);
+                            if (obsValues[typeNo] != 0 && (int)(strengthValues[typeNo]) != 0) strengthText = string.Format("{0:D}", (int)strengthValues[typeNo]);
+                            line += (string.Format("{0,14:F3}", obsValues[typeNo]) + lliText + strengthText);
                         }
-                        sw.WriteLine(drt);
+                        sw.WriteLine(line);
                     }
 
 
@@ -1206,78 +1206,78 @@ namespace RinexProcess
                     {
                         if (header.exsats[RinexHeader.satno(data.Glo.GlonassObsevN[i].Prn, 1)] == 1) continue;
 
-                        fake1 = new double[header.glo_obstypelist.Count]; fake2 = new double[header.glo_obstypelist.Count]; fake3 = new double[header.glo_obstypelist.Count];
-                        if ((ab = header.glo_obstypelist.IndexOf("C1C")) >= 0)
+                        obsValues = new double[header.glo_obstypelist.Count]; lliValues = new double[header.glo_obstypelist.Count]; strengthValues = new double[header.glo_obstypelist.Count];
+                        if ((typeIdx = header.glo_obstypelist.IndexOf("C1C")) >= 0)
                         {
-                            fake1[ab] = data.Glo.GlonassObsevN[i].C1; fake2[ab] = data.Glo.GlonassObsevN[i].locktime1; fake3[ab] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S1 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Glo.GlonassObsevN[i].C1; lliValues[typeIdx] = data.Glo.GlonassObsevN[i].locktime1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S1 / 6.0), 1), 9);
                         }
-                        if ((ab = header.glo_obstypelist.IndexOf("L1C")) >= 0)
+                        if ((typeIdx = header.glo_obstypelist.IndexOf("L1C")) >= 0)
                         {
-                            fake1[ab] = data.Glo.GlonassObsevN[i].L1; fake2[ab] = data.Glo.GlonassObsevN[i].locktime1; fake3[ab] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S1 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Glo.GlonassObsevN[i].L1; lliValues[typeIdx] = data.Glo.GlonassObsevN[i].locktime1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S1 / 6.0), 1), 9);
                         }
-                        if ((ab = header.glo_obstypelist.IndexOf("S1C")) >= 0)
+                        if ((typeIdx = header.glo_obstypelist.IndexOf("S1C")) >= 0)
                         {
-                            fake1[ab] = data.Glo.GlonassObsevN[i].S1; fake2[ab] = data.Glo.GlonassObsevN[i].locktime1; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Glo.GlonassObsevN[i].S1; lliValues[typeIdx] = data.Glo.GlonassObsevN[i].locktime1; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((ab = header.glo_obstypelist.IndexOf("D1C")) >= 0)
+                        if ((typeIdx = header.glo_obstypelist.IndexOf("D1C")) >= 0)
                         {
-                            fake1[ab] = data.Glo.GlonassObsevN[i].D1; fake2[ab] = data.Glo.GlonassObsevN[i].locktime1; fake3[ab] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S1 / 6.0), 1), 9);
-                        }
-
-                        if ((ab = header.glo_obstypelist.IndexOf("C1P")) >= 0)
-                        {
-                            fake1[ab] = data.Glo.GlonassObsevN[i].P1; fake2[ab] = data.Glo.GlonassObsevN[i].locktime1; fake3[ab] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S1P / 6.0), 1), 9);
-                        }
-                        if ((ab = header.glo_obstypelist.IndexOf("L1P")) >= 0)
-                        {
-                            fake1[ab] = data.Glo.GlonassObsevN[i].L1P; fake2[ab] = data.Glo.GlonassObsevN[i].locktime1; fake3[ab] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S1P / 6.0), 1), 9);
-                        }
-                        if ((ab = header.glo_obstypelist.IndexOf("S1P")) >= 0)
-                        {
-                            fake1[ab] = data.Glo.GlonassObsevN[i].S1P; fake2[ab] = data.Glo.GlonassObsevN[i].locktime1; fake3[ab] = 0.0;
-                        }
-                        if ((ab = header.glo_obstypelist.IndexOf("D1P")) >= 0)
-                        {
-                            fake1[ab] = data.Glo.GlonassObsevN[i].D1P; fake2[ab] = data.Glo.GlonassObsevN[i].locktime1; fake3[ab] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S1P / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Glo.GlonassObsevN[i].D1; lliValues[typeIdx] = data.Glo.GlonassObsevN[i].locktime1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S1 / 6.0), 1), 9);
                         }
 
-                        if ((ab = header.glo_obstypelist.IndexOf("L2C")) >= 0)
+                        if ((typeIdx = header.glo_obstypelist.IndexOf("C1P")) >= 0)
                         {
-                            fake1[ab] = data.Glo.GlonassObsevN[i].L2; fake2[ab] = data.Glo.GlonassObsevN[i].locktime2; fake3[ab] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S2 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Glo.GlonassObsevN[i].P1; lliValues[typeIdx] = data.Glo.GlonassObsevN[i].locktime1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S1P / 6.0), 1), 9);
                         }
-                        if ((ab = header.glo_obstypelist.IndexOf("C2C")) >= 0)
+                        if ((typeIdx = header.glo_obstypelist.IndexOf("L1P")) >= 0)
                         {
-                            fake1[ab] = data.Glo.GlonassObsevN[i].P2; fake2[ab] = data.Glo.GlonassObsevN[i].locktime2; fake3[ab] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S2 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Glo.GlonassObsevN[i].L1P; lliValues[typeIdx] = data.Glo.GlonassObsevN[i].locktime1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S1P / 6.0), 1), 9);
                         }
-                        if ((ab = header.glo_obstypelist.IndexOf("S2C")) >= 0)
+                        if ((typeIdx = header.glo_obstypelist.IndexOf("S1P")) >= 0)
                         {
-                            fake1[ab] = data.Glo.GlonassObsevN[i].S2; fake2[ab] = data.Glo.GlonassObsevN[i].locktime2; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Glo.GlonassObsevN[i].S1P; lliValues[typeIdx] = data.Glo.GlonassObsevN[i].locktime1; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((ab = header.glo_obstypelist.IndexOf("D2C")) >= 0)
+                        if ((typeIdx = header.glo_obstypelist.IndexOf("D1P")) >= 0)
                         {
-                            fake1[ab] = data.Glo.GlonassObsevN[i].D2; fake2[ab] = data.Glo.GlonassObsevN[i].locktime2; fake3[ab] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S2 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Glo.GlonassObsevN[i].D1P; lliValues[typeIdx] = data.Glo.GlonassObsevN[i].locktime1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S1P / 6.0), 1), 9);
                         }
-                        if ((ab = header.glo_obstypelist.IndexOf("L5I")) >= 0)
+
+                        if ((typeIdx = header.glo_obstypelist.IndexOf("L2C")) >= 0)
                         {
-                            fake1[ab] = data.Glo.GlonassObsevN[i].L5; fake2[ab] = data.Glo.GlonassObsevN[i].locktime5; fake3[ab] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S5 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Glo.GlonassObsevN[i].L2; lliValues[typeIdx] = data.Glo.GlonassObsevN[i].locktime2; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S2 / 6.0), 1), 9);
                         }
-                        if ((ab = header.glo_obstypelist.IndexOf("C5I")) >= 0)
+                        if ((typeIdx = header.glo_obstypelist.IndexOf("C2C")) >= 0)
                         {
-                            fake1[ab] = data.Glo.GlonassObsevN[i].P5; fake2[ab] = data.Glo.GlonassObsevN[i].locktime5; fake3[ab] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S5 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Glo.GlonassObsevN[i].P2; lliValues[typeIdx] = data.Glo.GlonassObsevN[i].locktime2; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S2 / 6.0), 1), 9);
                         }
-                        if ((ab = header.glo_obstypelist.IndexOf("S5I")) >= 0)
+                        if ((typeIdx = header.glo_obstypelist.IndexOf("S2C")) >= 0)
                         {
-                            fake1[ab] = data.Glo.GlonassObsevN[i].S5; fake2[ab] = data.Glo.GlonassObsevN[i].locktime5; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Glo.GlonassObsevN[i].S2; lliValues[typeIdx] = data.Glo.GlonassObsevN[i].locktime2; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((ab = header.glo_obstypelist.IndexOf("D5I")) >= 0)
+                        if ((typeIdx = header.glo_obstypelist.IndexOf("D2C")) >= 0)
                         {
-                            fake1[ab] = data.Glo.GlonassObsevN[i].D5; fake2[ab] = data.Glo.GlonassObsevN[i].locktime5; fake3[ab] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S5 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Glo.GlonassObsevN[i].D2; lliValues[typeIdx] = data.Glo.GlonassObsevN[i].locktime2; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S2 / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.glo_obstypelist.IndexOf("L5I")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Glo.GlonassObsevN[i].L5; lliValues[typeIdx] = data.Glo.GlonassObsevN[i].locktime5; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S5 / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.glo_obstypelist.IndexOf("C5I")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Glo.GlonassObsevN[i].P5; lliValues[typeIdx] = data.Glo.GlonassObsevN[i].locktime5; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S5 / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.glo_obstypelist.IndexOf("S5I")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Glo.GlonassObsevN[i].S5; lliValues[typeIdx] = data.Glo.GlonassObsevN[i].locktime5; strengthValues[typeIdx] = 0.0;
+                        }
+                        if ((typeIdx = header.glo_obstypelist.IndexOf("D5I")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Glo.GlonassObsevN[i].D5; lliValues[typeIdx] = data.Glo.GlonassObsevN[i].locktime5; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[i].S5 / 6.0), 1), 9);
                         }
 
                         bool flag = false;
-                        for (int ab1 = 0; ab1 < header.glo_obstypelist.Count; ab1++)
+                        for (int typeNo = 0; typeNo < header.glo_obstypelist.Count; typeNo++)
                         {
-                            if (fake1[ab1] > 0)
+                            if (obsValues[typeNo] > 0)
                             {
                                 flag = true;
                             }
@@ -1287,16 +1287,16 @@ namespace RinexProcess
                             continue;
                         }
 
-                        drt = string.Format("R{0,2:00}", data.Glo.GlonassObsevN[i].Prn);
-                        for (int ab1 = 0; ab1 < header.glo_obstypelist.Count; ab1++)
+                        line = string.Format("R{0,2:00}", data.Glo.GlonassObsevN[i].Prn);
+                        for (int typeNo = 0; typeNo < header.glo_obstypelist.Count; typeNo++)
                         {
-                            string sss1 = " ";
-                            string sss2 = " ";
-                            if (fake1[ab1] != 0 && header.glo_obstypelist[ab1].IndexOf("L") >= 0) sss1 = string.Format("{0:D}", (int)fake2[ab1]);
-                            if (fake1[ab1] != 0 && (int)(fake3[ab1]) != 0) sss2 = string.Format("{0:D}", (int)fake3[ab1]);
-                            drt += string.Format("{0,14:F3}", fake1[ab1]) + sss1 + sss2;
+                            string lliText = " ";
+                            string strengthText = " ";
+                            if (obsValues[typeNo] != 0 && header.glo_obstypelist[typeNo].IndexOf("L") >= 0) lliText = string.Format("{0:D}", (int)lliValues[typeNo]);
+                            if (obsValues[typeNo] != 0 && (int)(strengthValues[typeNo]) != 0) strengthText = string.Format("{0:D}", (int)strengthValues[typeNo]);
+                            line += string.Format("{0,14:F3}", obsValues[typeNo]) + lliText + strengthText;
                         }
-                        sw.WriteLine(drt);
+                        sw.WriteLine(line);
                     }
                 }
             }
@@ -1310,158 +1310,158 @@ namespace RinexProcess
                     {
                         if (header.exsats[RinexHeader.satno(data.Cmp.CmpObsevN[i].Prn, 2)] == 1) continue;
 
-                        fake1 = new double[header.cmp_obstypelist.Count]; fake2 = new double[header.cmp_obstypelist.Count]; fake3 = new double[header.cmp_obstypelist.Count];
-                        if ((ab = header.cmp_obstypelist.IndexOf("C2I")) >= 0)
+                        obsValues = new double[header.cmp_obstypelist.Count]; lliValues = new double[header.cmp_obstypelist.Count]; strengthValues = new double[header.cmp_obstypelist.Count];
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("C2I")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].C1; fake2[ab] = data.Cmp.CmpObsevN[i].LLI1; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].C1; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1 / 6.0), 1), 9);
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("L2I")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("L2I")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].L1; fake2[ab] = data.Cmp.CmpObsevN[i].LLI1; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].L1; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1 / 6.0), 1), 9);
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("S2I")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("S2I")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].S1; fake2[ab] = data.Cmp.CmpObsevN[i].LLI1; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].S1; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI1; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("D2I")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("D2I")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].D1; fake2[ab] = data.Cmp.CmpObsevN[i].LLI1; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1 / 6.0), 1), 9);
-                        }
-
-                        if ((ab = header.cmp_obstypelist.IndexOf("L7I")) >= 0)
-                        {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].L2; fake2[ab] = data.Cmp.CmpObsevN[i].LLI2; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2 / 6.0), 1), 9);
-                        }
-                        if ((ab = header.cmp_obstypelist.IndexOf("C7I")) >= 0)
-                        {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].P2; fake2[ab] = data.Cmp.CmpObsevN[i].LLI2; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2 / 6.0), 1), 9);
-                        }
-                        if ((ab = header.cmp_obstypelist.IndexOf("S7I")) >= 0)
-                        {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].S2; fake2[ab] = data.Cmp.CmpObsevN[i].LLI2; fake3[ab] = 0.0;
-                        }
-                        if ((ab = header.cmp_obstypelist.IndexOf("D7I")) >= 0)
-                        {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].D2; fake2[ab] = data.Cmp.CmpObsevN[i].LLI2; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2 / 6.0), 1), 9);
-                        }
-                        if ((ab = header.cmp_obstypelist.IndexOf("C6I")) >= 0)
-                        {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].P5; fake2[ab] = data.Cmp.CmpObsevN[i].LLI5; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S5 / 6.0), 1), 9);
-                        }
-                        if ((ab = header.cmp_obstypelist.IndexOf("L6I")) >= 0)
-                        {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].L5; fake2[ab] = data.Cmp.CmpObsevN[i].LLI5; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S5 / 6.0), 1), 9);
-                        }
-                        if ((ab = header.cmp_obstypelist.IndexOf("S6I")) >= 0)
-                        {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].S5; fake2[ab] = data.Cmp.CmpObsevN[i].LLI5; fake3[ab] = 0.0;
-                        }
-                        if ((ab = header.cmp_obstypelist.IndexOf("D6I")) >= 0)
-                        {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].D5; fake2[ab] = data.Cmp.CmpObsevN[i].LLI5; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S5 / 6.0), 1), 9);
-                        }
-                        if ((ab = header.cmp_obstypelist.IndexOf("C1X")) >= 0)
-                        {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].P1_B1C; fake2[ab] = data.Cmp.CmpObsevN[i].LLI1_B1C; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1_B1C / 6.0), 1), 9);
-                        }
-                        if ((ab = header.cmp_obstypelist.IndexOf("L1X")) >= 0)
-                        {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].L1_B1C; fake2[ab] = data.Cmp.CmpObsevN[i].LLI1_B1C; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1_B1C / 6.0), 1), 9);
-                        }
-                        if ((ab = header.cmp_obstypelist.IndexOf("S1X")) >= 0)
-                        {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].S1_B1C; fake2[ab] = data.Cmp.CmpObsevN[i].LLI1_B1C; fake3[ab] = 0.0;
-                        }
-                        if ((ab = header.cmp_obstypelist.IndexOf("D1X")) >= 0)
-                        {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].D1_B1C; fake2[ab] = data.Cmp.CmpObsevN[i].LLI1_B1C; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1_B1C / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].D1; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1 / 6.0), 1), 9);
                         }
 
-                        if ((ab = header.cmp_obstypelist.IndexOf("C5X")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("L7I")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].P2_B2a; fake2[ab] = data.Cmp.CmpObsevN[i].LLI2_B2a; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2_B2a / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].L2; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI2; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2 / 6.0), 1), 9);
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("L5X")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("C7I")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].L2_B2a; fake2[ab] = data.Cmp.CmpObsevN[i].LLI2_B2a; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2_B2a / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].P2; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI2; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2 / 6.0), 1), 9);
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("S5X")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("S7I")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].S2_B2a; fake2[ab] = data.Cmp.CmpObsevN[i].LLI2_B2a; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].S2; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI2; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("D5X")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("D7I")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].D2_B2a; fake2[ab] = data.Cmp.CmpObsevN[i].LLI2_B2a; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2_B2a / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].D2; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI2; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2 / 6.0), 1), 9);
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("C8X")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("C6I")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].P2_B2; fake2[ab] = data.Cmp.CmpObsevN[i].LLI2_B2; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2_B2 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].P5; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI5; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S5 / 6.0), 1), 9);
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("L8X")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("L6I")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].L2_B2; fake2[ab] = data.Cmp.CmpObsevN[i].LLI2_B2; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2_B2 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].L5; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI5; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S5 / 6.0), 1), 9);
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("S8X")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("S6I")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].S2_B2; fake2[ab] = data.Cmp.CmpObsevN[i].LLI2_B2; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].S5; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI5; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("D8X")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("D6I")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].D2_B2; fake2[ab] = data.Cmp.CmpObsevN[i].LLI2_B2; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2_B2 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].D5; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI5; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S5 / 6.0), 1), 9);
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("C7Z")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("C1X")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].P2_B2b; fake2[ab] = data.Cmp.CmpObsevN[i].LLI2_B2b; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2_B2b / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].P1_B1C; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI1_B1C; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1_B1C / 6.0), 1), 9);
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("L7Z")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("L1X")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].L2_B2b; fake2[ab] = data.Cmp.CmpObsevN[i].LLI2_B2b; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2_B2b / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].L1_B1C; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI1_B1C; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1_B1C / 6.0), 1), 9);
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("S7Z")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("S1X")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].S2_B2b; fake2[ab] = data.Cmp.CmpObsevN[i].LLI2_B2b; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].S1_B1C; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI1_B1C; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("D7Z")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("D1X")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].D2_B2b; fake2[ab] = data.Cmp.CmpObsevN[i].LLI2_B2b; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2_B2b / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].D1_B1C; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI1_B1C; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1_B1C / 6.0), 1), 9);
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("C6D")) >= 0)
+
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("C5X")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].P5; fake2[ab] = data.Cmp.CmpObsevN[i].LLI5; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S5 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].P2_B2a; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI2_B2a; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2_B2a / 6.0), 1), 9);
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("L6D")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("L5X")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].L5; fake2[ab] = data.Cmp.CmpObsevN[i].LLI5; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S5 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].L2_B2a; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI2_B2a; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2_B2a / 6.0), 1), 9);
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("S6D")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("S5X")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].S5; fake2[ab] = data.Cmp.CmpObsevN[i].LLI5; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].S2_B2a; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI2_B2a; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("D6D")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("D5X")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].D5; fake2[ab] = data.Cmp.CmpObsevN[i].LLI5; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S5 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].D2_B2a; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI2_B2a; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2_B2a / 6.0), 1), 9);
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("C1Z")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("C8X")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].P1_B1C; fake2[ab] = data.Cmp.CmpObsevN[i].LLI1_B1C; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1_B1C / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].P2_B2; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI2_B2; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2_B2 / 6.0), 1), 9);
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("L1Z")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("L8X")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].L1_B1C; fake2[ab] = data.Cmp.CmpObsevN[i].LLI1_B1C; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1_B1C / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].L2_B2; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI2_B2; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2_B2 / 6.0), 1), 9);
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("S1Z")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("S8X")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].S1_B1C; fake2[ab] = data.Cmp.CmpObsevN[i].LLI1_B1C; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].S2_B2; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI2_B2; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((ab = header.cmp_obstypelist.IndexOf("D1Z")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("D8X")) >= 0)
                         {
-                            fake1[ab] = data.Cmp.CmpObsevN[i].D1_B1C; fake2[ab] = data.Cmp.CmpObsevN[i].LLI1_B1C; fake3[ab] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1_B1C / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].D2_B2; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI2_B2; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2_B2 / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("C7Z")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].P2_B2b; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI2_B2b; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2_B2b / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("L7Z")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].L2_B2b; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI2_B2b; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2_B2b / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("S7Z")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].S2_B2b; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI2_B2b; strengthValues[typeIdx] = 0.0;
+                        }
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("D7Z")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].D2_B2b; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI2_B2b; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S2_B2b / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("C6D")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].P5; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI5; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S5 / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("L6D")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].L5; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI5; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S5 / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("S6D")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].S5; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI5; strengthValues[typeIdx] = 0.0;
+                        }
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("D6D")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].D5; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI5; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S5 / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("C1Z")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].P1_B1C; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI1_B1C; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1_B1C / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("L1Z")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].L1_B1C; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI1_B1C; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1_B1C / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("S1Z")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].S1_B1C; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI1_B1C; strengthValues[typeIdx] = 0.0;
+                        }
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("D1Z")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Cmp.CmpObsevN[i].D1_B1C; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI1_B1C; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1_B1C / 6.0), 1), 9);
                         }
 
                         bool flag = false;
-                        for (int ab1 = 0; ab1 < header.cmp_obstypelist.Count; ab1++)
+                        for (int typeNo = 0; typeNo < header.cmp_obstypelist.Count; typeNo++)
                         {
-                            if (fake1[ab1] > 0)
+                            if (obsValues[typeNo] > 0)
                             {
                                 flag = true;
                             }
@@ -1471,17 +1471,17 @@ namespace RinexProcess
                             continue;
                         }
 
-                        drt = string.Format("C{0,2:00}", data.Cmp.CmpObsevN[i].Prn);
-                        for (int ab1 = 0; ab1 < header.cmp_obstypelist.Count; ab1++)
+                        line = string.Format("C{0,2:00}", data.Cmp.CmpObsevN[i].Prn);
+                        for (int typeNo = 0; typeNo < header.cmp_obstypelist.Count; typeNo++)
                         {
-                            string sss1 = " ";
-                            string sss2 = " ";
-                            if (fake1[ab1] != 0 && header.cmp_obstypelist[ab1].IndexOf("L") >= 0) sss1 = string.Format("{0:D}", (int)fake2[ab1]);
-                            if (fake1[ab1] != 0 && (int)(fake3[ab1]) != 0) sss2 = string.Format("{0:D}", (int)fake3[ab1]);
-                            drt += (string.Format("{0,14:F3}", fake1[ab1]) + sss1 + sss2);
+                            string lliText = " ";
+                            string strengthText = " ";
+                            if (obsValues[typeNo] != 0 && header.cmp_obstypelist[typeNo].IndexOf("L") >= 0) lliText = string.Format("{0:D}", (int)lliValues[typeNo]);
+                            if (obsValues[typeNo] != 0 && (int)(strengthValues[typeNo]) != 0) strengthText = string.Format("{0:D}", (int)strengthValues[typeNo]);
+                            line += (string.Format("{0,14:F3}", obsValues[typeNo]) + lliText + strengthText);
                         }
 
-                        sw.WriteLine(drt);
+                        sw.WriteLine(line);
                     }
                 }
             }
@@ -1494,96 +1494,96 @@ namespace RinexProcess
                     {
                         if (header.exsats[RinexHeader.satno(data.Gal.GalileoObsevN[i].prn, 3)] == 1) continue;
 
-                        fake1 = new double[header.gal_obstypelist.Count]; fake2 = new double[header.gal_obstypelist.Count]; fake3 = new double[header.gal_obstypelist.Count];
-                        if ((ab = header.gal_obstypelist.IndexOf("C1X")) >= 0)
+                        obsValues = new double[header.gal_obstypelist.Count]; lliValues = new double[header.gal_obstypelist.Count]; strengthValues = new double[header.gal_obstypelist.Count];
+                        if ((typeIdx = header.gal_obstypelist.IndexOf("C1X")) >= 0)
                         {
-                            fake1[ab] = data.Gal.GalileoObsevN[i].P[0]; fake2[ab] = data.Gal.GalileoObsevN[i].LLI[0]; fake3[ab] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[0] / 6f), 1), 9);
+                            obsValues[typeIdx] = data.Gal.GalileoObsevN[i].P[0]; lliValues[typeIdx] = data.Gal.GalileoObsevN[i].LLI[0]; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[0] / 6f), 1), 9);
                         }
-                        if ((ab = header.gal_obstypelist.IndexOf("L1X")) >= 0)
+                        if ((typeIdx = header.gal_obstypelist.IndexOf("L1X")) >= 0)
                         {
-                            fake1[ab] = data.Gal.GalileoObsevN[i].L[0]; fake2[ab] = data.Gal.GalileoObsevN[i].LLI[0]; fake3[ab] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[0] / 6f), 1), 9);
+                            obsValues[typeIdx] = data.Gal.GalileoObsevN[i].L[0]; lliValues[typeIdx] = data.Gal.GalileoObsevN[i].LLI[0]; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[0] / 6f), 1), 9);
                         }
-                        if ((ab = header.gal_obstypelist.IndexOf("S1X")) >= 0)
+                        if ((typeIdx = header.gal_obstypelist.IndexOf("S1X")) >= 0)
                         {
-                            fake1[ab] = data.Gal.GalileoObsevN[i].S[0]; fake2[ab] = data.Gal.GalileoObsevN[i].LLI[0]; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Gal.GalileoObsevN[i].S[0]; lliValues[typeIdx] = data.Gal.GalileoObsevN[i].LLI[0]; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((ab = header.gal_obstypelist.IndexOf("D1X")) >= 0)
+                        if ((typeIdx = header.gal_obstypelist.IndexOf("D1X")) >= 0)
                         {
-                            fake1[ab] = data.Gal.GalileoObsevN[i].D[0]; fake2[ab] = data.Gal.GalileoObsevN[i].LLI[0]; fake3[ab] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[0] / 6f), 1), 9);
-                        }
-
-                        if ((ab = header.gal_obstypelist.IndexOf("C5X")) >= 0)
-                        {
-                            fake1[ab] = data.Gal.GalileoObsevN[i].P[1]; fake2[ab] = data.Gal.GalileoObsevN[i].LLI[1]; fake3[ab] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[1] / 6f), 1), 9);
-                        }
-                        if ((ab = header.gal_obstypelist.IndexOf("L5X")) >= 0)
-                        {
-                            fake1[ab] = data.Gal.GalileoObsevN[i].L[1]; fake2[ab] = data.Gal.GalileoObsevN[i].LLI[1]; fake3[ab] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[1] / 6f), 1), 9);
-                        }
-                        if ((ab = header.gal_obstypelist.IndexOf("S5X")) >= 0)
-                        {
-                            fake1[ab] = data.Gal.GalileoObsevN[i].S[1]; fake2[ab] = data.Gal.GalileoObsevN[i].LLI[1]; fake3[ab] = 0.0;
-                        }
-                        if ((ab = header.gal_obstypelist.IndexOf("D5X")) >= 0)
-                        {
-                            fake1[ab] = data.Gal.GalileoObsevN[i].D[1]; fake2[ab] = data.Gal.GalileoObsevN[i].LLI[1]; fake3[ab] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[1] / 6f), 1), 9);
+                            obsValues[typeIdx] = data.Gal.GalileoObsevN[i].D[0]; lliValues[typeIdx] = data.Gal.GalileoObsevN[i].LLI[0]; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[0] / 6f), 1), 9);
                         }
 
-                        if ((ab = header.gal_obstypelist.IndexOf("C7X")) >= 0)
+                        if ((typeIdx = header.gal_obstypelist.IndexOf("C5X")) >= 0)
                         {
-                            fake1[ab] = data.Gal.GalileoObsevN[i].P[2]; fake2[ab] = data.Gal.GalileoObsevN[i].LLI[2]; fake3[ab] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[2] / 6f), 1), 9);
+                            obsValues[typeIdx] = data.Gal.GalileoObsevN[i].P[1]; lliValues[typeIdx] = data.Gal.GalileoObsevN[i].LLI[1]; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[1] / 6f), 1), 9);
                         }
-                        if ((ab = header.gal_obstypelist.IndexOf("L7X")) >= 0)
+                        if ((typeIdx = header.gal_obstypelist.IndexOf("L5X")) >= 0)
                         {
-                            fake1[ab] = data.Gal.GalileoObsevN[i].L[2]; fake2[ab] = data.Gal.GalileoObsevN[i].LLI[2]; fake3[ab] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[2] / 6f), 1), 9);
+                            obsValues[typeIdx] = data.Gal.GalileoObsevN[i].L[1]; lliValues[typeIdx] = data.Gal.GalileoObsevN[i].LLI[1]; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[1] / 6f), 1), 9);
                         }
-                        if ((ab = header.gal_obstypelist.IndexOf("S7X")) >= 0)
+                        if ((typeIdx = header.gal_obstypelist.IndexOf("S5X")) >= 0)
                         {
-                            fake1[ab] = data.Gal.GalileoObsevN[i].S[2]; fake2[ab] = data.Gal.GalileoObsevN[i].LLI[2]; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Gal.GalileoObsevN[i].S[1]; lliValues[typeIdx] = data.Gal.GalileoObsevN[i].LLI[1]; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((ab = header.gal_obstypelist.IndexOf("D7X")) >= 0)
+                        if ((typeIdx = header.gal_obstypelist.IndexOf("D5X")) >= 0)
                         {
-                            fake1[ab] = data.Gal.GalileoObsevN[i].D[2]; fake2[ab] = data.Gal.GalileoObsevN[i].LLI[2]; fake3[ab] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[2] / 6f), 1), 9);
-                        }
-
-                        if ((ab = header.gal_obstypelist.IndexOf("C8X")) >= 0)
-                        {
-                            fake1[ab] = data.Gal.GalileoObsevN[i].P[3]; fake2[ab] = data.Gal.GalileoObsevN[i].LLI[3]; fake3[ab] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[3] / 6f), 1), 9);
-                        }
-                        if ((ab = header.gal_obstypelist.IndexOf("L8X")) >= 0)
-                        {
-                            fake1[ab] = data.Gal.GalileoObsevN[i].L[3]; fake2[ab] = data.Gal.GalileoObsevN[i].LLI[3]; fake3[ab] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[3] / 6f), 1), 9);
-                        }
-                        if ((ab = header.gal_obstypelist.IndexOf("S8X")) >= 0)
-                        {
-                            fake1[ab] = data.Gal.GalileoObsevN[i].S[3]; fake2[ab] = data.Gal.GalileoObsevN[i].LLI[3]; fake3[ab] = 0.0;
-                        }
-                        if ((ab = header.gal_obstypelist.IndexOf("D8X")) >= 0)
-                        {
-                            fake1[ab] = data.Gal.GalileoObsevN[i].D[3]; fake2[ab] = data.Gal.GalileoObsevN[i].LLI[3]; fake3[ab] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[3] / 6f), 1), 9);
+                            obsValues[typeIdx] = data.Gal.GalileoObsevN[i].D[1]; lliValues[typeIdx] = data.Gal.GalileoObsevN[i].LLI[1]; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[1] / 6f), 1), 9);
                         }
 
-                        if ((ab = header.gal_obstypelist.IndexOf("C6X")) >= 0)
+                        if ((typeIdx = header.gal_obstypelist.IndexOf("C7X")) >= 0)
                         {
-                            fake1[ab] = data.Gal.GalileoObsevN[i].P[4]; fake2[ab] = data.Gal.GalileoObsevN[i].LLI[4]; fake3[ab] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[4] / 6f), 1), 9);
+                            obsValues[typeIdx] = data.Gal.GalileoObsevN[i].P[2]; lliValues[typeIdx] = data.Gal.GalileoObsevN[i].LLI[2]; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[2] / 6f), 1), 9);
                         }
-                        if ((ab = header.gal_obstypelist.IndexOf("L6X")) >= 0)
+                        if ((typeIdx = header.gal_obstypelist.IndexOf("L7X")) >= 0)
                         {
-                            fake1[ab] = data.Gal.GalileoObsevN[i].L[4]; fake2[ab] = data.Gal.GalileoObsevN[i].LLI[4]; fake3[ab] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[4] / 6f), 1), 9);
+                            obsValues[typeIdx] = data.Gal.GalileoObsevN[i].L[2]; lliValues[typeIdx] = data.Gal.GalileoObsevN[i].LLI[2]; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[2] / 6f), 1), 9);
                         }
-                        if ((ab = header.gal_obstypelist.IndexOf("S6X")) >= 0)
+                        if ((typeIdx = header.gal_obstypelist.IndexOf("S7X")) >= 0)
                         {
-                            fake1[ab] = data.Gal.GalileoObsevN[i].S[4]; fake2[ab] = data.Gal.GalileoObsevN[i].LLI[4]; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Gal.GalileoObsevN[i].S[2]; lliValues[typeIdx] = data.Gal.GalileoObsevN[i].LLI[2]; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((ab = header.gal_obstypelist.IndexOf("D6X")) >= 0)
+                        if ((typeIdx = header.gal_obstypelist.IndexOf("D7X")) >= 0)
                         {
-                            fake1[ab] = data.Gal.GalileoObsevN[i].D[4]; fake2[ab] = data.Gal.GalileoObsevN[i].LLI[4]; fake3[ab] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[4] / 6f), 1), 9);
+                            obsValues[typeIdx] = data.Gal.GalileoObsevN[i].D[2]; lliValues[typeIdx] = data.Gal.GalileoObsevN[i].LLI[2]; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[2] / 6f), 1), 9);
+                        }
+
+                        if ((typeIdx = header.gal_obstypelist.IndexOf("C8X")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Gal.GalileoObsevN[i].P[3]; lliValues[typeIdx] = data.Gal.GalileoObsevN[i].LLI[3]; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[3] / 6f), 1), 9);
+                        }
+                        if ((typeIdx = header.gal_obstypelist.IndexOf("L8X")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Gal.GalileoObsevN[i].L[3]; lliValues[typeIdx] = data.Gal.GalileoObsevN[i].LLI[3]; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[3] / 6f), 1), 9);
+                        }
+                        if ((typeIdx = header.gal_obstypelist.IndexOf("S8X")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Gal.GalileoObsevN[i].S[3]; lliValues[typeIdx] = data.Gal.GalileoObsevN[i].LLI[3]; strengthValues[typeIdx] = 0.0;
+                        }
+                        if ((typeIdx = header.gal_obstypelist.IndexOf("D8X")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Gal.GalileoObsevN[i].D[3]; lliValues[typeIdx] = data.Gal.GalileoObsevN[i].LLI[3]; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[3] / 6f), 1), 9);
+                        }
+
+                        if ((typeIdx = header.gal_obstypelist.IndexOf("C6X")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Gal.GalileoObsevN[i].P[4]; lliValues[typeIdx] = data.Gal.GalileoObsevN[i].LLI[4]; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[4] / 6f), 1), 9);
+                        }
+                        if ((typeIdx = header.gal_obstypelist.IndexOf("L6X")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Gal.GalileoObsevN[i].L[4]; lliValues[typeIdx] = data.Gal.GalileoObsevN[i].LLI[4]; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[4] / 6f), 1), 9);
+                        }
+                        if ((typeIdx = header.gal_obstypelist.IndexOf("S6X")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Gal.GalileoObsevN[i].S[4]; lliValues[typeIdx] = data.Gal.GalileoObsevN[i].LLI[4]; strengthValues[typeIdx] = 0.0;
+                        }
+                        if ((typeIdx = header.gal_obstypelist.IndexOf("D6X")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Gal.GalileoObsevN[i].D[4]; lliValues[typeIdx] = data.Gal.GalileoObsevN[i].LLI[4]; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[i].S[4] / 6f), 1), 9);
                         }
 
                         bool flag = false;
-                        for (int ab1 = 0; ab1 < header.gal_obstypelist.Count; ab1++)
+                        for (int typeNo = 0; typeNo < header.gal_obstypelist.Count; typeNo++)
                         {
-                            if (fake1[ab1] > 0)
+                            if (obsValues[typeNo] > 0)
                             {
                                 flag = true;
                             }
@@ -1593,17 +1593,17 @@ namespace RinexProcess
                             continue;
                         }
 
-                        drt = string.Format("E{0,2:00}", data.Gal.GalileoObsevN[i].prn);
-                        for (int ab1 = 0; ab1 < header.gal_obstypelist.Count; ab1++)
+                        line = string.Format("E{0,2:00}", data.Gal.GalileoObsevN[i].prn);
+                        for (int typeNo = 0; typeNo < header.gal_obstypelist.Count; typeNo++)
                         {
-                            string sss1 = " ";
-                            string sss2 = " ";
-                            if (fake1[ab1] != 0 && header.gal_obstypelist[ab1].IndexOf("L") >= 0) sss1 = string.Format("{0:D}", (int)fake2[ab1]);
-                            if (fake1[ab1] != 0 && (int)(fake3[ab1]) != 0) sss2 = string.Format("{0:D}", (int)fake3[ab1]);
-                            drt += (string.Format("{0,14:F3}", fake1[ab1]) + sss1 + sss2);
+                            string lliText = " ";
+                            string strengthText = " ";
+                            if (obsValues[typeNo] != 0 && header.gal_obstypelist[typeNo].IndexOf("L") >= 0) lliText = string.Format("{0:D}", (int)lliValues[typeNo]);
+                            if (obsValues[typeNo] != 0 && (int)(strengthValues[typeNo]) != 0) strengthText = string.Format("{0:D}", (int)strengthValues[typeNo]);
+                            line += (string.Format("{0,14:F3}", obsValues[typeNo]) + lliText + strengthText);
                         }
 
-                        sw.WriteLine(drt);
+                        sw.WriteLine(line);
                     }
                 }
             }
@@ -1617,44 +1617,44 @@ namespace RinexProcess
                     {
                         if (header.exsats[RinexHeader.satno(data.Sbas.SbasObsevN[i].Prn, 4)] == 1) continue;
 
-                        fake1 = new double[header.sbas_obstypelist.Count]; fake2 = new double[header.sbas_obstypelist.Count]; fake3 = new double[header.sbas_obstypelist.Count];
-                        if ((ab = header.sbas_obstypelist.IndexOf("C1C")) >= 0)
+                        obsValues = new double[header.sbas_obstypelist.Count]; lliValues = new double[header.sbas_obstypelist.Count]; strengthValues = new double[header.sbas_obstypelist.Count];
+                        if ((typeIdx = header.sbas_obstypelist.IndexOf("C1C")) >= 0)
                         {
-                            fake1[ab] = data.Sbas.SbasObsevN[i].C1; fake2[ab] = data.Sbas.SbasObsevN[i].LLI1; fake3[ab] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[i].S1 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Sbas.SbasObsevN[i].C1; lliValues[typeIdx] = data.Sbas.SbasObsevN[i].LLI1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[i].S1 / 6.0), 1), 9);
                         }
-                        if ((ab = header.sbas_obstypelist.IndexOf("L1C")) >= 0)
+                        if ((typeIdx = header.sbas_obstypelist.IndexOf("L1C")) >= 0)
                         {
-                            fake1[ab] = data.Sbas.SbasObsevN[i].L1; fake2[ab] = data.Sbas.SbasObsevN[i].LLI1; fake3[ab] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[i].S1 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Sbas.SbasObsevN[i].L1; lliValues[typeIdx] = data.Sbas.SbasObsevN[i].LLI1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[i].S1 / 6.0), 1), 9);
                         }
-                        if ((ab = header.sbas_obstypelist.IndexOf("S1C")) >= 0)
+                        if ((typeIdx = header.sbas_obstypelist.IndexOf("S1C")) >= 0)
                         {
-                            fake1[ab] = data.Sbas.SbasObsevN[i].S1; fake2[ab] = data.Sbas.SbasObsevN[i].LLI1; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Sbas.SbasObsevN[i].S1; lliValues[typeIdx] = data.Sbas.SbasObsevN[i].LLI1; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((ab = header.sbas_obstypelist.IndexOf("D1C")) >= 0)
+                        if ((typeIdx = header.sbas_obstypelist.IndexOf("D1C")) >= 0)
                         {
-                            fake1[ab] = data.Sbas.SbasObsevN[i].D1; fake2[ab] = data.Sbas.SbasObsevN[i].LLI1; fake3[ab] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[i].S1 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Sbas.SbasObsevN[i].D1; lliValues[typeIdx] = data.Sbas.SbasObsevN[i].LLI1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[i].S1 / 6.0), 1), 9);
                         }
-                        if ((ab = header.sbas_obstypelist.IndexOf("L5X")) >= 0)
+                        if ((typeIdx = header.sbas_obstypelist.IndexOf("L5X")) >= 0)
                         {
-                            fake1[ab] = data.Sbas.SbasObsevN[i].L5; fake2[ab] = data.Sbas.SbasObsevN[i].LLI5; fake3[ab] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[i].S5 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Sbas.SbasObsevN[i].L5; lliValues[typeIdx] = data.Sbas.SbasObsevN[i].LLI5; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[i].S5 / 6.0), 1), 9);
                         }
-                        if ((ab = header.sbas_obstypelist.IndexOf("C5X")) >= 0)
+                        if ((typeIdx = header.sbas_obstypelist.IndexOf("C5X")) >= 0)
                         {
-                            fake1[ab] = data.Sbas.SbasObsevN[i].P5; fake2[ab] = data.Sbas.SbasObsevN[i].LLI5; fake3[ab] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[i].S5 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Sbas.SbasObsevN[i].P5; lliValues[typeIdx] = data.Sbas.SbasObsevN[i].LLI5; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[i].S5 / 6.0), 1), 9);
                         }
-                        if ((ab = header.sbas_obstypelist.IndexOf("S5X")) >= 0)
+                        if ((typeIdx = header.sbas_obstypelist.IndexOf("S5X")) >= 0)
                         {
-                            fake1[ab] = data.Sbas.SbasObsevN[i].S5; fake2[ab] = data.Sbas.SbasObsevN[i].LLI5; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Sbas.SbasObsevN[i].S5; lliValues[typeIdx] = data.Sbas.SbasObsevN[i].LLI5; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((ab = header.sbas_obstypelist.IndexOf("D5X")) >= 0)
+                        if ((typeIdx = header.sbas_obstypelist.IndexOf("D5X")) >= 0)
                         {
-                            fake1[ab] = data.Sbas.SbasObsevN[i].D5; fake2[ab] = data.Sbas.SbasObsevN[i].LLI5; fake3[ab] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[i].S5 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Sbas.SbasObsevN[i].D5; lliValues[typeIdx] = data.Sbas.SbasObsevN[i].LLI5; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[i].S5 / 6.0), 1), 9);
                         }
 
                         bool flag = false;
-                        for (int ab1 = 0; ab1 < header.sbas_obstypelist.Count; ab1++)
+                        for (int typeNo = 0; typeNo < header.sbas_obstypelist.Count; typeNo++)
                         {
-                            if (fake1[ab1] > 0)
+                            if (obsValues[typeNo] > 0)
                             {
                                 flag = true;
                             }
@@ -1664,16 +1664,16 @@ namespace RinexProcess
                             continue;
                         }
 
-                        drt = string.Format("S{0,2:00}", data.Sbas.SbasObsevN[i].Prn + 19);
-                        for (int ab1 = 0; ab1 < header.sbas_obstypelist.Count; ab1++)
+                        line = string.Format("S{0,2:00}", data.Sbas.SbasObsevN[i].Prn + 19);
+                        for (int typeNo = 0; typeNo < header.sbas_obstypelist.Count; typeNo++)
                         {
-                            string sss1 = " ";
-                            string sss2 = " ";
-                            if (fake1[ab1] != 0 && header.sbas_obstypelist[ab1].IndexOf("L") >= 0) sss1 = string.Format("{0:D}", (int)fake2[ab1]);
-                            if (fake1[ab1] != 0 && (int)(fake3[ab1]) != 0) sss2 = string.Format("{0:D}", (int)fake3[ab1]);
-                            drt += (string.Format("{0,14:F3}", fake1[ab1]) + sss1 + sss2);
+                            string lliText = " ";
+                            string strengthText = " ";
+                            if (obsValues[typeNo] != 0 && header.sbas_obstypelist[typeNo].IndexOf("L") >= 0) lliText = string.Format("{0:D}", (int)lliValues[typeNo]);
+                            if (obsValues[typeNo] != 0 && (int)(strengthValues[typeNo]) != 0) strengthText = string.Format("{0:D}", (int)strengthValues[typeNo]);
+                            line += (string.Format("{0,14:F3}", obsValues[typeNo]) + lliText + strengthText);
                         }
-                        sw.WriteLine(drt);
+                        sw.WriteLine(line);
                     }
 
 
@@ -1689,97 +1689,97 @@ namespace RinexProcess
                     {
                         if (header.exsats[RinexHeader.satno(data.Qzs.QzsObsevN[i].Prn, 5)] == 1) continue;
 
-                        fake1 = new double[header.qzss_obstypelist.Count]; fake2 = new double[header.qzss_obstypelist.Count]; fake3 = new double[header.qzss_obstypelist.Count];
+                        obsValues = new double[header.qzss_obstypelist.Count]; lliValues = new double[header.qzss_obstypelist.Count]; strengthValues = new double[header.qzss_obstypelist.Count];
 
-                        if ((ab = header.qzss_obstypelist.IndexOf("C1C")) >= 0)
+                        if ((typeIdx = header.qzss_obstypelist.IndexOf("C1C")) >= 0)
                         {
-                            fake1[ab] = data.Qzs.QzsObsevN[i].C1; fake2[ab] = data.Qzs.QzsObsevN[i].LLI1; fake3[ab] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S1 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Qzs.QzsObsevN[i].C1; lliValues[typeIdx] = data.Qzs.QzsObsevN[i].LLI1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S1 / 6.0), 1), 9);
                         }
-                        if ((ab = header.qzss_obstypelist.IndexOf("L1C")) >= 0)
+                        if ((typeIdx = header.qzss_obstypelist.IndexOf("L1C")) >= 0)
                         {
-                            fake1[ab] = data.Qzs.QzsObsevN[i].L1; fake2[ab] = data.Qzs.QzsObsevN[i].LLI1; fake3[ab] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S1 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Qzs.QzsObsevN[i].L1; lliValues[typeIdx] = data.Qzs.QzsObsevN[i].LLI1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S1 / 6.0), 1), 9);
                         }
-                        if ((ab = header.qzss_obstypelist.IndexOf("S1C")) >= 0)
+                        if ((typeIdx = header.qzss_obstypelist.IndexOf("S1C")) >= 0)
                         {
-                            fake1[ab] = data.Qzs.QzsObsevN[i].S1; fake2[ab] = data.Qzs.QzsObsevN[i].LLI1; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Qzs.QzsObsevN[i].S1; lliValues[typeIdx] = data.Qzs.QzsObsevN[i].LLI1; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((ab = header.qzss_obstypelist.IndexOf("D1C")) >= 0)
+                        if ((typeIdx = header.qzss_obstypelist.IndexOf("D1C")) >= 0)
                         {
-                            fake1[ab] = data.Qzs.QzsObsevN[i].D1; fake2[ab] = data.Qzs.QzsObsevN[i].LLI1; fake3[ab] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S1 / 6.0), 1), 9);
-                        }
-
-                        if ((ab = header.qzss_obstypelist.IndexOf("C1P")) >= 0)
-                        {
-                            fake1[ab] = data.Qzs.QzsObsevN[i].P1; fake2[ab] = data.Qzs.QzsObsevN[i].LLI1P; fake3[ab] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S1P / 6.0), 1), 9);
-                        }
-                        if ((ab = header.qzss_obstypelist.IndexOf("L1P")) >= 0)
-                        {
-                            fake1[ab] = data.Qzs.QzsObsevN[i].L1P; fake2[ab] = data.Qzs.QzsObsevN[i].LLI1P; fake3[ab] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S1P / 6.0), 1), 9);
-                        }
-                        if ((ab = header.qzss_obstypelist.IndexOf("S1P")) >= 0)
-                        {
-                            fake1[ab] = data.Qzs.QzsObsevN[i].S1P; fake2[ab] = data.Qzs.QzsObsevN[i].LLI1P; fake3[ab] = 0.0;
-                        }
-                        if ((ab = header.qzss_obstypelist.IndexOf("D1P")) >= 0)
-                        {
-                            fake1[ab] = data.Qzs.QzsObsevN[i].D1P; fake2[ab] = data.Qzs.QzsObsevN[i].LLI1P; fake3[ab] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S1P / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Qzs.QzsObsevN[i].D1; lliValues[typeIdx] = data.Qzs.QzsObsevN[i].LLI1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S1 / 6.0), 1), 9);
                         }
 
-                        if ((ab = header.qzss_obstypelist.IndexOf("L2X")) >= 0)
+                        if ((typeIdx = header.qzss_obstypelist.IndexOf("C1P")) >= 0)
                         {
-                            fake1[ab] = data.Qzs.QzsObsevN[i].L2; fake2[ab] = data.Qzs.QzsObsevN[i].LLI2; fake3[ab] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S2 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Qzs.QzsObsevN[i].P1; lliValues[typeIdx] = data.Qzs.QzsObsevN[i].LLI1P; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S1P / 6.0), 1), 9);
                         }
-                        if ((ab = header.qzss_obstypelist.IndexOf("C2X")) >= 0)
+                        if ((typeIdx = header.qzss_obstypelist.IndexOf("L1P")) >= 0)
                         {
-                            fake1[ab] = data.Qzs.QzsObsevN[i].P2; fake2[ab] = data.Qzs.QzsObsevN[i].LLI2; fake3[ab] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S2 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Qzs.QzsObsevN[i].L1P; lliValues[typeIdx] = data.Qzs.QzsObsevN[i].LLI1P; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S1P / 6.0), 1), 9);
                         }
-                        if ((ab = header.qzss_obstypelist.IndexOf("S2X")) >= 0)
+                        if ((typeIdx = header.qzss_obstypelist.IndexOf("S1P")) >= 0)
                         {
-                            fake1[ab] = data.Qzs.QzsObsevN[i].S2; fake2[ab] = data.Qzs.QzsObsevN[i].LLI2; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Qzs.QzsObsevN[i].S1P; lliValues[typeIdx] = data.Qzs.QzsObsevN[i].LLI1P; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((ab = header.qzss_obstypelist.IndexOf("D2X")) >= 0)
+                        if ((typeIdx = header.qzss_obstypelist.IndexOf("D1P")) >= 0)
                         {
-                            fake1[ab] = data.Qzs.QzsObsevN[i].D2; fake2[ab] = data.Qzs.QzsObsevN[i].LLI2; fake3[ab] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S2 / 6.0), 1), 9);
-                        }
-
-                        if ((ab = header.qzss_obstypelist.IndexOf("L5X")) >= 0)
-                        {
-                            fake1[ab] = data.Qzs.QzsObsevN[i].L5; fake2[ab] = data.Qzs.QzsObsevN[i].LLI5; fake3[ab] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S5 / 6.0), 1), 9);
-                        }
-                        if ((ab = header.qzss_obstypelist.IndexOf("C5X")) >= 0)
-                        {
-                            fake1[ab] = data.Qzs.QzsObsevN[i].P5; fake2[ab] = data.Qzs.QzsObsevN[i].LLI5; fake3[ab] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S5 / 6.0), 1), 9);
-                        }
-                        if ((ab = header.qzss_obstypelist.IndexOf("D5X")) >= 0)
-                        {
-                            fake1[ab] = data.Qzs.QzsObsevN[i].D5; fake2[ab] = data.Qzs.QzsObsevN[i].LLI5; fake3[ab] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S5 / 6.0), 1), 9);
-                        }
-                        if ((ab = header.qzss_obstypelist.IndexOf("S5X")) >= 0)
-                        {
-                            fake1[ab] = data.Qzs.QzsObsevN[i].S5; fake2[ab] = data.Qzs.QzsObsevN[i].LLI5; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Qzs.QzsObsevN[i].D1P; lliValues[typeIdx] = data.Qzs.QzsObsevN[i].LLI1P; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S1P / 6.0), 1), 9);
                         }
 
-                        if ((ab = header.qzss_obstypelist.IndexOf("L6X")) >= 0)
+                        if ((typeIdx = header.qzss_obstypelist.IndexOf("L2X")) >= 0)
                         {
-                            fake1[ab] = data.Qzs.QzsObsevN[i].L6; fake2[ab] = data.Qzs.QzsObsevN[i].LLI6; fake3[ab] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S6 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Qzs.QzsObsevN[i].L2; lliValues[typeIdx] = data.Qzs.QzsObsevN[i].LLI2; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S2 / 6.0), 1), 9);
                         }
-                        if ((ab = header.qzss_obstypelist.IndexOf("C6X")) >= 0)
+                        if ((typeIdx = header.qzss_obstypelist.IndexOf("C2X")) >= 0)
                         {
-                            fake1[ab] = data.Qzs.QzsObsevN[i].P6; fake2[ab] = data.Qzs.QzsObsevN[i].LLI6; fake3[ab] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S6 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Qzs.QzsObsevN[i].P2; lliValues[typeIdx] = data.Qzs.QzsObsevN[i].LLI2; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S2 / 6.0), 1), 9);
                         }
-                        if ((ab = header.qzss_obstypelist.IndexOf("D6X")) >= 0)
+                        if ((typeIdx = header.qzss_obstypelist.IndexOf("S2X")) >= 0)
                         {
-                            fake1[ab] = data.Qzs.QzsObsevN[i].D6; fake2[ab] = data.Qzs.QzsObsevN[i].LLI6; fake3[ab] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S6 / 6.0), 1), 9);
+                            obsValues[typeIdx] = data.Qzs.QzsObsevN[i].S2; lliValues[typeIdx] = data.Qzs.QzsObsevN[i].LLI2; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((ab = header.qzss_obstypelist.IndexOf("S6X")) >= 0)
+                        if ((typeIdx = header.qzss_obstypelist.IndexOf("D2X")) >= 0)
                         {
-                            fake1[ab] = data.Qzs.QzsObsevN[i].S6; fake2[ab] = data.Qzs.QzsObsevN[i].LLI6; fake3[ab] = 0.0;
+                            obsValues[typeIdx] = data.Qzs.QzsObsevN[i].D2; lliValues[typeIdx] = data.Qzs.QzsObsevN[i].LLI2; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S2 / 6.0), 1), 9);
+                        }
+
+                        if ((typeIdx = header.qzss_obstypelist.IndexOf("L5X")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Qzs.QzsObsevN[i].L5; lliValues[typeIdx] = data.Qzs.QzsObsevN[i].LLI5; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S5 / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.qzss_obstypelist.IndexOf("C5X")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Qzs.QzsObsevN[i].P5; lliValues[typeIdx] = data.Qzs.QzsObsevN[i].LLI5; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S5 / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.qzss_obstypelist.IndexOf("D5X")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Qzs.QzsObsevN[i].D5; lliValues[typeIdx] = data.Qzs.QzsObsevN[i].LLI5; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S5 / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.qzss_obstypelist.IndexOf("S5X")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Qzs.QzsObsevN[i].S5; lliValues[typeIdx] = data.Qzs.QzsObsevN[i].LLI5; strengthValues[typeIdx] = 0.0;
+                        }
+
+                        if ((typeIdx = header.qzss_obstypelist.IndexOf("L6X")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Qzs.QzsObsevN[i].L6; lliValues[typeIdx] = data.Qzs.QzsObsevN[i].LLI6; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S6 / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.qzss_obstypelist.IndexOf("C6X")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Qzs.QzsObsevN[i].P6; lliValues[typeIdx] = data.Qzs.QzsObsevN[i].LLI6; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S6 / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.qzss_obstypelist.IndexOf("D6X")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Qzs.QzsObsevN[i].D6; lliValues[typeIdx] = data.Qzs.QzsObsevN[i].LLI6; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[i].S6 / 6.0), 1), 9);
+                        }
+                        if ((typeIdx = header.qzss_obstypelist.IndexOf("S6X")) >= 0)
+                        {
+                            obsValues[typeIdx] = data.Qzs.QzsObsevN[i].S6; lliValues[typeIdx] = data.Qzs.QzsObsevN[i].LLI6; strengthValues[typeIdx] = 0.0;
                         }
 
                         bool flag = false;
-                        for (int ab1 = 0; ab1 < header.qzss_obstypelist.Count; ab1++)
+                        for (int typeNo = 0; typeNo < header.qzss_obstypelist.Count; typeNo++)
                         {
-                            if (fake1[ab1] > 0)
+                            if (obsValues[typeNo] > 0)
                             {
                                 flag = true;
                             }
@@ -1789,16 +1789,16 @@ namespace RinexProcess
                             continue;
                         }
 
-                        drt = string.Format("J{0,2:00}", data.Qzs.QzsObsevN[i].Prn);
-                        for (int ab1 = 0; ab1 < header.qzss_obstypelist.Count; ab1++)
+                        line = string.Format("J{0,2:00}", data.Qzs.QzsObsevN[i].Prn);
+                        for (int typeNo = 0; typeNo < header.qzss_obstypelist.Count; typeNo++)
                         {
-                            string sss1 = " ";
-                            string sss2 = " ";
-                            if (fake1[ab1] != 0 && header.qzss_obstypelist[ab1].IndexOf("L") >= 0) sss1 = string.Format("{0:D}", (int)fake2[ab1]);
-                            if (fake1[ab1] != 0 && (int)(fake3[ab1]) != 0) sss2 = string.Format("{0:D}", (int)fake3[ab1]);
-                            drt += (string.Format("{0,14:F3}", fake1[ab1]) + sss1 + sss2);
+                            string lliText = " ";
+                            string strengthText = " ";
+                            if (obsValues[typeNo] != 0 && header.qzss_obstypelist[typeNo].IndexOf("L") >= 0) lliText = string.Format("{0:D}", (int)lliValues[typeNo]);
+                            if (obsValues[typeNo] != 0 && (int)(strengthValues[typeNo]) != 0) strengthText = string.Format("{0:D}", (int)strengthValues[typeNo]);
+                            line += (string.Format("{0,14:F3}", obsValues[typeNo]) + lliText + strengthText);
                         }
-                        sw.WriteLine(drt);
+                        sw.WriteLine(line);
                     }
 
                 }
