@@ -447,7 +447,7 @@ public class RinexDecoder
                 {
                     double time = (listObserv[i + 1].EpochTime - observ.EpochTime);
 
-                    time = Math.Round((double)time, 2);
+                    time = Math.Round(time, 2);
 
                     if (time < timeinterval && time > 0)
                     {
@@ -2866,9 +2866,9 @@ public class RinexDecoder
         if (flag && obsCounts >= 2)
         {
             int prn = 0;
-            double time = (double)(newEpochTime - oldEpochTime);
+            double time = (newEpochTime - oldEpochTime);
 
-            time = Math.Round((double)time, 2);
+            time = Math.Round(time, 2);
 
             if (time < header.dataInterval && time > 0)
             {
