@@ -870,7 +870,7 @@ namespace RinexProcess
                 return;
             }
 
-            double dt2 = 0.0;
+            double sinceEnd = 0.0;
 
             BaseCls.OneKinematic oneinfo = listppk[ikinematic];
             if (oneinfo == null)
@@ -878,10 +878,10 @@ namespace RinexProcess
                 ikinematic++;
                 return;
             }
-            double endobst = ((obsepoch - oneinfo.starttime));
-            dt2 = (obsepoch - oneinfo.endtime);
+            double sinceStart = ((obsepoch - oneinfo.starttime));
+            sinceEnd = (obsepoch - oneinfo.endtime);
 
-            if (endobst < 0 || dt2 > 0)
+            if (sinceStart < 0 || sinceEnd > 0)
             {
                 if (1 == observationType)
                 {

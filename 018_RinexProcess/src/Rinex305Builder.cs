@@ -574,12 +574,9 @@ namespace RinexProcess {
             OneKinematic oneppk = listppk[ikinematic];
             if (oneppk == null) { ikinematic++; return; }
             
-            GPStime rtk_time_sta_recend = oneppk.starttime;
-            GPStime rtk_time_sta_endggg = oneppk.endtime;
-            
-            double a= obsepoch - rtk_time_sta_recend;
-            double b= obsepoch - rtk_time_sta_endggg;
-            if (a < 0 || b > 0) {
+            double sinceStart= obsepoch - oneppk.starttime;
+            double sinceEnd= obsepoch - oneppk.endtime;
+            if (sinceStart < 0 || sinceEnd > 0) {
                 if (observationType == 1) {
                     if (!goflg) {
                         if (stopflg) {

@@ -735,16 +735,16 @@ namespace RinexProcess
                 return;
             if (ikinematic < 0 || ikinematic >= listppk.Count)
                 return;
-            double texp = 0;
-            OneKinematic ohk = listppk[ikinematic];
-            if (ohk == null)
+            double sinceEnd = 0;
+            OneKinematic oneppk = listppk[ikinematic];
+            if (oneppk == null)
             {
                 ikinematic++;
                 return;
             }
-            double texp1 = obsepoch - ohk.starttime;
-            texp = obsepoch - ohk.endtime;
-            if (texp1 < 0 || texp > 0)
+            double sinceStart = obsepoch - oneppk.starttime;
+            sinceEnd = obsepoch - oneppk.endtime;
+            if (sinceStart < 0 || sinceEnd > 0)
             {
                 if (observationType == 1)
                 {
@@ -769,10 +769,10 @@ namespace RinexProcess
                 if (!stopflg)
                 {
                     fs.Write($"{">",-31}{3,1}{5,3}\r\n");
-                    fs.Write($"{ohk.markername,-60}{"MARKER NAME",-20}\r\n");
-                    fs.Write($"{ohk.markerNumber,-20}{" ",40}{"MARKER NUMBER",-20}\r\n");
-                    fs.Write($"{ohk.X,14:.0000}{ohk.Y,14:.0000}{ohk.Z,14:.0000}{" ",18}{"APPROX POSITION XYZ",-20}\r\n");
-                    fs.Write($"{ohk.deltaH,14:.0000}{ohk.deltaE,14:.0000}{ohk.deltaN,14:.0000}{" ",18}{"ANTENNA: DELTA H/E/N",-20}\r\n");
+                    fs.Write($"{oneppk.markername,-60}{"MARKER NAME",-20}\r\n");
+                    fs.Write($"{oneppk.markerNumber,-20}{" ",40}{"MARKER NUMBER",-20}\r\n");
+                    fs.Write($"{oneppk.X,14:.0000}{oneppk.Y,14:.0000}{oneppk.Z,14:.0000}{" ",18}{"APPROX POSITION XYZ",-20}\r\n");
+                    fs.Write($"{oneppk.deltaH,14:.0000}{oneppk.deltaE,14:.0000}{oneppk.deltaN,14:.0000}{" ",18}{"ANTENNA: DELTA H/E/N",-20}\r\n");
                     fs.Write($"{"  *** NEW SITE OCCUPATION FOLLOWS ! ***",-60}{"COMMENT",-20}\r\n");
                     stopflg = true;
                     goflg = false;

@@ -654,17 +654,17 @@ namespace RinexProcess
             if (null == fs || null == listppk || listppk.Count == 0) return;
             if (ikinematic < 0 || ikinematic >= listppk.Count)
                 return;
-            double df1 = 0;
-            OneKinematic ppk0;
-            ppk0 = listppk[ikinematic];
-            if (ppk0 == null)
+            double sinceStart = 0;
+            OneKinematic oneppk;
+            oneppk = listppk[ikinematic];
+            if (oneppk == null)
             {
                 ikinematic++;
                 return;
             }
             
-            df1 = obsepoch - ppk0.starttime;
-            if (df1 < 0 || ((obsepoch - ppk0.endtime) > 0))
+            sinceStart = obsepoch - oneppk.starttime;
+            if (sinceStart < 0 || ((obsepoch - oneppk.endtime) > 0))
             {
                 if (observationType == 1)
                 {
@@ -688,10 +688,10 @@ namespace RinexProcess
                 if (stopflg == false)
                 {
                     fs.Write(string.Format("{0,-31}{1,1}{2,3}\r\n", ">", 3, 5));
-                    fs.Write(string.Format("{0,-60}{1,-20}\r\n", ppk0.markername, "MARKER NAME"));
-                    fs.Write(string.Format("{0,-20}{1,40}{2,-20}\r\n", ppk0.markerNumber, " ", "MARKER NUMBER"));
-                    fs.Write(string.Format("{0,14:.0000}{1,14:.0000}{2,14:.0000}{3,18}{4,-20}\r\n", ppk0.X, ppk0.Y, ppk0.Z, " ", "APPROX POSITION XYZ"));
-                    fs.Write(string.Format("{0,14:.0000}{1,14:.0000}{2,14:.0000}{3,18}{4,-20}\r\n", ppk0.deltaH, ppk0.deltaE, ppk0.deltaN, " ", "ANTENNA: DELTA H/E/N"));
+                    fs.Write(string.Format("{0,-60}{1,-20}\r\n", oneppk.markername, "MARKER NAME"));
+                    fs.Write(string.Format("{0,-20}{1,40}{2,-20}\r\n", oneppk.markerNumber, " ", "MARKER NUMBER"));
+                    fs.Write(string.Format("{0,14:.0000}{1,14:.0000}{2,14:.0000}{3,18}{4,-20}\r\n", oneppk.X, oneppk.Y, oneppk.Z, " ", "APPROX POSITION XYZ"));
+                    fs.Write(string.Format("{0,14:.0000}{1,14:.0000}{2,14:.0000}{3,18}{4,-20}\r\n", oneppk.deltaH, oneppk.deltaE, oneppk.deltaN, " ", "ANTENNA: DELTA H/E/N"));
                     fs.Write(string.Format("{0,-60}{1,-20}\r\n", "  --> THIS IS THE START OF A NEW SITE <--", "COMMENT"));
                     stopflg = true;
                     goflg = false;
