@@ -784,37 +784,37 @@ namespace RinexProcess
         {
             if (sw == null) return;
             int obsno;
-            int no;
-            int cnt = 0;
-            double[] tempval1, tempval2, tempval3;
+            int typeNo;
+            int typeIdx = 0;
+            double[] obsValues, lliValues, strengthValues;
             string s;
             double offss;
             DateTime dttrue = data.EpochTime.ConvertToDatetime(out offss);
             s = string.Format("> {0,4} {1,2:00} {2,2:00} {3,2:00} {4,2:00}{5,11:F7}", dttrue.Year, dttrue.Month, dttrue.Day, dttrue.Hour, dttrue.Minute, dttrue.Second + offss);
-            int ns = 0;
+            int satCount = 0;
             if (header.RUsedSys_Act[0] == 1 && data.Gps.obsnum > 0)
             {
-                ns += data.Gps.obsnum;
+                satCount += data.Gps.obsnum;
             }
             if (header.RUsedSys_Act[1] == 1 && data.Glo.obsnum > 0)
             {
-                ns += data.Glo.obsnum;
+                satCount += data.Glo.obsnum;
             }
             if (header.RUsedSys_Act[2] == 1 && data.Cmp.obsnum > 0)
             {
-                ns += data.Cmp.obsnum;
+                satCount += data.Cmp.obsnum;
             }
             if (header.RUsedSys_Act[3] == 1 && data.Gal.obsnum > 0)
             {
-                ns += data.Gal.obsnum;
+                satCount += data.Gal.obsnum;
             }
             if (header.RUsedSys_Act[4] == 1 && data.Sbas.sbasobsnum > 0)
             {
-                ns += data.Sbas.sbasobsnum;
+                satCount += data.Sbas.sbasobsnum;
             }
             if (header.RUsedSys_Act[5] == 1 && data.Qzs.qzsobsnum > 0)
             {
-                ns += data.Qzs.qzsobsnum;
+                satCount += data.Qzs.qzsobsnum;
             }
             if (header.RUsedSys_Act[0] == 1 && data.Gps.obsnum > 0)
             {
@@ -822,7 +822,7 @@ namespace RinexProcess
                 {
                     if (judgeObsValue(0, obsno, data, header) == 1)
                     {
-                        ns--;
+                        satCount--;
                         continue;
                     }
                 }
@@ -833,7 +833,7 @@ namespace RinexProcess
                 {
                     if (judgeObsValue(1, obsno, data, header) == 1)
                     {
-                        ns--;
+                        satCount--;
                         continue;
                     }
                 }
@@ -844,7 +844,7 @@ namespace RinexProcess
                 {
                     if (judgeObsValue(2, obsno, data, header) == 1)
                     {
-                        ns--;
+                        satCount--;
                         continue;
                     }
                 }
@@ -855,7 +855,7 @@ namespace RinexProcess
                 {
                     if (judgeObsValue(3, obsno, data, header) == 1)
                     {
-                        ns--;
+                        satCount--;
                         continue;
                     }
                 }
@@ -866,7 +866,7 @@ namespace RinexProcess
                 {
                     if (judgeObsValue(4, obsno, data, header) == 1)
                     {
-                        ns--;
+                        satCount--;
                         continue;
                     }
                 }
@@ -877,14 +877,14 @@ namespace RinexProcess
                 {
                     if (judgeObsValue(5, obsno, data, header) == 1)
                     {
-                        ns--;
+                        satCount--;
                         continue;
                     }
                 }
             }
-            if (ns <= 0)
+            if (satCount <= 0)
                 return;
-            s = s + "0".PadLeft(3) + ns.ToString().PadLeft(3);
+            s = s + "0".PadLeft(3) + satCount.ToString().PadLeft(3);
             sw.WriteLine(s);
             if (header.RUsedSys_Act[0] == 1 && data.Gps.obsnum > 0)
             {
@@ -892,111 +892,111 @@ namespace RinexProcess
                 {
                     if (header.exsats[RinexHeader.satno(data.Gps.GpsObsevN[obsno].Prn, 0)] == 1)
                         continue;
-                    tempval1 = new double[header.gps_obstypelist.Count];
-                    tempval2 = new double[header.gps_obstypelist.Count];
-                    tempval3 = new double[header.gps_obstypelist.Count];
-                    for (no = 0; no < header.gps_obstypelist.Count; no++)
+                    obsValues = new double[header.gps_obstypelist.Count];
+                    lliValues = new double[header.gps_obstypelist.Count];
+                    strengthValues = new double[header.gps_obstypelist.Count];
+                    for (typeNo = 0; typeNo < header.gps_obstypelist.Count; typeNo++)
                     {
-                        tempval1[no] = tempval2[no] = tempval3[no] = 0;
+                        obsValues[typeNo] = lliValues[typeNo] = strengthValues[typeNo] = 0;
                     }
-                    if ((cnt = header.gps_obstypelist.IndexOf("C1C")) >= 0)
+                    if ((typeIdx = header.gps_obstypelist.IndexOf("C1C")) >= 0)
                     {
-                        tempval1[cnt] = data.Gps.GpsObsevN[obsno].C1; tempval2[cnt] = data.Gps.GpsObsevN[obsno].LLI1;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S1) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gps.GpsObsevN[obsno].C1; lliValues[typeIdx] = data.Gps.GpsObsevN[obsno].LLI1;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S1) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gps_obstypelist.IndexOf("L1C")) >= 0)
+                    if ((typeIdx = header.gps_obstypelist.IndexOf("L1C")) >= 0)
                     {
-                        tempval1[cnt] = data.Gps.GpsObsevN[obsno].L1; tempval2[cnt] = data.Gps.GpsObsevN[obsno].LLI1;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S1) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gps.GpsObsevN[obsno].L1; lliValues[typeIdx] = data.Gps.GpsObsevN[obsno].LLI1;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S1) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gps_obstypelist.IndexOf("S1C")) >= 0)
+                    if ((typeIdx = header.gps_obstypelist.IndexOf("S1C")) >= 0)
                     {
-                        tempval1[cnt] = data.Gps.GpsObsevN[obsno].S1; tempval2[cnt] = data.Gps.GpsObsevN[obsno].LLI1; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Gps.GpsObsevN[obsno].S1; lliValues[typeIdx] = data.Gps.GpsObsevN[obsno].LLI1; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.gps_obstypelist.IndexOf("D1C")) >= 0)
+                    if ((typeIdx = header.gps_obstypelist.IndexOf("D1C")) >= 0)
                     {
-                        tempval1[cnt] = data.Gps.GpsObsevN[obsno].D1; tempval2[cnt] = data.Gps.GpsObsevN[obsno].LLI1;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S1) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gps.GpsObsevN[obsno].D1; lliValues[typeIdx] = data.Gps.GpsObsevN[obsno].LLI1;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S1) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gps_obstypelist.IndexOf("C1P")) >= 0)
+                    if ((typeIdx = header.gps_obstypelist.IndexOf("C1P")) >= 0)
                     {
-                        tempval1[cnt] = data.Gps.GpsObsevN[obsno].P1; tempval2[cnt] = data.Gps.GpsObsevN[obsno].LLI1P;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S1P) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gps.GpsObsevN[obsno].P1; lliValues[typeIdx] = data.Gps.GpsObsevN[obsno].LLI1P;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S1P) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gps_obstypelist.IndexOf("L1P")) >= 0)
+                    if ((typeIdx = header.gps_obstypelist.IndexOf("L1P")) >= 0)
                     {
-                        tempval1[cnt] = data.Gps.GpsObsevN[obsno].L1P; tempval2[cnt] = data.Gps.GpsObsevN[obsno].LLI1P;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S1P) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gps.GpsObsevN[obsno].L1P; lliValues[typeIdx] = data.Gps.GpsObsevN[obsno].LLI1P;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S1P) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gps_obstypelist.IndexOf("S1P")) >= 0)
+                    if ((typeIdx = header.gps_obstypelist.IndexOf("S1P")) >= 0)
                     {
-                        tempval1[cnt] = data.Gps.GpsObsevN[obsno].S1P; tempval2[cnt] = data.Gps.GpsObsevN[obsno].LLI1P; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Gps.GpsObsevN[obsno].S1P; lliValues[typeIdx] = data.Gps.GpsObsevN[obsno].LLI1P; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.gps_obstypelist.IndexOf("D1P")) >= 0)
+                    if ((typeIdx = header.gps_obstypelist.IndexOf("D1P")) >= 0)
                     {
-                        tempval1[cnt] = data.Gps.GpsObsevN[obsno].D1P; tempval2[cnt] = data.Gps.GpsObsevN[obsno].LLI1P;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S1P) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gps.GpsObsevN[obsno].D1P; lliValues[typeIdx] = data.Gps.GpsObsevN[obsno].LLI1P;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S1P) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gps_obstypelist.IndexOf("L2W")) >= 0)
+                    if ((typeIdx = header.gps_obstypelist.IndexOf("L2W")) >= 0)
                     {
-                        tempval1[cnt] = data.Gps.GpsObsevN[obsno].L2; tempval2[cnt] = data.Gps.GpsObsevN[obsno].LLI2;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S2) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gps.GpsObsevN[obsno].L2; lliValues[typeIdx] = data.Gps.GpsObsevN[obsno].LLI2;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S2) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gps_obstypelist.IndexOf("C2W")) >= 0)
+                    if ((typeIdx = header.gps_obstypelist.IndexOf("C2W")) >= 0)
                     {
-                        tempval1[cnt] = data.Gps.GpsObsevN[obsno].P2; tempval2[cnt] = data.Gps.GpsObsevN[obsno].LLI2;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S2) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gps.GpsObsevN[obsno].P2; lliValues[typeIdx] = data.Gps.GpsObsevN[obsno].LLI2;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S2) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gps_obstypelist.IndexOf("S2W")) >= 0)
+                    if ((typeIdx = header.gps_obstypelist.IndexOf("S2W")) >= 0)
                     {
-                        tempval1[cnt] = data.Gps.GpsObsevN[obsno].S2; tempval2[cnt] = data.Gps.GpsObsevN[obsno].LLI2; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Gps.GpsObsevN[obsno].S2; lliValues[typeIdx] = data.Gps.GpsObsevN[obsno].LLI2; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.gps_obstypelist.IndexOf("D2W")) >= 0)
+                    if ((typeIdx = header.gps_obstypelist.IndexOf("D2W")) >= 0)
                     {
-                        tempval1[cnt] = data.Gps.GpsObsevN[obsno].D2; tempval2[cnt] = data.Gps.GpsObsevN[obsno].LLI2;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S2) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gps.GpsObsevN[obsno].D2; lliValues[typeIdx] = data.Gps.GpsObsevN[obsno].LLI2;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S2) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gps_obstypelist.IndexOf("L5X")) >= 0)
+                    if ((typeIdx = header.gps_obstypelist.IndexOf("L5X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gps.GpsObsevN[obsno].L5; tempval2[cnt] = data.Gps.GpsObsevN[obsno].LLI5;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S5) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gps.GpsObsevN[obsno].L5; lliValues[typeIdx] = data.Gps.GpsObsevN[obsno].LLI5;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S5) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gps_obstypelist.IndexOf("C5X")) >= 0)
+                    if ((typeIdx = header.gps_obstypelist.IndexOf("C5X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gps.GpsObsevN[obsno].P5; tempval2[cnt] = data.Gps.GpsObsevN[obsno].LLI5;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S5) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gps.GpsObsevN[obsno].P5; lliValues[typeIdx] = data.Gps.GpsObsevN[obsno].LLI5;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S5) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gps_obstypelist.IndexOf("D5X")) >= 0)
+                    if ((typeIdx = header.gps_obstypelist.IndexOf("D5X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gps.GpsObsevN[obsno].D5; tempval2[cnt] = data.Gps.GpsObsevN[obsno].LLI5;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S5) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gps.GpsObsevN[obsno].D5; lliValues[typeIdx] = data.Gps.GpsObsevN[obsno].LLI5;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gps.GpsObsevN[obsno].S5) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gps_obstypelist.IndexOf("S5X")) >= 0)
+                    if ((typeIdx = header.gps_obstypelist.IndexOf("S5X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gps.GpsObsevN[obsno].S5; tempval2[cnt] = data.Gps.GpsObsevN[obsno].LLI5; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Gps.GpsObsevN[obsno].S5; lliValues[typeIdx] = data.Gps.GpsObsevN[obsno].LLI5; strengthValues[typeIdx] = 0;
                     }
                     bool bsignobs = false;
-                    for (no = 0; no < header.gps_obstypelist.Count; no++)
+                    for (typeNo = 0; typeNo < header.gps_obstypelist.Count; typeNo++)
                     {
-                        if (tempval1[no] > 0)
+                        if (obsValues[typeNo] > 0)
                             bsignobs = true;
                     }
                     if (bsignobs == false)
                         continue;
                     s = string.Format("G{0,2:00}", data.Gps.GpsObsevN[obsno].Prn);
-                    for (no = 0; no < header.gps_obstypelist.Count; no++)
+                    for (typeNo = 0; typeNo < header.gps_obstypelist.Count; typeNo++)
                     {
-                        string slli = " ";
-                        string sss = " ";
-                        if (tempval1[no] != 0 && header.gps_obstypelist[no].IndexOf("L") >= 0)
+                        string lliText = " ";
+                        string strengthText = " ";
+                        if (obsValues[typeNo] != 0 && header.gps_obstypelist[typeNo].IndexOf("L") >= 0)
                         {
-                            slli = string.Format("{0:D}", (int)tempval2[no]);
+                            lliText = string.Format("{0:D}", (int)lliValues[typeNo]);
                         }
-                        if (tempval1[no] != 0 && ((int)tempval3[no]) != 0)
+                        if (obsValues[typeNo] != 0 && ((int)strengthValues[typeNo]) != 0)
                         {
-                            sss = string.Format("{0:D}", (int)tempval3[no]);
+                            strengthText = string.Format("{0:D}", (int)strengthValues[typeNo]);
                         }
-                        s = s + string.Format("{0,14:F3}", tempval1[no]) + slli + sss;
+                        s = s + string.Format("{0,14:F3}", obsValues[typeNo]) + lliText + strengthText;
                     }
                     sw.WriteLine(s);
                 }
@@ -1007,110 +1007,110 @@ namespace RinexProcess
                 {
                     if (header.exsats[RinexHeader.satno(data.Glo.GlonassObsevN[obsno].Prn, 1)] == 1)
                         continue;
-                    tempval1 = new double[header.glo_obstypelist.Count];
-                    tempval2 = new double[header.glo_obstypelist.Count];
-                    tempval3 = new double[header.glo_obstypelist.Count];
-                    for (no = 0; no < header.glo_obstypelist.Count; no++)
+                    obsValues = new double[header.glo_obstypelist.Count];
+                    lliValues = new double[header.glo_obstypelist.Count];
+                    strengthValues = new double[header.glo_obstypelist.Count];
+                    for (typeNo = 0; typeNo < header.glo_obstypelist.Count; typeNo++)
                     {
-                        tempval1[no] = tempval2[no] = tempval3[no] = 0;
+                        obsValues[typeNo] = lliValues[typeNo] = strengthValues[typeNo] = 0;
                     }
-                    if ((cnt = header.glo_obstypelist.IndexOf("C1C")) >= 0)
+                    if ((typeIdx = header.glo_obstypelist.IndexOf("C1C")) >= 0)
                     {
-                        tempval1[cnt] = data.Glo.GlonassObsevN[obsno].C1; tempval2[cnt] = data.Glo.GlonassObsevN[obsno].locktime1;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S1) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Glo.GlonassObsevN[obsno].C1; lliValues[typeIdx] = data.Glo.GlonassObsevN[obsno].locktime1;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S1) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.glo_obstypelist.IndexOf("L1C")) >= 0)
+                    if ((typeIdx = header.glo_obstypelist.IndexOf("L1C")) >= 0)
                     {
-                        tempval1[cnt] = data.Glo.GlonassObsevN[obsno].L1; tempval2[cnt] = data.Glo.GlonassObsevN[obsno].locktime1;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S1) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Glo.GlonassObsevN[obsno].L1; lliValues[typeIdx] = data.Glo.GlonassObsevN[obsno].locktime1;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S1) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.glo_obstypelist.IndexOf("S1C")) >= 0)
+                    if ((typeIdx = header.glo_obstypelist.IndexOf("S1C")) >= 0)
                     {
-                        tempval1[cnt] = data.Glo.GlonassObsevN[obsno].S1; tempval2[cnt] = data.Glo.GlonassObsevN[obsno].locktime1; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Glo.GlonassObsevN[obsno].S1; lliValues[typeIdx] = data.Glo.GlonassObsevN[obsno].locktime1; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.glo_obstypelist.IndexOf("D1C")) >= 0)
+                    if ((typeIdx = header.glo_obstypelist.IndexOf("D1C")) >= 0)
                     {
-                        tempval1[cnt] = data.Glo.GlonassObsevN[obsno].D1; tempval2[cnt] = data.Glo.GlonassObsevN[obsno].locktime1;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S1) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Glo.GlonassObsevN[obsno].D1; lliValues[typeIdx] = data.Glo.GlonassObsevN[obsno].locktime1;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S1) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.glo_obstypelist.IndexOf("C1P")) >= 0)
+                    if ((typeIdx = header.glo_obstypelist.IndexOf("C1P")) >= 0)
                     {
-                        tempval1[cnt] = data.Glo.GlonassObsevN[obsno].P1; tempval2[cnt] = data.Glo.GlonassObsevN[obsno].locktime1;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S1P) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Glo.GlonassObsevN[obsno].P1; lliValues[typeIdx] = data.Glo.GlonassObsevN[obsno].locktime1;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S1P) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.glo_obstypelist.IndexOf("L1P")) >= 0)
+                    if ((typeIdx = header.glo_obstypelist.IndexOf("L1P")) >= 0)
                     {
-                        tempval1[cnt] = data.Glo.GlonassObsevN[obsno].L1P; tempval2[cnt] = data.Glo.GlonassObsevN[obsno].locktime1;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S1P) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Glo.GlonassObsevN[obsno].L1P; lliValues[typeIdx] = data.Glo.GlonassObsevN[obsno].locktime1;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S1P) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.glo_obstypelist.IndexOf("S1P")) >= 0)
+                    if ((typeIdx = header.glo_obstypelist.IndexOf("S1P")) >= 0)
                     {
-                        tempval1[cnt] = data.Glo.GlonassObsevN[obsno].S1P; tempval2[cnt] = data.Glo.GlonassObsevN[obsno].locktime1; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Glo.GlonassObsevN[obsno].S1P; lliValues[typeIdx] = data.Glo.GlonassObsevN[obsno].locktime1; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.glo_obstypelist.IndexOf("D1P")) >= 0)
+                    if ((typeIdx = header.glo_obstypelist.IndexOf("D1P")) >= 0)
                     {
-                        tempval1[cnt] = data.Glo.GlonassObsevN[obsno].D1P; tempval2[cnt] = data.Glo.GlonassObsevN[obsno].locktime1;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S1P) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Glo.GlonassObsevN[obsno].D1P; lliValues[typeIdx] = data.Glo.GlonassObsevN[obsno].locktime1;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S1P) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.glo_obstypelist.IndexOf("L2C")) >= 0)
+                    if ((typeIdx = header.glo_obstypelist.IndexOf("L2C")) >= 0)
                     {
-                        tempval1[cnt] = data.Glo.GlonassObsevN[obsno].L2; tempval2[cnt] = data.Glo.GlonassObsevN[obsno].locktime2;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S2) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Glo.GlonassObsevN[obsno].L2; lliValues[typeIdx] = data.Glo.GlonassObsevN[obsno].locktime2;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S2) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.glo_obstypelist.IndexOf("C2C")) >= 0)
+                    if ((typeIdx = header.glo_obstypelist.IndexOf("C2C")) >= 0)
                     {
-                        tempval1[cnt] = data.Glo.GlonassObsevN[obsno].P2; tempval2[cnt] = data.Glo.GlonassObsevN[obsno].locktime2;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S2) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Glo.GlonassObsevN[obsno].P2; lliValues[typeIdx] = data.Glo.GlonassObsevN[obsno].locktime2;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S2) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.glo_obstypelist.IndexOf("S2C")) >= 0)
+                    if ((typeIdx = header.glo_obstypelist.IndexOf("S2C")) >= 0)
                     {
-                        tempval1[cnt] = data.Glo.GlonassObsevN[obsno].S2; tempval2[cnt] = data.Glo.GlonassObsevN[obsno].locktime2; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Glo.GlonassObsevN[obsno].S2; lliValues[typeIdx] = data.Glo.GlonassObsevN[obsno].locktime2; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.glo_obstypelist.IndexOf("D2C")) >= 0)
+                    if ((typeIdx = header.glo_obstypelist.IndexOf("D2C")) >= 0)
                     {
-                        tempval1[cnt] = data.Glo.GlonassObsevN[obsno].D2; tempval2[cnt] = data.Glo.GlonassObsevN[obsno].locktime2;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S2) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Glo.GlonassObsevN[obsno].D2; lliValues[typeIdx] = data.Glo.GlonassObsevN[obsno].locktime2;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S2) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.glo_obstypelist.IndexOf("L5I")) >= 0)
+                    if ((typeIdx = header.glo_obstypelist.IndexOf("L5I")) >= 0)
                     {
-                        tempval1[cnt] = data.Glo.GlonassObsevN[obsno].L5; tempval2[cnt] = data.Glo.GlonassObsevN[obsno].locktime5;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S5) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Glo.GlonassObsevN[obsno].L5; lliValues[typeIdx] = data.Glo.GlonassObsevN[obsno].locktime5;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S5) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.glo_obstypelist.IndexOf("C5I")) >= 0)
+                    if ((typeIdx = header.glo_obstypelist.IndexOf("C5I")) >= 0)
                     {
-                        tempval1[cnt] = data.Glo.GlonassObsevN[obsno].P5; tempval2[cnt] = data.Glo.GlonassObsevN[obsno].locktime5;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S5) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Glo.GlonassObsevN[obsno].P5; lliValues[typeIdx] = data.Glo.GlonassObsevN[obsno].locktime5;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S5) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.glo_obstypelist.IndexOf("S5I")) >= 0)
+                    if ((typeIdx = header.glo_obstypelist.IndexOf("S5I")) >= 0)
                     {
-                        tempval1[cnt] = data.Glo.GlonassObsevN[obsno].S5; tempval2[cnt] = data.Glo.GlonassObsevN[obsno].locktime5; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Glo.GlonassObsevN[obsno].S5; lliValues[typeIdx] = data.Glo.GlonassObsevN[obsno].locktime5; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.glo_obstypelist.IndexOf("D5I")) >= 0)
+                    if ((typeIdx = header.glo_obstypelist.IndexOf("D5I")) >= 0)
                     {
-                        tempval1[cnt] = data.Glo.GlonassObsevN[obsno].D5; tempval2[cnt] = data.Glo.GlonassObsevN[obsno].locktime5;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S5) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Glo.GlonassObsevN[obsno].D5; lliValues[typeIdx] = data.Glo.GlonassObsevN[obsno].locktime5;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Glo.GlonassObsevN[obsno].S5) / 6.0f), 1), 9);
                     }
                     bool bsignobs = false;
-                    for (no = 0; no < header.glo_obstypelist.Count; no++)
+                    for (typeNo = 0; typeNo < header.glo_obstypelist.Count; typeNo++)
                     {
-                        if (tempval1[no] > 0)
+                        if (obsValues[typeNo] > 0)
                             bsignobs = true;
                     }
                     if (bsignobs == false)
                         continue;
                     s = string.Format("R{0,2:00}", data.Glo.GlonassObsevN[obsno].Prn);
-                    for (no = 0; no < header.glo_obstypelist.Count; no++)
+                    for (typeNo = 0; typeNo < header.glo_obstypelist.Count; typeNo++)
                     {
-                        string slli = " ", sss = " ";
-                        if (tempval1[no] != 0 && header.glo_obstypelist[no].IndexOf("L") >= 0)
+                        string lliText = " ", strengthText = " ";
+                        if (obsValues[typeNo] != 0 && header.glo_obstypelist[typeNo].IndexOf("L") >= 0)
                         {
-                            slli = string.Format("{0:D}", (int)tempval2[no]);
+                            lliText = string.Format("{0:D}", (int)lliValues[typeNo]);
                         }
-                        if (tempval1[no] != 0 && ((int)tempval3[no]) != 0)
+                        if (obsValues[typeNo] != 0 && ((int)strengthValues[typeNo]) != 0)
                         {
-                            sss = string.Format("{0:D}", (int)tempval3[no]);
+                            strengthText = string.Format("{0:D}", (int)strengthValues[typeNo]);
                         }
-                        s = s + string.Format("{0,14:F3}", tempval1[no]) + slli + sss;
+                        s = s + string.Format("{0,14:F3}", obsValues[typeNo]) + lliText + strengthText;
                     }
                     sw.WriteLine(s);
                 }
@@ -1121,167 +1121,167 @@ namespace RinexProcess
                 {
                     if (header.exsats[RinexHeader.satno(data.Cmp.CmpObsevN[obsno].Prn, 2)] == 1)
                         continue;
-                    tempval1 = new double[header.cmp_obstypelist.Count];
-                    tempval2 = new double[header.cmp_obstypelist.Count];
-                    tempval3 = new double[header.cmp_obstypelist.Count];
-                    for (no = 0; no < header.cmp_obstypelist.Count; no++)
+                    obsValues = new double[header.cmp_obstypelist.Count];
+                    lliValues = new double[header.cmp_obstypelist.Count];
+                    strengthValues = new double[header.cmp_obstypelist.Count];
+                    for (typeNo = 0; typeNo < header.cmp_obstypelist.Count; typeNo++)
                     {
-                        tempval1[no] = tempval2[no] = tempval3[no] = 0;
+                        obsValues[typeNo] = lliValues[typeNo] = strengthValues[typeNo] = 0;
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("C1I")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("C1I")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].C1; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI1;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S1) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].C1; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI1;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S1) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("L1I")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("L1I")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].L1; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI1;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S1) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].L1; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI1;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S1) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("S1I")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("S1I")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].S1; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI1; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].S1; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI1; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("D1I")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("D1I")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].D1; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI1;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S1) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].D1; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI1;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S1) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("L7I")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("L7I")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].L2; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI2;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].L2; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI2;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("C7I")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("C7I")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].P2; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI2;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].P2; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI2;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("S7I")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("S7I")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].S2; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI2; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].S2; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI2; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("D7I")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("D7I")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].D2; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI2;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].D2; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI2;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("C6I")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("C6I")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].P5; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI5;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S5) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].P5; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI5;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S5) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("L6I")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("L6I")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].L5; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI5;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S5) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].L5; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI5;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S5) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("S6I")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("S6I")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].S5; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI5; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].S5; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI5; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("D6I")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("D6I")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].D5; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI5;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S5) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].D5; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI5;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S5) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("C1X")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("C1X")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].P1_B1C; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI1_B1C;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S1_B1C) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].P1_B1C; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI1_B1C;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S1_B1C) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("L1X")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("L1X")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].L1_B1C; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI1_B1C;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S1_B1C) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].L1_B1C; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI1_B1C;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S1_B1C) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("S1X")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("S1X")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].S1_B1C; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI1_B1C; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].S1_B1C; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI1_B1C; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("D1X")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("D1X")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].D1_B1C; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI1_B1C;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S1_B1C) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].D1_B1C; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI1_B1C;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S1_B1C) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("C5X")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("C5X")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].P2_B2a; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI2_B2a;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2_B2a) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].P2_B2a; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI2_B2a;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2_B2a) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("L5X")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("L5X")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].L2_B2a; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI2_B2a;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2_B2a) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].L2_B2a; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI2_B2a;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2_B2a) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("S5X")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("S5X")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].S2_B2a; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI2_B2a; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].S2_B2a; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI2_B2a; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("D5X")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("D5X")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].D2_B2a; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI2_B2a;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2_B2a) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].D2_B2a; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI2_B2a;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2_B2a) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("C8X")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("C8X")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].P2_B2; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI2_B2;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2_B2) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].P2_B2; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI2_B2;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2_B2) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("L8X")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("L8X")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].L2_B2; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI2_B2;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2_B2) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].L2_B2; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI2_B2;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2_B2) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("S8X")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("S8X")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].S2_B2; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI2_B2; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].S2_B2; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI2_B2; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("D8X")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("D8X")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].D2_B2; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI2_B2;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2_B2) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].D2_B2; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI2_B2;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2_B2) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("C7X")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("C7X")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].P2_B2b; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI2_B2b;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2_B2b) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].P2_B2b; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI2_B2b;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2_B2b) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("L7X")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("L7X")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].L2_B2b; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI2_B2b;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2_B2b) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].L2_B2b; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI2_B2b;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2_B2b) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("S7X")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("S7X")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].S2_B2b; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI2_B2b; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].S2_B2b; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI2_B2b; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.cmp_obstypelist.IndexOf("D7X")) >= 0)
+                    if ((typeIdx = header.cmp_obstypelist.IndexOf("D7X")) >= 0)
                     {
-                        tempval1[cnt] = data.Cmp.CmpObsevN[obsno].D2_B2b; tempval2[cnt] = data.Cmp.CmpObsevN[obsno].LLI2_B2b;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2_B2b) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Cmp.CmpObsevN[obsno].D2_B2b; lliValues[typeIdx] = data.Cmp.CmpObsevN[obsno].LLI2_B2b;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Cmp.CmpObsevN[obsno].S2_B2b) / 6.0f), 1), 9);
                     }
                     bool bsignobs = false;
-                    for (no = 0; no < header.cmp_obstypelist.Count; no++)
+                    for (typeNo = 0; typeNo < header.cmp_obstypelist.Count; typeNo++)
                     {
-                        if (tempval1[no] > 0)
+                        if (obsValues[typeNo] > 0)
                             bsignobs = true;
                     }
                     if (bsignobs == false)
                         continue;
                     s = string.Format("C{0,2:00}", data.Cmp.CmpObsevN[obsno].Prn);
-                    for (no = 0; no < header.cmp_obstypelist.Count; no++)
+                    for (typeNo = 0; typeNo < header.cmp_obstypelist.Count; typeNo++)
                     {
-                        string slli = " ", sss = " ";
-                        if (tempval1[no] != 0 && header.cmp_obstypelist[no].IndexOf("L") >= 0)
+                        string lliText = " ", strengthText = " ";
+                        if (obsValues[typeNo] != 0 && header.cmp_obstypelist[typeNo].IndexOf("L") >= 0)
                         {
-                            slli = string.Format("{0:D}", (int)tempval2[no]);
+                            lliText = string.Format("{0:D}", (int)lliValues[typeNo]);
                         }
-                        if (tempval1[no] != 0 && ((int)tempval3[no]) != 0)
+                        if (obsValues[typeNo] != 0 && ((int)strengthValues[typeNo]) != 0)
                         {
-                            sss = string.Format("{0:D}", (int)tempval3[no]);
+                            strengthText = string.Format("{0:D}", (int)strengthValues[typeNo]);
                         }
-                        s = s + string.Format("{0,14:F3}", tempval1[no]) + slli + sss;
+                        s = s + string.Format("{0,14:F3}", obsValues[typeNo]) + lliText + strengthText;
                     }
                     sw.WriteLine(s);
                 }
@@ -1292,129 +1292,129 @@ namespace RinexProcess
                 {
                     if (header.exsats[RinexHeader.satno(data.Gal.GalileoObsevN[obsno].prn, 3)] == 1)
                         continue;
-                    tempval1 = new double[header.gal_obstypelist.Count];
-                    tempval2 = new double[header.gal_obstypelist.Count];
-                    tempval3 = new double[header.gal_obstypelist.Count];
-                    for (no = 0; no < header.gal_obstypelist.Count; no++)
+                    obsValues = new double[header.gal_obstypelist.Count];
+                    lliValues = new double[header.gal_obstypelist.Count];
+                    strengthValues = new double[header.gal_obstypelist.Count];
+                    for (typeNo = 0; typeNo < header.gal_obstypelist.Count; typeNo++)
                     {
-                        tempval1[no] = tempval2[no] = tempval3[no] = 0;
+                        obsValues[typeNo] = lliValues[typeNo] = strengthValues[typeNo] = 0;
                     }
-                    if ((cnt = header.gal_obstypelist.IndexOf("C1X")) >= 0)
+                    if ((typeIdx = header.gal_obstypelist.IndexOf("C1X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gal.GalileoObsevN[obsno].P[0]; tempval2[cnt] = data.Gal.GalileoObsevN[obsno].LLI[0];
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[0]) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gal.GalileoObsevN[obsno].P[0]; lliValues[typeIdx] = data.Gal.GalileoObsevN[obsno].LLI[0];
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[0]) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gal_obstypelist.IndexOf("L1X")) >= 0)
+                    if ((typeIdx = header.gal_obstypelist.IndexOf("L1X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gal.GalileoObsevN[obsno].L[0]; tempval2[cnt] = data.Gal.GalileoObsevN[obsno].LLI[0];
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[0]) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gal.GalileoObsevN[obsno].L[0]; lliValues[typeIdx] = data.Gal.GalileoObsevN[obsno].LLI[0];
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[0]) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gal_obstypelist.IndexOf("S1X")) >= 0)
+                    if ((typeIdx = header.gal_obstypelist.IndexOf("S1X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gal.GalileoObsevN[obsno].S[0]; tempval2[cnt] = data.Gal.GalileoObsevN[obsno].LLI[0]; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Gal.GalileoObsevN[obsno].S[0]; lliValues[typeIdx] = data.Gal.GalileoObsevN[obsno].LLI[0]; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.gal_obstypelist.IndexOf("D1X")) >= 0)
+                    if ((typeIdx = header.gal_obstypelist.IndexOf("D1X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gal.GalileoObsevN[obsno].D[0]; tempval2[cnt] = data.Gal.GalileoObsevN[obsno].LLI[0];
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[0]) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gal.GalileoObsevN[obsno].D[0]; lliValues[typeIdx] = data.Gal.GalileoObsevN[obsno].LLI[0];
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[0]) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gal_obstypelist.IndexOf("C5X")) >= 0)
+                    if ((typeIdx = header.gal_obstypelist.IndexOf("C5X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gal.GalileoObsevN[obsno].P[1]; tempval2[cnt] = data.Gal.GalileoObsevN[obsno].LLI[1];
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[1]) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gal.GalileoObsevN[obsno].P[1]; lliValues[typeIdx] = data.Gal.GalileoObsevN[obsno].LLI[1];
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[1]) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gal_obstypelist.IndexOf("L5X")) >= 0)
+                    if ((typeIdx = header.gal_obstypelist.IndexOf("L5X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gal.GalileoObsevN[obsno].L[1]; tempval2[cnt] = data.Gal.GalileoObsevN[obsno].LLI[1];
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[1]) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gal.GalileoObsevN[obsno].L[1]; lliValues[typeIdx] = data.Gal.GalileoObsevN[obsno].LLI[1];
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[1]) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gal_obstypelist.IndexOf("S5X")) >= 0)
+                    if ((typeIdx = header.gal_obstypelist.IndexOf("S5X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gal.GalileoObsevN[obsno].S[1]; tempval2[cnt] = data.Gal.GalileoObsevN[obsno].LLI[1]; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Gal.GalileoObsevN[obsno].S[1]; lliValues[typeIdx] = data.Gal.GalileoObsevN[obsno].LLI[1]; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.gal_obstypelist.IndexOf("D5X")) >= 0)
+                    if ((typeIdx = header.gal_obstypelist.IndexOf("D5X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gal.GalileoObsevN[obsno].D[1]; tempval2[cnt] = data.Gal.GalileoObsevN[obsno].LLI[1];
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[1]) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gal.GalileoObsevN[obsno].D[1]; lliValues[typeIdx] = data.Gal.GalileoObsevN[obsno].LLI[1];
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[1]) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gal_obstypelist.IndexOf("C7X")) >= 0)
+                    if ((typeIdx = header.gal_obstypelist.IndexOf("C7X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gal.GalileoObsevN[obsno].P[2]; tempval2[cnt] = data.Gal.GalileoObsevN[obsno].LLI[2];
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[2]) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gal.GalileoObsevN[obsno].P[2]; lliValues[typeIdx] = data.Gal.GalileoObsevN[obsno].LLI[2];
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[2]) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gal_obstypelist.IndexOf("L7X")) >= 0)
+                    if ((typeIdx = header.gal_obstypelist.IndexOf("L7X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gal.GalileoObsevN[obsno].L[2]; tempval2[cnt] = data.Gal.GalileoObsevN[obsno].LLI[2];
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[2]) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gal.GalileoObsevN[obsno].L[2]; lliValues[typeIdx] = data.Gal.GalileoObsevN[obsno].LLI[2];
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[2]) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gal_obstypelist.IndexOf("S7X")) >= 0)
+                    if ((typeIdx = header.gal_obstypelist.IndexOf("S7X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gal.GalileoObsevN[obsno].S[2]; tempval2[cnt] = data.Gal.GalileoObsevN[obsno].LLI[2]; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Gal.GalileoObsevN[obsno].S[2]; lliValues[typeIdx] = data.Gal.GalileoObsevN[obsno].LLI[2]; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.gal_obstypelist.IndexOf("D7X")) >= 0)
+                    if ((typeIdx = header.gal_obstypelist.IndexOf("D7X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gal.GalileoObsevN[obsno].D[2]; tempval2[cnt] = data.Gal.GalileoObsevN[obsno].LLI[2];
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[2]) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gal.GalileoObsevN[obsno].D[2]; lliValues[typeIdx] = data.Gal.GalileoObsevN[obsno].LLI[2];
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[2]) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gal_obstypelist.IndexOf("C8X")) >= 0)
+                    if ((typeIdx = header.gal_obstypelist.IndexOf("C8X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gal.GalileoObsevN[obsno].P[3]; tempval2[cnt] = data.Gal.GalileoObsevN[obsno].LLI[3];
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[3]) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gal.GalileoObsevN[obsno].P[3]; lliValues[typeIdx] = data.Gal.GalileoObsevN[obsno].LLI[3];
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[3]) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gal_obstypelist.IndexOf("L8X")) >= 0)
+                    if ((typeIdx = header.gal_obstypelist.IndexOf("L8X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gal.GalileoObsevN[obsno].L[3]; tempval2[cnt] = data.Gal.GalileoObsevN[obsno].LLI[3];
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[3]) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gal.GalileoObsevN[obsno].L[3]; lliValues[typeIdx] = data.Gal.GalileoObsevN[obsno].LLI[3];
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[3]) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gal_obstypelist.IndexOf("S8X")) >= 0)
+                    if ((typeIdx = header.gal_obstypelist.IndexOf("S8X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gal.GalileoObsevN[obsno].S[3]; tempval2[cnt] = data.Gal.GalileoObsevN[obsno].LLI[3]; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Gal.GalileoObsevN[obsno].S[3]; lliValues[typeIdx] = data.Gal.GalileoObsevN[obsno].LLI[3]; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.gal_obstypelist.IndexOf("D8X")) >= 0)
+                    if ((typeIdx = header.gal_obstypelist.IndexOf("D8X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gal.GalileoObsevN[obsno].D[3]; tempval2[cnt] = data.Gal.GalileoObsevN[obsno].LLI[3];
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[3]) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gal.GalileoObsevN[obsno].D[3]; lliValues[typeIdx] = data.Gal.GalileoObsevN[obsno].LLI[3];
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[3]) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gal_obstypelist.IndexOf("C6X")) >= 0)
+                    if ((typeIdx = header.gal_obstypelist.IndexOf("C6X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gal.GalileoObsevN[obsno].P[4]; tempval2[cnt] = data.Gal.GalileoObsevN[obsno].LLI[4];
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[4]) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gal.GalileoObsevN[obsno].P[4]; lliValues[typeIdx] = data.Gal.GalileoObsevN[obsno].LLI[4];
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[4]) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gal_obstypelist.IndexOf("L6X")) >= 0)
+                    if ((typeIdx = header.gal_obstypelist.IndexOf("L6X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gal.GalileoObsevN[obsno].L[4]; tempval2[cnt] = data.Gal.GalileoObsevN[obsno].LLI[4];
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[4]) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gal.GalileoObsevN[obsno].L[4]; lliValues[typeIdx] = data.Gal.GalileoObsevN[obsno].LLI[4];
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[4]) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.gal_obstypelist.IndexOf("S6X")) >= 0)
+                    if ((typeIdx = header.gal_obstypelist.IndexOf("S6X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gal.GalileoObsevN[obsno].S[4]; tempval2[cnt] = data.Gal.GalileoObsevN[obsno].LLI[4]; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Gal.GalileoObsevN[obsno].S[4]; lliValues[typeIdx] = data.Gal.GalileoObsevN[obsno].LLI[4]; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.gal_obstypelist.IndexOf("D6X")) >= 0)
+                    if ((typeIdx = header.gal_obstypelist.IndexOf("D6X")) >= 0)
                     {
-                        tempval1[cnt] = data.Gal.GalileoObsevN[obsno].D[4]; tempval2[cnt] = data.Gal.GalileoObsevN[obsno].LLI[4];
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[4]) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Gal.GalileoObsevN[obsno].D[4]; lliValues[typeIdx] = data.Gal.GalileoObsevN[obsno].LLI[4];
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Gal.GalileoObsevN[obsno].S[4]) / 6.0f), 1), 9);
                     }
                     bool bsignobs = false;
-                    for (no = 0; no < header.gal_obstypelist.Count; no++)
+                    for (typeNo = 0; typeNo < header.gal_obstypelist.Count; typeNo++)
                     {
-                        if (tempval1[no] > 0)
+                        if (obsValues[typeNo] > 0)
                             bsignobs = true;
                     }
                     if (bsignobs == false)
                         continue;
                     s = string.Format("E{0,2:00}", data.Gal.GalileoObsevN[obsno].prn);
-                    for (no = 0; no < header.gal_obstypelist.Count; no++)
+                    for (typeNo = 0; typeNo < header.gal_obstypelist.Count; typeNo++)
                     {
-                        string slli = " ", sss = " ";
-                        if (tempval1[no] != 0 && header.gal_obstypelist[no].IndexOf("L") >= 0)
+                        string lliText = " ", strengthText = " ";
+                        if (obsValues[typeNo] != 0 && header.gal_obstypelist[typeNo].IndexOf("L") >= 0)
                         {
-                            slli = string.Format("{0:D}", (int)tempval2[no]);
+                            lliText = string.Format("{0:D}", (int)lliValues[typeNo]);
                         }
-                        if (tempval1[no] != 0 && ((int)tempval3[no]) != 0)
+                        if (obsValues[typeNo] != 0 && ((int)strengthValues[typeNo]) != 0)
                         {
-                            sss = string.Format("{0:D}", (int)tempval3[no]);
+                            strengthText = string.Format("{0:D}", (int)strengthValues[typeNo]);
                         }
-                        s = s + string.Format("{0,14:F3}", tempval1[no]) + slli + sss;
+                        s = s + string.Format("{0,14:F3}", obsValues[typeNo]) + lliText + strengthText;
                     }
                     sw.WriteLine(s);
                 }
@@ -1425,72 +1425,72 @@ namespace RinexProcess
                 {
                     if (header.exsats[RinexHeader.satno(data.Sbas.SbasObsevN[obsno].Prn, 4)] == 1)
                         continue;
-                    tempval1 = new double[header.sbas_obstypelist.Count];
-                    tempval2 = new double[header.sbas_obstypelist.Count];
-                    tempval3 = new double[header.sbas_obstypelist.Count];
-                    for (no = 0; no < header.sbas_obstypelist.Count; no++)
+                    obsValues = new double[header.sbas_obstypelist.Count];
+                    lliValues = new double[header.sbas_obstypelist.Count];
+                    strengthValues = new double[header.sbas_obstypelist.Count];
+                    for (typeNo = 0; typeNo < header.sbas_obstypelist.Count; typeNo++)
                     {
-                        tempval1[no] = tempval2[no] = tempval3[no] = 0;
+                        obsValues[typeNo] = lliValues[typeNo] = strengthValues[typeNo] = 0;
                     }
-                    if ((cnt = header.sbas_obstypelist.IndexOf("C1C")) >= 0)
+                    if ((typeIdx = header.sbas_obstypelist.IndexOf("C1C")) >= 0)
                     {
-                        tempval1[cnt] = data.Sbas.SbasObsevN[obsno].C1; tempval2[cnt] = data.Sbas.SbasObsevN[obsno].LLI1;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Sbas.SbasObsevN[obsno].S1) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Sbas.SbasObsevN[obsno].C1; lliValues[typeIdx] = data.Sbas.SbasObsevN[obsno].LLI1;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Sbas.SbasObsevN[obsno].S1) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.sbas_obstypelist.IndexOf("L1C")) >= 0)
+                    if ((typeIdx = header.sbas_obstypelist.IndexOf("L1C")) >= 0)
                     {
-                        tempval1[cnt] = data.Sbas.SbasObsevN[obsno].L1; tempval2[cnt] = data.Sbas.SbasObsevN[obsno].LLI1;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Sbas.SbasObsevN[obsno].S1) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Sbas.SbasObsevN[obsno].L1; lliValues[typeIdx] = data.Sbas.SbasObsevN[obsno].LLI1;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Sbas.SbasObsevN[obsno].S1) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.sbas_obstypelist.IndexOf("S1C")) >= 0)
+                    if ((typeIdx = header.sbas_obstypelist.IndexOf("S1C")) >= 0)
                     {
-                        tempval1[cnt] = data.Sbas.SbasObsevN[obsno].S1; tempval2[cnt] = data.Sbas.SbasObsevN[obsno].LLI1; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Sbas.SbasObsevN[obsno].S1; lliValues[typeIdx] = data.Sbas.SbasObsevN[obsno].LLI1; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.sbas_obstypelist.IndexOf("D1C")) >= 0)
+                    if ((typeIdx = header.sbas_obstypelist.IndexOf("D1C")) >= 0)
                     {
-                        tempval1[cnt] = data.Sbas.SbasObsevN[obsno].D1; tempval2[cnt] = data.Sbas.SbasObsevN[obsno].LLI1;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Sbas.SbasObsevN[obsno].S1) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Sbas.SbasObsevN[obsno].D1; lliValues[typeIdx] = data.Sbas.SbasObsevN[obsno].LLI1;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Sbas.SbasObsevN[obsno].S1) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.sbas_obstypelist.IndexOf("L5X")) >= 0)
+                    if ((typeIdx = header.sbas_obstypelist.IndexOf("L5X")) >= 0)
                     {
-                        tempval1[cnt] = data.Sbas.SbasObsevN[obsno].L5; tempval2[cnt] = data.Sbas.SbasObsevN[obsno].LLI5;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Sbas.SbasObsevN[obsno].S5) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Sbas.SbasObsevN[obsno].L5; lliValues[typeIdx] = data.Sbas.SbasObsevN[obsno].LLI5;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Sbas.SbasObsevN[obsno].S5) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.sbas_obstypelist.IndexOf("C5X")) >= 0)
+                    if ((typeIdx = header.sbas_obstypelist.IndexOf("C5X")) >= 0)
                     {
-                        tempval1[cnt] = data.Sbas.SbasObsevN[obsno].P5; tempval2[cnt] = data.Sbas.SbasObsevN[obsno].LLI5;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Sbas.SbasObsevN[obsno].S5) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Sbas.SbasObsevN[obsno].P5; lliValues[typeIdx] = data.Sbas.SbasObsevN[obsno].LLI5;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Sbas.SbasObsevN[obsno].S5) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.sbas_obstypelist.IndexOf("S5X")) >= 0)
+                    if ((typeIdx = header.sbas_obstypelist.IndexOf("S5X")) >= 0)
                     {
-                        tempval1[cnt] = data.Sbas.SbasObsevN[obsno].S5; tempval2[cnt] = data.Sbas.SbasObsevN[obsno].LLI5; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Sbas.SbasObsevN[obsno].S5; lliValues[typeIdx] = data.Sbas.SbasObsevN[obsno].LLI5; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.sbas_obstypelist.IndexOf("D5X")) >= 0)
+                    if ((typeIdx = header.sbas_obstypelist.IndexOf("D5X")) >= 0)
                     {
-                        tempval1[cnt] = data.Sbas.SbasObsevN[obsno].D5; tempval2[cnt] = data.Sbas.SbasObsevN[obsno].LLI5;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Sbas.SbasObsevN[obsno].S5) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Sbas.SbasObsevN[obsno].D5; lliValues[typeIdx] = data.Sbas.SbasObsevN[obsno].LLI5;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Sbas.SbasObsevN[obsno].S5) / 6.0f), 1), 9);
                     }
                     bool bsignobs = false;
-                    for (no = 0; no < header.sbas_obstypelist.Count; no++)
+                    for (typeNo = 0; typeNo < header.sbas_obstypelist.Count; typeNo++)
                     {
-                        if (tempval1[no] > 0)
+                        if (obsValues[typeNo] > 0)
                             bsignobs = true;
                     }
                     if (bsignobs == false)
                         continue;
                     s = string.Format("S{0,2:00}", data.Sbas.SbasObsevN[obsno].Prn + 19);
-                    for (no = 0; no < header.sbas_obstypelist.Count; no++)
+                    for (typeNo = 0; typeNo < header.sbas_obstypelist.Count; typeNo++)
                     {
-                        string slli = " ", sss = " ";
-                        if (tempval1[no] != 0 && header.sbas_obstypelist[no].IndexOf("L") >= 0)
+                        string lliText = " ", strengthText = " ";
+                        if (obsValues[typeNo] != 0 && header.sbas_obstypelist[typeNo].IndexOf("L") >= 0)
                         {
-                            slli = string.Format("{0:D}", (int)tempval2[no]);
+                            lliText = string.Format("{0:D}", (int)lliValues[typeNo]);
                         }
-                        if (tempval1[no] != 0 && ((int)tempval3[no]) != 0)
+                        if (obsValues[typeNo] != 0 && ((int)strengthValues[typeNo]) != 0)
                         {
-                            sss = string.Format("{0:D}", (int)tempval3[no]);
+                            strengthText = string.Format("{0:D}", (int)strengthValues[typeNo]);
                         }
-                        s = s + string.Format("{0,14:F3}", tempval1[no]) + slli + sss;
+                        s = s + string.Format("{0,14:F3}", obsValues[typeNo]) + lliText + strengthText;
                     }
                     sw.WriteLine(s);
                 }
@@ -1500,129 +1500,129 @@ namespace RinexProcess
                 for (obsno = 0; obsno < data.Qzs.qzsobsnum; obsno++)
                 {
                     if (header.exsats[RinexHeader.satno(data.Qzs.QzsObsevN[obsno].Prn, 5)] == 1) continue;
-                    tempval1 = new double[header.qzss_obstypelist.Count];
-                    tempval2 = new double[header.qzss_obstypelist.Count];
-                    tempval3 = new double[header.qzss_obstypelist.Count];
-                    for (no = 0; no < header.qzss_obstypelist.Count; no++)
+                    obsValues = new double[header.qzss_obstypelist.Count];
+                    lliValues = new double[header.qzss_obstypelist.Count];
+                    strengthValues = new double[header.qzss_obstypelist.Count];
+                    for (typeNo = 0; typeNo < header.qzss_obstypelist.Count; typeNo++)
                     {
-                        tempval1[no] = tempval2[no] = tempval3[no] = 0;
+                        obsValues[typeNo] = lliValues[typeNo] = strengthValues[typeNo] = 0;
                     }
-                    if ((cnt = header.qzss_obstypelist.IndexOf("C1C")) >= 0)
+                    if ((typeIdx = header.qzss_obstypelist.IndexOf("C1C")) >= 0)
                     {
-                        tempval1[cnt] = data.Qzs.QzsObsevN[obsno].C1; tempval2[cnt] = data.Qzs.QzsObsevN[obsno].LLI1;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S1) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Qzs.QzsObsevN[obsno].C1; lliValues[typeIdx] = data.Qzs.QzsObsevN[obsno].LLI1;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S1) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.qzss_obstypelist.IndexOf("L1C")) >= 0)
+                    if ((typeIdx = header.qzss_obstypelist.IndexOf("L1C")) >= 0)
                     {
-                        tempval1[cnt] = data.Qzs.QzsObsevN[obsno].L1; tempval2[cnt] = data.Qzs.QzsObsevN[obsno].LLI1;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S1) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Qzs.QzsObsevN[obsno].L1; lliValues[typeIdx] = data.Qzs.QzsObsevN[obsno].LLI1;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S1) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.qzss_obstypelist.IndexOf("S1C")) >= 0)
+                    if ((typeIdx = header.qzss_obstypelist.IndexOf("S1C")) >= 0)
                     {
-                        tempval1[cnt] = data.Qzs.QzsObsevN[obsno].S1; tempval2[cnt] = data.Qzs.QzsObsevN[obsno].LLI1; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Qzs.QzsObsevN[obsno].S1; lliValues[typeIdx] = data.Qzs.QzsObsevN[obsno].LLI1; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.qzss_obstypelist.IndexOf("D1C")) >= 0)
+                    if ((typeIdx = header.qzss_obstypelist.IndexOf("D1C")) >= 0)
                     {
-                        tempval1[cnt] = data.Qzs.QzsObsevN[obsno].D1; tempval2[cnt] = data.Qzs.QzsObsevN[obsno].LLI1;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S1) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Qzs.QzsObsevN[obsno].D1; lliValues[typeIdx] = data.Qzs.QzsObsevN[obsno].LLI1;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S1) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.qzss_obstypelist.IndexOf("C1P")) >= 0)
+                    if ((typeIdx = header.qzss_obstypelist.IndexOf("C1P")) >= 0)
                     {
-                        tempval1[cnt] = data.Qzs.QzsObsevN[obsno].P1; tempval2[cnt] = data.Qzs.QzsObsevN[obsno].LLI1P;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S1P) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Qzs.QzsObsevN[obsno].P1; lliValues[typeIdx] = data.Qzs.QzsObsevN[obsno].LLI1P;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S1P) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.qzss_obstypelist.IndexOf("L1P")) >= 0)
+                    if ((typeIdx = header.qzss_obstypelist.IndexOf("L1P")) >= 0)
                     {
-                        tempval1[cnt] = data.Qzs.QzsObsevN[obsno].L1P; tempval2[cnt] = data.Qzs.QzsObsevN[obsno].LLI1P;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S1P) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Qzs.QzsObsevN[obsno].L1P; lliValues[typeIdx] = data.Qzs.QzsObsevN[obsno].LLI1P;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S1P) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.qzss_obstypelist.IndexOf("S1P")) >= 0)
+                    if ((typeIdx = header.qzss_obstypelist.IndexOf("S1P")) >= 0)
                     {
-                        tempval1[cnt] = data.Qzs.QzsObsevN[obsno].S1P; tempval2[cnt] = data.Qzs.QzsObsevN[obsno].LLI1P; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Qzs.QzsObsevN[obsno].S1P; lliValues[typeIdx] = data.Qzs.QzsObsevN[obsno].LLI1P; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.qzss_obstypelist.IndexOf("D1P")) >= 0)
+                    if ((typeIdx = header.qzss_obstypelist.IndexOf("D1P")) >= 0)
                     {
-                        tempval1[cnt] = data.Qzs.QzsObsevN[obsno].D1P; tempval2[cnt] = data.Qzs.QzsObsevN[obsno].LLI1P;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S1P) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Qzs.QzsObsevN[obsno].D1P; lliValues[typeIdx] = data.Qzs.QzsObsevN[obsno].LLI1P;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S1P) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.qzss_obstypelist.IndexOf("L2X")) >= 0)
+                    if ((typeIdx = header.qzss_obstypelist.IndexOf("L2X")) >= 0)
                     {
-                        tempval1[cnt] = data.Qzs.QzsObsevN[obsno].L2; tempval2[cnt] = data.Qzs.QzsObsevN[obsno].LLI2;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S2) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Qzs.QzsObsevN[obsno].L2; lliValues[typeIdx] = data.Qzs.QzsObsevN[obsno].LLI2;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S2) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.qzss_obstypelist.IndexOf("C2X")) >= 0)
+                    if ((typeIdx = header.qzss_obstypelist.IndexOf("C2X")) >= 0)
                     {
-                        tempval1[cnt] = data.Qzs.QzsObsevN[obsno].P2; tempval2[cnt] = data.Qzs.QzsObsevN[obsno].LLI2;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S2) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Qzs.QzsObsevN[obsno].P2; lliValues[typeIdx] = data.Qzs.QzsObsevN[obsno].LLI2;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S2) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.qzss_obstypelist.IndexOf("S2X")) >= 0)
+                    if ((typeIdx = header.qzss_obstypelist.IndexOf("S2X")) >= 0)
                     {
-                        tempval1[cnt] = data.Qzs.QzsObsevN[obsno].S2; tempval2[cnt] = data.Qzs.QzsObsevN[obsno].LLI2; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Qzs.QzsObsevN[obsno].S2; lliValues[typeIdx] = data.Qzs.QzsObsevN[obsno].LLI2; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.qzss_obstypelist.IndexOf("D2X")) >= 0)
+                    if ((typeIdx = header.qzss_obstypelist.IndexOf("D2X")) >= 0)
                     {
-                        tempval1[cnt] = data.Qzs.QzsObsevN[obsno].D2; tempval2[cnt] = data.Qzs.QzsObsevN[obsno].LLI2;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S2) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Qzs.QzsObsevN[obsno].D2; lliValues[typeIdx] = data.Qzs.QzsObsevN[obsno].LLI2;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S2) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.qzss_obstypelist.IndexOf("L5X")) >= 0)
+                    if ((typeIdx = header.qzss_obstypelist.IndexOf("L5X")) >= 0)
                     {
-                        tempval1[cnt] = data.Qzs.QzsObsevN[obsno].L5; tempval2[cnt] = data.Qzs.QzsObsevN[obsno].LLI5;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S5) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Qzs.QzsObsevN[obsno].L5; lliValues[typeIdx] = data.Qzs.QzsObsevN[obsno].LLI5;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S5) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.qzss_obstypelist.IndexOf("C5X")) >= 0)
+                    if ((typeIdx = header.qzss_obstypelist.IndexOf("C5X")) >= 0)
                     {
-                        tempval1[cnt] = data.Qzs.QzsObsevN[obsno].P5; tempval2[cnt] = data.Qzs.QzsObsevN[obsno].LLI5;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S5) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Qzs.QzsObsevN[obsno].P5; lliValues[typeIdx] = data.Qzs.QzsObsevN[obsno].LLI5;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S5) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.qzss_obstypelist.IndexOf("D5X")) >= 0)
+                    if ((typeIdx = header.qzss_obstypelist.IndexOf("D5X")) >= 0)
                     {
-                        tempval1[cnt] = data.Qzs.QzsObsevN[obsno].D5; tempval2[cnt] = data.Qzs.QzsObsevN[obsno].LLI5;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S5) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Qzs.QzsObsevN[obsno].D5; lliValues[typeIdx] = data.Qzs.QzsObsevN[obsno].LLI5;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S5) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.qzss_obstypelist.IndexOf("S5X")) >= 0)
+                    if ((typeIdx = header.qzss_obstypelist.IndexOf("S5X")) >= 0)
                     {
-                        tempval1[cnt] = data.Qzs.QzsObsevN[obsno].S5; tempval2[cnt] = data.Qzs.QzsObsevN[obsno].LLI5; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Qzs.QzsObsevN[obsno].S5; lliValues[typeIdx] = data.Qzs.QzsObsevN[obsno].LLI5; strengthValues[typeIdx] = 0;
                     }
-                    if ((cnt = header.qzss_obstypelist.IndexOf("L6X")) >= 0)
+                    if ((typeIdx = header.qzss_obstypelist.IndexOf("L6X")) >= 0)
                     {
-                        tempval1[cnt] = data.Qzs.QzsObsevN[obsno].L6; tempval2[cnt] = data.Qzs.QzsObsevN[obsno].LLI6;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S6) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Qzs.QzsObsevN[obsno].L6; lliValues[typeIdx] = data.Qzs.QzsObsevN[obsno].LLI6;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S6) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.qzss_obstypelist.IndexOf("C6X")) >= 0)
+                    if ((typeIdx = header.qzss_obstypelist.IndexOf("C6X")) >= 0)
                     {
-                        tempval1[cnt] = data.Qzs.QzsObsevN[obsno].P6; tempval2[cnt] = data.Qzs.QzsObsevN[obsno].LLI6;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S6) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Qzs.QzsObsevN[obsno].P6; lliValues[typeIdx] = data.Qzs.QzsObsevN[obsno].LLI6;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S6) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.qzss_obstypelist.IndexOf("D6X")) >= 0)
+                    if ((typeIdx = header.qzss_obstypelist.IndexOf("D6X")) >= 0)
                     {
-                        tempval1[cnt] = data.Qzs.QzsObsevN[obsno].D6; tempval2[cnt] = data.Qzs.QzsObsevN[obsno].LLI6;
-                        tempval3[cnt] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S6) / 6.0f), 1), 9);
+                        obsValues[typeIdx] = data.Qzs.QzsObsevN[obsno].D6; lliValues[typeIdx] = data.Qzs.QzsObsevN[obsno].LLI6;
+                        strengthValues[typeIdx] = Math.Min(Math.Max((int)((data.Qzs.QzsObsevN[obsno].S6) / 6.0f), 1), 9);
                     }
-                    if ((cnt = header.qzss_obstypelist.IndexOf("S6X")) >= 0)
+                    if ((typeIdx = header.qzss_obstypelist.IndexOf("S6X")) >= 0)
                     {
-                        tempval1[cnt] = data.Qzs.QzsObsevN[obsno].S6; tempval2[cnt] = data.Qzs.QzsObsevN[obsno].LLI6; tempval3[cnt] = 0;
+                        obsValues[typeIdx] = data.Qzs.QzsObsevN[obsno].S6; lliValues[typeIdx] = data.Qzs.QzsObsevN[obsno].LLI6; strengthValues[typeIdx] = 0;
                     }
                     bool bsignobs = false;
-                    for (no = 0; no < header.qzss_obstypelist.Count; no++)
+                    for (typeNo = 0; typeNo < header.qzss_obstypelist.Count; typeNo++)
                     {
-                        if (tempval1[no] > 0)
+                        if (obsValues[typeNo] > 0)
                             bsignobs = true;
                     }
                     if (bsignobs == false)
                         continue;
                     s = string.Format("J{0,2:00}", data.Qzs.QzsObsevN[obsno].Prn);
-                    for (no = 0; no < header.qzss_obstypelist.Count; no++)
+                    for (typeNo = 0; typeNo < header.qzss_obstypelist.Count; typeNo++)
                     {
-                        string slli = " ", sss = " ";
-                        if (tempval1[no] != 0 && header.qzss_obstypelist[no].IndexOf("L") >= 0)
+                        string lliText = " ", strengthText = " ";
+                        if (obsValues[typeNo] != 0 && header.qzss_obstypelist[typeNo].IndexOf("L") >= 0)
                         {
-                            slli = string.Format("{0:D}", (int)tempval2[no]);
+                            lliText = string.Format("{0:D}", (int)lliValues[typeNo]);
                         }
-                        if (tempval1[no] != 0 && ((int)tempval3[no]) != 0)
+                        if (obsValues[typeNo] != 0 && ((int)strengthValues[typeNo]) != 0)
                         {
-                            sss = string.Format("{0:D}", (int)tempval3[no]);
+                            strengthText = string.Format("{0:D}", (int)strengthValues[typeNo]);
                         }
-                        s = s + string.Format("{0,14:F3}", tempval1[no]) + slli + sss;
+                        s = s + string.Format("{0,14:F3}", obsValues[typeNo]) + lliText + strengthText;
                     }
                     sw.WriteLine(s);
                 }
