@@ -707,7 +707,7 @@ namespace RinexProcess
             int kk = 0;
             int j = 0;
             int pos = 0; double[] obsvalue; double[] lostlock;
-            double[] signalchange;
+            double[] strength;
             double df1 = 0;
             DateTime ttmp= data.EpochTime.ConvertToDatetime(out df1);
             string str = "";
@@ -805,104 +805,104 @@ namespace RinexProcess
                     }
                     obsvalue = new double[header.gps_obstypelist.Count];
                     lostlock = new double[header.gps_obstypelist.Count];
-                    signalchange = new double[header.gps_obstypelist.Count];
+                    strength = new double[header.gps_obstypelist.Count];
 
                     if ((pos = header.gps_obstypelist.IndexOf("C1C")) >= 0)
                     {
                         obsvalue[pos] = data.Gps.GpsObsevN[kk].C1;
                         lostlock[pos] = data.Gps.GpsObsevN[kk].LLI1;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S1 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S1 / 6.0), 1), 9);
                     }
                     if ((pos = header.gps_obstypelist.IndexOf("L1C")) >= 0)
                     {
                         obsvalue[pos] = data.Gps.GpsObsevN[kk].L1;
                         lostlock[pos] = data.Gps.GpsObsevN[kk].LLI1;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S1 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S1 / 6.0), 1), 9);
                     }
                     if ((pos = header.gps_obstypelist.IndexOf("S1C")) >= 0)
                     {
                         obsvalue[pos] = data.Gps.GpsObsevN[kk].S1;
                         lostlock[pos] = data.Gps.GpsObsevN[kk].LLI1;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.gps_obstypelist.IndexOf("D1C")) >= 0)
                     {
                         obsvalue[pos] = data.Gps.GpsObsevN[kk].D1;
                         lostlock[pos] = data.Gps.GpsObsevN[kk].LLI1;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S1 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S1 / 6.0), 1), 9);
                     }
                     if ((pos = header.gps_obstypelist.IndexOf("C1P")) >= 0)
                     {
                         obsvalue[pos] = data.Gps.GpsObsevN[kk].P1;
                         lostlock[pos] = data.Gps.GpsObsevN[kk].LLI1P;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S1P / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S1P / 6.0), 1), 9);
                     }
                     if ((pos = header.gps_obstypelist.IndexOf("L1P")) >= 0)
                     {
                         obsvalue[pos] = data.Gps.GpsObsevN[kk].L1P;
                         lostlock[pos] = data.Gps.GpsObsevN[kk].LLI1P;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S1P / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S1P / 6.0), 1), 9);
 
                     }
                     if ((pos = header.gps_obstypelist.IndexOf("S1P")) >= 0)
                     {
                         obsvalue[pos] = data.Gps.GpsObsevN[kk].S1P;
                         lostlock[pos] = data.Gps.GpsObsevN[kk].LLI1P; 
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.gps_obstypelist.IndexOf("D1P")) >= 0)
                     {
                         obsvalue[pos] = data.Gps.GpsObsevN[kk].D1P;
                         lostlock[pos] = data.Gps.GpsObsevN[kk].LLI1P;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S1P / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S1P / 6.0), 1), 9);
                     }
                     if ((pos = header.gps_obstypelist.IndexOf("L2W")) >= 0)
                     {
                         obsvalue[pos] = data.Gps.GpsObsevN[kk].L2;
                         lostlock[pos] = data.Gps.GpsObsevN[kk].LLI2;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S2 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S2 / 6.0), 1), 9);
                     }
                     if((pos = header.gps_obstypelist.IndexOf("C2W")) >= 0)
                     {
                         obsvalue[pos] = data.Gps.GpsObsevN[kk].P2;
                         lostlock[pos] = data.Gps.GpsObsevN[kk].LLI2;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S2 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S2 / 6.0), 1), 9);
                     }
                     if ((pos = header.gps_obstypelist.IndexOf("S2W")) >= 0)
                     {
                         obsvalue[pos] = data.Gps.GpsObsevN[kk].S2;
                         lostlock[pos] = data.Gps.GpsObsevN[kk].LLI2;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.gps_obstypelist.IndexOf("D2W")) >= 0)
                     {
                         obsvalue[pos] = data.Gps.GpsObsevN[kk].D2;
                         lostlock[pos] = data.Gps.GpsObsevN[kk].LLI2;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S2 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S2 / 6.0), 1), 9);
                     }
                     if ((pos = header.gps_obstypelist.IndexOf("L5X")) >= 0)
                     {
                         obsvalue[pos] = data.Gps.GpsObsevN[kk].L5;
                         lostlock[pos] = data.Gps.GpsObsevN[kk].LLI5;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S5 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S5 / 6.0), 1), 9);
                     }
                     if ((pos = header.gps_obstypelist.IndexOf("C5X")) >= 0)
                     {
                         obsvalue[pos] = data.Gps.GpsObsevN[kk].P5;
                         lostlock[pos] = data.Gps.GpsObsevN[kk].LLI5;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S5 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S5 / 6.0), 1), 9);
                     }
                     if ((pos = header.gps_obstypelist.IndexOf("D5X")) >= 0)
                     {
                         obsvalue[pos] = data.Gps.GpsObsevN[kk].D5;
                         lostlock[pos] = data.Gps.GpsObsevN[kk].LLI5;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S5 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gps.GpsObsevN[kk].S5 / 6.0), 1), 9);
                     }
                     if ((pos = header.gps_obstypelist.IndexOf("S5X")) >= 0)
                     {
                         obsvalue[pos] = data.Gps.GpsObsevN[kk].S5;
                         lostlock[pos] = data.Gps.GpsObsevN[kk].LLI5;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     bool writeflg = false;
                     for (int jj = 0; jj < header.gps_obstypelist.Count; jj++)
@@ -912,19 +912,19 @@ namespace RinexProcess
                     if (writeflg == true)
                     {
                         str = string.Format("G{0,2:00}", data.Gps.GpsObsevN[kk].Prn);
-                        for (j = 0; j < ((List<string>)header.gps_obstypelist).Count; j++)
+                        for (j = 0; j < header.gps_obstypelist.Count; j++)
                         {
-                            string value0 = " ", value1 = " "; //lli,信号强度
-                            if (obsvalue[j] != 0 && ((List<string>)header.gps_obstypelist)[j].IndexOf("L") >= 0)
+                            string lliText = " ", strengthText = " "; //lli,信号强度
+                            if (obsvalue[j] != 0 && header.gps_obstypelist[j].IndexOf("L") >= 0)
                             {
-                                value0 = string.Format("{0:D}", (int)lostlock[j]);
+                                lliText = string.Format("{0:D}", (int)lostlock[j]);
                             }
-                            if (obsvalue[j] != 0 && ((int)signalchange[j]) > 0)
+                            if (obsvalue[j] != 0 && ((int)strength[j]) > 0)
                             {
-                                value1 = string.Format("{0:D}", (int)signalchange[j]);
+                                strengthText = string.Format("{0:D}", (int)strength[j]);
                             }
 
-                            str += string.Format("{0,14:F3}", obsvalue[j]) + value0 + value1;
+                            str += string.Format("{0,14:F3}", obsvalue[j]) + lliText + strengthText;
                         }
                         sw.WriteLine(str);
                     }
@@ -940,103 +940,103 @@ namespace RinexProcess
                     }
                     obsvalue = new double[header.glo_obstypelist.Count];
                     lostlock = new double[header.glo_obstypelist.Count];
-                    signalchange = new double[header.glo_obstypelist.Count];
+                    strength = new double[header.glo_obstypelist.Count];
 
                     if ((pos = header.glo_obstypelist.IndexOf("C1C")) >= 0)
                     {
                         obsvalue[pos] = data.Glo.GlonassObsevN[kk].C1;
                         lostlock[pos] = data.Glo.GlonassObsevN[kk].locktime1;
-                        signalchange[pos] =  Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S1 / 6.0), 1), 9);
+                        strength[pos] =  Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S1 / 6.0), 1), 9);
                     }
                     if ((pos = header.glo_obstypelist.IndexOf("L1C")) >= 0)
                     {
                         obsvalue[pos] = data.Glo.GlonassObsevN[kk].L1;
                         lostlock[pos] = data.Glo.GlonassObsevN[kk].locktime1;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S1 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S1 / 6.0), 1), 9);
                     }
                     if ((pos = header.glo_obstypelist.IndexOf("S1C")) >= 0)
                     {
                         obsvalue[pos] = data.Glo.GlonassObsevN[kk].S1;
                         lostlock[pos] = data.Glo.GlonassObsevN[kk].locktime1;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.glo_obstypelist.IndexOf("D1C")) >= 0)
                     {
                         obsvalue[pos] = data.Glo.GlonassObsevN[kk].D1;
                         lostlock[pos] = data.Glo.GlonassObsevN[kk].locktime1;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S1 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S1 / 6.0), 1), 9);
                     }
                     if ((pos = header.glo_obstypelist.IndexOf("C1P")) >= 0)
                     {
                         obsvalue[pos] = data.Glo.GlonassObsevN[kk].P1;
                         lostlock[pos] = data.Glo.GlonassObsevN[kk].locktime1;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S1P / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S1P / 6.0), 1), 9);
                     }
                     if ((pos = header.glo_obstypelist.IndexOf("L1P")) >= 0)
                     {
                         obsvalue[pos] = data.Glo.GlonassObsevN[kk].L1P;
                         lostlock[pos] = data.Glo.GlonassObsevN[kk].locktime1;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S1P / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S1P / 6.0), 1), 9);
                     }
                     if ((pos = header.glo_obstypelist.IndexOf("S1P")) >= 0)
                     {
                         obsvalue[pos] = data.Glo.GlonassObsevN[kk].S1P;
                         lostlock[pos] =  data.Glo.GlonassObsevN[kk].locktime1;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.glo_obstypelist.IndexOf("D1P")) >= 0)
                     {
                         obsvalue[pos] = data.Glo.GlonassObsevN[kk].D1P;
                         lostlock[pos] =  data.Glo.GlonassObsevN[kk].locktime1;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S1P / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S1P / 6.0), 1), 9);
                     }
                     if ((pos = header.glo_obstypelist.IndexOf("L2C")) >= 0)
                     {
                         obsvalue[pos] = data.Glo.GlonassObsevN[kk].L2;
                         lostlock[pos] = data.Glo.GlonassObsevN[kk].locktime2;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S2 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S2 / 6.0), 1), 9);
                     }
                     if ((pos = header.glo_obstypelist.IndexOf("C2C")) >= 0)
                     {
                         obsvalue[pos] = data.Glo.GlonassObsevN[kk].P2;
                         lostlock[pos] = data.Glo.GlonassObsevN[kk].locktime2;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S2 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S2 / 6.0), 1), 9);
                     }
                     if ((pos = header.glo_obstypelist.IndexOf("S2C")) >= 0)
                     {
                         obsvalue[pos] = data.Glo.GlonassObsevN[kk].S2;
                         lostlock[pos] = data.Glo.GlonassObsevN[kk].locktime2;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.glo_obstypelist.IndexOf("D2C")) >= 0)
                     {
                         obsvalue[pos] = data.Glo.GlonassObsevN[kk].D2;
                         lostlock[pos] = data.Glo.GlonassObsevN[kk].locktime2;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S2 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S2 / 6.0), 1), 9);
                     }
                     if ((pos = header.glo_obstypelist.IndexOf("L5I")) >= 0)
                     {
                         obsvalue[pos] = data.Glo.GlonassObsevN[kk].L5;
                         lostlock[pos] = data.Glo.GlonassObsevN[kk].locktime5;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S5 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S5 / 6.0), 1), 9);
                     }
                     if ((pos = header.glo_obstypelist.IndexOf("C5I")) >= 0)
                     {
                         obsvalue[pos] = data.Glo.GlonassObsevN[kk].P5;
                         lostlock[pos] = data.Glo.GlonassObsevN[kk].locktime5;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S5 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S5 / 6.0), 1), 9);
                     }
                     if ((pos = header.glo_obstypelist.IndexOf("S5I")) >= 0)
                     {
                         obsvalue[pos] = data.Glo.GlonassObsevN[kk].S5;
                         lostlock[pos] = data.Glo.GlonassObsevN[kk].locktime5;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.glo_obstypelist.IndexOf("D5I")) >= 0)
                     {
                         obsvalue[pos] = data.Glo.GlonassObsevN[kk].D5;
                         lostlock[pos] = data.Glo.GlonassObsevN[kk].locktime5;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S5 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Glo.GlonassObsevN[kk].S5 / 6.0), 1), 9);
                     }
                     bool writeflg = false;
                     for (int jj = 0; jj < header.glo_obstypelist.Count; jj++)
@@ -1046,18 +1046,18 @@ namespace RinexProcess
                     if (writeflg == true)
                     {
                         str = string.Format("R{0,2:00}", data.Glo.GlonassObsevN[kk].Prn);
-                        for (j = 0; j < ((List<string>)header.glo_obstypelist).Count; j++)
+                        for (j = 0; j < header.glo_obstypelist.Count; j++)
                         {
-                            string value0 = " ", value1 = " ";//lli，信号强度
-                            if (obsvalue[j] != 0 && ((List<string>)header.glo_obstypelist)[j].IndexOf("L") >= 0)
+                            string lliText = " ", strengthText = " ";//lli，信号强度
+                            if (obsvalue[j] != 0 && header.glo_obstypelist[j].IndexOf("L") >= 0)
                             {
-                                value0 = string.Format("{0:D}", (int)lostlock[j]);
+                                lliText = string.Format("{0:D}", (int)lostlock[j]);
                             }
-                            if (obsvalue[j] != 0 && ((int)signalchange[j]) > 0)
+                            if (obsvalue[j] != 0 && ((int)strength[j]) > 0)
                             {
-                                value1 = string.Format("{0:D}", (int)signalchange[j]);
+                                strengthText = string.Format("{0:D}", (int)strength[j]);
                             }
-                            str += string.Format("{0,14:F3}", obsvalue[j]) + value0 + value1;
+                            str += string.Format("{0,14:F3}", obsvalue[j]) + lliText + strengthText;
                         }
                         sw.WriteLine(str);
                     }
@@ -1074,223 +1074,223 @@ namespace RinexProcess
                     }
                     obsvalue = new double[header.cmp_obstypelist.Count];
                     lostlock = new double[header.cmp_obstypelist.Count];
-                    signalchange = new double[header.cmp_obstypelist.Count];
+                    strength = new double[header.cmp_obstypelist.Count];
 
                     if ((pos = header.cmp_obstypelist.IndexOf("C2I")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].C1;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI1;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S1 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S1 / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("L2I")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].L1;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI1;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S1 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S1 / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("S2I")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].S1;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI1;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("D2I")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].D1;
                         lostlock[pos] =  data.Cmp.CmpObsevN[kk].LLI1;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S1 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S1 / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("L7I")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].L2;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI2;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2 / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("C7I")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].P2;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI2;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2 / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("S7I")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].S2;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI2;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("D7I")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].D2;
                         lostlock[pos] =  data.Cmp.CmpObsevN[kk].LLI2;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2 / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("C6I")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].P5;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI5;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S5 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S5 / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("L6I")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].L5;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI5;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S5 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S5 / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("S6I")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].S5;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI5;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("D6I")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].D5;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI5;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S5 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S5 / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("C1X")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].P1_B1C;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI1_B1C;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S1_B1C / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S1_B1C / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("L1X")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].L1_B1C;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI1_B1C;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S1_B1C / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S1_B1C / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("S1X")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].S1_B1C;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI1_B1C;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("D1X")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].D1_B1C;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI1_B1C;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S1_B1C / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S1_B1C / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("C5X")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].P2_B2a;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI2_B2a;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2_B2a / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2_B2a / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("L5X")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].L2_B2a;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI2_B2a;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2_B2a / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2_B2a / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("S5X")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].S2_B2a;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI2_B2a;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("D5X")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].D2_B2a;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI2_B2a;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2_B2a / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2_B2a / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("C8X")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].P2_B2;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI2_B2;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2_B2 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2_B2 / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("L8X")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].L2_B2;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI2_B2;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2_B2 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2_B2 / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("S8X")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].S2_B2;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI2_B2;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("D8X")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].D2_B2;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI2_B2;
-                        signalchange[pos] =  Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2_B2 / 6.0), 1), 9);
+                        strength[pos] =  Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2_B2 / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("C7Z")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].P2_B2b;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI2_B2b;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2_B2b / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2_B2b / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("L7Z")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].L2_B2b;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI2_B2b;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2_B2b / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2_B2b / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("S7Z")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].S2_B2b;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI2_B2b;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("D7Z")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].D2_B2b;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI2_B2b;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2_B2b / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S2_B2b / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("C6D")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].P5;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI5;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S5 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S5 / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("L6D")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].L5;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI5;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S5 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S5 / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("S6D")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].S5;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI5;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("D6D")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].D5;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI5;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S5 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S5 / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("C1Z")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].P1_B1C;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI1_B1C;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S1_B1C / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S1_B1C / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("L1Z")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].L1_B1C;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI1_B1C;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S1_B1C / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S1_B1C / 6.0), 1), 9);
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("S1Z")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].S1_B1C;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI1_B1C;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.cmp_obstypelist.IndexOf("D1Z")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].D1_B1C;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI1_B1C;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S1_B1C / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S1_B1C / 6.0), 1), 9);
                     }
                     bool writeflg = false;
                     for (int jj = 0; jj < header.cmp_obstypelist.Count; jj++)
@@ -1300,18 +1300,18 @@ namespace RinexProcess
                     if (writeflg == true)
                     {
                         str = string.Format("C{0,2:00}", data.Cmp.CmpObsevN[kk].Prn);
-                        for (j = 0; j < ((List<string>)header.cmp_obstypelist).Count; j++)
+                        for (j = 0; j < header.cmp_obstypelist.Count; j++)
                         {
-                            string value0 = " ", value1 = " ";//lli，信号强度
-                            if (obsvalue[j] != 0 && ((List<string>)header.cmp_obstypelist)[j].IndexOf("L") >= 0)
+                            string lliText = " ", strengthText = " ";//lli，信号强度
+                            if (obsvalue[j] != 0 && header.cmp_obstypelist[j].IndexOf("L") >= 0)
                             {
-                                value0 = string.Format("{0:D}", (int)lostlock[j]);
+                                lliText = string.Format("{0:D}", (int)lostlock[j]);
                             }
-                            if (obsvalue[j] != 0 && ((int)signalchange[j]) > 0)
+                            if (obsvalue[j] != 0 && ((int)strength[j]) > 0)
                             {
-                                value1 = string.Format("{0:D}", (int)signalchange[j]);
+                                strengthText = string.Format("{0:D}", (int)strength[j]);
                             }
-                            str += string.Format("{0,14:F3}", obsvalue[j]) + value0 + value1;
+                            str += string.Format("{0,14:F3}", obsvalue[j]) + lliText + strengthText;
                         }
                         sw.WriteLine(str);
                     }
@@ -1327,127 +1327,127 @@ namespace RinexProcess
                     }
                     obsvalue = new double[header.gal_obstypelist.Count];
                     lostlock = new double[header.gal_obstypelist.Count];
-                    signalchange = new double[header.gal_obstypelist.Count];
+                    strength = new double[header.gal_obstypelist.Count];
 
                     if ((pos = header.gal_obstypelist.IndexOf("C1X")) >= 0)
                     {
                         obsvalue[pos] = data.Gal.GalileoObsevN[kk].P[0];
                         lostlock[pos] = data.Gal.GalileoObsevN[kk].LLI[0];
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[0] / 6f), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[0] / 6f), 1), 9);
                     }
                     if ((pos = header.gal_obstypelist.IndexOf("L1X")) >= 0)
                     {
                         obsvalue[pos] = data.Gal.GalileoObsevN[kk].L[0];
                         lostlock[pos] = data.Gal.GalileoObsevN[kk].LLI[0];
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[0] / 6f), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[0] / 6f), 1), 9);
                     }
                     if ((pos = header.gal_obstypelist.IndexOf("S1X")) >= 0)
                     {
                         obsvalue[pos] = data.Gal.GalileoObsevN[kk].S[0];
                         lostlock[pos] = data.Gal.GalileoObsevN[kk].LLI[0];
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.gal_obstypelist.IndexOf("D1X")) >= 0)
                     {
                         obsvalue[pos] = data.Gal.GalileoObsevN[kk].D[0];
                         lostlock[pos] = data.Gal.GalileoObsevN[kk].LLI[0];
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[0] / 6f), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[0] / 6f), 1), 9);
                     }
                     if ((pos = header.gal_obstypelist.IndexOf("C5X")) >= 0)
                     {
                         obsvalue[pos] = data.Gal.GalileoObsevN[kk].P[1];
                         lostlock[pos] = data.Gal.GalileoObsevN[kk].LLI[1];
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[1] / 6f), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[1] / 6f), 1), 9);
                     }
                     if ((pos = header.gal_obstypelist.IndexOf("L5X")) >= 0)
                     {
                         obsvalue[pos] = data.Gal.GalileoObsevN[kk].L[1];
                         lostlock[pos] = data.Gal.GalileoObsevN[kk].LLI[1];
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[1] / 6f), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[1] / 6f), 1), 9);
                     }
                     if ((pos = header.gal_obstypelist.IndexOf("S5X")) >= 0)
                     {
                         obsvalue[pos] = data.Gal.GalileoObsevN[kk].S[1];
                         lostlock[pos] = data.Gal.GalileoObsevN[kk].LLI[1];
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.gal_obstypelist.IndexOf("D5X")) >= 0)
                     {
                         obsvalue[pos] = data.Gal.GalileoObsevN[kk].D[1];
                         lostlock[pos] = data.Gal.GalileoObsevN[kk].LLI[1];
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[1] / 6f), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[1] / 6f), 1), 9);
                     }
                     if ((pos = header.gal_obstypelist.IndexOf("C7X")) >= 0)
                     {
                         obsvalue[pos] = data.Gal.GalileoObsevN[kk].P[2];
                         lostlock[pos] = data.Gal.GalileoObsevN[kk].LLI[2];
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[2] / 6f), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[2] / 6f), 1), 9);
                     }
                     if ((pos = header.gal_obstypelist.IndexOf("L7X")) >= 0)
                     {
                         obsvalue[pos] = data.Gal.GalileoObsevN[kk].L[2];
                         lostlock[pos] = data.Gal.GalileoObsevN[kk].LLI[2];
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[2] / 6f), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[2] / 6f), 1), 9);
                     }
                     if ((pos = header.gal_obstypelist.IndexOf("S7X")) >= 0)
                     {
                         obsvalue[pos] = data.Gal.GalileoObsevN[kk].S[2];
                         lostlock[pos] = data.Gal.GalileoObsevN[kk].LLI[2];
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.gal_obstypelist.IndexOf("D7X")) >= 0)
                     {
                         obsvalue[pos] = data.Gal.GalileoObsevN[kk].D[2];
                         lostlock[pos] = data.Gal.GalileoObsevN[kk].LLI[2];
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[2] / 6f), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[2] / 6f), 1), 9);
                     }
                     if ((pos = header.gal_obstypelist.IndexOf("C8X")) >= 0)
                     {
                         obsvalue[pos] = data.Gal.GalileoObsevN[kk].P[3];
                         lostlock[pos] = data.Gal.GalileoObsevN[kk].LLI[3];
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[3] / 6f), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[3] / 6f), 1), 9);
                     }
                     if ((pos = header.gal_obstypelist.IndexOf("L8X")) >= 0)
                     {
                         obsvalue[pos] = data.Gal.GalileoObsevN[kk].L[3];
                         lostlock[pos] = data.Gal.GalileoObsevN[kk].LLI[3];
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[3] / 6f), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[3] / 6f), 1), 9);
                     }
                     if ((pos = header.gal_obstypelist.IndexOf("S8X")) >= 0)
                     {
                         obsvalue[pos] = data.Gal.GalileoObsevN[kk].S[3];
                         lostlock[pos] = data.Gal.GalileoObsevN[kk].LLI[3];
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.gal_obstypelist.IndexOf("D8X")) >= 0)
                     {
                         obsvalue[pos] = data.Gal.GalileoObsevN[kk].D[3];
                         lostlock[pos] = data.Gal.GalileoObsevN[kk].LLI[3];
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[3] / 6f), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[3] / 6f), 1), 9);
                     }
                     if ((pos = header.gal_obstypelist.IndexOf("C6X")) >= 0)
                     {
                         obsvalue[pos] = data.Gal.GalileoObsevN[kk].P[4];
                         lostlock[pos] = data.Gal.GalileoObsevN[kk].LLI[4];
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[4] / 6f), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[4] / 6f), 1), 9);
                     }
                     if ((pos = header.gal_obstypelist.IndexOf("L6X")) >= 0)
                     {
                         obsvalue[pos] = data.Gal.GalileoObsevN[kk].L[4];
                         lostlock[pos] = data.Gal.GalileoObsevN[kk].LLI[4];
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[4] / 6f), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[4] / 6f), 1), 9);
                     }
                     if ((pos = header.gal_obstypelist.IndexOf("S6X")) >= 0)
                     {
                         obsvalue[pos] = data.Gal.GalileoObsevN[kk].S[4];
                         lostlock[pos] = data.Gal.GalileoObsevN[kk].LLI[4];
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.gal_obstypelist.IndexOf("D6X")) >= 0)
                     {
                         obsvalue[pos] = data.Gal.GalileoObsevN[kk].D[4];
                         lostlock[pos] = data.Gal.GalileoObsevN[kk].LLI[4];
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[4] / 6f), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Gal.GalileoObsevN[kk].S[4] / 6f), 1), 9);
                     }
                     bool writeflg = false;
                     for (int jj = 0; jj < header.gal_obstypelist.Count; jj++)
@@ -1457,18 +1457,18 @@ namespace RinexProcess
                     if (writeflg == true)
                     {
                         str = string.Format("E{0,2:00}", data.Gal.GalileoObsevN[kk].prn);
-                        for (j = 0; j < ((List<string>)header.gal_obstypelist).Count; j++)
+                        for (j = 0; j < header.gal_obstypelist.Count; j++)
                         {
-                            string value0 = " ", value1 = " ";
-                            if (obsvalue[j] != 0 && ((List<string>)header.gal_obstypelist)[j].IndexOf("L") >= 0)
+                            string lliText = " ", strengthText = " ";
+                            if (obsvalue[j] != 0 && header.gal_obstypelist[j].IndexOf("L") >= 0)
                             {
-                                value0 = string.Format("{0:D}", (int)lostlock[j]);
+                                lliText = string.Format("{0:D}", (int)lostlock[j]);
                             }
-                            if (obsvalue[j] != 0 && ((int)signalchange[j]) > 0)
+                            if (obsvalue[j] != 0 && ((int)strength[j]) > 0)
                             {
-                                value1 = string.Format("{0:D}", (int)signalchange[j]);
+                                strengthText = string.Format("{0:D}", (int)strength[j]);
                             }
-                            str += string.Format("{0,14:F3}", obsvalue[j]) + value0 + value1;
+                            str += string.Format("{0,14:F3}", obsvalue[j]) + lliText + strengthText;
                         }
                         sw.WriteLine(str);
                     }
@@ -1484,55 +1484,55 @@ namespace RinexProcess
                     }
                     obsvalue = new double[header.sbas_obstypelist.Count];
                     lostlock = new double[header.sbas_obstypelist.Count];
-                    signalchange = new double[header.sbas_obstypelist.Count];
+                    strength = new double[header.sbas_obstypelist.Count];
 
                     if ((pos = header.sbas_obstypelist.IndexOf("C1C")) >= 0)
                     {
                         obsvalue[pos] = data.Sbas.SbasObsevN[kk].C1;
                         lostlock[pos] = data.Sbas.SbasObsevN[kk].LLI1;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[kk].S1 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[kk].S1 / 6.0), 1), 9);
                     }
                     if ((pos = header.sbas_obstypelist.IndexOf("L1C")) >= 0)
                     {
                         obsvalue[pos] = data.Sbas.SbasObsevN[kk].L1;
                         lostlock[pos] = data.Sbas.SbasObsevN[kk].LLI1;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[kk].S1 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[kk].S1 / 6.0), 1), 9);
                     }
                     if ((pos = header.sbas_obstypelist.IndexOf("S1C")) >= 0)
                     {
                         obsvalue[pos] = data.Sbas.SbasObsevN[kk].S1;
                         lostlock[pos] = data.Sbas.SbasObsevN[kk].LLI1;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.sbas_obstypelist.IndexOf("D1C")) >= 0)
                     {
                         obsvalue[pos] = data.Sbas.SbasObsevN[kk].D1;
                         lostlock[pos] = data.Sbas.SbasObsevN[kk].LLI1;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[kk].S1 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[kk].S1 / 6.0), 1), 9);
                     }
                     if ((pos = header.sbas_obstypelist.IndexOf("L5X")) >= 0)
                     {
                         obsvalue[pos] = data.Sbas.SbasObsevN[kk].L5;
                         lostlock[pos] = data.Sbas.SbasObsevN[kk].LLI5;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[kk].S5 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[kk].S5 / 6.0), 1), 9);
                     }
                     if ((pos = header.sbas_obstypelist.IndexOf("C5X")) >= 0)
                     {
                         obsvalue[pos] = data.Sbas.SbasObsevN[kk].P5;
                         lostlock[pos] = data.Sbas.SbasObsevN[kk].LLI5;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[kk].S5 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[kk].S5 / 6.0), 1), 9);
                     }
                     if ((pos = header.sbas_obstypelist.IndexOf("S5X")) >= 0)
                     {
                         obsvalue[pos] = data.Sbas.SbasObsevN[kk].S5;
                         lostlock[pos] = data.Sbas.SbasObsevN[kk].LLI5;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.sbas_obstypelist.IndexOf("D5X")) >= 0)
                     {
                         obsvalue[pos] = data.Sbas.SbasObsevN[kk].D5;
                         lostlock[pos] = data.Sbas.SbasObsevN[kk].LLI5;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[kk].S5 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Sbas.SbasObsevN[kk].S5 / 6.0), 1), 9);
                     }
                     bool writeflg = false;
                     for (int jj = 0; jj < header.sbas_obstypelist.Count; jj++)
@@ -1542,18 +1542,18 @@ namespace RinexProcess
                     if (writeflg == true)
                     {
                         str = string.Format("S{0,2:00}", data.Sbas.SbasObsevN[kk].Prn + 19);
-                        for (j = 0; j < ((List<string>)header.sbas_obstypelist).Count; j++)
+                        for (j = 0; j < header.sbas_obstypelist.Count; j++)
                         {
-                            string value0 = " ", value1 = " ";//lli,信号强度
-                            if (obsvalue[j] != 0 && ((List<string>)header.sbas_obstypelist)[j].IndexOf("L") >= 0)
+                            string lliText = " ", strengthText = " ";//lli,信号强度
+                            if (obsvalue[j] != 0 && header.sbas_obstypelist[j].IndexOf("L") >= 0)
                             {
-                                value0 = string.Format("{0:D}", (int)lostlock[j]);
+                                lliText = string.Format("{0:D}", (int)lostlock[j]);
                             }
-                            if (obsvalue[j] != 0 && ((int)signalchange[j]) > 0)
+                            if (obsvalue[j] != 0 && ((int)strength[j]) > 0)
                             {
-                                value1 = string.Format("{0:D}", (int)signalchange[j]);
+                                strengthText = string.Format("{0:D}", (int)strength[j]);
                             }
-                            str += string.Format("{0,14:F3}", obsvalue[j]) + value0 + value1;
+                            str += string.Format("{0,14:F3}", obsvalue[j]) + lliText + strengthText;
                         }
                         sw.WriteLine(str);
                     }
@@ -1569,126 +1569,126 @@ namespace RinexProcess
                     }
                     obsvalue = new double[header.qzss_obstypelist.Count];
                     lostlock = new double[header.qzss_obstypelist.Count];
-                    signalchange = new double[header.qzss_obstypelist.Count];
+                    strength = new double[header.qzss_obstypelist.Count];
                     if ((pos = header.qzss_obstypelist.IndexOf("C1C")) >= 0)
                     {
                         obsvalue[pos] = data.Qzs.QzsObsevN[kk].C1;
                         lostlock[pos] = data.Qzs.QzsObsevN[kk].LLI1;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S1 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S1 / 6.0), 1), 9);
                     }
                     if ((pos = header.qzss_obstypelist.IndexOf("L1C")) >= 0)
                     {
                         obsvalue[pos] = data.Qzs.QzsObsevN[kk].L1;
                         lostlock[pos] = data.Qzs.QzsObsevN[kk].LLI1;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S1 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S1 / 6.0), 1), 9);
                     }
                     if ((pos = header.qzss_obstypelist.IndexOf("S1C")) >= 0)
                     {
                         obsvalue[pos] = data.Qzs.QzsObsevN[kk].S1;
                         lostlock[pos] = data.Qzs.QzsObsevN[kk].LLI1;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.qzss_obstypelist.IndexOf("D1C")) >= 0)
                     {
                         obsvalue[pos] = data.Qzs.QzsObsevN[kk].D1;
                         lostlock[pos] = data.Qzs.QzsObsevN[kk].LLI1;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S1 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S1 / 6.0), 1), 9);
                     }
                     if ((pos = header.qzss_obstypelist.IndexOf("C1P")) >= 0)
                     {
                         obsvalue[pos] = data.Qzs.QzsObsevN[kk].P1;
                         lostlock[pos] = data.Qzs.QzsObsevN[kk].LLI1P;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S1P / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S1P / 6.0), 1), 9);
                     }
                     if ((pos = header.qzss_obstypelist.IndexOf("L1P")) >= 0)
                     {
                         obsvalue[pos] = data.Qzs.QzsObsevN[kk].L1P;
                         lostlock[pos] = data.Qzs.QzsObsevN[kk].LLI1P;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S1P / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S1P / 6.0), 1), 9);
                     }
                     if ((pos = header.qzss_obstypelist.IndexOf("S1P")) >= 0)
                     {
                         obsvalue[pos] = data.Qzs.QzsObsevN[kk].S1P;
                         lostlock[pos] = data.Qzs.QzsObsevN[kk].LLI1P;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.qzss_obstypelist.IndexOf("D1P")) >= 0)
                     {
                         obsvalue[pos] = data.Qzs.QzsObsevN[kk].D1P;
                         lostlock[pos] = data.Qzs.QzsObsevN[kk].LLI1P;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S1P / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S1P / 6.0), 1), 9);
                     }
                     if ((pos = header.qzss_obstypelist.IndexOf("L2X")) >= 0)
                     {
                         obsvalue[pos] = data.Qzs.QzsObsevN[kk].L2;
                         lostlock[pos] = data.Qzs.QzsObsevN[kk].LLI2;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S2 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S2 / 6.0), 1), 9);
                     }
                     if ((pos = header.qzss_obstypelist.IndexOf("C2X")) >= 0)
                     {
                         obsvalue[pos] = data.Qzs.QzsObsevN[kk].P2;
                         lostlock[pos] = data.Qzs.QzsObsevN[kk].LLI2;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S2 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S2 / 6.0), 1), 9);
                     }
                     if ((pos = header.qzss_obstypelist.IndexOf("S2X")) >= 0)
                     {
                         obsvalue[pos] = data.Qzs.QzsObsevN[kk].S2;
                         lostlock[pos] = data.Qzs.QzsObsevN[kk].LLI2;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.qzss_obstypelist.IndexOf("D2X")) >= 0)
                     {
                         obsvalue[pos] = data.Qzs.QzsObsevN[kk].D2;
                         lostlock[pos] = data.Qzs.QzsObsevN[kk].LLI2;
-                        signalchange[pos] =  Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S2 / 6.0), 1), 9);
+                        strength[pos] =  Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S2 / 6.0), 1), 9);
                     }
                     if ((pos = header.qzss_obstypelist.IndexOf("L5X")) >= 0)
                     {
                         obsvalue[pos] = data.Qzs.QzsObsevN[kk].L5;
                         lostlock[pos] = data.Qzs.QzsObsevN[kk].LLI5;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S5 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S5 / 6.0), 1), 9);
                     }
                     if ((pos = header.qzss_obstypelist.IndexOf("C5X")) >= 0)
                     {
                         obsvalue[pos] = data.Qzs.QzsObsevN[kk].P5;
                         lostlock[pos] = data.Qzs.QzsObsevN[kk].LLI5;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S5 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S5 / 6.0), 1), 9);
                     }
                     if ((pos = header.qzss_obstypelist.IndexOf("D5X")) >= 0)
                     {
                         obsvalue[pos] = data.Qzs.QzsObsevN[kk].D5;
                         lostlock[pos] = data.Qzs.QzsObsevN[kk].LLI5;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S5 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S5 / 6.0), 1), 9);
                     }
                     if ((pos = header.qzss_obstypelist.IndexOf("S5X")) >= 0)
                     {
                         obsvalue[pos] = data.Qzs.QzsObsevN[kk].S5;
                         lostlock[pos] = data.Qzs.QzsObsevN[kk].LLI5;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     if ((pos = header.qzss_obstypelist.IndexOf("L6X")) >= 0)
                     {
                         obsvalue[pos] = data.Qzs.QzsObsevN[kk].L6;
                         lostlock[pos] = data.Qzs.QzsObsevN[kk].LLI6;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S6 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S6 / 6.0), 1), 9);
                     }
                     if ((pos = header.qzss_obstypelist.IndexOf("C6X")) >= 0)
                     {
                         obsvalue[pos] = data.Qzs.QzsObsevN[kk].P6;
                         lostlock[pos] = data.Qzs.QzsObsevN[kk].LLI6;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S6 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S6 / 6.0), 1), 9);
                     }
                     if ((pos = header.qzss_obstypelist.IndexOf("D6X")) >= 0)
                     {
                         obsvalue[pos] = data.Qzs.QzsObsevN[kk].D6;
                         lostlock[pos] = data.Qzs.QzsObsevN[kk].LLI6;
-                        signalchange[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S6 / 6.0), 1), 9);
+                        strength[pos] = Math.Min(Math.Max((int)(data.Qzs.QzsObsevN[kk].S6 / 6.0), 1), 9);
                     }
                     if ((pos = header.qzss_obstypelist.IndexOf("S6X")) >= 0)
                     {
                         obsvalue[pos] = data.Qzs.QzsObsevN[kk].S6;
                         lostlock[pos] = data.Qzs.QzsObsevN[kk].LLI6;
-                        signalchange[pos] = 0;
+                        strength[pos] = 0;
                     }
                     bool writeflg = false;
                     for (int jj = 0; jj < header.qzss_obstypelist.Count; jj++)
@@ -1698,18 +1698,18 @@ namespace RinexProcess
                     if (writeflg == true)
                     {
                         str = string.Format("J{0,2:00}", data.Qzs.QzsObsevN[kk].Prn);
-                        for (j = 0; j < ((List<string>)header.qzss_obstypelist).Count; j++)
+                        for (j = 0; j < header.qzss_obstypelist.Count; j++)
                         {
-                            string value0 = " ", value1 = " "; //lli，信号强度
-                            if (obsvalue[j] != 0 && ((List<string>)header.qzss_obstypelist)[j].IndexOf("L") >= 0)
+                            string lliText = " ", strengthText = " "; //lli，信号强度
+                            if (obsvalue[j] != 0 && header.qzss_obstypelist[j].IndexOf("L") >= 0)
                             {
-                                value0 = string.Format("{0:D}", (int)lostlock[j]);
+                                lliText = string.Format("{0:D}", (int)lostlock[j]);
                             }
-                            if (obsvalue[j] != 0 && ((int)signalchange[j]) > 0)
+                            if (obsvalue[j] != 0 && ((int)strength[j]) > 0)
                             {
-                                value1 = string.Format("{0:D}", (int)signalchange[j]);
+                                strengthText = string.Format("{0:D}", (int)strength[j]);
                             }
-                            str += string.Format("{0,14:F3}", obsvalue[j]) + value0 + value1;
+                            str += string.Format("{0,14:F3}", obsvalue[j]) + lliText + strengthText;
                         }
                         sw.WriteLine(str);
                     }
