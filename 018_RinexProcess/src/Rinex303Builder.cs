@@ -518,45 +518,45 @@ namespace RinexProcess
                 sw.Write("LEAP SECONDS        \r\n");
             }
 
-            int sv1 = 0;
+            int satCount = 0;
             if (header.RUsedSys_Act[2] == 1)
             {
-                sv1 = header.prn_bds_list.Count;
+                satCount = header.prn_bds_list.Count;
             }
             if (header.RUsedSys_Act[3] == 1)
             {
-                sv1 += header.prn_gal_list.Count;
+                satCount += header.prn_gal_list.Count;
             }
             if (header.RUsedSys_Act[1] == 1)
             {
-                sv1 += header.prn_glo_list.Count;
+                satCount += header.prn_glo_list.Count;
             }
             if (header.RUsedSys_Act[0] == 1)
             {
-                sv1 += header.prn_gps_list.Count;
+                satCount += header.prn_gps_list.Count;
             }
             if (header.RUsedSys_Act[4] == 1)
             {
-                sv1 += header.prn_sbas_list.Count;
+                satCount += header.prn_sbas_list.Count;
             }
             if (header.RUsedSys_Act[5] == 1)
             {
-                sv1 += header.prn_qzs_list.Count;
+                satCount += header.prn_qzs_list.Count;
             }
 
-            sw.Write(sv1.ToString().PadLeft(6));
+            sw.Write(satCount.ToString().PadLeft(6));
             sw.Write("".PadLeft(54));
             sw.Write("# OF SATELLITES".PadRight(20));
             sw.Write("\r\n");
-            int i2 = 0, i3 = 0, i4 = 0, itr3 = 0;
+            int setTypeCount = 0, nextType = 0, typeNo = 0, lineCount = 0;
 
             for (int iti = 0; iti < header.ofobs.ToArray().Length; iti++)
             {
                 if ((int)header.ofobs[iti].sys == 2 && header.RUsedSys_Act[2] == 1)
                 {
                     n = header.cmp_obstypelist.Count;
-                    itr3 = n % 9 == 0 ? n / 9 : n / 9 + 1;
-                    for (int i = 0; i < itr3; i++)
+                    lineCount = n % 9 == 0 ? n / 9 : n / 9 + 1;
+                    for (int i = 0; i < lineCount; i++)
                     {
 
                         if (i == 0)
@@ -570,30 +570,30 @@ namespace RinexProcess
                             sw.Write("".PadLeft(6));
 
                         }
-                        i2 = 0;
-                        i3 = 0;
+                        setTypeCount = 0;
+                        nextType = 0;
                         for (int j = i * 9; j < Math.Min(n, (i + 1) * 9); j++)
                         {
-                            i4 = i3;
-                            for (; i4 < 29; i4++)
+                            typeNo = nextType;
+                            for (; typeNo < 29; typeNo++)
                             {
-                                if (header.cmpObsType[i4] != 0)
+                                if (header.cmpObsType[typeNo] != 0)
                                 {
-                                    i2++;
+                                    setTypeCount++;
                                 }
-                                if (i2 == j + 1)
+                                if (setTypeCount == j + 1)
                                 {
-                                    i3 = i4 + 1;
+                                    nextType = typeNo + 1;
                                     break;
                                 }
                             }
-                            if (i4 < 29)
+                            if (typeNo < 29)
                             {
-                                string strA = header.ofobs[iti].gpsObsType[i4].ToString();
+                                string strA = header.ofobs[iti].gpsObsType[typeNo].ToString();
                                 sw.Write(strA.PadLeft(6));
                             }
                         }
-                        if (i == itr3 - 1)
+                        if (i == lineCount - 1)
                         {
                             sw.Write("".PadLeft(54 - (n - 9 * i) * 6));
                         }
@@ -605,8 +605,8 @@ namespace RinexProcess
                 if ((int)header.ofobs[iti].sys == 3 && header.RUsedSys_Act[3] == 1)
                 {
                     n = header.gal_obstypelist.Count;
-                    itr3 = n % 9 == 0 ? n / 9 : n / 9 + 1;
-                    for (int i = 0; i < itr3; i++)
+                    lineCount = n % 9 == 0 ? n / 9 : n / 9 + 1;
+                    for (int i = 0; i < lineCount; i++)
                     {
 
                         if (i == 0)
@@ -619,30 +619,30 @@ namespace RinexProcess
                         {
                             sw.Write("".PadLeft(6));
                         }
-                        i2 = 0;
-                        i3 = 0;
+                        setTypeCount = 0;
+                        nextType = 0;
                         for (int j = i * 9; j < Math.Min(n, (i + 1) * 9); j++)
                         {
-                            i4 = i3;
-                            for (; i4 < 28; i4++)
+                            typeNo = nextType;
+                            for (; typeNo < 28; typeNo++)
                             {
-                                if (header.galObsType[i4] != 0)
+                                if (header.galObsType[typeNo] != 0)
                                 {
-                                    i2++;
+                                    setTypeCount++;
                                 }
-                                if (i2 == j + 1)
+                                if (setTypeCount == j + 1)
                                 {
-                                    i3 = i4 + 1;
+                                    nextType = typeNo + 1;
                                     break;
                                 }
                             }
-                            if (i4 < 28)
+                            if (typeNo < 28)
                             {
-                                string strA = header.ofobs[iti].gpsObsType[i4].ToString();
+                                string strA = header.ofobs[iti].gpsObsType[typeNo].ToString();
                                 sw.Write(strA.PadLeft(6));
                             }
                         }
-                        if (i == itr3 - 1)
+                        if (i == lineCount - 1)
                         {
                             sw.Write("".PadLeft(54 - (n - 9 * i) * 6));
                         }
@@ -653,8 +653,8 @@ namespace RinexProcess
                 if ((int)header.ofobs[iti].sys == 1 && header.RUsedSys_Act[1] == 1)
                 {
                     n = header.glo_obstypelist.Count;
-                    itr3 = n % 9 == 0 ? n / 9 : n / 9 + 1;
-                    for (int i = 0; i < itr3; i++)
+                    lineCount = n % 9 == 0 ? n / 9 : n / 9 + 1;
+                    for (int i = 0; i < lineCount; i++)
                     {
 
                         if (i == 0)
@@ -667,30 +667,30 @@ namespace RinexProcess
                         {
                             sw.Write("".PadLeft(6));
                         }
-                        i2 = 0;
-                        i3 = 0;
+                        setTypeCount = 0;
+                        nextType = 0;
                         for (int j = i * 9; j < Math.Min(n, (i + 1) * 9); j++)
                         {
-                            i4 = i3;
-                            for (; i4 < 28; i4++)
+                            typeNo = nextType;
+                            for (; typeNo < 28; typeNo++)
                             {
-                                if (header.gloObsType[i4] != 0)
+                                if (header.gloObsType[typeNo] != 0)
                                 {
-                                    i2++;
+                                    setTypeCount++;
                                 }
-                                if (i2 == j + 1)
+                                if (setTypeCount == j + 1)
                                 {
-                                    i3 = i4 + 1;
+                                    nextType = typeNo + 1;
                                     break;
                                 }
                             }
-                            if (i4 < 28)
+                            if (typeNo < 28)
                             {
-                                string strA = header.ofobs[iti].gpsObsType[i4].ToString();
+                                string strA = header.ofobs[iti].gpsObsType[typeNo].ToString();
                                 sw.Write(strA.PadLeft(6));
                             }
                         }
-                        if (i == itr3 - 1)
+                        if (i == lineCount - 1)
                         {
                             sw.Write("".PadLeft(54 - (n - 9 * i) * 6));
                         }
@@ -701,8 +701,8 @@ namespace RinexProcess
                 if ((int)header.ofobs[iti].sys == 0 && header.RUsedSys_Act[0] == 1)
                 {
                     n = header.gps_obstypelist.Count;
-                    itr3 = n % 9 == 0 ? n / 9 : n / 9 + 1;
-                    for (int i = 0; i < itr3; i++)
+                    lineCount = n % 9 == 0 ? n / 9 : n / 9 + 1;
+                    for (int i = 0; i < lineCount; i++)
                     {
 
                         if (i == 0)
@@ -715,30 +715,30 @@ namespace RinexProcess
                         {
                             sw.Write("".PadLeft(6));
                         }
-                        i2 = 0;
-                        i3 = 0;
+                        setTypeCount = 0;
+                        nextType = 0;
                         for (int j = i * 9; j < Math.Min(n, (i + 1) * 9); j++)
                         {
-                            i4 = i3;
-                            for (; i4 < 28; i4++)
+                            typeNo = nextType;
+                            for (; typeNo < 28; typeNo++)
                             {
-                                if (header.gpsObsType[i4] != 0)
+                                if (header.gpsObsType[typeNo] != 0)
                                 {
-                                    i2++;
+                                    setTypeCount++;
                                 }
-                                if (i2 == j + 1)
+                                if (setTypeCount == j + 1)
                                 {
-                                    i3 = i4 + 1;
+                                    nextType = typeNo + 1;
                                     break;
                                 }
                             }
-                            if (i4 < 28)
+                            if (typeNo < 28)
                             {
-                                string strA = header.ofobs[iti].gpsObsType[i4].ToString();
+                                string strA = header.ofobs[iti].gpsObsType[typeNo].ToString();
                                 sw.Write(strA.PadLeft(6));
                             }
                         }
-                        if (i == itr3 - 1)
+                        if (i == lineCount - 1)
                         {
                             sw.Write("".PadLeft(54 - (n - 9 * i) * 6));
                         }
@@ -749,8 +749,8 @@ namespace RinexProcess
                 if ((int)header.ofobs[iti].sys == 4 && header.RUsedSys_Act[4] == 1)
                 {
                     n = header.sbas_obstypelist.Count;
-                    itr3 = n % 9 == 0 ? n / 9 : n / 9 + 1;
-                    for (int i = 0; i < itr3; i++)
+                    lineCount = n % 9 == 0 ? n / 9 : n / 9 + 1;
+                    for (int i = 0; i < lineCount; i++)
                     {
 
                         if (i == 0)
@@ -763,30 +763,30 @@ namespace RinexProcess
                         {
                             sw.Write("".PadLeft(6));
                         }
-                        i2 = 0;
-                        i3 = 0;
+                        setTypeCount = 0;
+                        nextType = 0;
                         for (int j = i * 9; j < Math.Min(n, (i + 1) * 9); j++)
                         {
-                            i4 = i3;
-                            for (; i4 < 28; i4++)
+                            typeNo = nextType;
+                            for (; typeNo < 28; typeNo++)
                             {
-                                if (header.sbsObsType[i4] != 0)
+                                if (header.sbsObsType[typeNo] != 0)
                                 {
-                                    i2++;
+                                    setTypeCount++;
                                 }
-                                if (i2 == j + 1)
+                                if (setTypeCount == j + 1)
                                 {
-                                    i3 = i4 + 1;
+                                    nextType = typeNo + 1;
                                     break;
                                 }
                             }
-                            if (i4 < 28)
+                            if (typeNo < 28)
                             {
-                                string strA = header.ofobs[iti].gpsObsType[i4].ToString();
+                                string strA = header.ofobs[iti].gpsObsType[typeNo].ToString();
                                 sw.Write(strA.PadLeft(6));
                             }
                         }
-                        if (i == itr3 - 1)
+                        if (i == lineCount - 1)
                         {
                             sw.Write("".PadLeft(54 - (n - 9 * i) * 6));
                         }
@@ -797,8 +797,8 @@ namespace RinexProcess
                 if ((int)header.ofobs[iti].sys == 5 && header.RUsedSys_Act[5] == 1)
                 {
                     n = header.qzss_obstypelist.Count;
-                    itr3 = n % 9 == 0 ? n / 9 : n / 9 + 1;
-                    for (int i = 0; i < itr3; i++)
+                    lineCount = n % 9 == 0 ? n / 9 : n / 9 + 1;
+                    for (int i = 0; i < lineCount; i++)
                     {
 
                         if (i == 0)
@@ -811,30 +811,30 @@ namespace RinexProcess
                         {
                             sw.Write("".PadLeft(6));
                         }
-                        i2 = 0;
-                        i3 = 0;
+                        setTypeCount = 0;
+                        nextType = 0;
                         for (int j = i * 9; j < Math.Min(n, (i + 1) * 9); j++)
                         {
-                            i4 = i3;
-                            for (; i4 < 28; i4++)
+                            typeNo = nextType;
+                            for (; typeNo < 28; typeNo++)
                             {
-                                if (header.qzsObsType[i4] != 0)
+                                if (header.qzsObsType[typeNo] != 0)
                                 {
-                                    i2++;
+                                    setTypeCount++;
                                 }
-                                if (i2 == j + 1)
+                                if (setTypeCount == j + 1)
                                 {
-                                    i3 = i4 + 1;
+                                    nextType = typeNo + 1;
                                     break;
                                 }
                             }
-                            if (i4 < 28)
+                            if (typeNo < 28)
                             {
-                                string strA = header.ofobs[iti].gpsObsType[i4].ToString();
+                                string strA = header.ofobs[iti].gpsObsType[typeNo].ToString();
                                 sw.Write(strA.PadLeft(6));
                             }
                         }
-                        if (i == itr3 - 1)
+                        if (i == lineCount - 1)
                         {
                             sw.Write("".PadLeft(54 - (n - 9 * i) * 6));
                         }
