@@ -764,7 +764,7 @@ public class RinexDecoder
         try
         {
             int nCount = 0;// 每个观测值的次数
-            int observnum3 = 0;
+            int epochSatCount = 0;
 
             int start_L1 = -1;
             int start_L2 = -1;
@@ -1016,8 +1016,8 @@ public class RinexDecoder
                     continue;
                 short flagByte = short.Parse(sLine.Substring(28, 1));
                 // observnum有值，才继续LoadOneEpoch
-                observnum3 = short.Parse(sLine.Substring(29, 3));
-                if (observnum3 == 0)
+                epochSatCount = short.Parse(sLine.Substring(29, 3));
+                if (epochSatCount == 0)
                 {
                     continue;
                 }
@@ -1025,7 +1025,7 @@ public class RinexDecoder
                 //sflag == 4时，读取后面行
                 if (flagByte == 4)
                 {
-                    for (int i = 0; i < observnum3; i++)
+                    for (int i = 0; i < epochSatCount; i++)
                     {
                         sLine = sr.ReadLine();
                         if (condition == 3)
@@ -1064,7 +1064,7 @@ public class RinexDecoder
                 //sflag == 5时，读取后面行，不处理
                 if (flagByte == 5)
                 {
-                    for (int i = 0; i < observnum3; i++)
+                    for (int i = 0; i < epochSatCount; i++)
                     {
                         sLine = sr.ReadLine();
                     }
@@ -1101,7 +1101,7 @@ public class RinexDecoder
                         }
                     }
                     build2 = true;
-                    for (int i = 0; i < observnum3; i++)
+                    for (int i = 0; i < epochSatCount; i++)
                     {
                         sLine = sr.ReadLine();
                         if (sLine.IndexOf("MARKER NAME") != -1)
@@ -1134,7 +1134,7 @@ public class RinexDecoder
                     build2 = false;
 
                     //　水准线不处理  
-                    for (int i = 0; i < observnum3; i++)
+                    for (int i = 0; i < epochSatCount; i++)
                     {
                         sr.ReadLine();
                     }
@@ -1197,12 +1197,12 @@ public class RinexDecoder
                         onekin.Z = ApZ;
                     }
                     
-                    short[] a_ProductNumber = new short[observnum3 + 1];
+                    short[] satPrn = new short[epochSatCount + 1];
 
-                    int[] Prnsat = new int[observnum3 + 1];
-                    int n2 = (observnum3 - 1) / 12 + 1;
+                    int[] satSystem = new int[epochSatCount + 1];
+                    int satLineCount = (epochSatCount - 1) / 12 + 1;
 
-                    for (int i = 0; i < n2; i++)
+                    for (int i = 0; i < satLineCount; i++)
                     {
                         int nSatCount = 12;
 
@@ -1211,36 +1211,36 @@ public class RinexDecoder
                             sLine = sr.ReadLine();
                         }
 
-                        if (i == n2 - 1)
+                        if (i == satLineCount - 1)
                         {
-                            nSatCount = observnum3 - (n2 - 1) * 12;
+                            nSatCount = epochSatCount - (satLineCount - 1) * 12;
                         }
 
                         string strline = sLine.Substring(32, sLine.Length - 32);
 
                         for (int j = 1; j <= nSatCount; j++)
                         {
-                            a_ProductNumber[j + i * 12] = short.Parse(strline.Substring((j - 1) * 3 + 2 - 1, 2));
+                            satPrn[j + i * 12] = short.Parse(strline.Substring((j - 1) * 3 + 2 - 1, 2));
 
                             if (strline.Substring((j - 1) * 3 + 2 - 2, 1) == "G" || strline.Substring((j - 1) * 3 + 2 - 2, 1) == " ")
                             {
-                                Prnsat[j + i * 12] = 0;
+                                satSystem[j + i * 12] = 0;
                             }
                             else if (strline.Substring((j - 1) * 3 + 2 - 2, 1) == "R")
                             {
-                                Prnsat[j + i * 12] = 1;
+                                satSystem[j + i * 12] = 1;
                             }
                             else if (strline.Substring((j - 1) * 3 + 2 - 2, 1) == "C")
                             {
-                                Prnsat[j + i * 12] = 2;
+                                satSystem[j + i * 12] = 2;
                             }
                             else if (strline.Substring((j - 1) * 3 + 2 - 2, 1) == "E")
                             {
-                                Prnsat[j + i * 12] = 3;
+                                satSystem[j + i * 12] = 3;
                             }
                             else
                             {
-                                Prnsat[j + i * 12] = 4;
+                                satSystem[j + i * 12] = 4;
                             }
                         }
                     }
@@ -1250,21 +1250,21 @@ public class RinexDecoder
                     int nCompassCount = 0;
                     int nGalileoCount = 0;
 
-                    for (int i3 = 1; i3 <= observnum3; i3++)
+                    for (int i3 = 1; i3 <= epochSatCount; i3++)
                     {
-                        if (Prnsat[i3] == 0)
+                        if (satSystem[i3] == 0)
                         {
                             nGPSCount += 1;
                         }
-                        else if (Prnsat[i3] == 1)
+                        else if (satSystem[i3] == 1)
                         {
                             nGlonassCount += 1;
                         }
-                        else if (Prnsat[i3] == 2)
+                        else if (satSystem[i3] == 2)
                         {
                             nCompassCount += 1;
                         }
-                        else if (Prnsat[i3] == 3)
+                        else if (satSystem[i3] == 3)
                         {
                             nGalileoCount += 1;
                         }
@@ -1303,14 +1303,14 @@ public class RinexDecoder
                     int glonassindex = -1;
                     int compassindex = -1;
                     int galileoindex = -1;
-                    int n1 = (nCount - 1) / 5 + 1;
-                    for (int i3 = 0; i3 <= observnum3 - 1; i3++)
+                    int obsLineCount = (nCount - 1) / 5 + 1;
+                    for (int i3 = 0; i3 <= epochSatCount - 1; i3++)
                     {
-                        if (Prnsat[i3 + 1] == 1)
+                        if (satSystem[i3 + 1] == 1)
                         {
                             glonassindex += 1;
-                            obsver.Glo.GlonassObsevN[glonassindex].Prn = a_ProductNumber[i3 + 1];
-                            for (int i = 0; i < n1; i++)
+                            obsver.Glo.GlonassObsevN[glonassindex].Prn = satPrn[i3 + 1];
+                            for (int i = 0; i < obsLineCount; i++)
                             {
                                 sLine = sr.ReadLine();
                                 if (sLine == "") { continue; }
@@ -1373,11 +1373,11 @@ public class RinexDecoder
                                 }
                             }
                         }
-                        else if (Prnsat[i3 + 1] == 0)
+                        else if (satSystem[i3 + 1] == 0)
                         {
                             gpsindex += 1;
-                            obsver.Gps.GpsObsevN[gpsindex].Prn = a_ProductNumber[i3 + 1];
-                            for (int i = 0; i < n1; i++)
+                            obsver.Gps.GpsObsevN[gpsindex].Prn = satPrn[i3 + 1];
+                            for (int i = 0; i < obsLineCount; i++)
                             {
                                 sLine = sr.ReadLine();
                                 while (sLine.Length < 80)
@@ -1463,11 +1463,11 @@ public class RinexDecoder
                             }
 
                         }
-                        else if (Prnsat[i3 + 1] == 2)
+                        else if (satSystem[i3 + 1] == 2)
                         {
                             compassindex += 1;
-                            obsver.Cmp.CmpObsevN[compassindex].Prn = a_ProductNumber[i3 + 1];
-                            for (int i = 0; i < n1; i++)
+                            obsver.Cmp.CmpObsevN[compassindex].Prn = satPrn[i3 + 1];
+                            for (int i = 0; i < obsLineCount; i++)
                             {
                                 sLine = sr.ReadLine();
                                 while (sLine.Length < 80)
@@ -1552,11 +1552,11 @@ public class RinexDecoder
                                 }
                             }
                         }
-                        else if (Prnsat[i3 + 1] == 3)
+                        else if (satSystem[i3 + 1] == 3)
                         {
                             galileoindex += 1;
-                            obsver.Gal.GalileoObsevN[galileoindex].prn = a_ProductNumber[i3 + 1];
-                            for (int i = 0; i < n1; i++)
+                            obsver.Gal.GalileoObsevN[galileoindex].prn = satPrn[i3 + 1];
+                            for (int i = 0; i < obsLineCount; i++)
                             {
                                 sLine = sr.ReadLine();
                                 while (sLine.Length < 80)
@@ -1669,7 +1669,7 @@ public class RinexDecoder
                         }
                         else
                         {
-                            for (int i = 0; i < n1; i++)
+                            for (int i = 0; i < obsLineCount; i++)
                             {
                                 sLine = sr.ReadLine();
 
@@ -2487,9 +2487,9 @@ public class RinexDecoder
 
                     sLine = sr.ReadLine();
                     sat.Idot = double.Parse(sLine.Substring(3, 19).Replace("D", "E"));
-                    double fp21 = 0;
-                    double.TryParse(sLine.Substring(22, 19).Replace("D", "E"), out fp21);
-                    sat.SigType = (int)fp21;
+                    double sigType = 0;
+                    double.TryParse(sLine.Substring(22, 19).Replace("D", "E"), out sigType);
+                    sat.SigType = (int)sigType;
                     sat.GpsWeek = double.Parse(sLine.Substring(41, 19).Replace("D", "E"));
                     if (sat.GpsWeek < 1356)
                     {
@@ -3264,8 +3264,8 @@ public class RinexDecoder
                     continue;
                 short flagByte = short.Parse(sLine.Substring(28, 1));
                 // observnum有值，才继续LoadOneEpoch
-                int observnum3 = short.Parse(sLine.Substring(29, 3));
-                if (observnum3 == 0)
+                int epochSatCount = short.Parse(sLine.Substring(29, 3));
+                if (epochSatCount == 0)
                 {
                     continue;
                 }
@@ -3273,7 +3273,7 @@ public class RinexDecoder
                 //sflag == 4时，读取后面行
                 if (flagByte == 4)
                 {
-                    for (int i = 0; i < observnum3; i++)
+                    for (int i = 0; i < epochSatCount; i++)
                     {
                         sLine = fs.ReadLine();
                         if (premode == 3)
@@ -3312,7 +3312,7 @@ public class RinexDecoder
                 //sflag == 5时，读取后面行，不处理
                 if (flagByte == 5)
                 {
-                    for (int i = 0; i < observnum3; i++)
+                    for (int i = 0; i < epochSatCount; i++)
                     {
                         sLine = fs.ReadLine();
                     }
@@ -3349,7 +3349,7 @@ public class RinexDecoder
                         }
                     }
                     build = true;
-                    for (int i = 0; i < observnum3; i++)
+                    for (int i = 0; i < epochSatCount; i++)
                     {
                         sLine = fs.ReadLine();
                         if (sLine.IndexOf("MARKER NAME") != -1)
@@ -3382,7 +3382,7 @@ public class RinexDecoder
                     build = false;
 
                     //　水准线不处理  
-                    for (int i = 0; i < observnum3; i++)
+                    for (int i = 0; i < epochSatCount; i++)
                     {
                         fs.ReadLine();
                     }
@@ -3446,45 +3446,45 @@ public class RinexDecoder
                         one.Z = stopApZ;
                     }
 
-                    short[] a_ProductNumber = new short[observnum3 + 1];//观测卫星个数
+                    short[] satPrn = new short[epochSatCount + 1];//观测卫星个数
 
-                    int[] Prnsat = new int[observnum3 + 1];//卫星系统
-                    int n2 = (observnum3 - 1) / 12 + 1;//每行12颗卫星
-                    for (int i = 0; i < n2; i++)
+                    int[] satSystem = new int[epochSatCount + 1];//卫星系统
+                    int satLineCount = (epochSatCount - 1) / 12 + 1;//每行12颗卫星
+                    for (int i = 0; i < satLineCount; i++)
                     {
                         int nCount = 12;//本行共包含多少颗卫星
                         if (i > 0)
                         {
                             sLine = fs.ReadLine();
                         }
-                        if (i == n2 - 1)
+                        if (i == satLineCount - 1)
                         {
-                            nCount = observnum3 - (n2 - 1) * 12;//本行共包含多少颗卫星
+                            nCount = epochSatCount - (satLineCount - 1) * 12;//本行共包含多少颗卫星
                         }
                         string strline = sLine.Substring(32, sLine.Length - 32);
 
                         for (int j = 1; j <= nCount; j++)
                         {
-                            a_ProductNumber[j + i * 12] = short.Parse(strline.Substring((j - 1) * 3 + 2 - 1, 2));//得到卫星号
+                            satPrn[j + i * 12] = short.Parse(strline.Substring((j - 1) * 3 + 2 - 1, 2));//得到卫星号
                             if (strline.Substring((j - 1) * 3 + 2 - 2, 1) == "G" || strline.Substring((j - 1) * 3 + 2 - 2, 1) == " ")
                             {
-                                Prnsat[j + i * 12] = 0;
+                                satSystem[j + i * 12] = 0;
                             }
                             else if (strline.Substring((j - 1) * 3 + 2 - 2, 1) == "R")
                             {
-                                Prnsat[j + i * 12] = 1;
+                                satSystem[j + i * 12] = 1;
                             }
                             else if (strline.Substring((j - 1) * 3 + 2 - 2, 1) == "C")
                             {
-                                Prnsat[j + i * 12] = 2;
+                                satSystem[j + i * 12] = 2;
                             }
                             else if (strline.Substring((j - 1) * 3 + 2 - 2, 1) == "E")
                             {
-                                Prnsat[j + i * 12] = 3;
+                                satSystem[j + i * 12] = 3;
                             }
                             else
                             {
-                                Prnsat[j + i * 12] = 4;
+                                satSystem[j + i * 12] = 4;
                             }
                         }
 
@@ -3495,21 +3495,21 @@ public class RinexDecoder
                     int nCompassCount = 0;
                     int nGalileoCount = 0;
 
-                    for (int i3 = 1; i3 <= observnum3; i3++)
+                    for (int i3 = 1; i3 <= epochSatCount; i3++)
                     {
-                        if (Prnsat[i3] == 0)
+                        if (satSystem[i3] == 0)
                         {
                             nGPSCount += 1;
                         }
-                        else if (Prnsat[i3] == 1)
+                        else if (satSystem[i3] == 1)
                         {
                             nGlonassCount += 1;
                         }
-                        else if (Prnsat[i3] == 2)
+                        else if (satSystem[i3] == 2)
                         {
                             nCompassCount += 1;
                         }
-                        else if (Prnsat[i3] == 3)
+                        else if (satSystem[i3] == 3)
                         {
                             nGalileoCount += 1;
                         }
@@ -3548,14 +3548,14 @@ public class RinexDecoder
                     int glonassindex = -1;
                     int compassindex = -1;
                     int galileoindex = -1;
-                    int n1 = (OBSERVN - 1) / 5 + 1;
-                    for (int i3 = 0; i3 <= observnum3 - 1; i3++)
+                    int obsLineCount = (OBSERVN - 1) / 5 + 1;
+                    for (int i3 = 0; i3 <= epochSatCount - 1; i3++)
                     {
-                        if (Prnsat[i3 + 1] == 1)
+                        if (satSystem[i3 + 1] == 1)
                         {
                             glonassindex += 1;
-                            oneObserv.Glo.GlonassObsevN[glonassindex].Prn = a_ProductNumber[i3 + 1];
-                            for (int i = 0; i < n1; i++)
+                            oneObserv.Glo.GlonassObsevN[glonassindex].Prn = satPrn[i3 + 1];
+                            for (int i = 0; i < obsLineCount; i++)
                             {
                                 sLine = fs.ReadLine();
                                 if (sLine == "")
@@ -3622,11 +3622,11 @@ public class RinexDecoder
                                 }
                             }
                         }
-                        else if (Prnsat[i3 + 1] == 0)
+                        else if (satSystem[i3 + 1] == 0)
                         {
                             gpsindex += 1;
-                            oneObserv.Gps.GpsObsevN[gpsindex].Prn = a_ProductNumber[i3 + 1];
-                            for (int i = 0; i < n1; i++)
+                            oneObserv.Gps.GpsObsevN[gpsindex].Prn = satPrn[i3 + 1];
+                            for (int i = 0; i < obsLineCount; i++)
                             {
                                 sLine = fs.ReadLine();
                                 while (sLine.Length < 80)
@@ -3711,11 +3711,11 @@ public class RinexDecoder
                             }
 
                         }
-                        else if (Prnsat[i3 + 1] == 2)
+                        else if (satSystem[i3 + 1] == 2)
                         {
                             compassindex += 1;
-                            oneObserv.Cmp.CmpObsevN[compassindex].Prn = a_ProductNumber[i3 + 1];
-                            for (int i = 0; i < n1; i++)
+                            oneObserv.Cmp.CmpObsevN[compassindex].Prn = satPrn[i3 + 1];
+                            for (int i = 0; i < obsLineCount; i++)
                             {
                                 sLine = fs.ReadLine();
 
@@ -3800,11 +3800,11 @@ public class RinexDecoder
                                 }
                             }
                         }
-                        else if (Prnsat[i3 + 1] == 3)
+                        else if (satSystem[i3 + 1] == 3)
                         {
                             galileoindex += 1;
-                            oneObserv.Gal.GalileoObsevN[galileoindex].prn = a_ProductNumber[i3 + 1];
-                            for (int i = 0; i < n1; i++)
+                            oneObserv.Gal.GalileoObsevN[galileoindex].prn = satPrn[i3 + 1];
+                            for (int i = 0; i < obsLineCount; i++)
                             {
                                 sLine = fs.ReadLine();
                                 while (sLine.Length < 80)
@@ -3916,7 +3916,7 @@ public class RinexDecoder
                         }
                         else
                         {
-                            for (int i = 0; i < n1; i++)
+                            for (int i = 0; i < obsLineCount; i++)
                             {
                                 sLine = fs.ReadLine();
 
