@@ -439,8 +439,8 @@ namespace RinexProcess
                     List<CmpObsev> cmpobslist = new List<CmpObsev>();
                     List<GalileoObsev> galobslist = new List<GalileoObsev>();
                     #region 检查并读取Rinex观测文件
-                    GPStime t1 = new GPStime();
-                    GPStime t2 = new GPStime();
+                    GPStime stopStartTime = new GPStime();
+                    GPStime moveStartTime = new GPStime();
                     OneKinematic stopmodel = null;
                     string markername = "";
                     string markernumber = "";
@@ -616,15 +616,15 @@ namespace RinexProcess
                             }
                             if ((premode == 2) || (premode == 4 && prepremode == 2))
                             {
-                                t2 = epoObs.EpochTime.Clone();
+                                moveStartTime = epoObs.EpochTime.Clone();
                             }
                             else if ((premode == 3) || (premode == 4 && prepremode == 3))
                             {
-                                t1 = epoObs.EpochTime.Clone();
+                                stopStartTime = epoObs.EpochTime.Clone();
                                 curidx = listObserv.Count;
                                 stopmodel = new OneKinematic();
-                                stopmodel.starttime = t1.Clone();
-                                stopmodel.endtime = t1.Clone();
+                                stopmodel.starttime = stopStartTime.Clone();
+                                stopmodel.endtime = stopStartTime.Clone();
                                 stopmodel.markername = markername;
                                 stopmodel.markerNumber = markernumber;
                                 stopmodel.deltaH = deltaH;
@@ -3566,10 +3566,10 @@ namespace RinexProcess
                     }
                 }
                 List<GpsSat> gpssat = new List<GpsSat>();
-                List<GpsSat> bdsgypsat = new List<GpsSat>();
+                List<GpsSat> bdssat = new List<GpsSat>();
                 List<GpsSat> galileosat = new List<GpsSat>();
                 List<GpsSat> qzsssat = new List<GpsSat>();
-                GpsSat tagpsSat = new GpsSat();
+                GpsSat navSat = new GpsSat();
                 GLONav tmpGLOnav = new GLONav();
                 while (!file.EndOfStream)
                 {
@@ -3582,73 +3582,73 @@ namespace RinexProcess
                     string sys = strLine.Substring(0, 1);
                     if (sys == "G")
                     {
-                        tagpsSat = new GpsSat();
-                        if (!short.TryParse(strLine.Substring(1, 2), out tagpsSat.Prn))
+                        navSat = new GpsSat();
+                        if (!short.TryParse(strLine.Substring(1, 2), out navSat.Prn))
                             continue;
                         GPStime t = new GPStime();
                         if (!StrToGPStime(strLine.Substring(3, 20), ref t))
                             continue;
-                        tagpsSat.TOC = t.datetime;
+                        navSat.TOC = t.datetime;
                         try
                         {
-                            tagpsSat.Clockd = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));
-                            tagpsSat.Clockv = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));
-                            tagpsSat.Clocka = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));
+                            navSat.Clockd = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));
+                            navSat.Clockv = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));
+                            navSat.Clocka = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            tagpsSat.IODE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));         // IODE
-                            tagpsSat.Crs = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));       // Crs
-                            tagpsSat.deltan = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));       // 卫星平均角速度与计算值之差
-                            tagpsSat.M0 = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));         // 平近点角
-
-
-                            strLine = file.ReadLine();
-                            strLine = strLine.PadRight(80);
-                            tagpsSat.Cuc = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 纬度幅角的余弦调和改正项的幅度(rad)
-                            tagpsSat.E = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道偏心率
-                            tagpsSat.Cus = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 纬度幅角的正弦调和改正项的幅度(rad)
-                            tagpsSat.sA = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 长半径的平方根
-
-                            strLine = file.ReadLine();
-                            strLine = strLine.PadRight(80);
-                            tagpsSat.TOE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 星历表参考时间(s,GPS周内秒)
-                            tagpsSat.Cic = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道倾角余弦调和改正项的幅度(rad)
-                            tagpsSat.Omega = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 参考时刻的升交点赤经(rad)
-                            tagpsSat.Cis = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 轨道倾角正弦调和改正项的幅度(rad)
-
-                            strLine = file.ReadLine();
-                            strLine = strLine.PadRight(80);
-                            tagpsSat.I0 = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 参考时刻的轨道倾角(rad)
-                            tagpsSat.Crc = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道半径余弦调和改正项的幅度(m)
-                            tagpsSat.W = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 近地点角距(rad)
-                            tagpsSat.Omegadot = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 升交点赤经变化率(rad/sec)
-
-                            strLine = file.ReadLine();
-                            strLine = strLine.PadRight(80);
-                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out tagpsSat.Idot);  // 轨道倾角变化率(rad/sec)
-                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out tagpsSat.L2);  //  码相关数据
-                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out tagpsSat.GpsWeek);  //   GPS周数     (无模糊度)
-                            double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out tagpsSat.L2P);  //   L2 P码数据标志
-
-                            strLine = file.ReadLine();
-                            strLine = strLine.PadRight(80);
-                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out tagpsSat.SateN);  //   卫星精度 (m)
-                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out tagpsSat.SateHealth);  //   卫星健康状况
-                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out tagpsSat.TGD);  //   TGD(s)
-                            double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out tagpsSat.IODC);  //   IODC
+                            navSat.IODE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));         // IODE
+                            navSat.Crs = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));       // Crs
+                            navSat.deltan = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));       // 卫星平均角速度与计算值之差
+                            navSat.M0 = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));         // 平近点角
 
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out tagpsSat.Tom);  // 发送电文时间
+                            navSat.Cuc = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 纬度幅角的余弦调和改正项的幅度(rad)
+                            navSat.E = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道偏心率
+                            navSat.Cus = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 纬度幅角的正弦调和改正项的幅度(rad)
+                            navSat.sA = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 长半径的平方根
+
+                            strLine = file.ReadLine();
+                            strLine = strLine.PadRight(80);
+                            navSat.TOE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 星历表参考时间(s,GPS周内秒)
+                            navSat.Cic = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道倾角余弦调和改正项的幅度(rad)
+                            navSat.Omega = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 参考时刻的升交点赤经(rad)
+                            navSat.Cis = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 轨道倾角正弦调和改正项的幅度(rad)
+
+                            strLine = file.ReadLine();
+                            strLine = strLine.PadRight(80);
+                            navSat.I0 = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 参考时刻的轨道倾角(rad)
+                            navSat.Crc = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道半径余弦调和改正项的幅度(m)
+                            navSat.W = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 近地点角距(rad)
+                            navSat.Omegadot = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 升交点赤经变化率(rad/sec)
+
+                            strLine = file.ReadLine();
+                            strLine = strLine.PadRight(80);
+                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out navSat.Idot);  // 轨道倾角变化率(rad/sec)
+                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out navSat.L2);  //  码相关数据
+                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out navSat.GpsWeek);  //   GPS周数     (无模糊度)
+                            double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out navSat.L2P);  //   L2 P码数据标志
+
+                            strLine = file.ReadLine();
+                            strLine = strLine.PadRight(80);
+                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out navSat.SateN);  //   卫星精度 (m)
+                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out navSat.SateHealth);  //   卫星健康状况
+                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out navSat.TGD);  //   TGD(s)
+                            double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out navSat.IODC);  //   IODC
+
+
+                            strLine = file.ReadLine();
+                            strLine = strLine.PadRight(80);
+                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out navSat.Tom);  // 发送电文时间
                         }
                         catch (Exception)
                         {
                             continue;
                         }
 
-                        gpssat.Add(tagpsSat);
+                        gpssat.Add(navSat);
                         //  GLONASS
                     }
                     else if (sys == "R")
@@ -3700,8 +3700,8 @@ namespace RinexProcess
                     }
                     else if (sys == "C")
                     {
-                        tagpsSat = new GpsSat();
-                        if (!short.TryParse(strLine.Substring(1, 2), out tagpsSat.Prn))
+                        navSat = new GpsSat();
+                        if (!short.TryParse(strLine.Substring(1, 2), out navSat.Prn))
                             continue;
 
                         GPStime t = new GPStime();
@@ -3711,84 +3711,84 @@ namespace RinexProcess
                         {
                             t.Week += 1356;
                         }
-                        tagpsSat.TOC = t.datetime;
+                        navSat.TOC = t.datetime;
                         try
                         {
-                            tagpsSat.Clockd = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));  // 卫星时钟修正(s)
-                            tagpsSat.Clockv = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));  // 卫星时钟修正(s/s)
-                            tagpsSat.Clocka = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));  // 卫星时钟修正(s/s2)
+                            navSat.Clockd = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));  // 卫星时钟修正(s)
+                            navSat.Clockv = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));  // 卫星时钟修正(s/s)
+                            navSat.Clocka = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));  // 卫星时钟修正(s/s2)
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            tagpsSat.IODE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));         // AODE
-                            tagpsSat.Crs = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));       // Crs
-                            tagpsSat.deltan = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));       // 卫星平均角速度与计算值之差
-                            tagpsSat.M0 = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));         // 平近点角
+                            navSat.IODE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));         // AODE
+                            navSat.Crs = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));       // Crs
+                            navSat.deltan = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));       // 卫星平均角速度与计算值之差
+                            navSat.M0 = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));         // 平近点角
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            tagpsSat.Cuc = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 纬度幅角的余弦调和改正项的幅度(rad)
-                            tagpsSat.E = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道偏心率
-                            tagpsSat.Cus = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 纬度幅角的正弦调和改正项的幅度(rad)
-                            tagpsSat.sA = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 长半径的平方根
+                            navSat.Cuc = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 纬度幅角的余弦调和改正项的幅度(rad)
+                            navSat.E = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道偏心率
+                            navSat.Cus = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 纬度幅角的正弦调和改正项的幅度(rad)
+                            navSat.sA = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 长半径的平方根
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            tagpsSat.TOE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 星历表参考时间(s,BDT周内秒)
-                            tagpsSat.Cic = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道倾角余弦调和改正项的幅度(rad)
-                            tagpsSat.Omega = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 参考时刻的升交点赤经(rad)
-                            tagpsSat.Cis = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 轨道倾角正弦调和改正项的幅度(rad)
+                            navSat.TOE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 星历表参考时间(s,BDT周内秒)
+                            navSat.Cic = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道倾角余弦调和改正项的幅度(rad)
+                            navSat.Omega = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 参考时刻的升交点赤经(rad)
+                            navSat.Cis = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 轨道倾角正弦调和改正项的幅度(rad)
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            tagpsSat.I0 = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 参考时刻的轨道倾角(rad)
-                            tagpsSat.Crc = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道半径余弦调和改正项的幅度(m)
-                            tagpsSat.W = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 近地点角距(rad)
-                            tagpsSat.Omegadot = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 升交点赤经变化率(rad/sec)
+                            navSat.I0 = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 参考时刻的轨道倾角(rad)
+                            navSat.Crc = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道半径余弦调和改正项的幅度(m)
+                            navSat.W = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 近地点角距(rad)
+                            navSat.Omegadot = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 升交点赤经变化率(rad/sec)
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out tagpsSat.Idot);  // 轨道倾角变化率(rad/sec)
+                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out navSat.Idot);  // 轨道倾角变化率(rad/sec)
                             //  BDT数据为连续值
                             double dsigtype = 0;
                             double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out dsigtype);  //  数据源
-                            tagpsSat.SigType = (int)dsigtype;
-                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out tagpsSat.GpsWeek);  //   GPS周数     (无模糊度)
+                            navSat.SigType = (int)dsigtype;
+                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out navSat.GpsWeek);  //   GPS周数     (无模糊度)
                             if (strLine.Length > 61)
                             {
-                                double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out tagpsSat.deltnDot);  //   dot{Δn} 平均运动率差 
-                                if (tagpsSat.SigType == 0)
+                                double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out navSat.deltnDot);  //   dot{Δn} 平均运动率差 
+                                if (navSat.SigType == 0)
                                 {
-                                    tagpsSat.deltnDot = 0;
+                                    navSat.deltnDot = 0;
                                 }
                             }
-                            if (tagpsSat.GpsWeek < 1356)
+                            if (navSat.GpsWeek < 1356)
                             {
-                                tagpsSat.GpsWeek += 1356;
+                                navSat.GpsWeek += 1356;
                             }
 
                             if (strLine.Length > 61)
                             {
-                                double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out tagpsSat.L2P);  // 待定 备用
+                                double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out navSat.L2P);  // 待定 备用
                             }
                             else
                             {
-                                tagpsSat.L2P = 0;
+                                navSat.L2P = 0;
                             }
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out tagpsSat.SateN);  //   卫星精度 (m)
-                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out tagpsSat.SateHealth);  //   卫星健康状况
-                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out tagpsSat.TGD);  //   TGD_B1I, B3I(s)  控制星上在B3I和B1I上播发的群延迟修正信息
-                            double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out tagpsSat.TGD2);  //   TGD_B2I/B2b (s)
+                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out navSat.SateN);  //   卫星精度 (m)
+                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out navSat.SateHealth);  //   卫星健康状况
+                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out navSat.TGD);  //   TGD_B1I, B3I(s)  控制星上在B3I和B1I上播发的群延迟修正信息
+                            double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out navSat.TGD2);  //   TGD_B2I/B2b (s)
                             
                             strLine = file.ReadLine();
-                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out tagpsSat.Tom);  // 发送电文时间
-                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out tagpsSat.IODC);  // AODC
+                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out navSat.Tom);  // 发送电文时间
+                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out navSat.IODC);  // AODC
                             try
                             {
-                                double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out tagpsSat.Isc);  // ISC_B1CD
-                                double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out tagpsSat.Adot);  //Adot
+                                double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out navSat.Isc);  // ISC_B1CD
+                                double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out navSat.Adot);  //Adot
                             }
                             catch (Exception)
                             {
@@ -3801,170 +3801,170 @@ namespace RinexProcess
 
                         //  中圆轨道卫星和倾斜轨道卫星根据文件内容有可能读出的是dot{A}, 参照RTKLIB中的处理，对中圆、倾斜轨道卫星进行修正
                         //  非参考星获得的为 dot{A}
-                        if (Math.Abs(tagpsSat.sA) < 4000 && tagpsSat.Adot != 0)
+                        if (Math.Abs(navSat.sA) < 4000 && navSat.Adot != 0)
                         {
-                            if (((tagpsSat.Prn <= 10 && tagpsSat.Prn >= 1) || tagpsSat.Prn == 13 || tagpsSat.Prn == 16 || tagpsSat.Prn == 38 ||
-                                tagpsSat.Prn == 39 || tagpsSat.Prn == 40 || tagpsSat.Prn == 59 || tagpsSat.Prn == 60))//GEO/IGSO
+                            if (((navSat.Prn <= 10 && navSat.Prn >= 1) || navSat.Prn == 13 || navSat.Prn == 16 || navSat.Prn == 38 ||
+                                navSat.Prn == 39 || navSat.Prn == 40 || navSat.Prn == 59 || navSat.Prn == 60))//GEO/IGSO
                             {
-                                tagpsSat.sA = Math.Sqrt(42162200 + tagpsSat.sA);
+                                navSat.sA = Math.Sqrt(42162200 + navSat.sA);
                             }
                             else                                            //  MEO
                             {
-                                tagpsSat.sA = Math.Sqrt(27906100 + tagpsSat.sA);
+                                navSat.sA = Math.Sqrt(27906100 + navSat.sA);
                             }
                         }
-                        bdsgypsat.Add(tagpsSat);
+                        bdssat.Add(navSat);
                     }
                     else if (sys == "E")
                     {
-                        tagpsSat = new GpsSat();
-                        if (!short.TryParse(strLine.Substring(1, 2), out tagpsSat.Prn))
+                        navSat = new GpsSat();
+                        if (!short.TryParse(strLine.Substring(1, 2), out navSat.Prn))
                             continue;
 
                         GPStime t = new GPStime();
                         if (!StrToGPStime(strLine.Substring(3, 20), ref t))
                             continue;
 
-                        tagpsSat.TOC = t.datetime;
+                        navSat.TOC = t.datetime;
                         try
                         {
-                            tagpsSat.Clockd = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));     // 卫星时钟修正(s)
-                            tagpsSat.Clockv = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));     // 卫星时钟修正(s/s)
-                            tagpsSat.Clocka = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));     // 卫星时钟修正(s/s2)
+                            navSat.Clockd = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));     // 卫星时钟修正(s)
+                            navSat.Clockv = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));     // 卫星时钟修正(s/s)
+                            navSat.Clocka = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));     // 卫星时钟修正(s/s2)
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            tagpsSat.IODE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));         // IODE
-                            tagpsSat.Crs = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));       // Crs
-                            tagpsSat.deltan = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));       // 卫星平均角速度与计算值之差
-                            tagpsSat.M0 = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));         // 平近点角
+                            navSat.IODE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));         // IODE
+                            navSat.Crs = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));       // Crs
+                            navSat.deltan = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));       // 卫星平均角速度与计算值之差
+                            navSat.M0 = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));         // 平近点角
 
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            tagpsSat.Cuc = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 纬度幅角的余弦调和改正项的幅度(rad)
-                            tagpsSat.E = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道偏心率
-                            tagpsSat.Cus = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 纬度幅角的正弦调和改正项的幅度(rad)
-                            tagpsSat.sA = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 长半径的平方根
+                            navSat.Cuc = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 纬度幅角的余弦调和改正项的幅度(rad)
+                            navSat.E = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道偏心率
+                            navSat.Cus = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 纬度幅角的正弦调和改正项的幅度(rad)
+                            navSat.sA = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 长半径的平方根
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            tagpsSat.TOE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 星历表参考时间(s,GPS周内秒)
-                            tagpsSat.Cic = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道倾角余弦调和改正项的幅度(rad)
-                            tagpsSat.Omega = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 参考时刻的升交点赤经(rad)
-                            tagpsSat.Cis = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 轨道倾角正弦调和改正项的幅度(rad)
+                            navSat.TOE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 星历表参考时间(s,GPS周内秒)
+                            navSat.Cic = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道倾角余弦调和改正项的幅度(rad)
+                            navSat.Omega = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 参考时刻的升交点赤经(rad)
+                            navSat.Cis = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 轨道倾角正弦调和改正项的幅度(rad)
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            tagpsSat.I0 = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 参考时刻的轨道倾角(rad)
-                            tagpsSat.Crc = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道半径余弦调和改正项的幅度(m)
-                            tagpsSat.W = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 近地点角距(rad)
-                            tagpsSat.Omegadot = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 升交点赤经变化率(rad/sec)
+                            navSat.I0 = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 参考时刻的轨道倾角(rad)
+                            navSat.Crc = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道半径余弦调和改正项的幅度(m)
+                            navSat.W = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 近地点角距(rad)
+                            navSat.Omegadot = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 升交点赤经变化率(rad/sec)
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out tagpsSat.Idot);  // 轨道倾角变化率(rad/sec)
-                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out tagpsSat.L2);  //  Data sources
-                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out tagpsSat.GpsWeek);  //   GPS周数     (无模糊度)
+                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out navSat.Idot);  // 轨道倾角变化率(rad/sec)
+                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out navSat.L2);  //  Data sources
+                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out navSat.GpsWeek);  //   GPS周数     (无模糊度)
                             if (strLine.Length > 61)
                             {
-                                double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out tagpsSat.L2P);
+                                double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out navSat.L2P);
                             }
                             else
                             {
-                                tagpsSat.L2P = 0;
+                                navSat.L2P = 0;
                             }
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out tagpsSat.SateN);  //   卫星精度 (m)
-                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out tagpsSat.SateHealth);  //   卫星健康状况
-                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out tagpsSat.TGD);  //   TGD2(s)
-                            double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out tagpsSat.IODC);  //   AODC (5)
+                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out navSat.SateN);  //   卫星精度 (m)
+                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out navSat.SateHealth);  //   卫星健康状况
+                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out navSat.TGD);  //   TGD2(s)
+                            double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out navSat.IODC);  //   AODC (5)
 
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out tagpsSat.Tom);  // 发送电文时间
+                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out navSat.Tom);  // 发送电文时间
                         }
                         catch (Exception)
                         {
                             continue;
                         }
 
-                        galileosat.Add(tagpsSat);
+                        galileosat.Add(navSat);
                     }
 
                     if (sys == "J")
                     {
-                        tagpsSat = new GpsSat();
-                        if (!short.TryParse(strLine.Substring(1, 2), out tagpsSat.Prn))
+                        navSat = new GpsSat();
+                        if (!short.TryParse(strLine.Substring(1, 2), out navSat.Prn))
                             continue;
 
                         GPStime t = new GPStime();
                         if (!StrToGPStime(strLine.Substring(3, 20), ref t))
                             continue;
 
-                        tagpsSat.TOC = t.datetime;
+                        navSat.TOC = t.datetime;
                         try
                         {
-                            tagpsSat.Clockd = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));     // 卫星时钟修正(s)
-                            tagpsSat.Clockv = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));     // 卫星时钟修正(s/s)
-                            tagpsSat.Clocka = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));     // 卫星时钟修正(s/s2)
+                            navSat.Clockd = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));     // 卫星时钟修正(s)
+                            navSat.Clockv = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));     // 卫星时钟修正(s/s)
+                            navSat.Clocka = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));     // 卫星时钟修正(s/s2)
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            tagpsSat.IODE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));         // IODE
-                            tagpsSat.Crs = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));       // Crs
-                            tagpsSat.deltan = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));       // 卫星平均角速度与计算值之差
-                            tagpsSat.M0 = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));         // 平近点角
-
-
-                            strLine = file.ReadLine();
-                            strLine = strLine.PadRight(80);
-                            tagpsSat.Cuc = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 纬度幅角的余弦调和改正项的幅度(rad)
-                            tagpsSat.E = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道偏心率
-                            tagpsSat.Cus = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 纬度幅角的正弦调和改正项的幅度(rad)
-                            tagpsSat.sA = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 长半径的平方根
-
-                            strLine = file.ReadLine();
-                            strLine = strLine.PadRight(80);
-                            tagpsSat.TOE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 星历表参考时间(s,GPS周内秒)
-                            tagpsSat.Cic = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道倾角余弦调和改正项的幅度(rad)
-                            tagpsSat.Omega = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 参考时刻的升交点赤经(rad)
-                            tagpsSat.Cis = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 轨道倾角正弦调和改正项的幅度(rad)
-
-                            strLine = file.ReadLine();
-                            strLine = strLine.PadRight(80);
-                            tagpsSat.I0 = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 参考时刻的轨道倾角(rad)
-                            tagpsSat.Crc = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道半径余弦调和改正项的幅度(m)
-                            tagpsSat.W = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 近地点角距(rad)
-                            tagpsSat.Omegadot = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 升交点赤经变化率(rad/sec)
-
-                            strLine = file.ReadLine();
-                            strLine = strLine.PadRight(80);
-                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out tagpsSat.Idot);  // 轨道倾角变化率(rad/sec)
-                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out tagpsSat.L2);  //  码相关数据
-                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out tagpsSat.GpsWeek);  //   GPS周数     (无模糊度)
-                            double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out tagpsSat.L2P);  //   L2 P码数据标志
+                            navSat.IODE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));         // IODE
+                            navSat.Crs = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));       // Crs
+                            navSat.deltan = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));       // 卫星平均角速度与计算值之差
+                            navSat.M0 = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));         // 平近点角
 
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out tagpsSat.SateN);  //   卫星精度 (m)
-                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out tagpsSat.SateHealth);  //   卫星健康状况
-                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out tagpsSat.TGD);  //   TGD(s)
-                            double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out tagpsSat.IODC);  //   IODC
+                            navSat.Cuc = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 纬度幅角的余弦调和改正项的幅度(rad)
+                            navSat.E = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道偏心率
+                            navSat.Cus = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 纬度幅角的正弦调和改正项的幅度(rad)
+                            navSat.sA = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 长半径的平方根
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out tagpsSat.Tom);  // 发送电文时间
+                            navSat.TOE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 星历表参考时间(s,GPS周内秒)
+                            navSat.Cic = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道倾角余弦调和改正项的幅度(rad)
+                            navSat.Omega = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 参考时刻的升交点赤经(rad)
+                            navSat.Cis = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 轨道倾角正弦调和改正项的幅度(rad)
+
+                            strLine = file.ReadLine();
+                            strLine = strLine.PadRight(80);
+                            navSat.I0 = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 参考时刻的轨道倾角(rad)
+                            navSat.Crc = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道半径余弦调和改正项的幅度(m)
+                            navSat.W = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 近地点角距(rad)
+                            navSat.Omegadot = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 升交点赤经变化率(rad/sec)
+
+                            strLine = file.ReadLine();
+                            strLine = strLine.PadRight(80);
+                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out navSat.Idot);  // 轨道倾角变化率(rad/sec)
+                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out navSat.L2);  //  码相关数据
+                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out navSat.GpsWeek);  //   GPS周数     (无模糊度)
+                            double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out navSat.L2P);  //   L2 P码数据标志
+
+
+                            strLine = file.ReadLine();
+                            strLine = strLine.PadRight(80);
+                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out navSat.SateN);  //   卫星精度 (m)
+                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out navSat.SateHealth);  //   卫星健康状况
+                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out navSat.TGD);  //   TGD(s)
+                            double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out navSat.IODC);  //   IODC
+
+                            strLine = file.ReadLine();
+                            strLine = strLine.PadRight(80);
+                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out navSat.Tom);  // 发送电文时间
                         }
                         catch (Exception)
                         {
                             continue;
                         }
 
-                        qzsssat.Add(tagpsSat);
+                        qzsssat.Add(navSat);
                     }
                 }
 
@@ -4009,45 +4009,45 @@ namespace RinexProcess
                     navs.Add(navdata);
                 }
                 //  顺序存储时 BDT排在BDS之后，添加完GPS及GLONASS后，添加BDS
-                for (int i = 0; i < bdsgypsat.Count; i++)
+                for (int i = 0; i < bdssat.Count; i++)
                 {
                     CMPNav navdata = new CMPNav();
-                    navdata.ulPRN = (ulong)(bdsgypsat[i].Prn);
+                    navdata.ulPRN = (ulong)(bdssat[i].Prn);
 
-                    GPStime t = new GPStime(bdsgypsat[i].TOC);
+                    GPStime t = new GPStime(bdssat[i].TOC);
                     navdata.lToc = t.Second;
                     navdata.lWeek = t.Week;
-                    navdata.dAf2 = bdsgypsat[i].Clocka;
-                    navdata.dAf1 = bdsgypsat[i].Clockv;
-                    navdata.dAf0 = bdsgypsat[i].Clockd;
-                    navdata.iIODE = (int)bdsgypsat[i].IODE;            // AODE
-                    navdata.dCrs = bdsgypsat[i].Crs;
-                    navdata.dDlta_N = bdsgypsat[i].deltan;
-                    navdata.dM0 = bdsgypsat[i].M0;
-                    navdata.dCuc = bdsgypsat[i].Cuc;
-                    navdata.dE = bdsgypsat[i].E;
-                    navdata.dCus = bdsgypsat[i].Cus;
-                    navdata.dSqr_A = bdsgypsat[i].sA;
-                    navdata.lToe = bdsgypsat[i].TOE;
-                    navdata.dCic = bdsgypsat[i].Cic;
-                    navdata.dOmega = bdsgypsat[i].Omega;
-                    navdata.dCis = bdsgypsat[i].Cis;
-                    navdata.dI = bdsgypsat[i].I0;
-                    navdata.dCrc = bdsgypsat[i].Crc;
-                    navdata.dW = bdsgypsat[i].W;
-                    navdata.dOmegaDot = bdsgypsat[i].Omegadot;
-                    navdata.dIdot = bdsgypsat[i].Idot;
-                    navdata.Adot = bdsgypsat[i].Adot;
-                    navdata.ulRefWeek = (ulong)bdsgypsat[i].GpsWeek; // 参考时间 (GPS time)
-                    navdata.deltnDot = bdsgypsat[i].deltnDot;
-                    navdata.dSatPrec = bdsgypsat[i].SateN;   // 卫星精度(m)
-                    navdata.iSatHealth = (int)bdsgypsat[i].SateHealth;      // SV Health
-                    navdata.dTGD = bdsgypsat[i].TGD;     // TGD
-                    navdata.dTGD2 = bdsgypsat[i].TGD2;     // TGD_2
-                    navdata.tom = bdsgypsat[i].Tom;     // Tom
-                    navdata.dIODC = bdsgypsat[i].IODC;     // AODC
-                    navdata.SigType = bdsgypsat[i].SigType; // Signal Type (0/1)
-                    navdata.ISC1 = bdsgypsat[i].Isc; // ISC_B1CD
+                    navdata.dAf2 = bdssat[i].Clocka;
+                    navdata.dAf1 = bdssat[i].Clockv;
+                    navdata.dAf0 = bdssat[i].Clockd;
+                    navdata.iIODE = (int)bdssat[i].IODE;            // AODE
+                    navdata.dCrs = bdssat[i].Crs;
+                    navdata.dDlta_N = bdssat[i].deltan;
+                    navdata.dM0 = bdssat[i].M0;
+                    navdata.dCuc = bdssat[i].Cuc;
+                    navdata.dE = bdssat[i].E;
+                    navdata.dCus = bdssat[i].Cus;
+                    navdata.dSqr_A = bdssat[i].sA;
+                    navdata.lToe = bdssat[i].TOE;
+                    navdata.dCic = bdssat[i].Cic;
+                    navdata.dOmega = bdssat[i].Omega;
+                    navdata.dCis = bdssat[i].Cis;
+                    navdata.dI = bdssat[i].I0;
+                    navdata.dCrc = bdssat[i].Crc;
+                    navdata.dW = bdssat[i].W;
+                    navdata.dOmegaDot = bdssat[i].Omegadot;
+                    navdata.dIdot = bdssat[i].Idot;
+                    navdata.Adot = bdssat[i].Adot;
+                    navdata.ulRefWeek = (ulong)bdssat[i].GpsWeek; // 参考时间 (GPS time)
+                    navdata.deltnDot = bdssat[i].deltnDot;
+                    navdata.dSatPrec = bdssat[i].SateN;   // 卫星精度(m)
+                    navdata.iSatHealth = (int)bdssat[i].SateHealth;      // SV Health
+                    navdata.dTGD = bdssat[i].TGD;     // TGD
+                    navdata.dTGD2 = bdssat[i].TGD2;     // TGD_2
+                    navdata.tom = bdssat[i].Tom;     // Tom
+                    navdata.dIODC = bdssat[i].IODC;     // AODC
+                    navdata.SigType = bdssat[i].SigType; // Signal Type (0/1)
+                    navdata.ISC1 = bdssat[i].Isc; // ISC_B1CD
                     navdata.referenceTime = new GPStime((int)navdata.ulRefWeek, navdata.lToe);
                     Cmpnavs.Add(navdata);
                 }
@@ -4309,15 +4309,15 @@ namespace RinexProcess
                         }
                     }
                 }
-                List<GpsSat> bdsgypsat = new List<GpsSat>();
-                GpsSat tagpsSat = new GpsSat();
+                List<GpsSat> bdssat = new List<GpsSat>();
+                GpsSat navSat = new GpsSat();
                 while (!file.EndOfStream)
                 {
                     strLine = file.ReadLine();
                     if (strLine.Length >= 42 && strLine.Substring(0, 1) == "C")
                     {
-                        tagpsSat = new GpsSat();
-                        if (!short.TryParse(strLine.Substring(1, 2), out tagpsSat.Prn))
+                        navSat = new GpsSat();
+                        if (!short.TryParse(strLine.Substring(1, 2), out navSat.Prn))
                             continue;
 
                         GPStime t = new GPStime();
@@ -4327,84 +4327,84 @@ namespace RinexProcess
                         {
                             t.Week += 1356;
                         }
-                        tagpsSat.TOC = t.datetime;
+                        navSat.TOC = t.datetime;
                         try
                         {
-                            tagpsSat.Clockd = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));  // 卫星时钟修正(s)
-                            tagpsSat.Clockv = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));  // 卫星时钟修正(s/s)
-                            tagpsSat.Clocka = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));  // 卫星时钟修正(s/s2)
+                            navSat.Clockd = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));  // 卫星时钟修正(s)
+                            navSat.Clockv = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));  // 卫星时钟修正(s/s)
+                            navSat.Clocka = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));  // 卫星时钟修正(s/s2)
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            tagpsSat.IODE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));         // AODE
-                            tagpsSat.Crs = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));       // Crs
-                            tagpsSat.deltan = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));       // 卫星平均角速度与计算值之差
-                            tagpsSat.M0 = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));         // 平近点角
+                            navSat.IODE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));         // AODE
+                            navSat.Crs = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));       // Crs
+                            navSat.deltan = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));       // 卫星平均角速度与计算值之差
+                            navSat.M0 = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));         // 平近点角
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            tagpsSat.Cuc = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 纬度幅角的余弦调和改正项的幅度(rad)
-                            tagpsSat.E = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道偏心率
-                            tagpsSat.Cus = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 纬度幅角的正弦调和改正项的幅度(rad)
-                            tagpsSat.sA = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 长半径的平方根
+                            navSat.Cuc = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 纬度幅角的余弦调和改正项的幅度(rad)
+                            navSat.E = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道偏心率
+                            navSat.Cus = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 纬度幅角的正弦调和改正项的幅度(rad)
+                            navSat.sA = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 长半径的平方根
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            tagpsSat.TOE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 星历表参考时间(s,BDT周内秒)
-                            tagpsSat.Cic = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道倾角余弦调和改正项的幅度(rad)
-                            tagpsSat.Omega = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 参考时刻的升交点赤经(rad)
-                            tagpsSat.Cis = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 轨道倾角正弦调和改正项的幅度(rad)
+                            navSat.TOE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 星历表参考时间(s,BDT周内秒)
+                            navSat.Cic = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道倾角余弦调和改正项的幅度(rad)
+                            navSat.Omega = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 参考时刻的升交点赤经(rad)
+                            navSat.Cis = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 轨道倾角正弦调和改正项的幅度(rad)
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            tagpsSat.I0 = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 参考时刻的轨道倾角(rad)
-                            tagpsSat.Crc = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道半径余弦调和改正项的幅度(m)
-                            tagpsSat.W = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 近地点角距(rad)
-                            tagpsSat.Omegadot = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 升交点赤经变化率(rad/sec)
+                            navSat.I0 = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 参考时刻的轨道倾角(rad)
+                            navSat.Crc = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道半径余弦调和改正项的幅度(m)
+                            navSat.W = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 近地点角距(rad)
+                            navSat.Omegadot = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 升交点赤经变化率(rad/sec)
 
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out tagpsSat.Idot);  // 轨道倾角变化率(rad/sec)
+                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out navSat.Idot);  // 轨道倾角变化率(rad/sec)
                             //  BDT数据为连续值
                             double dsigtype = 0;
                             double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out dsigtype);  //  数据源
-                            tagpsSat.SigType = (int)dsigtype;
-                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out tagpsSat.GpsWeek);  //   GPS周数     (无模糊度)
+                            navSat.SigType = (int)dsigtype;
+                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out navSat.GpsWeek);  //   GPS周数     (无模糊度)
                             if (strLine.Length > 61)
                             {
-                                double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out tagpsSat.deltnDot);  //   dot{Δn}
-                                if (tagpsSat.SigType == 0)
+                                double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out navSat.deltnDot);  //   dot{Δn}
+                                if (navSat.SigType == 0)
                                 {
-                                    tagpsSat.deltnDot = 0;
+                                    navSat.deltnDot = 0;
                                 }
                             }
-                            if (tagpsSat.GpsWeek < 1356)
+                            if (navSat.GpsWeek < 1356)
                             {
-                                tagpsSat.GpsWeek += 1356;
+                                navSat.GpsWeek += 1356;
                             }
 
                             if (strLine.Length > 61)
                             {
-                                double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out tagpsSat.L2P);  // 待定 备用
+                                double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out navSat.L2P);  // 待定 备用
                             }
                             else
                             {
-                                tagpsSat.L2P = 0;
+                                navSat.L2P = 0;
                             }
                             strLine = file.ReadLine();
                             strLine = strLine.PadRight(80);
-                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out tagpsSat.SateN);  //   卫星精度 (m)
-                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out tagpsSat.SateHealth);  //   卫星健康状况
-                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out tagpsSat.TGD);  //   TGD_B1I, B3I(s)  控制星上在B3I和B1I上播发的群延迟修正信息
-                            double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out tagpsSat.TGD2);  //   TGD_B2I/B2b (s)
+                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out navSat.SateN);  //   卫星精度 (m)
+                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out navSat.SateHealth);  //   卫星健康状况
+                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out navSat.TGD);  //   TGD_B1I, B3I(s)  控制星上在B3I和B1I上播发的群延迟修正信息
+                            double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out navSat.TGD2);  //   TGD_B2I/B2b (s)
 
                             strLine = file.ReadLine();
-                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out tagpsSat.Tom);  // 发送电文时间
-                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out tagpsSat.IODC);  // AODC
+                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out navSat.Tom);  // 发送电文时间
+                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out navSat.IODC);  // AODC
                             try
                             {
-                                double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out tagpsSat.Isc);  // ISC_B1CD
-                                double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out tagpsSat.Adot);  //Adot
+                                double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out navSat.Isc);  // ISC_B1CD
+                                double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out navSat.Adot);  //Adot
                             }
                             catch (Exception)
                             {
@@ -4417,66 +4417,66 @@ namespace RinexProcess
 
                         //  中圆轨道卫星和倾斜轨道卫星根据文件内容有可能读出的是dot{A}, 参照RTKLIB中的处理，对中圆、倾斜轨道卫星进行修正
                         //  非参考星获得的为 dot{A}
-                        if (Math.Abs(tagpsSat.sA) < 4000 && tagpsSat.Adot != 0)
+                        if (Math.Abs(navSat.sA) < 4000 && navSat.Adot != 0)
                         {
-                            if (((tagpsSat.Prn <= 10 && tagpsSat.Prn >= 1) || tagpsSat.Prn == 13 || tagpsSat.Prn == 16 || tagpsSat.Prn == 38 ||
-                                tagpsSat.Prn == 39 || tagpsSat.Prn == 40 || tagpsSat.Prn == 59 || tagpsSat.Prn == 60))//GEO/IGSO
+                            if (((navSat.Prn <= 10 && navSat.Prn >= 1) || navSat.Prn == 13 || navSat.Prn == 16 || navSat.Prn == 38 ||
+                                navSat.Prn == 39 || navSat.Prn == 40 || navSat.Prn == 59 || navSat.Prn == 60))//GEO/IGSO
                             {
-                                tagpsSat.sA = Math.Sqrt(42162200 + tagpsSat.sA);
+                                navSat.sA = Math.Sqrt(42162200 + navSat.sA);
                             }
                             else                                            //  MEO
                             {
-                                tagpsSat.sA = Math.Sqrt(27906100 + tagpsSat.sA);
+                                navSat.sA = Math.Sqrt(27906100 + navSat.sA);
                             }
                         }
-                        bdsgypsat.Add(tagpsSat);
+                        bdssat.Add(navSat);
                     }
                 }
 
                 file.Close();
-                if (bdsgypsat.Count <= 0)
+                if (bdssat.Count <= 0)
                 {
                     return false;
                 }
-                for (int i = 0; i < bdsgypsat.Count; i++)
+                for (int i = 0; i < bdssat.Count; i++)
                 {
                     CMPNav navdata = new CMPNav();
-                    navdata.ulPRN = (ulong)(bdsgypsat[i].Prn);
+                    navdata.ulPRN = (ulong)(bdssat[i].Prn);
 
-                    GPStime t = new GPStime(bdsgypsat[i].TOC);
+                    GPStime t = new GPStime(bdssat[i].TOC);
                     navdata.lToc = t.Second;
                     navdata.lWeek = t.Week;
-                    navdata.dAf2 = bdsgypsat[i].Clocka;
-                    navdata.dAf1 = bdsgypsat[i].Clockv;
-                    navdata.dAf0 = bdsgypsat[i].Clockd;
-                    navdata.iIODE = (int)bdsgypsat[i].IODE;            // IODE
-                    navdata.dCrs = bdsgypsat[i].Crs;
-                    navdata.dDlta_N = bdsgypsat[i].deltan;
-                    navdata.dM0 = bdsgypsat[i].M0;
-                    navdata.dCuc = bdsgypsat[i].Cuc;
-                    navdata.dE = bdsgypsat[i].E;
-                    navdata.dCus = bdsgypsat[i].Cus;
-                    navdata.dSqr_A = bdsgypsat[i].sA;
-                    navdata.lToe = bdsgypsat[i].TOE;
-                    navdata.dCic = bdsgypsat[i].Cic;
-                    navdata.dOmega = bdsgypsat[i].Omega;
-                    navdata.dCis = bdsgypsat[i].Cis;
-                    navdata.dI = bdsgypsat[i].I0;
-                    navdata.dCrc = bdsgypsat[i].Crc;
-                    navdata.dW = bdsgypsat[i].W;
-                    navdata.dOmegaDot = bdsgypsat[i].Omegadot;
-                    navdata.dIdot = bdsgypsat[i].Idot;
-                    navdata.Adot = bdsgypsat[i].Adot;
-                    navdata.ulRefWeek = (ulong)bdsgypsat[i].GpsWeek; // 参考时间 (GPS time)
-                    navdata.deltnDot = bdsgypsat[i].deltnDot;
-                    navdata.dSatPrec = bdsgypsat[i].SateN;   // 卫星精度(m)
-                    navdata.iSatHealth = (int)bdsgypsat[i].SateHealth;      // SV Health
-                    navdata.dTGD = bdsgypsat[i].TGD;     // TGD
-                    navdata.dTGD2 = bdsgypsat[i].TGD2;     // TGD_2
-                    navdata.tom = bdsgypsat[i].Tom;     // Tom
-                    navdata.dIODC = bdsgypsat[i].IODC;     // AODC
-                    navdata.SigType = bdsgypsat[i].SigType; // Signal Type (0/1)
-                    navdata.ISC1 = bdsgypsat[i].Isc; // ISC_B1CD
+                    navdata.dAf2 = bdssat[i].Clocka;
+                    navdata.dAf1 = bdssat[i].Clockv;
+                    navdata.dAf0 = bdssat[i].Clockd;
+                    navdata.iIODE = (int)bdssat[i].IODE;            // IODE
+                    navdata.dCrs = bdssat[i].Crs;
+                    navdata.dDlta_N = bdssat[i].deltan;
+                    navdata.dM0 = bdssat[i].M0;
+                    navdata.dCuc = bdssat[i].Cuc;
+                    navdata.dE = bdssat[i].E;
+                    navdata.dCus = bdssat[i].Cus;
+                    navdata.dSqr_A = bdssat[i].sA;
+                    navdata.lToe = bdssat[i].TOE;
+                    navdata.dCic = bdssat[i].Cic;
+                    navdata.dOmega = bdssat[i].Omega;
+                    navdata.dCis = bdssat[i].Cis;
+                    navdata.dI = bdssat[i].I0;
+                    navdata.dCrc = bdssat[i].Crc;
+                    navdata.dW = bdssat[i].W;
+                    navdata.dOmegaDot = bdssat[i].Omegadot;
+                    navdata.dIdot = bdssat[i].Idot;
+                    navdata.Adot = bdssat[i].Adot;
+                    navdata.ulRefWeek = (ulong)bdssat[i].GpsWeek; // 参考时间 (GPS time)
+                    navdata.deltnDot = bdssat[i].deltnDot;
+                    navdata.dSatPrec = bdssat[i].SateN;   // 卫星精度(m)
+                    navdata.iSatHealth = (int)bdssat[i].SateHealth;      // SV Health
+                    navdata.dTGD = bdssat[i].TGD;     // TGD
+                    navdata.dTGD2 = bdssat[i].TGD2;     // TGD_2
+                    navdata.tom = bdssat[i].Tom;     // Tom
+                    navdata.dIODC = bdssat[i].IODC;     // AODC
+                    navdata.SigType = bdssat[i].SigType; // Signal Type (0/1)
+                    navdata.ISC1 = bdssat[i].Isc; // ISC_B1CD
                     navdata.referenceTime = new GPStime((int)navdata.ulRefWeek, navdata.lToe);
                     Cmpnavs.Add(navdata);
                 }
@@ -4549,137 +4549,137 @@ namespace RinexProcess
                     }
                 }
                 List<GpsSat> gpssat = new List<GpsSat>();
-                GpsSat tagpsSat = new GpsSat();
+                GpsSat navSat = new GpsSat();
                 while (!file.EndOfStream)
                 {
                     strLine = file.ReadLine();
                     if (strLine.Length >= 42 && strLine.Substring(0, 1) == "E")
                     {
-                        tagpsSat = new GpsSat();
-                        if (!short.TryParse(strLine.Substring(1, 2), out tagpsSat.Prn))
+                        navSat = new GpsSat();
+                        if (!short.TryParse(strLine.Substring(1, 2), out navSat.Prn))
                             continue;
                         GPStime t = new GPStime();
                         if (!StrToGPStime(strLine.Substring(3, 20), ref t))
                             continue;
 
-                        tagpsSat.TOC = t.datetime;
+                        navSat.TOC = t.datetime;
                         try
                         {
                             if (strLine.Length > 23)
                             {
-                                tagpsSat.Clockd = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));     // 卫星时钟修正(s)
+                                navSat.Clockd = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));     // 卫星时钟修正(s)
                             }
                             if (strLine.Length > 42)
                             {
-                                tagpsSat.Clockv = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));     // 卫星时钟修正(s/s)
+                                navSat.Clockv = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));     // 卫星时钟修正(s/s)
                             }
                             if (strLine.Length > 61)
                             {
-                                tagpsSat.Clocka = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));     // 卫星时钟修正(s/s2)
+                                navSat.Clocka = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));     // 卫星时钟修正(s/s2)
                             }
                             strLine = file.ReadLine();
                             if (strLine.Length > 4)
                             {
-                                tagpsSat.IODE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));         // IODE
+                                navSat.IODE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));         // IODE
                             }
                             if (strLine.Length > 23)
                             {
-                                tagpsSat.Crs = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));       // Crs
+                                navSat.Crs = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));       // Crs
                             }
                             if (strLine.Length > 42)
                             {
-                                tagpsSat.deltan = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));       // 卫星平均角速度与计算值之差
+                                navSat.deltan = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));       // 卫星平均角速度与计算值之差
                             }
                             if (strLine.Length > 61)
                             {
-                                tagpsSat.M0 = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));         // 平近点角
-                            }
-
-                            strLine = file.ReadLine();
-                            if (strLine.Length > 4)
-                            {
-                                tagpsSat.Cuc = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 纬度幅角的余弦调和改正项的幅度(rad)
-                            }
-                            if (strLine.Length > 23)
-                            {
-                                tagpsSat.E = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道偏心率
-                            }
-                            if (strLine.Length > 42)
-                            {
-                                tagpsSat.Cus = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 纬度幅角的正弦调和改正项的幅度(rad)
-                            }
-                            if (strLine.Length > 61)
-                            {
-                                tagpsSat.sA = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 长半径的平方根
+                                navSat.M0 = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));         // 平近点角
                             }
 
                             strLine = file.ReadLine();
                             if (strLine.Length > 4)
                             {
-                                tagpsSat.TOE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 星历表参考时间(s,GPS周内秒)
+                                navSat.Cuc = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 纬度幅角的余弦调和改正项的幅度(rad)
                             }
                             if (strLine.Length > 23)
                             {
-                                tagpsSat.Cic = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道倾角余弦调和改正项的幅度(rad)
+                                navSat.E = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道偏心率
                             }
                             if (strLine.Length > 42)
                             {
-                                tagpsSat.Omega = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 参考时刻的升交点赤经(rad)
+                                navSat.Cus = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 纬度幅角的正弦调和改正项的幅度(rad)
                             }
                             if (strLine.Length > 61)
                             {
-                                tagpsSat.Cis = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 轨道倾角正弦调和改正项的幅度(rad)
+                                navSat.sA = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 长半径的平方根
                             }
 
                             strLine = file.ReadLine();
                             if (strLine.Length > 4)
                             {
-                                double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out tagpsSat.I0);   // 参考时刻的轨道倾角(rad)
+                                navSat.TOE = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));   // 星历表参考时间(s,GPS周内秒)
                             }
                             if (strLine.Length > 23)
                             {
-                                double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out tagpsSat.Crc);   // 轨道半径余弦调和改正项的幅度(m)
+                                navSat.Cic = Convert.ToDouble(strLine.Substring(23, 19).Replace("D", "E"));   // 轨道倾角余弦调和改正项的幅度(rad)
                             }
                             if (strLine.Length > 42)
                             {
-                                double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out tagpsSat.W);   // 近地点角距(rad)
+                                navSat.Omega = Convert.ToDouble(strLine.Substring(42, 19).Replace("D", "E"));   // 参考时刻的升交点赤经(rad)
                             }
                             if (strLine.Length > 61)
                             {
-                                double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out tagpsSat.Omegadot);   // 升交点赤经变化率(rad/sec)
+                                navSat.Cis = Convert.ToDouble(strLine.Substring(61, 19).Replace("D", "E"));   // 轨道倾角正弦调和改正项的幅度(rad)
+                            }
+
+                            strLine = file.ReadLine();
+                            if (strLine.Length > 4)
+                            {
+                                double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out navSat.I0);   // 参考时刻的轨道倾角(rad)
+                            }
+                            if (strLine.Length > 23)
+                            {
+                                double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out navSat.Crc);   // 轨道半径余弦调和改正项的幅度(m)
+                            }
+                            if (strLine.Length > 42)
+                            {
+                                double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out navSat.W);   // 近地点角距(rad)
+                            }
+                            if (strLine.Length > 61)
+                            {
+                                double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out navSat.Omegadot);   // 升交点赤经变化率(rad/sec)
                             }
 
 
                             strLine = file.ReadLine();
                             if (strLine.Length > 4)
                             {
-                                double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out tagpsSat.Idot);  //  轨道倾角变化率(rad/sec)
+                                double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out navSat.Idot);  //  轨道倾角变化率(rad/sec)
                             }
                             if (strLine.Length > 23)
                             {
-                                double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out tagpsSat.L2);  //  码相关数据
+                                double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out navSat.L2);  //  码相关数据
                             }
                             if (strLine.Length > 42)
                             {
-                                double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out tagpsSat.GpsWeek);  //   GPS周数     (无模糊度)
+                                double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out navSat.GpsWeek);  //   GPS周数     (无模糊度)
                             }
                             if (strLine.Length > 61)
                             {
-                                double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out tagpsSat.L2P);  //   L2 P码数据标志
+                                double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out navSat.L2P);  //   L2 P码数据标志
                             }
 
 
                             strLine = file.ReadLine();
 
-                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out tagpsSat.SateN);  //   卫星精度 (m)
-                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out tagpsSat.SateHealth);  //   卫星健康状况
-                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out tagpsSat.TGD);  //   TGD(s)
-                            double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out tagpsSat.IODC);  //   IODC
+                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out navSat.SateN);  //   卫星精度 (m)
+                            double.TryParse(strLine.Substring(23, 19).Replace("D", "E"), out navSat.SateHealth);  //   卫星健康状况
+                            double.TryParse(strLine.Substring(42, 19).Replace("D", "E"), out navSat.TGD);  //   TGD(s)
+                            double.TryParse(strLine.Substring(61, 19).Replace("D", "E"), out navSat.IODC);  //   IODC
 
                             strLine = file.ReadLine();
-                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out tagpsSat.Tom);  // 发送电文时间
+                            double.TryParse(strLine.Substring(4, 19).Replace("D", "E"), out navSat.Tom);  // 发送电文时间
                             {
-                                tagpsSat.Tom = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));  // 发送电文时间
+                                navSat.Tom = Convert.ToDouble(strLine.Substring(4, 19).Replace("D", "E"));  // 发送电文时间
                             }
                         }
                         catch (Exception)
@@ -4687,7 +4687,7 @@ namespace RinexProcess
                             continue;
                         }
 
-                        gpssat.Add(tagpsSat);
+                        gpssat.Add(navSat);
                     }
                 }
                 file.Close();
