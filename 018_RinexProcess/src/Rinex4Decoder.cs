@@ -190,7 +190,7 @@ namespace RinexProcess
                 string strs = "";
                 GPStime gpstime = new GPStime();
                 int index = 0;
-                int tn = 0;
+                int obsIdx = 0;
                 int iSatByte = 0;
                 int iSatCount = 0;
                 int iGloSatCount = 0;
@@ -293,21 +293,21 @@ namespace RinexProcess
                             // 3 to 5. Each line holds up to 13 four-character codes, and
                             // continuation lines are read inside this case, so the outer loop
                             // never sees them.
-                            char char_ss = str[0];
-                            int aa = 0;
-                            int bb = 0;
+                            char csys = str[0];
+                            int obsTypeCount = 0;
+                            int obsTypeLineCount = 0;
                             if (str.Substring(3, 3).Trim().Length > 0)
                             {
-                                aa = Convert.ToInt32(str.Substring(3, 3).Trim());
-                                // bb is the number of lines the list spans: the count divided by
+                                obsTypeCount = Convert.ToInt32(str.Substring(3, 3).Trim());
+                                // obsTypeLineCount is the number of lines the list spans: the count divided by
                                 // 13, rounded up. Example: 20 types give 20 / 13 = 1 remainder 7,
-                                // so bb is 2. Exactly 13 types give bb = 1. A blank count leaves
+                                // so obsTypeLineCount is 2. Exactly 13 types give obsTypeLineCount = 1. A blank count leaves
                                 // both values at 0, so the list stays empty and no continuation
                                 // line is read.
-                                bb = aa % 13 == 0 ? (aa / 13) : (aa / 13 + 1);
+                                obsTypeLineCount = obsTypeCount % 13 == 0 ? (obsTypeCount / 13) : (obsTypeCount / 13 + 1);
                             }
 
-                            switch (char_ss)
+                            switch (csys)
                             {
                                 case 'G':
                                     // A fresh list replaces any earlier GPS list, so if a system
@@ -319,12 +319,12 @@ namespace RinexProcess
                                     // continuation line. The second pass adds 7 and stops at jj =
                                     // 7, because 7 + 13 reaches 20. No further line is read, so
                                     // the outer header loop goes on to the following record.
-                                    for (int ii = 0; ii < bb; ii++)
+                                    for (int ii = 0; ii < obsTypeLineCount; ii++)
                                     {
                                         int jj;
                                         for (jj = 0; jj < 13; jj++)
                                         {
-                                            if (jj + ii * 13 >= aa)
+                                            if (jj + ii * 13 >= obsTypeCount)
                                             {
                                                 break;
                                             }
@@ -334,7 +334,7 @@ namespace RinexProcess
                                             // the same columns as on the first line.
                                             header.gps_obstypelist.Add(str.Substring(6 + 4 * jj, 4).Trim());
                                         }
-                                        if (jj + ii * 13 < aa)
+                                        if (jj + ii * 13 < obsTypeCount)
                                         {
                                             str = fs.ReadLine();
                                         }
@@ -345,18 +345,18 @@ namespace RinexProcess
                                     // index QZSS satellite lines by their own layout, which may
                                     // differ from GPS.
                                     header.qzss_obstypelist = new List<string>();
-                                    for (int ii = 0; ii < bb; ii++)
+                                    for (int ii = 0; ii < obsTypeLineCount; ii++)
                                     {
                                         int jj;
                                         for (jj = 0; jj < 13; jj++)
                                         {
-                                            if (jj + ii * 13 >= aa)
+                                            if (jj + ii * 13 >= obsTypeCount)
                                             {
                                                 break;
                                             }
                                             header.qzss_obstypelist.Add(str.Substring(6 + 4 * jj, 4).Trim());
                                         }
-                                        if (jj + ii * 13 < aa)
+                                        if (jj + ii * 13 < obsTypeCount)
                                         {
                                             str = fs.ReadLine();
                                         }
@@ -366,18 +366,18 @@ namespace RinexProcess
                                     // GLONASS codes; the GLONASS decoder later finds values by
                                     // position in this list.
                                     header.glo_obstypelist = new List<string>();
-                                    for (int ii = 0; ii < bb; ii++)
+                                    for (int ii = 0; ii < obsTypeLineCount; ii++)
                                     {
                                         int jj;
                                         for (jj = 0; jj < 13; jj++)
                                         {
-                                            if (jj + ii * 13 >= aa)
+                                            if (jj + ii * 13 >= obsTypeCount)
                                             {
                                                 break;
                                             }
                                             header.glo_obstypelist.Add(str.Substring(6 + 4 * jj, 4).Trim());
                                         }
-                                        if (jj + ii * 13 < aa)
+                                        if (jj + ii * 13 < obsTypeCount)
                                         {
 
                                             str = fs.ReadLine();
@@ -389,18 +389,18 @@ namespace RinexProcess
                                     // satellite from the frequency digits 1, 5, 7, 8 and 6 in
                                     // these codes.
                                     header.gal_obstypelist = new List<string>();
-                                    for (int ii = 0; ii < bb; ii++)
+                                    for (int ii = 0; ii < obsTypeLineCount; ii++)
                                     {
                                         int jj;
                                         for (jj = 0; jj < 13; jj++)
                                         {
-                                            if (jj + ii * 13 >= aa)
+                                            if (jj + ii * 13 >= obsTypeCount)
                                             {
                                                 break;
                                             }
                                             header.gal_obstypelist.Add(str.Substring(6 + 4 * jj, 4).Trim());
                                         }
-                                        if (jj + ii * 13 < aa)
+                                        if (jj + ii * 13 < obsTypeCount)
                                         {
                                             str = fs.ReadLine();
                                         }
@@ -412,18 +412,18 @@ namespace RinexProcess
                                     // during epoch decoding, so this list matters only to callers
                                     // that read the header.
                                     header.sbas_obstypelist = new List<string>();
-                                    for (int ii = 0; ii < bb; ii++)
+                                    for (int ii = 0; ii < obsTypeLineCount; ii++)
                                     {
                                         int jj;
                                         for (jj = 0; jj < 13; jj++)
                                         {
-                                            if (jj + ii * 13 >= aa)
+                                            if (jj + ii * 13 >= obsTypeCount)
                                             {
                                                 break;
                                             }
                                             header.sbas_obstypelist.Add(str.Substring(6 + 4 * jj, 4).Trim());
                                         }
-                                        if (jj + ii * 13 < aa)
+                                        if (jj + ii * 13 < obsTypeCount)
                                         {
 
                                             str = fs.ReadLine();
@@ -435,18 +435,18 @@ namespace RinexProcess
                                     // BeiDou codes; the epoch decoder checks the version ordinal
                                     // before deciding which of these codes feeds which field.
                                     header.cmp_obstypelist = new List<string>();
-                                    for (int ii = 0; ii < bb; ii++)
+                                    for (int ii = 0; ii < obsTypeLineCount; ii++)
                                     {
                                         int jj;
                                         for (jj = 0; jj < 13; jj++)
                                         {
-                                            if (jj + ii * 13 >= aa)
+                                            if (jj + ii * 13 >= obsTypeCount)
                                             {
                                                 break;
                                             }
                                             header.cmp_obstypelist.Add(str.Substring(6 + 4 * jj, 4).Trim());
                                         }
-                                        if (jj + ii * 13 < aa)
+                                        if (jj + ii * 13 < obsTypeCount)
                                         {
                                             str = fs.ReadLine();
                                         }
@@ -591,7 +591,6 @@ namespace RinexProcess
                                 }
                                 phaseShift.prns.Add(Convert.ToInt32(strs.Substring(1, 2)));
                             }
-                            int ss = (iSatCount + 10 - 1) / 10;
                             break;
                         case "GLONASS SLOT / FRQ #":
                             // The slot count is on the first line only. Math.Max keeps the largest
@@ -1855,13 +1854,13 @@ namespace RinexProcess
                                             // and C1X both present, C1X is found first and used.
                                             // If its value is 0, C1 stays unset even when C2I has
                                             // data.
-                                            if ((tn = GetObsIdx("C1I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("C1Q", header.cmp_obstypelist)) >= 0 ||
-                                            (tn = GetObsIdx("C1X", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("C2I", header.cmp_obstypelist)) >= 0 ||
-                                            (tn = GetObsIdx("C2Q", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("C2X", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("C1I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("C1Q", header.cmp_obstypelist)) >= 0 ||
+                                            (obsIdx = GetObsIdx("C1X", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("C2I", header.cmp_obstypelist)) >= 0 ||
+                                            (obsIdx = GetObsIdx("C2Q", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("C2X", header.cmp_obstypelist)) >= 0)
                                             {
-                                                if (values[tn] != 0)
+                                                if (values[obsIdx] != 0)
                                                 {
-                                                    Cmpsatdata.C1 = values[tn];
+                                                    Cmpsatdata.C1 = values[obsIdx];
                                                 }
                                             }
                                         }
@@ -1869,13 +1868,13 @@ namespace RinexProcess
                                         // and first-present rule.
                                         if (header.rinexVersionNumber < 7)
                                         {
-                                            if ((tn = GetObsIdx("L1I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("L1Q", header.cmp_obstypelist)) >= 0 ||
-                                            (tn = GetObsIdx("L1X", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("L2I", header.cmp_obstypelist)) >= 0 ||
-                                            (tn = GetObsIdx("L2Q", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("L2X", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("L1I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("L1Q", header.cmp_obstypelist)) >= 0 ||
+                                            (obsIdx = GetObsIdx("L1X", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("L2I", header.cmp_obstypelist)) >= 0 ||
+                                            (obsIdx = GetObsIdx("L2Q", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("L2X", header.cmp_obstypelist)) >= 0)
                                             {
-                                                if (values[tn] != 0)
+                                                if (values[obsIdx] != 0)
                                                 {
-                                                    Cmpsatdata.L1 = values[tn];
+                                                    Cmpsatdata.L1 = values[obsIdx];
                                                 }
                                             }
                                         }
@@ -1883,13 +1882,13 @@ namespace RinexProcess
                                         // present of S1I to S2X, kept only when non-zero.
                                         if (header.rinexVersionNumber < 7)
                                         {
-                                            if ((tn = GetObsIdx("S1I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("S1Q", header.cmp_obstypelist)) >= 0 ||
-                                            (tn = GetObsIdx("S1X", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("S2I", header.cmp_obstypelist)) >= 0 ||
-                                            (tn = GetObsIdx("S2Q", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("S2X", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("S1I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("S1Q", header.cmp_obstypelist)) >= 0 ||
+                                            (obsIdx = GetObsIdx("S1X", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("S2I", header.cmp_obstypelist)) >= 0 ||
+                                            (obsIdx = GetObsIdx("S2Q", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("S2X", header.cmp_obstypelist)) >= 0)
                                             {
-                                                if (values[tn] != 0)
+                                                if (values[obsIdx] != 0)
                                                 {
-                                                    Cmpsatdata.S1 = values[tn];
+                                                    Cmpsatdata.S1 = values[obsIdx];
                                                 }
                                             }
                                         }
@@ -1897,51 +1896,51 @@ namespace RinexProcess
                                         // D1I to D2X, under the same rule.
                                         if (header.rinexVersionNumber < 7)
                                         {
-                                            if ((tn = GetObsIdx("D1I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("D1Q", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("D1X", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("D2I", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("D2Q", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("D2X", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("D1I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("D1Q", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("D1X", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("D2I", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("D2Q", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("D2X", header.cmp_obstypelist)) >= 0)
                                             {
-                                                if (values[tn] != 0)
+                                                if (values[obsIdx] != 0)
                                                 {
-                                                    Cmpsatdata.D1 = values[tn];
+                                                    Cmpsatdata.D1 = values[obsIdx];
                                                 }
                                             }
                                         }
 
                                         // Frequency-7 I, Q and X codes feed P2, L2, S2 and D2 in
                                         // every version; each value is used only when non-zero.
-                                        if ((tn = GetObsIdx("C7I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("C7Q", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("C7X", header.cmp_obstypelist)) >= 0)
+                                        if ((obsIdx = GetObsIdx("C7I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("C7Q", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("C7X", header.cmp_obstypelist)) >= 0)
                                         {
-                                            if (values[tn] != 0)
+                                            if (values[obsIdx] != 0)
                                             {
-                                                Cmpsatdata.P2 = values[tn];
+                                                Cmpsatdata.P2 = values[obsIdx];
                                             }
                                         }
                                         // Frequency-7 phase fills L2 from the first of L7I, L7Q
                                         // and L7X that is present.
-                                        if ((tn = GetObsIdx("L7I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("L7Q", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("L7X", header.cmp_obstypelist)) >= 0)
+                                        if ((obsIdx = GetObsIdx("L7I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("L7Q", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("L7X", header.cmp_obstypelist)) >= 0)
                                         {
-                                            if (values[tn] != 0)
+                                            if (values[obsIdx] != 0)
                                             {
-                                                Cmpsatdata.L2 = values[tn];
+                                                Cmpsatdata.L2 = values[obsIdx];
                                             }
                                         }
-                                        if ((tn = GetObsIdx("S7I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("S7Q", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("S7X", header.cmp_obstypelist)) >= 0)
+                                        if ((obsIdx = GetObsIdx("S7I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("S7Q", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("S7X", header.cmp_obstypelist)) >= 0)
                                         {
-                                            if (values[tn] != 0)
+                                            if (values[obsIdx] != 0)
                                             {
-                                                Cmpsatdata.S2 = values[tn];
+                                                Cmpsatdata.S2 = values[obsIdx];
                                             }
                                         }
-                                        if ((tn = GetObsIdx("D7I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("D7Q", header.cmp_obstypelist)) >= 0 ||
-                                          (tn = GetObsIdx("D7X", header.cmp_obstypelist)) >= 0)
+                                        if ((obsIdx = GetObsIdx("D7I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("D7Q", header.cmp_obstypelist)) >= 0 ||
+                                          (obsIdx = GetObsIdx("D7X", header.cmp_obstypelist)) >= 0)
                                         {
-                                            if (values[tn] != 0)
+                                            if (values[obsIdx] != 0)
                                             {
-                                                Cmpsatdata.D2 = values[tn];
+                                                Cmpsatdata.D2 = values[obsIdx];
                                             }
                                         }
 
@@ -2001,12 +2000,12 @@ namespace RinexProcess
                                         // and D1, replacing the older mixed candidate list.
                                         if (header.rinexVersionNumber >= 7)
                                         {
-                                            if ((tn = GetObsIdx("C2I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("C2Q", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("C2X", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("C2I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("C2Q", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("C2X", header.cmp_obstypelist)) >= 0)
                                             {
-                                                if (values[tn] != 0)
+                                                if (values[obsIdx] != 0)
                                                 {
-                                                    Cmpsatdata.C1 = values[tn];
+                                                    Cmpsatdata.C1 = values[obsIdx];
                                                 }
                                             }
                                         }
@@ -2014,12 +2013,12 @@ namespace RinexProcess
                                         // L2Q and L2X.
                                         if (header.rinexVersionNumber >= 7)
                                         {
-                                            if ((tn = GetObsIdx("L2I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("L2Q", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("L2X", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("L2I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("L2Q", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("L2X", header.cmp_obstypelist)) >= 0)
                                             {
-                                                if (values[tn] != 0)
+                                                if (values[obsIdx] != 0)
                                                 {
-                                                    Cmpsatdata.L1 = values[tn];
+                                                    Cmpsatdata.L1 = values[obsIdx];
                                                 }
                                             }
                                         }
@@ -2027,24 +2026,24 @@ namespace RinexProcess
                                         // codes.
                                         if (header.rinexVersionNumber >= 7)
                                         {
-                                            if ((tn = GetObsIdx("S2I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("S2Q", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("S2X", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("S2I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("S2Q", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("S2X", header.cmp_obstypelist)) >= 0)
                                             {
-                                                if (values[tn] != 0)
+                                                if (values[obsIdx] != 0)
                                                 {
-                                                    Cmpsatdata.S1 = values[tn];
+                                                    Cmpsatdata.S1 = values[obsIdx];
                                                 }
                                             }
                                         }
                                         // Newer files take Doppler D1 from frequency-2 codes.
                                         if (header.rinexVersionNumber >= 7)
                                         {
-                                            if ((tn = GetObsIdx("D2I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("D2Q", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("D2X", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("D2I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("D2Q", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("D2X", header.cmp_obstypelist)) >= 0)
                                             {
-                                                if (values[tn] != 0)
+                                                if (values[obsIdx] != 0)
                                                 {
-                                                    Cmpsatdata.D1 = values[tn];
+                                                    Cmpsatdata.D1 = values[obsIdx];
                                                 }
                                             }
                                         }
@@ -2120,30 +2119,30 @@ namespace RinexProcess
                                             // Frequency-5 codes use GetObsIdx, so only the first
                                             // code containing C5 is checked. If that one is zero,
                                             // later C5 codes are not tried.
-                                            if ((tn = GetObsIdx("C5", header.cmp_obstypelist)) >= 0 && values[tn] != 0)
+                                            if ((obsIdx = GetObsIdx("C5", header.cmp_obstypelist)) >= 0 && values[obsIdx] != 0)
                                             {
-                                                Cmpsatdata.P2_B2a = values[tn];
+                                                Cmpsatdata.P2_B2a = values[obsIdx];
                                             }
                                         }
                                         if (header.rinexVersionNumber >= 7)
                                         {
-                                            if ((tn = GetObsIdx("L5", header.cmp_obstypelist)) >= 0 && values[tn] != 0)
+                                            if ((obsIdx = GetObsIdx("L5", header.cmp_obstypelist)) >= 0 && values[obsIdx] != 0)
                                             {
-                                                Cmpsatdata.L2_B2a = values[tn];
+                                                Cmpsatdata.L2_B2a = values[obsIdx];
                                             }
                                         }
                                         if (header.rinexVersionNumber >= 7)
                                         {
-                                            if ((tn = GetObsIdx("S5", header.cmp_obstypelist)) >= 0 && values[tn] != 0)
+                                            if ((obsIdx = GetObsIdx("S5", header.cmp_obstypelist)) >= 0 && values[obsIdx] != 0)
                                             {
-                                                Cmpsatdata.S2_B2a = values[tn];
+                                                Cmpsatdata.S2_B2a = values[obsIdx];
                                             }
                                         }
                                         if (header.rinexVersionNumber >= 7)
                                         {
-                                            if ((tn = GetObsIdx("D5", header.cmp_obstypelist)) >= 0 && values[tn] != 0)
+                                            if ((obsIdx = GetObsIdx("D5", header.cmp_obstypelist)) >= 0 && values[obsIdx] != 0)
                                             {
-                                                Cmpsatdata.D2_B2a = values[tn];
+                                                Cmpsatdata.D2_B2a = values[obsIdx];
                                             }
                                         }
 
@@ -2152,45 +2151,45 @@ namespace RinexProcess
                                             // Frequency-7 D, P and Z codes feed the B2b fields,
                                             // separate from the I, Q and X codes that fill P2 and
                                             // L2.
-                                            if ((tn = GetObsIdx("C7D", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("C7P", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("C7Z", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("C7D", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("C7P", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("C7Z", header.cmp_obstypelist)) >= 0)
                                             {
-                                                if (values[tn] != 0)
+                                                if (values[obsIdx] != 0)
                                                 {
-                                                    Cmpsatdata.P2_B2b = values[tn];
+                                                    Cmpsatdata.P2_B2b = values[obsIdx];
                                                 }
                                             }
                                         }
                                         if (header.rinexVersionNumber >= 7)
                                         {
-                                            if ((tn = GetObsIdx("L7D", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("L7P", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("L7Z", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("L7D", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("L7P", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("L7Z", header.cmp_obstypelist)) >= 0)
                                             {
-                                                if (values[tn] != 0)
+                                                if (values[obsIdx] != 0)
                                                 {
-                                                    Cmpsatdata.L2_B2b = values[tn];
+                                                    Cmpsatdata.L2_B2b = values[obsIdx];
                                                 }
                                             }
                                         }
                                         if (header.rinexVersionNumber >= 7)
                                         {
-                                            if ((tn = GetObsIdx("S7D", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("S7P", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("S7Z", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("S7D", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("S7P", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("S7Z", header.cmp_obstypelist)) >= 0)
                                             {
-                                                if (values[tn] != 0)
+                                                if (values[obsIdx] != 0)
                                                 {
-                                                    Cmpsatdata.S2_B2b = values[tn];
+                                                    Cmpsatdata.S2_B2b = values[obsIdx];
                                                 }
                                             }
                                         }
                                         if (header.rinexVersionNumber >= 7)
                                         {
-                                            if ((tn = GetObsIdx("D7D", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("D7P", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("D7Z", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("D7D", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("D7P", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("D7Z", header.cmp_obstypelist)) >= 0)
                                             {
-                                                if (values[tn] != 0)
+                                                if (values[obsIdx] != 0)
                                                 {
-                                                    Cmpsatdata.D2_B2b = values[tn];
+                                                    Cmpsatdata.D2_B2b = values[obsIdx];
                                                 }
                                             }
                                         }
@@ -2443,37 +2442,37 @@ namespace RinexProcess
                         case "SYS / # / OBS TYPES":
                             // Same layout as Load_OFile: count in columns 3 to 5, up to 13 codes
                             // per line, and continuation lines read inside this case.
-                            char char_ss = str[0];
-                            int aa = 0;
-                            int bb = 0;
+                            char csys = str[0];
+                            int obsTypeCount = 0;
+                            int obsTypeLineCount = 0;
                             if (str.Substring(3, 3).Trim().Length > 0)
                             {
-                                aa = Convert.ToInt32(str.Substring(3, 3).Trim());
-                                bb = aa % 13 == 0 ? (aa / 13) : (aa / 13 + 1);
+                                obsTypeCount = Convert.ToInt32(str.Substring(3, 3).Trim());
+                                obsTypeLineCount = obsTypeCount % 13 == 0 ? (obsTypeCount / 13) : (obsTypeCount / 13 + 1);
                             }
 
-                            switch (char_ss)
+                            switch (csys)
                             {
                                 // Only the G, R, E, S and C lists are filled here. Any other
                                 // system letter falls through the switch, and its continuation
                                 // lines come round as separate header lines that match no case.
                                 case 'G':
                                     header.gps_obstypelist = new List<string>();
-                                    // Continuation example: 26 GPS types give bb = 2. The first
+                                    // Continuation example: 26 GPS types give obsTypeLineCount = 2. The first
                                     // pass adds 13 and reads one more line; the second adds 13 and
                                     // reads none, because 13 + 13 reaches 26.
-                                    for (int ii = 0; ii < bb; ii++)
+                                    for (int ii = 0; ii < obsTypeLineCount; ii++)
                                     {
                                         int jj;
                                         for (jj = 0; jj < 13; jj++)
                                         {
-                                            if (jj + ii * 13 >= aa)
+                                            if (jj + ii * 13 >= obsTypeCount)
                                             {
                                                 break;
                                             }
                                             header.gps_obstypelist.Add(str.Substring(6 + 4 * jj, 4).Trim());
                                         }
-                                        if (jj + ii * 13 < aa)
+                                        if (jj + ii * 13 < obsTypeCount)
                                         {
                                             str = sr.ReadLine();
                                         }
@@ -2481,18 +2480,18 @@ namespace RinexProcess
                                     break;
                                 case 'R':
                                     header.glo_obstypelist = new List<string>();
-                                    for (int ii = 0; ii < bb; ii++)
+                                    for (int ii = 0; ii < obsTypeLineCount; ii++)
                                     {
                                         int jj;
                                         for (jj = 0; jj < 13; jj++)
                                         {
-                                            if (jj + ii * 13 >= aa)
+                                            if (jj + ii * 13 >= obsTypeCount)
                                             {
                                                 break;
                                             }
                                             header.glo_obstypelist.Add(str.Substring(6 + 4 * jj, 4).Trim());
                                         }
-                                        if (jj + ii * 13 < aa)
+                                        if (jj + ii * 13 < obsTypeCount)
                                         {
 
                                             str = sr.ReadLine();
@@ -2501,18 +2500,18 @@ namespace RinexProcess
                                     break;
                                 case 'E':
                                     header.gal_obstypelist = new List<string>();
-                                    for (int ii = 0; ii < bb; ii++)
+                                    for (int ii = 0; ii < obsTypeLineCount; ii++)
                                     {
                                         int jj;
                                         for (jj = 0; jj < 13; jj++)
                                         {
-                                            if (jj + ii * 13 >= aa)
+                                            if (jj + ii * 13 >= obsTypeCount)
                                             {
                                                 break;
                                             }
                                             header.gal_obstypelist.Add(str.Substring(6 + 4 * jj, 4).Trim());
                                         }
-                                        if (jj + ii * 13 < aa)
+                                        if (jj + ii * 13 < obsTypeCount)
                                         {
                                             str = sr.ReadLine();
                                         }
@@ -2521,18 +2520,18 @@ namespace RinexProcess
                                     break;
                                 case 'S':
                                     header.sbas_obstypelist = new List<string>();
-                                    for (int ii = 0; ii < bb; ii++)
+                                    for (int ii = 0; ii < obsTypeLineCount; ii++)
                                     {
                                         int jj;
                                         for (jj = 0; jj < 13; jj++)
                                         {
-                                            if (jj + ii * 13 >= aa)
+                                            if (jj + ii * 13 >= obsTypeCount)
                                             {
                                                 break;
                                             }
                                             header.sbas_obstypelist.Add(str.Substring(6 + 4 * jj, 4).Trim());
                                         }
-                                        if (jj + ii * 13 < aa)
+                                        if (jj + ii * 13 < obsTypeCount)
                                         {
 
                                             str = sr.ReadLine();
@@ -2542,18 +2541,18 @@ namespace RinexProcess
                                     break;
                                 case 'C':
                                     header.cmp_obstypelist = new List<string>();
-                                    for (int ii = 0; ii < bb; ii++)
+                                    for (int ii = 0; ii < obsTypeLineCount; ii++)
                                     {
                                         int jj;
                                         for (jj = 0; jj < 13; jj++)
                                         {
-                                            if (jj + ii * 13 >= aa)
+                                            if (jj + ii * 13 >= obsTypeCount)
                                             {
                                                 break;
                                             }
                                             header.cmp_obstypelist.Add(str.Substring(6 + 4 * jj, 4).Trim());
                                         }
-                                        if (jj + ii * 13 < aa)
+                                        if (jj + ii * 13 < obsTypeCount)
                                         {
                                             str = sr.ReadLine();
                                         }
@@ -2665,7 +2664,6 @@ namespace RinexProcess
                                 }
                                 phaseShift.prns.Add(Convert.ToInt32(strs.Substring(1, 2)));
                             }
-                            int ss = (iSatCount + 10 - 1) / 10;
                             break;
                         case "GLONASS SLOT / FRQ #":
                             // Math.Max keeps the largest slot count seen.
@@ -2734,7 +2732,7 @@ namespace RinexProcess
             string strr="";
             string strs="";
             GPStime gpstime=new GPStime();
-            int tn = 0;
+            int obsIdx = 0;
             int ni=0;
             // oneObs is always a new object, so a false return still hands back an empty epoch.
             oneObs = new EpochObserv();
@@ -3651,84 +3649,84 @@ namespace RinexProcess
                                         {
                                             // Here the first candidate found is copied even when
                                             // its value is zero.
-                                            if ((tn = GetObsIdx("C1I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("C1Q", header.cmp_obstypelist)) >= 0 ||
-                                            (tn = GetObsIdx("C1X", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("C2I", header.cmp_obstypelist)) >= 0 ||
-                                            (tn = GetObsIdx("C2Q", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("C2X", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("C1I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("C1Q", header.cmp_obstypelist)) >= 0 ||
+                                            (obsIdx = GetObsIdx("C1X", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("C2I", header.cmp_obstypelist)) >= 0 ||
+                                            (obsIdx = GetObsIdx("C2Q", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("C2X", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.C1 = values[tn];
+                                                Cmpsatdata.C1 = values[obsIdx];
                                             }
                                         }
                                         if (rinexVersionNumber < 3.04)
                                         {
                                             // Older-layout phase, strength and Doppler follow the
                                             // same first-present rule, zero values included.
-                                            if ((tn = GetObsIdx("L1I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("L1Q", header.cmp_obstypelist)) >= 0 ||
-                                            (tn = GetObsIdx("L1X", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("L2I", header.cmp_obstypelist)) >= 0 ||
-                                            (tn = GetObsIdx("L2Q", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("L2X", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("L1I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("L1Q", header.cmp_obstypelist)) >= 0 ||
+                                            (obsIdx = GetObsIdx("L1X", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("L2I", header.cmp_obstypelist)) >= 0 ||
+                                            (obsIdx = GetObsIdx("L2Q", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("L2X", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.L1 = values[tn];
+                                                Cmpsatdata.L1 = values[obsIdx];
                                             }
                                         }
                                         if (rinexVersionNumber < 3.04)
                                         {
-                                            if ((tn = GetObsIdx("S1I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("S1Q", header.cmp_obstypelist)) >= 0 ||
-                                            (tn = GetObsIdx("S1X", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("S2I", header.cmp_obstypelist)) >= 0 ||
-                                            (tn = GetObsIdx("S2Q", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("S2X", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("S1I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("S1Q", header.cmp_obstypelist)) >= 0 ||
+                                            (obsIdx = GetObsIdx("S1X", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("S2I", header.cmp_obstypelist)) >= 0 ||
+                                            (obsIdx = GetObsIdx("S2Q", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("S2X", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.S1 = values[tn];
+                                                Cmpsatdata.S1 = values[obsIdx];
                                             }
                                         }
                                         if (rinexVersionNumber < 3.04)
                                         {
-                                            if ((tn = GetObsIdx("D1I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("D1Q", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("D1X", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("D2I", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("D2Q", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("D2X", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("D1I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("D1Q", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("D1X", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("D2I", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("D2Q", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("D2X", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.D1 = values[tn];
+                                                Cmpsatdata.D1 = values[obsIdx];
                                             }
                                         }
 
                                         // Frequency-7 I, Q and X codes fill the second-frequency
                                         // fields for every version, zero values included.
-                                        if ((tn = GetObsIdx("C7I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("C7Q", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("C7X", header.cmp_obstypelist)) >= 0)
+                                        if ((obsIdx = GetObsIdx("C7I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("C7Q", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("C7X", header.cmp_obstypelist)) >= 0)
                                         {
-                                            Cmpsatdata.P2 = values[tn];
+                                            Cmpsatdata.P2 = values[obsIdx];
                                         }
                                         // L7 phase goes to L2.
-                                        if ((tn = GetObsIdx("L7I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("L7Q", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("L7X", header.cmp_obstypelist)) >= 0)
+                                        if ((obsIdx = GetObsIdx("L7I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("L7Q", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("L7X", header.cmp_obstypelist)) >= 0)
                                         {
-                                            Cmpsatdata.L2 = values[tn];
+                                            Cmpsatdata.L2 = values[obsIdx];
                                         }
-                                        if ((tn = GetObsIdx("S7I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("S7Q", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("S7X", header.cmp_obstypelist)) >= 0)
+                                        if ((obsIdx = GetObsIdx("S7I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("S7Q", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("S7X", header.cmp_obstypelist)) >= 0)
                                         {
-                                            Cmpsatdata.S2 = values[tn];
+                                            Cmpsatdata.S2 = values[obsIdx];
                                         }
-                                        if ((tn = GetObsIdx("D7I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("D7Q", header.cmp_obstypelist)) >= 0 ||
-                                          (tn = GetObsIdx("D7X", header.cmp_obstypelist)) >= 0)
+                                        if ((obsIdx = GetObsIdx("D7I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("D7Q", header.cmp_obstypelist)) >= 0 ||
+                                          (obsIdx = GetObsIdx("D7X", header.cmp_obstypelist)) >= 0)
                                         {
-                                            Cmpsatdata.D2 = values[tn];
+                                            Cmpsatdata.D2 = values[obsIdx];
                                         }
 
                                         // Frequency-6 values come from the first code containing
                                         // the prefix, with no search for a non-zero one.
-                                        if ((tn = GetObsIdx("C6", header.cmp_obstypelist)) >= 0)
+                                        if ((obsIdx = GetObsIdx("C6", header.cmp_obstypelist)) >= 0)
                                         {
-                                            Cmpsatdata.P5 = values[tn];
+                                            Cmpsatdata.P5 = values[obsIdx];
                                         }
-                                        if ((tn = GetObsIdx("L6", header.cmp_obstypelist)) >= 0)
+                                        if ((obsIdx = GetObsIdx("L6", header.cmp_obstypelist)) >= 0)
                                         {
-                                            Cmpsatdata.L5 = values[tn];
+                                            Cmpsatdata.L5 = values[obsIdx];
                                         }
-                                        if ((tn = GetObsIdx("S6", header.cmp_obstypelist)) >= 0)
+                                        if ((obsIdx = GetObsIdx("S6", header.cmp_obstypelist)) >= 0)
                                         {
-                                            Cmpsatdata.S5 = values[tn];
+                                            Cmpsatdata.S5 = values[obsIdx];
                                         }
-                                        if ((tn = GetObsIdx("D6", header.cmp_obstypelist)) >= 0)
+                                        if ((obsIdx = GetObsIdx("D6", header.cmp_obstypelist)) >= 0)
                                         {
-                                            Cmpsatdata.D5 = values[tn];
+                                            Cmpsatdata.D5 = values[obsIdx];
                                         }
 
                                         // For 3.04 and later headers, frequency-2 codes fill C1,
@@ -3737,36 +3735,36 @@ namespace RinexProcess
                                         // frequency-8 codes.
                                         if (rinexVersionNumber >= 3.04)
                                         {
-                                            if ((tn = GetObsIdx("C2I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("C2Q", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("C2X", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("C2I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("C2Q", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("C2X", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.C1 = values[tn];
+                                                Cmpsatdata.C1 = values[obsIdx];
                                             }
                                         }
                                         // For 3.04 and later headers, phase, strength and Doppler
                                         // also come from frequency-2 codes.
                                         if (rinexVersionNumber >= 3.04)
                                         {
-                                            if ((tn = GetObsIdx("L2I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("L2Q", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("L2X", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("L2I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("L2Q", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("L2X", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.L1 = values[tn];
+                                                Cmpsatdata.L1 = values[obsIdx];
                                             }
                                         }
                                         if (rinexVersionNumber >= 3.04)
                                         {
-                                            if ((tn = GetObsIdx("S2I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("S2Q", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("S2X", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("S2I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("S2Q", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("S2X", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.S1 = values[tn];
+                                                Cmpsatdata.S1 = values[obsIdx];
                                             }
                                         }
                                         if (rinexVersionNumber >= 3.04)
                                         {
-                                            if ((tn = GetObsIdx("D2I", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("D2Q", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("D2X", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("D2I", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("D2Q", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("D2X", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.D1 = values[tn];
+                                                Cmpsatdata.D1 = values[obsIdx];
                                             }
                                         }
 
@@ -3774,124 +3772,124 @@ namespace RinexProcess
                                         {
                                             // Only the first code containing C1 is used, even if
                                             // its value is zero.
-                                            if ((tn = GetObsIdx("C1", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("C1", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.P1_B1C=values[tn];
+                                                Cmpsatdata.P1_B1C=values[obsIdx];
                                             }
                                         }
                                         if (rinexVersionNumber >= 3.04)
                                         {
-                                            if ((tn = GetObsIdx("L1", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("L1", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.L1_B1C=values[tn];
+                                                Cmpsatdata.L1_B1C=values[obsIdx];
                                             }
                                         }
                                         if (rinexVersionNumber >= 3.04)
                                         {
-                                            if ((tn = GetObsIdx("S1", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("S1", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.S1_B1C=values[tn];
+                                                Cmpsatdata.S1_B1C=values[obsIdx];
                                             }
                                         }
                                         if (rinexVersionNumber >= 3.04)
                                         {
-                                            if ((tn = GetObsIdx("D1", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("D1", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.D1_B1C=values[tn];
+                                                Cmpsatdata.D1_B1C=values[obsIdx];
                                             }
                                         }
 
                                         if (rinexVersionNumber >= 3.04)
                                         {
                                             // Frequency-5 codes fill the B2a fields.
-                                            if ((tn = GetObsIdx("C5", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("C5", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.P2_B2a=values[tn];
+                                                Cmpsatdata.P2_B2a=values[obsIdx];
                                             }
                                         }
                                         if (rinexVersionNumber >= 3.04)
                                         {
-                                            if ((tn = GetObsIdx("L5", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("L5", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.L2_B2a=values[tn];
+                                                Cmpsatdata.L2_B2a=values[obsIdx];
                                             }
                                         }
                                         if (rinexVersionNumber >= 3.04)
                                         {
-                                            if ((tn = GetObsIdx("S5", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("S5", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.S2_B2a=values[tn];
+                                                Cmpsatdata.S2_B2a=values[obsIdx];
                                             }
                                         }
                                         if (rinexVersionNumber >= 3.04)
                                         {
-                                            if ((tn = GetObsIdx("D5", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("D5", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.D2_B2a=values[tn];
+                                                Cmpsatdata.D2_B2a=values[obsIdx];
                                             }
                                         }
 
                                         if (rinexVersionNumber >= 3.04)
                                         {
                                             // Frequency-7 D, P and Z codes fill the B2b fields.
-                                            if ((tn = GetObsIdx("C7D", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("C7P", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("C7Z", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("C7D", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("C7P", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("C7Z", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.P2_B2b=values[tn];
+                                                Cmpsatdata.P2_B2b=values[obsIdx];
                                             }
                                         }
                                         if (rinexVersionNumber >= 3.04)
                                         {
-                                            if ((tn = GetObsIdx("L7D", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("L7P", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("L7Z", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("L7D", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("L7P", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("L7Z", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.L2_B2b=values[tn];
+                                                Cmpsatdata.L2_B2b=values[obsIdx];
                                             }
                                         }
                                         if (rinexVersionNumber >= 3.04)
                                         {
-                                            if ((tn = GetObsIdx("S7D", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("S7P", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("S7Z", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("S7D", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("S7P", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("S7Z", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.S2_B2b=values[tn];
+                                                Cmpsatdata.S2_B2b=values[obsIdx];
                                             }
                                         }
                                         if (rinexVersionNumber >= 3.04)
                                         {
-                                            if ((tn = GetObsIdx("D7D", header.cmp_obstypelist)) >= 0 || (tn = GetObsIdx("D7P", header.cmp_obstypelist)) >= 0 ||
-                                           (tn = GetObsIdx("D7Z", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("D7D", header.cmp_obstypelist)) >= 0 || (obsIdx = GetObsIdx("D7P", header.cmp_obstypelist)) >= 0 ||
+                                           (obsIdx = GetObsIdx("D7Z", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.D2_B2b=values[tn];
+                                                Cmpsatdata.D2_B2b=values[obsIdx];
                                             }
                                         }
 
                                         if (rinexVersionNumber >= 3.04)
                                         {
                                             // Frequency-8 codes fill the B2 fields.
-                                            if ((tn = GetObsIdx("C8", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("C8", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.P2_B2=values[tn];
+                                                Cmpsatdata.P2_B2=values[obsIdx];
                                             }
                                         }
                                         if (rinexVersionNumber >= 3.04)
                                         {
-                                            if ((tn = GetObsIdx("L8", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("L8", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.L2_B2=values[tn];
+                                                Cmpsatdata.L2_B2=values[obsIdx];
                                             }
                                         }
                                         if (rinexVersionNumber >= 3.04)
                                         {
-                                            if ((tn = GetObsIdx("S8", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("S8", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.S2_B2=values[tn];
+                                                Cmpsatdata.S2_B2=values[obsIdx];
                                             }
                                         }
                                         if (rinexVersionNumber >= 3.04)
                                         {
-                                            if ((tn = GetObsIdx("D8", header.cmp_obstypelist)) >= 0)
+                                            if ((obsIdx = GetObsIdx("D8", header.cmp_obstypelist)) >= 0)
                                             {
-                                                Cmpsatdata.D2_B2=values[tn];
+                                                Cmpsatdata.D2_B2=values[obsIdx];
                                             }
                                         }
                                         // The satellite is stored whatever values it carried.
