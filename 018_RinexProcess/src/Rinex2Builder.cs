@@ -943,7 +943,7 @@ namespace RinexProcess
 
             string datestr = GetRinexString(one.EpochTime.datetime);
             string satids = "";
-            List<string> vstr = new List<string>();
+            List<string> satRecords = new List<string>();
 
             // GPS
             if (rinexhead.RUsedSys_Act[0] == 1)
@@ -961,189 +961,189 @@ namespace RinexProcess
                     // RINEX观测记录
                     satids += "G" + String.Format("{0,0:d2}", one.Gps.GpsObsevN[i].Prn);
 
-                    string strconn = "";
+                    string satRecord = "";
 
                     if (obsType[0] == 1)//GPSC1
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Gps.GpsObsevN[i].C1) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Gps.GpsObsevN[i].S1 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Gps.GpsObsevN[i].C1) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Gps.GpsObsevN[i].C1) + lliText + strengthText;
                     }
                     if (obsType[1] == 1)//GPSP1
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Gps.GpsObsevN[i].P1) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Gps.GpsObsevN[i].S1P / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Gps.GpsObsevN[i].P1) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Gps.GpsObsevN[i].P1) + lliText + strengthText;
                     }
                     if (obsType[2] == 1)//GPSP2
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Gps.GpsObsevN[i].P2) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Gps.GpsObsevN[i].S2 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Gps.GpsObsevN[i].P2) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Gps.GpsObsevN[i].P2) + lliText + strengthText;
                     }
                     if (obsType[3] == 1)//GPSP5
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Gps.GpsObsevN[i].P5) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Gps.GpsObsevN[i].S5 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Gps.GpsObsevN[i].P5) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Gps.GpsObsevN[i].P5) + lliText + strengthText;
                     }
                     if (obsType[4] == 1)//GPSP7
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[5] == 1)//GPSP8
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[6] == 1)//GPSP6
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[7] == 1 || obsType[8] == 1)//GPSL1
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Gps.GpsObsevN[i].L1P) > 1e-20 || Math.Abs(one.Gps.GpsObsevN[i].L1) > 1e-20)
                         {
-                            str = String.Format("{0:D}", (Math.Abs(one.Gps.GpsObsevN[i].P1) > 1e-20)
+                            lliText = String.Format("{0:D}", (Math.Abs(one.Gps.GpsObsevN[i].P1) > 1e-20)
                                         ? (int)one.Gps.GpsObsevN[i].LLI1P : (int)one.Gps.GpsObsevN[i].LLI1);
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         ((Math.Abs(one.Gps.GpsObsevN[i].P1) > 1e-20)
                                         ? Math.Min(Math.Max((int)(one.Gps.GpsObsevN[i].S1P / 6), 1), 9)
                                         : Math.Min(Math.Max((int)(one.Gps.GpsObsevN[i].S1 / 6), 1), 9)));
                         }
-                        strconn += String.Format("{0,14:f3}", (Math.Abs(one.Gps.GpsObsevN[i].P1) > 1e-20)
-                                    ? one.Gps.GpsObsevN[i].L1P : one.Gps.GpsObsevN[i].L1) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", (Math.Abs(one.Gps.GpsObsevN[i].P1) > 1e-20)
+                                    ? one.Gps.GpsObsevN[i].L1P : one.Gps.GpsObsevN[i].L1) + lliText + strengthText;
                     }
                     if (obsType[9] == 1)//GPSL2
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Gps.GpsObsevN[i].L2) > 1e-20)
                         {
-                            str = String.Format("{0:D}", (int)one.Gps.GpsObsevN[i].LLI2);
-                            sss = String.Format("{0:D}",
+                            lliText = String.Format("{0:D}", (int)one.Gps.GpsObsevN[i].LLI2);
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Gps.GpsObsevN[i].S2 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Gps.GpsObsevN[i].L2) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Gps.GpsObsevN[i].L2) + lliText + strengthText;
                     }
                     if (obsType[10] == 1)//GPSL5
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Gps.GpsObsevN[i].L5) > 1e-20)
                         {
-                            str = String.Format("{0:D}", (int)one.Gps.GpsObsevN[i].LLI5);
-                            sss = String.Format("{0:D}",
+                            lliText = String.Format("{0:D}", (int)one.Gps.GpsObsevN[i].LLI5);
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Gps.GpsObsevN[i].S5 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Gps.GpsObsevN[i].L5) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Gps.GpsObsevN[i].L5) + lliText + strengthText;
                     }
                     if (obsType[11] == 1)//GPSL7
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[12] == 1)//GPSL8
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[13] == 1)//GPSL6
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[14] == 1 || obsType[15] == 1)//GPSS1
                     {
-                        strconn += String.Format("{0,14:f3}  ", (Math.Abs(one.Gps.GpsObsevN[i].P1) > 1e-20)
+                        satRecord += String.Format("{0,14:f3}  ", (Math.Abs(one.Gps.GpsObsevN[i].P1) > 1e-20)
                                     ? one.Gps.GpsObsevN[i].S1P : one.Gps.GpsObsevN[i].S1);
                     }
                     if (obsType[16] == 1)//GPSS2
                     {
-                        strconn += String.Format("{0,14:f3}  ", one.Gps.GpsObsevN[i].S2);
+                        satRecord += String.Format("{0,14:f3}  ", one.Gps.GpsObsevN[i].S2);
                     }
                     if (obsType[17] == 1)//GPSS5
                     {
-                        strconn += String.Format("{0,14:f3}  ", one.Gps.GpsObsevN[i].S5);
+                        satRecord += String.Format("{0,14:f3}  ", one.Gps.GpsObsevN[i].S5);
                     }
                     if (obsType[18] == 1)//GPSS7
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[19] == 1)//GPSS8
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[20] == 1)//GPSS6
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[21] == 1 || obsType[22] == 1)//GPSD1
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Gps.GpsObsevN[i].D1P) > 1e-20 || Math.Abs(one.Gps.GpsObsevN[i].D1) > 1e-20)
                         {
-                            sss = String.Format("{0:D}", (Math.Abs(one.Gps.GpsObsevN[i].P1) > 1e-20)
+                            strengthText = String.Format("{0:D}", (Math.Abs(one.Gps.GpsObsevN[i].P1) > 1e-20)
                                         ? Math.Min(Math.Max((int)(one.Gps.GpsObsevN[i].S1P / 6), 1), 9)
                                         : Math.Min(Math.Max((int)(one.Gps.GpsObsevN[i].S1 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", (Math.Abs(one.Gps.GpsObsevN[i].P1) > 1e-20)
-                                    ? one.Gps.GpsObsevN[i].D1P : one.Gps.GpsObsevN[i].D1) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", (Math.Abs(one.Gps.GpsObsevN[i].P1) > 1e-20)
+                                    ? one.Gps.GpsObsevN[i].D1P : one.Gps.GpsObsevN[i].D1) + lliText + strengthText;
                     }
                     if (obsType[23] == 1)//GPSD2
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Gps.GpsObsevN[i].D2) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Gps.GpsObsevN[i].S2 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Gps.GpsObsevN[i].D2) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Gps.GpsObsevN[i].D2) + lliText + strengthText;
                     }
                     if (obsType[24] == 1)//GPSD5
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Gps.GpsObsevN[i].D5) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Gps.GpsObsevN[i].S5 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Gps.GpsObsevN[i].D5) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Gps.GpsObsevN[i].D5) + lliText + strengthText;
                     }
                     if (obsType[25] == 1)//GPSD7
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[26] == 1)//GPSD8
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[27] == 1)//GPSD6
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
-                    vstr.Add(strconn);
+                    satRecords.Add(satRecord);
                 }
             }
 
@@ -1162,189 +1162,189 @@ namespace RinexProcess
                     }
                     // RINEX观测记录
                     satids += "R" + String.Format("{0,0:d2}", one.Glo.GlonassObsevN[i].Prn);
-                    string strconn = "";
+                    string satRecord = "";
 
                     if (obsType[0] == 1)//GLOC1
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Glo.GlonassObsevN[i].C1) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Glo.GlonassObsevN[i].S1 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Glo.GlonassObsevN[i].C1) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Glo.GlonassObsevN[i].C1) + lliText + strengthText;
                     }
                     if (obsType[1] == 1)//GLOP1
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Glo.GlonassObsevN[i].P1) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Glo.GlonassObsevN[i].S1P / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Glo.GlonassObsevN[i].P1) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Glo.GlonassObsevN[i].P1) + lliText + strengthText;
                     }
                     if (obsType[2] == 1)//GLOP2
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
 
                         if (Math.Abs(one.Glo.GlonassObsevN[i].P2) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Glo.GlonassObsevN[i].S2 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Glo.GlonassObsevN[i].P2) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Glo.GlonassObsevN[i].P2) + lliText + strengthText;
                     }
                     if (obsType[3] == 1)//GLOP5
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Glo.GlonassObsevN[i].P5) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Glo.GlonassObsevN[i].S5 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Glo.GlonassObsevN[i].P5) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Glo.GlonassObsevN[i].P5) + lliText + strengthText;
                     }
                     if (obsType[4] == 1)//GLOP7
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[5] == 1)//GLOP8
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[6] == 1)//GLOP6
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[7] == 1 || obsType[8] == 1)//GLOL1
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Glo.GlonassObsevN[i].L1P) > 1e-20 || Math.Abs(one.Glo.GlonassObsevN[i].L1) > 1e-20)
                         {
-                            str = String.Format("{0:D}", one.Glo.GlonassObsevN[i].locktime1);
-                            sss = String.Format("{0:D}",
+                            lliText = String.Format("{0:D}", one.Glo.GlonassObsevN[i].locktime1);
+                            strengthText = String.Format("{0:D}",
                                         ((Math.Abs(one.Glo.GlonassObsevN[i].P1) > 1e-20)
                                         ? Math.Min(Math.Max((int)(one.Glo.GlonassObsevN[i].S1P / 6), 1), 9)
                                         : Math.Min(Math.Max((int)(one.Glo.GlonassObsevN[i].S1 / 6), 1), 9)));
                         }
-                        strconn += String.Format("{0,14:f3}", (Math.Abs(one.Glo.GlonassObsevN[i].P1) > 1e-20)
-                                    ? one.Glo.GlonassObsevN[i].L1P : one.Glo.GlonassObsevN[i].L1) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", (Math.Abs(one.Glo.GlonassObsevN[i].P1) > 1e-20)
+                                    ? one.Glo.GlonassObsevN[i].L1P : one.Glo.GlonassObsevN[i].L1) + lliText + strengthText;
                     }
                     if (obsType[9] == 1)//GLOL2
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Glo.GlonassObsevN[i].L2) > 1e-20)
                         {
-                            str = String.Format("{0:D}", one.Glo.GlonassObsevN[i].locktime2);
-                            sss = String.Format("{0:D}",
+                            lliText = String.Format("{0:D}", one.Glo.GlonassObsevN[i].locktime2);
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Glo.GlonassObsevN[i].S2 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Glo.GlonassObsevN[i].L2) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Glo.GlonassObsevN[i].L2) + lliText + strengthText;
                     }
                     if (obsType[10] == 1)//GLOL5
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Glo.GlonassObsevN[i].L5) > 1e-20)
                         {
-                            str = String.Format("{0:D}", one.Glo.GlonassObsevN[i].locktime5);
-                            sss = String.Format("{0:D}",
+                            lliText = String.Format("{0:D}", one.Glo.GlonassObsevN[i].locktime5);
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Glo.GlonassObsevN[i].S5 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Glo.GlonassObsevN[i].L5) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Glo.GlonassObsevN[i].L5) + lliText + strengthText;
                     }
                     if (obsType[11] == 1)//GLOL7
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[12] == 1)//GLOL8
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[13] == 1)//GLOL6
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[14] == 1 || obsType[15] == 1)//GLOS1
                     {
-                        strconn += String.Format("{0,14:f3}  ", (Math.Abs(one.Glo.GlonassObsevN[i].P1) > 1e-20)
+                        satRecord += String.Format("{0,14:f3}  ", (Math.Abs(one.Glo.GlonassObsevN[i].P1) > 1e-20)
                                     ? one.Glo.GlonassObsevN[i].S1P : one.Glo.GlonassObsevN[i].S1);
                     }
                     if (obsType[16] == 1)//GLOS2
                     {
-                        strconn += String.Format("{0,14:f3}  ", one.Glo.GlonassObsevN[i].S2);
+                        satRecord += String.Format("{0,14:f3}  ", one.Glo.GlonassObsevN[i].S2);
                     }
                     if (obsType[17] == 1)//GLOS5
                     {
-                        strconn += String.Format("{0,14:f3}  ", one.Glo.GlonassObsevN[i].S5);
+                        satRecord += String.Format("{0,14:f3}  ", one.Glo.GlonassObsevN[i].S5);
                     }
                     if (obsType[18] == 1)//GLOS7
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[19] == 1)//GLOS8
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[20] == 1)//GLOS6
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[21] == 1 || obsType[22] == 1)//GLOD1
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Glo.GlonassObsevN[i].D1P) > 1e-20 || Math.Abs(one.Glo.GlonassObsevN[i].D1) > 1e-20)
                         {
-                            sss = String.Format("{0:D}", (Math.Abs(one.Glo.GlonassObsevN[i].P1) > 1e-20)
+                            strengthText = String.Format("{0:D}", (Math.Abs(one.Glo.GlonassObsevN[i].P1) > 1e-20)
                                         ? Math.Min(Math.Max((int)(one.Glo.GlonassObsevN[i].S1P / 6), 1), 9)
                                         : Math.Min(Math.Max((int)(one.Glo.GlonassObsevN[i].S1 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", (Math.Abs(one.Glo.GlonassObsevN[i].P1) > 1e-20)
-                                    ? one.Glo.GlonassObsevN[i].D1P : one.Glo.GlonassObsevN[i].D1) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", (Math.Abs(one.Glo.GlonassObsevN[i].P1) > 1e-20)
+                                    ? one.Glo.GlonassObsevN[i].D1P : one.Glo.GlonassObsevN[i].D1) + lliText + strengthText;
                     }
                     if (obsType[23] == 1)//GLOD2
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Glo.GlonassObsevN[i].D2) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Glo.GlonassObsevN[i].S2 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Glo.GlonassObsevN[i].D2) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Glo.GlonassObsevN[i].D2) + lliText + strengthText;
                     }
                     if (obsType[24] == 1)//GLOD5
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Glo.GlonassObsevN[i].D5) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Glo.GlonassObsevN[i].S5 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Glo.GlonassObsevN[i].D5) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Glo.GlonassObsevN[i].D5) + lliText + strengthText;
                     }
                     if (obsType[25] == 1)//GLOD7
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[26] == 1)//GLOD8
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[27] == 1)//GLOD6
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
-                    vstr.Add(strconn);
+                    satRecords.Add(satRecord);
                 }
             }
 
@@ -1363,182 +1363,182 @@ namespace RinexProcess
                     }
                     // RINEX观测记录
                     satids += "C" + String.Format("{0,0:d2}", one.Cmp.CmpObsevN[i].Prn);
-                    string strconn = "";
+                    string satRecord = "";
 
                     if (obsType[0] == 1)//BDSC1
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Cmp.CmpObsevN[i].C1) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Cmp.CmpObsevN[i].S1 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Cmp.CmpObsevN[i].C1) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Cmp.CmpObsevN[i].C1) + lliText + strengthText;
                     }
                     if (obsType[1] == 1)//BDSP1
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Cmp.CmpObsevN[i].P1) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Cmp.CmpObsevN[i].S1 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Cmp.CmpObsevN[i].P1) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Cmp.CmpObsevN[i].P1) + lliText + strengthText;
                     }
                     if (obsType[2] == 1)//BDSP2
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Cmp.CmpObsevN[i].P2) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Cmp.CmpObsevN[i].S2 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Cmp.CmpObsevN[i].P2) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Cmp.CmpObsevN[i].P2) + lliText + strengthText;
                     }
                     if (obsType[3] == 1)//BDSP5
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Cmp.CmpObsevN[i].P5) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Cmp.CmpObsevN[i].S5 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Cmp.CmpObsevN[i].P5) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Cmp.CmpObsevN[i].P5) + lliText + strengthText;
                     }
                     if (obsType[4] == 1)//BDSP7
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[5] == 1)//BDSP8
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[6] == 1)//BDSP6
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[7] == 1 || obsType[8] == 1)//BDSL1
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Cmp.CmpObsevN[i].L1) > 1e-20)
                         {
-                            str = String.Format("{0:D}", (int)one.Cmp.CmpObsevN[i].LLI1);
-                            sss = String.Format("{0:D}",
+                            lliText = String.Format("{0:D}", (int)one.Cmp.CmpObsevN[i].LLI1);
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Cmp.CmpObsevN[i].S1 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Cmp.CmpObsevN[i].L1) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Cmp.CmpObsevN[i].L1) + lliText + strengthText;
                     }
                     if (obsType[9] == 1)//BDSL2
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Cmp.CmpObsevN[i].L2) > 1e-20)
                         {
-                            str = String.Format("{0:D}", (int)one.Cmp.CmpObsevN[i].LLI2);
-                            sss = String.Format("{0:D}",
+                            lliText = String.Format("{0:D}", (int)one.Cmp.CmpObsevN[i].LLI2);
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Cmp.CmpObsevN[i].S2 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Cmp.CmpObsevN[i].L2) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Cmp.CmpObsevN[i].L2) + lliText + strengthText;
                     }
                     if (obsType[10] == 1)//BDSL5
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Cmp.CmpObsevN[i].L5) > 1e-20)
                         {
-                            str = String.Format("{0:D}", (int)one.Cmp.CmpObsevN[i].LLI5);
-                            sss = String.Format("{0:D}",
+                            lliText = String.Format("{0:D}", (int)one.Cmp.CmpObsevN[i].LLI5);
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Cmp.CmpObsevN[i].S5 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Cmp.CmpObsevN[i].L5) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Cmp.CmpObsevN[i].L5) + lliText + strengthText;
                     }
                     if (obsType[11] == 1)//BDSL7
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[12] == 1)//BDSL8
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[13] == 1)//BDSL6
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[14] == 1 || obsType[15] == 1)//BDSS1
                     {
-                        strconn += String.Format("{0,14:f3}  ", one.Cmp.CmpObsevN[i].S1);
+                        satRecord += String.Format("{0,14:f3}  ", one.Cmp.CmpObsevN[i].S1);
                     }
                     if (obsType[16] == 1)//BDSS2
                     {
-                        strconn += String.Format("{0,14:f3}  ", one.Cmp.CmpObsevN[i].S2);
+                        satRecord += String.Format("{0,14:f3}  ", one.Cmp.CmpObsevN[i].S2);
                     }
                     if (obsType[17] == 1)//BDSS5
                     {
-                        strconn += String.Format("{0,14:f3}  ", one.Cmp.CmpObsevN[i].S5);
+                        satRecord += String.Format("{0,14:f3}  ", one.Cmp.CmpObsevN[i].S5);
                     }
                     if (obsType[18] == 1)//BDSS7
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[19] == 1)//BDSS8
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[20] == 1)//BDSS6
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[21] == 1 || obsType[22] == 1)//BDSD1
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Cmp.CmpObsevN[i].D1) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Cmp.CmpObsevN[i].S1 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Cmp.CmpObsevN[i].D1) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Cmp.CmpObsevN[i].D1) + lliText + strengthText;
                     }
                     if (obsType[23] == 1)//BDSD2
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Cmp.CmpObsevN[i].D2) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Cmp.CmpObsevN[i].S2 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Cmp.CmpObsevN[i].D2) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Cmp.CmpObsevN[i].D2) + lliText + strengthText;
                     }
                     if (obsType[24] == 1)//BDSD5
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Cmp.CmpObsevN[i].D5) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Cmp.CmpObsevN[i].S5 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Cmp.CmpObsevN[i].D5) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Cmp.CmpObsevN[i].D5) + lliText + strengthText;
                     }
                     if (obsType[25] == 1)//BDSD7
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[26] == 1)//BDSD8
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[27] == 1)//BDSD6
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
-                    vstr.Add(strconn);
+                    satRecords.Add(satRecord);
                 }
             }
 
@@ -1557,7 +1557,7 @@ namespace RinexProcess
                     }
                     // RINEX观测记录
                     satids += "E" + String.Format("{0,0:d2}", one.Gal.GalileoObsevN[i].prn);
-                    string strconn = "";
+                    string satRecord = "";
 
                     int sel = 0;
                     int[] tflg = new int[obsType.Length];
@@ -1584,12 +1584,12 @@ namespace RinexProcess
                             nn = new int[] { 0, 0, -1, 1, 2, 3, 4 }[nn];
                             if (nn < 0)
                             {
-                                strconn += String.Format("{0,14:f3}  ", 0);
+                                satRecord += String.Format("{0,14:f3}  ", 0);
                                 continue;
                             }
 
-                            string str = " ";
-                            string sss = " ";
+                            string lliText = " ";
+                            string strengthText = " ";
 
                             switch (mm)
                             {
@@ -1597,41 +1597,41 @@ namespace RinexProcess
                                 case 0:
                                     if (Math.Abs(one.Gal.GalileoObsevN[i].P[nn]) > 1e-20)
                                     {
-                                        sss = String.Format("{0:D}",
+                                        strengthText = String.Format("{0:D}",
                                                     Math.Min(Math.Max((int)(one.Gal.GalileoObsevN[i].S[nn] / 6), 1), 9));
                                     }
-                                    strconn += String.Format("{0,14:f3}", one.Gal.GalileoObsevN[i].P[nn]) + str + sss;
+                                    satRecord += String.Format("{0,14:f3}", one.Gal.GalileoObsevN[i].P[nn]) + lliText + strengthText;
                                     break;
                                 // L
                                 case 1:
                                     if (Math.Abs(one.Gal.GalileoObsevN[i].L[nn]) > 1e-20)
                                     {
-                                        str = String.Format("{0:D}", (int)one.Gal.GalileoObsevN[i].LLI[nn]);
-                                        sss = String.Format("{0:D}",
+                                        lliText = String.Format("{0:D}", (int)one.Gal.GalileoObsevN[i].LLI[nn]);
+                                        strengthText = String.Format("{0:D}",
                                                     Math.Min(Math.Max((int)(one.Gal.GalileoObsevN[i].S[nn] / 6), 1), 9));
                                     }
-                                    strconn += String.Format("{0,14:f3}", one.Gal.GalileoObsevN[i].L[nn]) + str + sss;
+                                    satRecord += String.Format("{0,14:f3}", one.Gal.GalileoObsevN[i].L[nn]) + lliText + strengthText;
                                     break;
                                 // S
                                 case 2:
-                                    strconn += String.Format("{0,14:f3}  ", one.Gal.GalileoObsevN[i].S[nn]);
+                                    satRecord += String.Format("{0,14:f3}  ", one.Gal.GalileoObsevN[i].S[nn]);
                                     break;
                                 // D
                                 case 3:
                                     if (Math.Abs(one.Gal.GalileoObsevN[i].D[nn]) > 1e-20)
                                     {
-                                        sss = String.Format("{0:D}",
+                                        strengthText = String.Format("{0:D}",
                                                     Math.Min(Math.Max((int)(one.Gal.GalileoObsevN[i].S[nn] / 6), 1), 9));
                                     }
-                                    strconn += String.Format("{0,14:f3}", one.Gal.GalileoObsevN[i].D[nn]) + str + sss;
+                                    satRecord += String.Format("{0,14:f3}", one.Gal.GalileoObsevN[i].D[nn]) + lliText + strengthText;
                                     break;
                                 default:
-                                    strconn += String.Format("{0,14:f3}  ", 0);
+                                    satRecord += String.Format("{0,14:f3}  ", 0);
                                     break;
                             }
                         }
                     }
-                    vstr.Add(strconn);
+                    satRecords.Add(satRecord);
                 }
             }
 
@@ -1649,153 +1649,153 @@ namespace RinexProcess
                     }
                     // RINEX观测记录
                     satids += "S" + String.Format("{0,0:d2}", one.Sbas.SbasObsevN[i].Prn + 19);
-                    string strconn = "";
+                    string satRecord = "";
 
                     if (obsType[0] == 1)//SBSC1
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Sbas.SbasObsevN[i].C1) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Sbas.SbasObsevN[i].S1 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Sbas.SbasObsevN[i].C1) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Sbas.SbasObsevN[i].C1) + lliText + strengthText;
                     }
                     if (obsType[1] == 1)//SBSP1
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[2] == 1)//SBSP2
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[3] == 1)//SBSP5
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Sbas.SbasObsevN[i].P5) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Sbas.SbasObsevN[i].S5 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Sbas.SbasObsevN[i].P5) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Sbas.SbasObsevN[i].P5) + lliText + strengthText;
                     }
                     if (obsType[4] == 1)//SBSP7
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[5] == 1)//SBSP8
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[6] == 1)//SBSP6
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[7] == 1 || obsType[8] == 1)//SBSL1
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Sbas.SbasObsevN[i].L1) > 1e-20)
                         {
-                            str = String.Format("{0:D}", (int)one.Sbas.SbasObsevN[i].LLI1);
-                            sss = String.Format("{0:D}",
+                            lliText = String.Format("{0:D}", (int)one.Sbas.SbasObsevN[i].LLI1);
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Sbas.SbasObsevN[i].S1 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Sbas.SbasObsevN[i].L1) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Sbas.SbasObsevN[i].L1) + lliText + strengthText;
                     }
                     if (obsType[9] == 1)//SBSL2
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[10] == 1)//SBSL5
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Sbas.SbasObsevN[i].L5) > 1e-20)
                         {
-                            str = String.Format("{0:D}", (int)one.Sbas.SbasObsevN[i].LLI5);
-                            sss = String.Format("{0:D}",
+                            lliText = String.Format("{0:D}", (int)one.Sbas.SbasObsevN[i].LLI5);
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Sbas.SbasObsevN[i].S5 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Sbas.SbasObsevN[i].L5) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Sbas.SbasObsevN[i].L5) + lliText + strengthText;
                     }
                     if (obsType[11] == 1)//SBSL7
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[12] == 1)//SBSL8
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[13] == 1)//SBSL6
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[14] == 1 || obsType[15] == 1)//SBSS1
                     {
-                        strconn += String.Format("{0,14:f3}  ", one.Sbas.SbasObsevN[i].S1);
+                        satRecord += String.Format("{0,14:f3}  ", one.Sbas.SbasObsevN[i].S1);
                     }
                     if (obsType[16] == 1)//SBSS2
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[17] == 1)//SBSS5
                     {
-                        strconn += String.Format("{0,14:f3}  ", one.Sbas.SbasObsevN[i].S5);
+                        satRecord += String.Format("{0,14:f3}  ", one.Sbas.SbasObsevN[i].S5);
                     }
                     if (obsType[18] == 1)//SBSS7
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[19] == 1)//SBSS8
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[20] == 1)//SBSS6
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[21] == 1 || obsType[22] == 1)//SBSD1
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Sbas.SbasObsevN[i].D1) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Sbas.SbasObsevN[i].S1 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Sbas.SbasObsevN[i].D1) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Sbas.SbasObsevN[i].D1) + lliText + strengthText;
                     }
                     if (obsType[23] == 1)//SBSD2
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[24] == 1)//SBSD5
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Sbas.SbasObsevN[i].D5) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Sbas.SbasObsevN[i].S5 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Sbas.SbasObsevN[i].D5) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Sbas.SbasObsevN[i].D5) + lliText + strengthText;
                     }
                     if (obsType[25] == 1)//SBSD7
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[26] == 1)//SBSD8
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[27] == 1)//SBSD6
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
-                    vstr.Add(strconn);
+                    satRecords.Add(satRecord);
                 }
             }
 
@@ -1813,211 +1813,211 @@ namespace RinexProcess
                     }
                     // RINEX观测记录
                     satids += "J" + String.Format("{0,0:d2}", one.Qzs.QzsObsevN[i].Prn);
-                    string strconn = "";
+                    string satRecord = "";
 
                     if (obsType[0] == 1)//QZSC1
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Qzs.QzsObsevN[i].C1) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Qzs.QzsObsevN[i].S1 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].C1) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].C1) + lliText + strengthText;
                     }
                     if (obsType[1] == 1)//QZSP1
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Qzs.QzsObsevN[i].P1) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Qzs.QzsObsevN[i].S1P / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].P1) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].P1) + lliText + strengthText;
                     }
                     if (obsType[2] == 1)//QZSP2
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Qzs.QzsObsevN[i].P2) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Qzs.QzsObsevN[i].S2 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].P2) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].P2) + lliText + strengthText;
                     }
                     if (obsType[3] == 1)//QZSP5
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Qzs.QzsObsevN[i].P5) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Qzs.QzsObsevN[i].S5 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].P5) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].P5) + lliText + strengthText;
                     }
                     if (obsType[4] == 1)//QZSP7
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[5] == 1)//QZSP8
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[6] == 1)//QZSP6
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Qzs.QzsObsevN[i].P6) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         Math.Min(Math.Max((int)(one.Qzs.QzsObsevN[i].S6 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].P6) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].P6) + lliText + strengthText;
                     }
                     if (obsType[7] == 1 || obsType[8] == 1)//QZSL1
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Qzs.QzsObsevN[i].L1P) > 1e-20 || Math.Abs(one.Qzs.QzsObsevN[i].L1) > 1e-20)
                         {
-                            str = String.Format("{0:D}", (Math.Abs(one.Qzs.QzsObsevN[i].P1) > 1e-20)
+                            lliText = String.Format("{0:D}", (Math.Abs(one.Qzs.QzsObsevN[i].P1) > 1e-20)
                                         ? (int)one.Qzs.QzsObsevN[i].LLI1P : (int)one.Qzs.QzsObsevN[i].LLI1);
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                         ((Math.Abs(one.Qzs.QzsObsevN[i].P1) > 1e-20)
                                         ? Math.Min(Math.Max((int)(one.Qzs.QzsObsevN[i].S1P / 6), 1), 9)
                                         : Math.Min(Math.Max((int)(one.Qzs.QzsObsevN[i].S1 / 6), 1), 9)));
                         }
-                        strconn += String.Format("{0,14:f3}", (Math.Abs(one.Qzs.QzsObsevN[i].P1) > 1e-20)
-                                    ? one.Qzs.QzsObsevN[i].L1P : one.Qzs.QzsObsevN[i].L1) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", (Math.Abs(one.Qzs.QzsObsevN[i].P1) > 1e-20)
+                                    ? one.Qzs.QzsObsevN[i].L1P : one.Qzs.QzsObsevN[i].L1) + lliText + strengthText;
                     }
                     if (obsType[9] == 1)//QZSL2
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Qzs.QzsObsevN[i].L2) > 1e-20)
                         {
-                            str = String.Format("{0:D}", (int)one.Qzs.QzsObsevN[i].LLI2);
-                            sss = String.Format("{0:D}",
+                            lliText = String.Format("{0:D}", (int)one.Qzs.QzsObsevN[i].LLI2);
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Qzs.QzsObsevN[i].S2 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].L2) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].L2) + lliText + strengthText;
                     }
                     if (obsType[10] == 1)//QZSL5
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Qzs.QzsObsevN[i].L5) > 1e-20)
                         {
-                            str = String.Format("{0:D}", (int)one.Qzs.QzsObsevN[i].LLI5);
-                            sss = String.Format("{0:D}",
+                            lliText = String.Format("{0:D}", (int)one.Qzs.QzsObsevN[i].LLI5);
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Qzs.QzsObsevN[i].S5 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].L5) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].L5) + lliText + strengthText;
                     }
                     if (obsType[11] == 1)//QZSL7
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[12] == 1)//QZSL8
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[13] == 1)//QZSL6
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Qzs.QzsObsevN[i].L6) > 1e-20)
                         {
-                            str = String.Format("{0:D}", (int)one.Qzs.QzsObsevN[i].LLI6);
-                            sss = String.Format("{0:D}",
+                            lliText = String.Format("{0:D}", (int)one.Qzs.QzsObsevN[i].LLI6);
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Qzs.QzsObsevN[i].S6 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].L6) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].L6) + lliText + strengthText;
                     }
                     if (obsType[14] == 1 || obsType[15] == 1)//QZSS1
                     {
-                        strconn += String.Format("{0,14:f3}  ", (Math.Abs(one.Qzs.QzsObsevN[i].P1) > 1e-20)
+                        satRecord += String.Format("{0,14:f3}  ", (Math.Abs(one.Qzs.QzsObsevN[i].P1) > 1e-20)
                                     ? one.Qzs.QzsObsevN[i].S1P : one.Qzs.QzsObsevN[i].S1);
                     }
                     if (obsType[16] == 1)//QZSS2
                     {
-                        strconn += String.Format("{0,14:f3}  ", one.Qzs.QzsObsevN[i].S2);
+                        satRecord += String.Format("{0,14:f3}  ", one.Qzs.QzsObsevN[i].S2);
                     }
                     if (obsType[17] == 1)//QZSS5
                     {
-                        strconn += String.Format("{0,14:f3}  ", one.Qzs.QzsObsevN[i].S5);
+                        satRecord += String.Format("{0,14:f3}  ", one.Qzs.QzsObsevN[i].S5);
                     }
                     if (obsType[18] == 1)//QZSS7
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[19] == 1)//QZSS8
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[20] == 1)//QZSS6
                     {
-                        strconn += String.Format("{0,14:f3}  ", one.Qzs.QzsObsevN[i].S6);
+                        satRecord += String.Format("{0,14:f3}  ", one.Qzs.QzsObsevN[i].S6);
                     }
                     if (obsType[21] == 1 || obsType[22] == 1)//QZSD1
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Qzs.QzsObsevN[i].D1P) > 1e-20 || Math.Abs(one.Qzs.QzsObsevN[i].D1) > 1e-20)
                         {
-                            sss = String.Format("{0:D}", (Math.Abs(one.Qzs.QzsObsevN[i].P1) > 1e-20)
+                            strengthText = String.Format("{0:D}", (Math.Abs(one.Qzs.QzsObsevN[i].P1) > 1e-20)
                                         ? Math.Min(Math.Max((int)(one.Qzs.QzsObsevN[i].S1P / 6), 1), 9)
                                         : Math.Min(Math.Max((int)(one.Qzs.QzsObsevN[i].S1 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", (Math.Abs(one.Qzs.QzsObsevN[i].P1) > 1e-20)
-                                    ? one.Qzs.QzsObsevN[i].D1P : one.Qzs.QzsObsevN[i].D1) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", (Math.Abs(one.Qzs.QzsObsevN[i].P1) > 1e-20)
+                                    ? one.Qzs.QzsObsevN[i].D1P : one.Qzs.QzsObsevN[i].D1) + lliText + strengthText;
                     }
                     if (obsType[23] == 1)//QZSD2
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Qzs.QzsObsevN[i].D2) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Qzs.QzsObsevN[i].S2 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].D2) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].D2) + lliText + strengthText;
                     }
                     if (obsType[24] == 1)//QZSD5
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Qzs.QzsObsevN[i].D5) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Qzs.QzsObsevN[i].S5 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].D5) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].D5) + lliText + strengthText;
                     }
                     if (obsType[25] == 1)//QZSD7
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[26] == 1)//QZSD8
                     {
-                        strconn += String.Format("{0,14:f3}  ", 0);
+                        satRecord += String.Format("{0,14:f3}  ", 0);
                     }
                     if (obsType[27] == 1)//QZSD6
                     {
-                        string str = " ";
-                        string sss = " ";
+                        string lliText = " ";
+                        string strengthText = " ";
                         if (Math.Abs(one.Qzs.QzsObsevN[i].D6) > 1e-20)
                         {
-                            sss = String.Format("{0:D}",
+                            strengthText = String.Format("{0:D}",
                                     Math.Min(Math.Max((int)(one.Qzs.QzsObsevN[i].S6 / 6), 1), 9));
                         }
-                        strconn += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].D6) + str + sss;
+                        satRecord += String.Format("{0,14:f3}", one.Qzs.QzsObsevN[i].D6) + lliText + strengthText;
                     }
-                    vstr.Add(strconn);
+                    satRecords.Add(satRecord);
                 }
             }
 
@@ -2083,9 +2083,9 @@ namespace RinexProcess
             int kk = 0;
             int stf = 0;
 
-            for (int n = 0; n < vstr.Count; n++)
+            for (int n = 0; n < satRecords.Count; n++)
             {
-                string ss = vstr[n];
+                string ss = satRecords[n];
                 kk = (ss.Length + 79) / 80;
                 for (stf = 0; stf < kk - 1; stf++)
                 {
