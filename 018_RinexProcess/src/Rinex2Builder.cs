@@ -1606,7 +1606,7 @@ namespace RinexProcess
                                 case 1:
                                     if (Math.Abs(one.Gal.GalileoObsevN[i].L[nn]) > 1e-20)
                                     {
-                                        lliText = String.Format("{0:D}", (int)one.Gal.GalileoObsevN[i].LLI[nn]);
+                                        lliText = String.Format("{0:D}", one.Gal.GalileoObsevN[i].LLI[nn]);
                                         strengthText = String.Format("{0:D}",
                                                     Math.Min(Math.Max((int)(one.Gal.GalileoObsevN[i].S[nn] / 6), 1), 9));
                                     }

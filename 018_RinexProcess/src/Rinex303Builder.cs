@@ -552,7 +552,7 @@ namespace RinexProcess
 
             for (int iti = 0; iti < header.ofobs.ToArray().Length; iti++)
             {
-                if ((int)header.ofobs[iti].sys == 2 && header.RUsedSys_Act[2] == 1)
+                if (header.ofobs[iti].sys == 2 && header.RUsedSys_Act[2] == 1)
                 {
                     n = header.cmp_obstypelist.Count;
                     lineCount = n % 9 == 0 ? n / 9 : n / 9 + 1;
@@ -602,7 +602,7 @@ namespace RinexProcess
                     }
                 }
 
-                if ((int)header.ofobs[iti].sys == 3 && header.RUsedSys_Act[3] == 1)
+                if (header.ofobs[iti].sys == 3 && header.RUsedSys_Act[3] == 1)
                 {
                     n = header.gal_obstypelist.Count;
                     lineCount = n % 9 == 0 ? n / 9 : n / 9 + 1;
@@ -650,7 +650,7 @@ namespace RinexProcess
                         sw.Write("\r\n");
                     }
                 }
-                if ((int)header.ofobs[iti].sys == 1 && header.RUsedSys_Act[1] == 1)
+                if (header.ofobs[iti].sys == 1 && header.RUsedSys_Act[1] == 1)
                 {
                     n = header.glo_obstypelist.Count;
                     lineCount = n % 9 == 0 ? n / 9 : n / 9 + 1;
@@ -698,7 +698,7 @@ namespace RinexProcess
                         sw.Write("\r\n");
                     }
                 }
-                if ((int)header.ofobs[iti].sys == 0 && header.RUsedSys_Act[0] == 1)
+                if (header.ofobs[iti].sys == 0 && header.RUsedSys_Act[0] == 1)
                 {
                     n = header.gps_obstypelist.Count;
                     lineCount = n % 9 == 0 ? n / 9 : n / 9 + 1;
@@ -746,7 +746,7 @@ namespace RinexProcess
                         sw.Write("\r\n");
                     }
                 }
-                if ((int)header.ofobs[iti].sys == 4 && header.RUsedSys_Act[4] == 1)
+                if (header.ofobs[iti].sys == 4 && header.RUsedSys_Act[4] == 1)
                 {
                     n = header.sbas_obstypelist.Count;
                     lineCount = n % 9 == 0 ? n / 9 : n / 9 + 1;
@@ -794,7 +794,7 @@ namespace RinexProcess
                         sw.Write("\r\n");
                     }
                 }
-                if ((int)header.ofobs[iti].sys == 5 && header.RUsedSys_Act[5] == 1)
+                if (header.ofobs[iti].sys == 5 && header.RUsedSys_Act[5] == 1)
                 {
                     n = header.qzss_obstypelist.Count;
                     lineCount = n % 9 == 0 ? n / 9 : n / 9 + 1;
