@@ -424,40 +424,40 @@ namespace RinexProcess
             f.Write("# OF SATELLITES".PadRight(20));
             f.Write("\r\n");
 
-            int f1 = 0, f2 = 0, lines = 0, j = 0;
+            int nextType = 0, setTypeCount = 0, typePos = 0, j = 0;
             rows = 0;
             for (int i = 0; i < header.ofobs.ToArray().Length; i++)
             {
                 // BDS
                 if (header.ofobs[i].sys == (int)NaviSys.CMP && header.RUsedSys_Act[2] == 1)
                 {
-                    int id1 = header.cmp_obstypelist.Count;
-                    rows = (id1 % 9 == 0) ? (id1 / 9) : (id1 / 9 + 1);
+                    int obsTypeCount = header.cmp_obstypelist.Count;
+                    rows = (obsTypeCount % 9 == 0) ? (obsTypeCount / 9) : (obsTypeCount / 9 + 1);
                     for (int row = 0; row < rows; row++)
                     {
                         if (row == 0)
                         {
                             f.Write("C".PadLeft(4));
-                            string rid = header.ofobs[i].satno.ToString().PadLeft(2, '0');
-                            f.Write(rid);
+                            string prnText = header.ofobs[i].satno.ToString().PadLeft(2, '0');
+                            f.Write(prnText);
                         }
                         else
                         {
                             f.Write("".PadLeft(6));
                         }
 
-                        for (f2 = 0, f1 = 0, lines = row * 9; lines < Math.Min(id1, (row + 1) * 9); lines++)
+                        for (setTypeCount = 0, nextType = 0, typePos = row * 9; typePos < Math.Min(obsTypeCount, (row + 1) * 9); typePos++)
                         {
-                            for (j = f1; j < 28; j++)
+                            for (j = nextType; j < 28; j++)
                             {
                                 if (header.cmpObsType[j] != 0)
                                 {
-                                    f2++;
+                                    setTypeCount++;
                                 }
 
-                                if (f2 == (lines + 1))
+                                if (setTypeCount == (typePos + 1))
                                 {
-                                    f1 = j + 1;
+                                    nextType = j + 1;
                                     break;
                                 }
                             }
@@ -469,7 +469,7 @@ namespace RinexProcess
                         }
                         if (row == rows - 1)
                         {
-                            f.Write("".PadLeft(54 - ((id1 - 9 * row) * 6)));
+                            f.Write("".PadLeft(54 - ((obsTypeCount - 9 * row) * 6)));
                         }
 
                         f.Write("PRN / # OF OBS ".PadRight(20));
@@ -479,34 +479,34 @@ namespace RinexProcess
                 // GAL
                 if (header.ofobs[i].sys == (int)NaviSys.GAL && header.RUsedSys_Act[3] == 1)
                 {
-                    int id1 = header.gal_obstypelist.Count;
-                    rows = (id1 % 9 == 0) ? (id1 / 9) : (id1 / 9 + 1);
+                    int obsTypeCount = header.gal_obstypelist.Count;
+                    rows = (obsTypeCount % 9 == 0) ? (obsTypeCount / 9) : (obsTypeCount / 9 + 1);
                     for (int row = 0; row < rows; row++)
                     {
                         if (row == 0)
                         {
 
                             f.Write("E".PadLeft(4));
-                            string rid = header.ofobs[i].satno.ToString().PadLeft(2, '0');
-                            f.Write(rid);
+                            string prnText = header.ofobs[i].satno.ToString().PadLeft(2, '0');
+                            f.Write(prnText);
                         }
                         else
                         {
                             f.Write("".PadLeft(6));
                         }
 
-                        for (f2 = 0, f1 = 0, lines = row * 9; lines < Math.Min(id1, (row + 1) * 9); lines++)
+                        for (setTypeCount = 0, nextType = 0, typePos = row * 9; typePos < Math.Min(obsTypeCount, (row + 1) * 9); typePos++)
                         {
-                            for (j = f1; j < 28; j++)
+                            for (j = nextType; j < 28; j++)
                             {
                                 if (header.galObsType[j] != 0)
                                 {
-                                    f2++;
+                                    setTypeCount++;
                                 }
 
-                                if (f2 == (lines + 1))
+                                if (setTypeCount == (typePos + 1))
                                 {
-                                    f1 = j + 1;
+                                    nextType = j + 1;
                                     break;
                                 }
                             }
@@ -518,7 +518,7 @@ namespace RinexProcess
                         }
                         if (row == rows - 1)
                         {
-                            f.Write("".PadLeft(54 - ((id1 - 9 * row) * 6)));
+                            f.Write("".PadLeft(54 - ((obsTypeCount - 9 * row) * 6)));
                         }
 
                         f.Write("PRN / # OF OBS ".PadRight(20));
@@ -528,34 +528,34 @@ namespace RinexProcess
                 // GLO
                 if (header.ofobs[i].sys == (int)NaviSys.GLO && header.RUsedSys_Act[1] == 1)
                 {
-                    int id1 = header.glo_obstypelist.Count;
-                    rows = (id1 % 9 == 0) ? (id1 / 9) : (id1 / 9 + 1);
+                    int obsTypeCount = header.glo_obstypelist.Count;
+                    rows = (obsTypeCount % 9 == 0) ? (obsTypeCount / 9) : (obsTypeCount / 9 + 1);
                     for (int row = 0; row < rows; row++)
                     {
                         if (row == 0)
                         {
                             // OBS HEAD SATELLITE PRN
                             f.Write("R".PadLeft(4));
-                            string rid = header.ofobs[i].satno.ToString().PadLeft(2, '0');
-                            f.Write(rid);
+                            string prnText = header.ofobs[i].satno.ToString().PadLeft(2, '0');
+                            f.Write(prnText);
                         }
                         else
                         {
                             f.Write("".PadLeft(6));
                         }
 
-                        for (f2 = 0, f1 = 0, lines = row * 9; lines < Math.Min(id1, (row + 1) * 9); lines++)
+                        for (setTypeCount = 0, nextType = 0, typePos = row * 9; typePos < Math.Min(obsTypeCount, (row + 1) * 9); typePos++)
                         {
-                            for (j = f1; j < 28; j++)
+                            for (j = nextType; j < 28; j++)
                             {
                                 if (header.gloObsType[j] != 0)
                                 {
-                                    f2++;
+                                    setTypeCount++;
                                 }
 
-                                if (f2 == (lines + 1))
+                                if (setTypeCount == (typePos + 1))
                                 {
-                                    f1 = j + 1;
+                                    nextType = j + 1;
                                     break;
                                 }
                             }
@@ -567,7 +567,7 @@ namespace RinexProcess
                         }
                         if (row == rows - 1)
                         {
-                            f.Write("".PadLeft(54 - ((id1 - 9 * row) * 6)));
+                            f.Write("".PadLeft(54 - ((obsTypeCount - 9 * row) * 6)));
                         }
 
                         f.Write("PRN / # OF OBS ".PadRight(20));
@@ -577,34 +577,34 @@ namespace RinexProcess
                 // GPS
                 if (header.ofobs[i].sys == (int)NaviSys.GPS && header.RUsedSys_Act[0] == 1)
                 {
-                    int id1 = header.gps_obstypelist.Count;
-                    rows = (id1 % 9 == 0) ? (id1 / 9) : (id1 / 9 + 1);
+                    int obsTypeCount = header.gps_obstypelist.Count;
+                    rows = (obsTypeCount % 9 == 0) ? (obsTypeCount / 9) : (obsTypeCount / 9 + 1);
                     for (int row = 0; row < rows; row++)
                     {
                         if (row == 0)
                         {
                             // OBS HEAD SATELLITE PRN
                             f.Write("G".PadLeft(4));
-                            string rid = header.ofobs[i].satno.ToString().PadLeft(2, '0');
-                            f.Write(rid);
+                            string prnText = header.ofobs[i].satno.ToString().PadLeft(2, '0');
+                            f.Write(prnText);
                         }
                         else
                         {
                             f.Write("".PadLeft(6));
                         }
 
-                        for (f2 = 0, f1 = 0, lines = row * 9; lines < Math.Min(id1, (row + 1) * 9); lines++)
+                        for (setTypeCount = 0, nextType = 0, typePos = row * 9; typePos < Math.Min(obsTypeCount, (row + 1) * 9); typePos++)
                         {
-                            for (j = f1; j < 28; j++)
+                            for (j = nextType; j < 28; j++)
                             {
                                 if (header.gpsObsType[j] != 0)
                                 {
-                                    f2++;
+                                    setTypeCount++;
                                 }
 
-                                if (f2 == (lines + 1))
+                                if (setTypeCount == (typePos + 1))
                                 {
-                                    f1 = j + 1;
+                                    nextType = j + 1;
                                     break;
                                 }
                             }
@@ -616,7 +616,7 @@ namespace RinexProcess
                         }
                         if (row == rows - 1)
                         {
-                            f.Write("".PadLeft(54 - ((id1 - 9 * row) * 6)));
+                            f.Write("".PadLeft(54 - ((obsTypeCount - 9 * row) * 6)));
                         }
 
                         f.Write("PRN / # OF OBS ".PadRight(20));
@@ -626,33 +626,33 @@ namespace RinexProcess
                 // SBAS
                 if (header.ofobs[i].sys == (int)NaviSys.SBS && header.RUsedSys_Act[4] == 1)
                 {
-                    int id1 = header.sbas_obstypelist.Count;
-                    rows = (id1 % 9 == 0) ? (id1 / 9) : (id1 / 9 + 1);
+                    int obsTypeCount = header.sbas_obstypelist.Count;
+                    rows = (obsTypeCount % 9 == 0) ? (obsTypeCount / 9) : (obsTypeCount / 9 + 1);
                     for (int row = 0; row < rows; row++)
                     {
                         if (row == 0)
                         {
                             // OBS HEAD SATELLITE PRN
                             f.Write("S".PadLeft(4));
-                            string rid = header.ofobs[i].satno.ToString().PadLeft(2, '0');
-                            f.Write(rid);
+                            string prnText = header.ofobs[i].satno.ToString().PadLeft(2, '0');
+                            f.Write(prnText);
                         }
                         else
                         {
                             f.Write("".PadLeft(6));
                         }
-                        for (f2 = 0, f1 = 0, lines = row * 9; lines < Math.Min(id1, (row + 1) * 9); lines++)
+                        for (setTypeCount = 0, nextType = 0, typePos = row * 9; typePos < Math.Min(obsTypeCount, (row + 1) * 9); typePos++)
                         {
-                            for (j = f1; j < 28; j++)
+                            for (j = nextType; j < 28; j++)
                             {
                                 if (header.sbsObsType[j] != 0)
                                 {
-                                    f2++;
+                                    setTypeCount++;
                                 }
 
-                                if (f2 == (lines + 1))
+                                if (setTypeCount == (typePos + 1))
                                 {
-                                    f1 = j + 1;
+                                    nextType = j + 1;
                                     break;
                                 }
                             }
@@ -664,7 +664,7 @@ namespace RinexProcess
                         }
                         if (row == rows - 1)
                         {
-                            f.Write("".PadLeft(54 - ((id1 - 9 * row) * 6)));
+                            f.Write("".PadLeft(54 - ((obsTypeCount - 9 * row) * 6)));
                         }
 
                         f.Write("PRN / # OF OBS ".PadRight(20));
@@ -674,33 +674,33 @@ namespace RinexProcess
                 // QZS
                 if (header.ofobs[i].sys == (int)NaviSys.QZS && header.RUsedSys_Act[5] == 1)
                 {
-                    int id1 = header.qzss_obstypelist.Count;
-                    rows = (id1 % 9 == 0) ? (id1 / 9) : (id1 / 9 + 1);
+                    int obsTypeCount = header.qzss_obstypelist.Count;
+                    rows = (obsTypeCount % 9 == 0) ? (obsTypeCount / 9) : (obsTypeCount / 9 + 1);
                     for (int row = 0; row < rows; row++)
                     {
                         if (row == 0)
                         {
                             // OBS HEAD SATELLITE PRN
                             f.Write("J".PadLeft(4));
-                            string rid = header.ofobs[i].satno.ToString().PadLeft(2, '0');
-                            f.Write(rid);
+                            string prnText = header.ofobs[i].satno.ToString().PadLeft(2, '0');
+                            f.Write(prnText);
                         }
                         else
                         {
                             f.Write("".PadLeft(6));
                         }
-                        for (f2 = 0, f1 = 0, lines = row * 9; lines < Math.Min(id1, (row + 1) * 9); lines++)
+                        for (setTypeCount = 0, nextType = 0, typePos = row * 9; typePos < Math.Min(obsTypeCount, (row + 1) * 9); typePos++)
                         {
-                            for (j = f1; j < 28; j++)
+                            for (j = nextType; j < 28; j++)
                             {
                                 if (header.qzsObsType[j] != 0)
                                 {
-                                    f2++;
+                                    setTypeCount++;
                                 }
 
-                                if (f2 == (lines + 1))
+                                if (setTypeCount == (typePos + 1))
                                 {
-                                    f1 = j + 1;
+                                    nextType = j + 1;
                                     break;
                                 }
                             }
@@ -712,7 +712,7 @@ namespace RinexProcess
                         }
                         if (row == rows - 1)
                         {
-                            f.Write("".PadLeft(54 - ((id1 - 9 * row) * 6)));
+                            f.Write("".PadLeft(54 - ((obsTypeCount - 9 * row) * 6)));
                         }
 
                         f.Write("PRN / # OF OBS ".PadRight(20));
