@@ -33,18 +33,18 @@ namespace RinexProcess {
                 var info = listinfo[i];
                 OneKinematic info_next = null;
                 if(i < listinfo.Count - 1) info_next = listinfo[i + 1];
-                var el = new List<EpochObserv>();
+                var epochs = new List<EpochObserv>();
                 if (i == 0) {
                     for(int x = 0; x < data.Length; x++) {
-                        if (data[x].EpochTime.datetime < info.starttime.datetime) el.Add(data[x]);
+                        if (data[x].EpochTime.datetime < info.starttime.datetime) epochs.Add(data[x]);
                     }
-                    for (int x = 0; x < el.Count; x++) WriteOneEpochData(el[x], sw, header);
+                    for (int x = 0; x < epochs.Count; x++) WriteOneEpochData(epochs[x], sw, header);
                 }
-                el = new List<EpochObserv>();
+                epochs = new List<EpochObserv>();
                 for (int x = 0; x < data.Length; x++) {
-                    if (data[x].EpochTime >= info.starttime && data[x].EpochTime.datetime < info.endtime.datetime) el.Add(data[x]);
+                    if (data[x].EpochTime >= info.starttime && data[x].EpochTime.datetime < info.endtime.datetime) epochs.Add(data[x]);
                 }
-                if (el.Count != 0) {
+                if (epochs.Count != 0) {
                 double sec; System.DateTime t = info.starttime.ConvertToDatetime(out sec);                
                 string strbuff = string.Format("> {0,4} {1,2:00} {2,2:00} {3,2:00} {4,2:00}{5,11 :F7}", t.Year, t.Month, t.Day, t.Hour, t.Minute, t.Second + sec);
                 sw.WriteLine(strbuff + "  3  4");
@@ -54,23 +54,23 @@ namespace RinexProcess {
                 sw.Write(info.deltaH.ToString("#0.0000").PadLeft(14)); sw.Write(info.deltaE.ToString("#0.0000").PadLeft(14));
                 sw.Write(info.deltaN.ToString("#0.0000").PadLeft(14)); sw.Write("".PadLeft(18)); sw.Write("ANTENNA: DELTA H/E/N\r\n");
                 sw.WriteLine("          --> THIS IS THE START OF A NEW SITE <--           COMMENT");
-                for (d = 0; d < el.Count; d++) WriteOneEpochData(el[d], sw, header);
+                for (d = 0; d < epochs.Count; d++) WriteOneEpochData(epochs[d], sw, header);
                 t = info.endtime.ConvertToDatetime(out sec);
                 strbuff = string.Format("> {0,4} {1,2:00} {2,2:00} {3,2:00} {4,2:00}{5,11 :F7}", t.Year, t.Month, t.Day, t.Hour, t.Minute, t.Second + sec);
                 sw.WriteLine(strbuff + "  2  1");
                 sw.WriteLine("            *** FROM NOW ON KINEMATIC DATA! ***             COMMENT");
                 }
-                el = new List<EpochObserv>();
+                epochs = new List<EpochObserv>();
                 if(info_next != null) {
                     for (int x = 0; x < data.Length; x++) {
-                        if (data[x].EpochTime.datetime >= info.endtime.datetime && data[x].EpochTime.datetime < info_next.starttime.datetime) el.Add(data[x]);
+                        if (data[x].EpochTime.datetime >= info.endtime.datetime && data[x].EpochTime.datetime < info_next.starttime.datetime) epochs.Add(data[x]);
                     }
                 }else {
                     for (int x = 0; x < data.Length; x++) {
-                        if (data[x].EpochTime.datetime >= info.endtime.datetime) el.Add(data[x]);
+                        if (data[x].EpochTime.datetime >= info.endtime.datetime) epochs.Add(data[x]);
                     }
                 }
-                for (int x = 0; x < el.Count; x++) WriteOneEpochData(el[x], sw, header);
+                for (int x = 0; x < epochs.Count; x++) WriteOneEpochData(epochs[x], sw, header);
             }
             if (Rinex305Builder.ConvertStepMsg != null) {
                 Rinex305Builder.ConvertStepMsg(null, new ConStepEventArgs(listinfo.Count, listinfo.Count, ""));
@@ -770,11 +770,11 @@ namespace RinexProcess {
                     if (flg) {
                         strbuff = String.Format("G{0,2:00}", data.Gps.GpsObsevN[j].Prn);
                         for (k = 0; k < header.gps_obstypelist.Count; k++) {
-                            string l = " ";
-                            string s = " ";
-                            if (obs_out[k] != 0 && header.gps_obstypelist[k].IndexOf("L") >= 0) { l = String.Format("{0:D}", (int)(lli_out[k])); }
-                            if (obs_out[k] != 0 && (int)(strength_out[k]) != 0) { s = String.Format("{0:D}", (int)(strength_out[k])); }
-                            strbuff += String.Format("{0,14:F3}", obs_out[k]) + l + s;
+                            string lliText = " ";
+                            string strengthText = " ";
+                            if (obs_out[k] != 0 && header.gps_obstypelist[k].IndexOf("L") >= 0) { lliText = String.Format("{0:D}", (int)(lli_out[k])); }
+                            if (obs_out[k] != 0 && (int)(strength_out[k]) != 0) { strengthText = String.Format("{0:D}", (int)(strength_out[k])); }
+                            strbuff += String.Format("{0,14:F3}", obs_out[k]) + lliText + strengthText;
                         }
                         sw.WriteLine(strbuff);
                     }
@@ -878,11 +878,11 @@ namespace RinexProcess {
                     if (flg) {
                         strbuff = String.Format("R{0,2:00}", data.Glo.GlonassObsevN[j].Prn);
                         for (k = 0; k < header.glo_obstypelist.Count; k++) {
-                            string l = " ";
-                            string s = " ";
-                            if (obs_out[k] != 0 && header.glo_obstypelist[k].IndexOf("L") >= 0) { l = String.Format("{0:D}", (int)(lli_out[k])); }
-                            if (obs_out[k] != 0 && (int)(strength_out[k]) != 0) { s = String.Format("{0:D}", (int)(strength_out[k])); }
-                            strbuff += String.Format("{0,14:F3}", obs_out[k]) + l + s;
+                            string lliText = " ";
+                            string strengthText = " ";
+                            if (obs_out[k] != 0 && header.glo_obstypelist[k].IndexOf("L") >= 0) { lliText = String.Format("{0:D}", (int)(lli_out[k])); }
+                            if (obs_out[k] != 0 && (int)(strength_out[k]) != 0) { strengthText = String.Format("{0:D}", (int)(strength_out[k])); }
+                            strbuff += String.Format("{0,14:F3}", obs_out[k]) + lliText + strengthText;
                         }
                         sw.WriteLine(strbuff);
                     }
@@ -1090,11 +1090,11 @@ namespace RinexProcess {
                     if (flg) {
                         strbuff = String.Format("C{0,2:00}", data.Cmp.CmpObsevN[j].Prn);
                         for (k = 0; k < header.cmp_obstypelist.Count; k++) {
-                            string l = " ";
-                            string s = " ";
-                            if (obs_out[k] != 0 && header.cmp_obstypelist[k].IndexOf("L") >= 0) { l = String.Format("{0:D}", (int)(lli_out[k])); }
-                            if (obs_out[k] != 0 && (int)(strength_out[k]) != 0) { s = String.Format("{0:D}", (int)(strength_out[k])); }
-                            strbuff += String.Format("{0,14:F3}", obs_out[k]) + l + s;
+                            string lliText = " ";
+                            string strengthText = " ";
+                            if (obs_out[k] != 0 && header.cmp_obstypelist[k].IndexOf("L") >= 0) { lliText = String.Format("{0:D}", (int)(lli_out[k])); }
+                            if (obs_out[k] != 0 && (int)(strength_out[k]) != 0) { strengthText = String.Format("{0:D}", (int)(strength_out[k])); }
+                            strbuff += String.Format("{0,14:F3}", obs_out[k]) + lliText + strengthText;
                         }
                         sw.WriteLine(strbuff);
                     }
@@ -1219,11 +1219,11 @@ namespace RinexProcess {
                     if (flg) {
                         strbuff = String.Format("E{0,2:00}", data.Gal.GalileoObsevN[j].prn);
                         for (k = 0; k < header.gal_obstypelist.Count; k++) {
-                            string l = " ";
-                            string s = " ";
-                            if (obs_out[k] != 0 && header.gal_obstypelist[k].IndexOf("L") >= 0) { l = String.Format("{0:D}", (int)(lli_out[k])); }
-                            if (obs_out[k] != 0 && (int)(strength_out[k]) != 0) { s = String.Format("{0:D}", (int)(strength_out[k])); }
-                            strbuff += String.Format("{0,14:F3}", obs_out[k]) + l + s;
+                            string lliText = " ";
+                            string strengthText = " ";
+                            if (obs_out[k] != 0 && header.gal_obstypelist[k].IndexOf("L") >= 0) { lliText = String.Format("{0:D}", (int)(lli_out[k])); }
+                            if (obs_out[k] != 0 && (int)(strength_out[k]) != 0) { strengthText = String.Format("{0:D}", (int)(strength_out[k])); }
+                            strbuff += String.Format("{0,14:F3}", obs_out[k]) + lliText + strengthText;
                         }
                         sw.WriteLine(strbuff);
                     }
@@ -1285,11 +1285,11 @@ namespace RinexProcess {
                     if (flg) {
                         strbuff = String.Format("S{0,2:00}", data.Sbas.SbasObsevN[j].Prn + 19);
                         for (k = 0; k < header.sbas_obstypelist.Count; k++) {
-                            string l = " ";
-                            string s = " ";
-                            if (obs_out[k] != 0 && header.sbas_obstypelist[k].IndexOf("L") >= 0) { l = String.Format("{0:D}", (int)(lli_out[k])); }
-                            if (obs_out[k] != 0 && (int)(strength_out[k]) != 0) { s = String.Format("{0:D}", (int)(strength_out[k])); }
-                            strbuff += String.Format("{0,14:F3}", obs_out[k]) + l + s;
+                            string lliText = " ";
+                            string strengthText = " ";
+                            if (obs_out[k] != 0 && header.sbas_obstypelist[k].IndexOf("L") >= 0) { lliText = String.Format("{0:D}", (int)(lli_out[k])); }
+                            if (obs_out[k] != 0 && (int)(strength_out[k]) != 0) { strengthText = String.Format("{0:D}", (int)(strength_out[k])); }
+                            strbuff += String.Format("{0,14:F3}", obs_out[k]) + lliText + strengthText;
                         }
                         sw.WriteLine(strbuff);
                     }
@@ -1412,11 +1412,11 @@ namespace RinexProcess {
                     if (flg) {
                         strbuff = String.Format("J{0,2:00}", data.Qzs.QzsObsevN[j].Prn);
                         for (k = 0; k < header.qzss_obstypelist.Count; k++) {
-                            string l = " ";
-                            string s = " ";
-                            if (obs_out[k] != 0 && header.qzss_obstypelist[k].IndexOf("L") >= 0) { l = String.Format("{0:D}", (int)(lli_out[k])); }
-                            if (obs_out[k] != 0 && (int)(strength_out[k]) != 0) { s = String.Format("{0:D}", (int)(strength_out[k])); }
-                            strbuff += String.Format("{0,14:F3}", obs_out[k]) + l + s;
+                            string lliText = " ";
+                            string strengthText = " ";
+                            if (obs_out[k] != 0 && header.qzss_obstypelist[k].IndexOf("L") >= 0) { lliText = String.Format("{0:D}", (int)(lli_out[k])); }
+                            if (obs_out[k] != 0 && (int)(strength_out[k]) != 0) { strengthText = String.Format("{0:D}", (int)(strength_out[k])); }
+                            strbuff += String.Format("{0,14:F3}", obs_out[k]) + lliText + strengthText;
                         }
                         sw.WriteLine(strbuff);
                     }
