@@ -544,122 +544,118 @@ namespace BriveLio
             GalileoOneObsev galileo = epochObs.Gal;
             epochGnssObs.epochTime = epoch.Clone();
 
-            int gpsnum = 0;
-            gpsnum = gps.GpsObsevN.Length;
+            int gpsnum = gps.GpsObsevN.Length;
 
-            int glonum = 0;
-            glonum = glo.GlonassObsevN.Length;
+            int glonum = glo.GlonassObsevN.Length;
 
-            int cmpnum = 0;
-            cmpnum = beidou.CmpObsevN.Length;
+            int cmpnum = beidou.CmpObsevN.Length;
 
-            int gstnum = 0;
-            gstnum = galileo.GalileoObsevN.Length;
+            int gstnum = galileo.GalileoObsevN.Length;
 
-            // The array is sized to the total count. num runs on across all four loops, so each
+            // The array is sized to the total count. entry runs on across all four loops, so each
             // system's entries follow the previous system's.
             epochGnssObs.obsnum = gpsnum + glonum + cmpnum + gstnum;
             epochGnssObs.GnssObservN = new GnssObserv[epochGnssObs.obsnum];
-            int num = 0;
+            int entry = 0;
             for (int j = 0; j < gpsnum; j++)
             {
-                epochGnssObs.GnssObservN[num] = new GnssObserv();
-                epochGnssObs.GnssObservN[num].C1 = gps.GpsObsevN[j].C1;
-                epochGnssObs.GnssObservN[num].D1 = gps.GpsObsevN[j].D1;
-                epochGnssObs.GnssObservN[num].D2 = gps.GpsObsevN[j].D2;
-                epochGnssObs.GnssObservN[num].D5 = gps.GpsObsevN[j].D5;
-                epochGnssObs.GnssObservN[num].L1 = gps.GpsObsevN[j].L1;
-                epochGnssObs.GnssObservN[num].L2 = gps.GpsObsevN[j].L2;
-                epochGnssObs.GnssObservN[num].L5 = gps.GpsObsevN[j].L5;
-                epochGnssObs.GnssObservN[num].P1 = gps.GpsObsevN[j].P1;
-                epochGnssObs.GnssObservN[num].P2 = gps.GpsObsevN[j].P2;
-                epochGnssObs.GnssObservN[num].P5 = gps.GpsObsevN[j].P5;
-                epochGnssObs.GnssObservN[num].Prn = gps.GpsObsevN[j].Prn;
-                epochGnssObs.GnssObservN[num].S1 = gps.GpsObsevN[j].S1;
-                epochGnssObs.GnssObservN[num].S2 = gps.GpsObsevN[j].S2;
-                epochGnssObs.GnssObservN[num].S5 = gps.GpsObsevN[j].S5;
-                num++;
+                epochGnssObs.GnssObservN[entry] = new GnssObserv();
+                epochGnssObs.GnssObservN[entry].C1 = gps.GpsObsevN[j].C1;
+                epochGnssObs.GnssObservN[entry].D1 = gps.GpsObsevN[j].D1;
+                epochGnssObs.GnssObservN[entry].D2 = gps.GpsObsevN[j].D2;
+                epochGnssObs.GnssObservN[entry].D5 = gps.GpsObsevN[j].D5;
+                epochGnssObs.GnssObservN[entry].L1 = gps.GpsObsevN[j].L1;
+                epochGnssObs.GnssObservN[entry].L2 = gps.GpsObsevN[j].L2;
+                epochGnssObs.GnssObservN[entry].L5 = gps.GpsObsevN[j].L5;
+                epochGnssObs.GnssObservN[entry].P1 = gps.GpsObsevN[j].P1;
+                epochGnssObs.GnssObservN[entry].P2 = gps.GpsObsevN[j].P2;
+                epochGnssObs.GnssObservN[entry].P5 = gps.GpsObsevN[j].P5;
+                epochGnssObs.GnssObservN[entry].Prn = gps.GpsObsevN[j].Prn;
+                epochGnssObs.GnssObservN[entry].S1 = gps.GpsObsevN[j].S1;
+                epochGnssObs.GnssObservN[entry].S2 = gps.GpsObsevN[j].S2;
+                epochGnssObs.GnssObservN[entry].S5 = gps.GpsObsevN[j].S5;
+                entry++;
             }
             for (int j = 0; j < glonum; j++)
             {
-                epochGnssObs.GnssObservN[num] = new GnssObserv();
-                epochGnssObs.GnssObservN[num].C1 = glo.GlonassObsevN[j].C1;
-                epochGnssObs.GnssObservN[num].D1 = glo.GlonassObsevN[j].D1;
-                epochGnssObs.GnssObservN[num].D2 = glo.GlonassObsevN[j].D2;
-                epochGnssObs.GnssObservN[num].D5 = glo.GlonassObsevN[j].D5;
-                epochGnssObs.GnssObservN[num].L1 = glo.GlonassObsevN[j].L1;
-                epochGnssObs.GnssObservN[num].L2 = glo.GlonassObsevN[j].L2;
-                epochGnssObs.GnssObservN[num].L5 = glo.GlonassObsevN[j].L5;
-                epochGnssObs.GnssObservN[num].P1 = glo.GlonassObsevN[j].P1;
-                epochGnssObs.GnssObservN[num].P2 = glo.GlonassObsevN[j].P2;
-                epochGnssObs.GnssObservN[num].P5 = glo.GlonassObsevN[j].P5;
+                epochGnssObs.GnssObservN[entry] = new GnssObserv();
+                epochGnssObs.GnssObservN[entry].C1 = glo.GlonassObsevN[j].C1;
+                epochGnssObs.GnssObservN[entry].D1 = glo.GlonassObsevN[j].D1;
+                epochGnssObs.GnssObservN[entry].D2 = glo.GlonassObsevN[j].D2;
+                epochGnssObs.GnssObservN[entry].D5 = glo.GlonassObsevN[j].D5;
+                epochGnssObs.GnssObservN[entry].L1 = glo.GlonassObsevN[j].L1;
+                epochGnssObs.GnssObservN[entry].L2 = glo.GlonassObsevN[j].L2;
+                epochGnssObs.GnssObservN[entry].L5 = glo.GlonassObsevN[j].L5;
+                epochGnssObs.GnssObservN[entry].P1 = glo.GlonassObsevN[j].P1;
+                epochGnssObs.GnssObservN[entry].P2 = glo.GlonassObsevN[j].P2;
+                epochGnssObs.GnssObservN[entry].P5 = glo.GlonassObsevN[j].P5;
                 // Example: GLONASS slot 5 becomes 38.
-                epochGnssObs.GnssObservN[num].Prn = (short)(glo.GlonassObsevN[j].Prn + 33);
-                epochGnssObs.GnssObservN[num].S1 = glo.GlonassObsevN[j].S1;
-                epochGnssObs.GnssObservN[num].S2 = glo.GlonassObsevN[j].S2;
-                epochGnssObs.GnssObservN[num].S5 = glo.GlonassObsevN[j].S5;
-                num++;
+                epochGnssObs.GnssObservN[entry].Prn = (short)(glo.GlonassObsevN[j].Prn + 33);
+                epochGnssObs.GnssObservN[entry].S1 = glo.GlonassObsevN[j].S1;
+                epochGnssObs.GnssObservN[entry].S2 = glo.GlonassObsevN[j].S2;
+                epochGnssObs.GnssObservN[entry].S5 = glo.GlonassObsevN[j].S5;
+                entry++;
             }
             for (int j = 0; j < cmpnum; j++)
             {
-                epochGnssObs.GnssObservN[num] = new GnssObserv();
-                epochGnssObs.GnssObservN[num].C1 = beidou.CmpObsevN[j].C1;
-                epochGnssObs.GnssObservN[num].D1 = beidou.CmpObsevN[j].D1;
-                epochGnssObs.GnssObservN[num].D2 = beidou.CmpObsevN[j].D2;
-                epochGnssObs.GnssObservN[num].D5 = beidou.CmpObsevN[j].D5;
-                epochGnssObs.GnssObservN[num].L1 = beidou.CmpObsevN[j].L1;
-                epochGnssObs.GnssObservN[num].L2 = beidou.CmpObsevN[j].L2;
-                epochGnssObs.GnssObservN[num].L5 = beidou.CmpObsevN[j].L5;
-                epochGnssObs.GnssObservN[num].P1 = beidou.CmpObsevN[j].P1;
-                epochGnssObs.GnssObservN[num].P2 = beidou.CmpObsevN[j].P2;
-                epochGnssObs.GnssObservN[num].P5 = beidou.CmpObsevN[j].P5;
+                epochGnssObs.GnssObservN[entry] = new GnssObserv();
+                epochGnssObs.GnssObservN[entry].C1 = beidou.CmpObsevN[j].C1;
+                epochGnssObs.GnssObservN[entry].D1 = beidou.CmpObsevN[j].D1;
+                epochGnssObs.GnssObservN[entry].D2 = beidou.CmpObsevN[j].D2;
+                epochGnssObs.GnssObservN[entry].D5 = beidou.CmpObsevN[j].D5;
+                epochGnssObs.GnssObservN[entry].L1 = beidou.CmpObsevN[j].L1;
+                epochGnssObs.GnssObservN[entry].L2 = beidou.CmpObsevN[j].L2;
+                epochGnssObs.GnssObservN[entry].L5 = beidou.CmpObsevN[j].L5;
+                epochGnssObs.GnssObservN[entry].P1 = beidou.CmpObsevN[j].P1;
+                epochGnssObs.GnssObservN[entry].P2 = beidou.CmpObsevN[j].P2;
+                epochGnssObs.GnssObservN[entry].P5 = beidou.CmpObsevN[j].P5;
                 // Example: BeiDou 10 becomes 68.
-                epochGnssObs.GnssObservN[num].Prn = (short)(beidou.CmpObsevN[j].Prn + 33 + 25);
-                epochGnssObs.GnssObservN[num].S1 = beidou.CmpObsevN[j].S1;
-                epochGnssObs.GnssObservN[num].S2 = beidou.CmpObsevN[j].S2;
-                epochGnssObs.GnssObservN[num].S5 = beidou.CmpObsevN[j].S5;
-                num++;
+                epochGnssObs.GnssObservN[entry].Prn = (short)(beidou.CmpObsevN[j].Prn + 33 + 25);
+                epochGnssObs.GnssObservN[entry].S1 = beidou.CmpObsevN[j].S1;
+                epochGnssObs.GnssObservN[entry].S2 = beidou.CmpObsevN[j].S2;
+                epochGnssObs.GnssObservN[entry].S5 = beidou.CmpObsevN[j].S5;
+                entry++;
             }
             for (int j = 0; j < gstnum; j++)
             {
-                epochGnssObs.GnssObservN[num] = new GnssObserv();
+                epochGnssObs.GnssObservN[entry] = new GnssObserv();
                 // Example: Galileo 5 becomes 99. Galileo data arrives as five-slot arrays P, L, D
                 // and S, mapped in order to bands 1, 5, 7, 8 and 6.
-                epochGnssObs.GnssObservN[num].Prn = (short)(galileo.GalileoObsevN[j].prn + 33 + 25 + 36);
+                epochGnssObs.GnssObservN[entry].Prn = (short)(galileo.GalileoObsevN[j].prn + 33 + 25 + 36);
 
                 // code[0] decides where the first range goes: into C1 when it is 1, into P1 for
                 // any other value.
                 if (galileo.GalileoObsevN[j].code[0] == 1)
                 {
-                    epochGnssObs.GnssObservN[num].C1 = galileo.GalileoObsevN[j].P[0];
+                    epochGnssObs.GnssObservN[entry].C1 = galileo.GalileoObsevN[j].P[0];
                 }
                 else
                 {
-                    epochGnssObs.GnssObservN[num].P1 = galileo.GalileoObsevN[j].P[0];
+                    epochGnssObs.GnssObservN[entry].P1 = galileo.GalileoObsevN[j].P[0];
                 }
-                epochGnssObs.GnssObservN[num].P5 = galileo.GalileoObsevN[j].P[1];
-                epochGnssObs.GnssObservN[num].P7 = galileo.GalileoObsevN[j].P[2];
-                epochGnssObs.GnssObservN[num].P8 = galileo.GalileoObsevN[j].P[3];
-                epochGnssObs.GnssObservN[num].P6 = galileo.GalileoObsevN[j].P[4];
+                epochGnssObs.GnssObservN[entry].P5 = galileo.GalileoObsevN[j].P[1];
+                epochGnssObs.GnssObservN[entry].P7 = galileo.GalileoObsevN[j].P[2];
+                epochGnssObs.GnssObservN[entry].P8 = galileo.GalileoObsevN[j].P[3];
+                epochGnssObs.GnssObservN[entry].P6 = galileo.GalileoObsevN[j].P[4];
 
-                epochGnssObs.GnssObservN[num].L1 = galileo.GalileoObsevN[j].L[0];
-                epochGnssObs.GnssObservN[num].L5 = galileo.GalileoObsevN[j].L[1];
-                epochGnssObs.GnssObservN[num].L7 = galileo.GalileoObsevN[j].L[2];
-                epochGnssObs.GnssObservN[num].L8 = galileo.GalileoObsevN[j].L[3];
-                epochGnssObs.GnssObservN[num].L6 = galileo.GalileoObsevN[j].L[4];
+                epochGnssObs.GnssObservN[entry].L1 = galileo.GalileoObsevN[j].L[0];
+                epochGnssObs.GnssObservN[entry].L5 = galileo.GalileoObsevN[j].L[1];
+                epochGnssObs.GnssObservN[entry].L7 = galileo.GalileoObsevN[j].L[2];
+                epochGnssObs.GnssObservN[entry].L8 = galileo.GalileoObsevN[j].L[3];
+                epochGnssObs.GnssObservN[entry].L6 = galileo.GalileoObsevN[j].L[4];
 
-                epochGnssObs.GnssObservN[num].D1 = galileo.GalileoObsevN[j].D[0];
-                epochGnssObs.GnssObservN[num].D5 = galileo.GalileoObsevN[j].D[1];
-                epochGnssObs.GnssObservN[num].D7 = galileo.GalileoObsevN[j].D[2];
-                epochGnssObs.GnssObservN[num].D8 = galileo.GalileoObsevN[j].D[3];
-                epochGnssObs.GnssObservN[num].D6 = galileo.GalileoObsevN[j].D[4];
+                epochGnssObs.GnssObservN[entry].D1 = galileo.GalileoObsevN[j].D[0];
+                epochGnssObs.GnssObservN[entry].D5 = galileo.GalileoObsevN[j].D[1];
+                epochGnssObs.GnssObservN[entry].D7 = galileo.GalileoObsevN[j].D[2];
+                epochGnssObs.GnssObservN[entry].D8 = galileo.GalileoObsevN[j].D[3];
+                epochGnssObs.GnssObservN[entry].D6 = galileo.GalileoObsevN[j].D[4];
 
-                epochGnssObs.GnssObservN[num].S1 = galileo.GalileoObsevN[j].S[0];
-                epochGnssObs.GnssObservN[num].S5 = galileo.GalileoObsevN[j].S[1];
-                epochGnssObs.GnssObservN[num].S7 = galileo.GalileoObsevN[j].S[2];
-                epochGnssObs.GnssObservN[num].S8 = galileo.GalileoObsevN[j].S[3];
-                epochGnssObs.GnssObservN[num].S6 = galileo.GalileoObsevN[j].S[4];
-                num++;
+                epochGnssObs.GnssObservN[entry].S1 = galileo.GalileoObsevN[j].S[0];
+                epochGnssObs.GnssObservN[entry].S5 = galileo.GalileoObsevN[j].S[1];
+                epochGnssObs.GnssObservN[entry].S7 = galileo.GalileoObsevN[j].S[2];
+                epochGnssObs.GnssObservN[entry].S8 = galileo.GalileoObsevN[j].S[3];
+                epochGnssObs.GnssObservN[entry].S6 = galileo.GalileoObsevN[j].S[4];
+                entry++;
             }
             return true;
         }
