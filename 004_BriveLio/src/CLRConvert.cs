@@ -36,7 +36,7 @@ namespace BriveLio
             qcsetclr.dataUseThreshold = qcset.dataComThreshold;
             // Widened to double here and narrowed back to float on the way in, so a round trip
             // keeps the float value.
-            qcsetclr.interval = (double)qcset.dataInterval;
+            qcsetclr.interval = qcset.dataInterval;
 
             // snr mask
             qcsetclr.snrGPSL1Min = qcset.snrGPSL1Min;
@@ -181,18 +181,18 @@ namespace BriveLio
 
             ephclr.OMGd = eph.dOmegaDot;
             ephclr.idot = eph.dIdot;
-            ephclr.code = (int)eph.iL2;
-            ephclr.flag = (int)eph.iL2p;
+            ephclr.code = eph.iL2;
+            ephclr.flag = eph.iL2p;
             // 卫星精度
             ephclr.sva = (int)eph.dSatPrec;
             // 卫星健康度
-            ephclr.svh = (int)eph.iSatHealth;
+            ephclr.svh = eph.iSatHealth;
 
             // Only the first group-delay slot is filled.
             ephclr.set_tgd(0, eph.dTGD);
 
             ephclr.iodc = (int)eph.dIODC;
-            ephclr.fit = (double)eph.Fit_Interval;
+            ephclr.fit = eph.Fit_Interval;
 
             // Both time helpers are disposed once their values have been copied out.
             time0.Dispose();
@@ -287,15 +287,15 @@ namespace BriveLio
 
             ephclr.OMGd = eph.dOmegaDot;
             ephclr.idot = eph.dIdot;
-            ephclr.code = (int)eph.iL2;
-            ephclr.flag = (int)eph.iL2p;
+            ephclr.code = eph.iL2;
+            ephclr.flag = eph.iL2p;
             ephclr.sva = (int)eph.dSatPrec;
-            ephclr.svh = (int)eph.iSatHealth;
+            ephclr.svh = eph.iSatHealth;
 
             ephclr.set_tgd(0, eph.dTGD);
 
             ephclr.iodc = (int)eph.dIODC;
-            ephclr.fit = (double)eph.Fit_Interval;
+            ephclr.fit = eph.Fit_Interval;
 
             time0.Dispose();
             time1.Dispose();
@@ -304,7 +304,7 @@ namespace BriveLio
         public static void QCObsd2CLR(GNSSBase.BaseCls.GpsObsev obsd, ref IxbeVex.obsd_t_clr obsdclr)
         {
             // Satellite index is cast to byte to fit the observation record.
-            obsdclr.sat = (byte)IxbeVex.satprn_clr.prn2sat((int)IxbeVex.Satsys.SYS_GPS, (int)obsd.Prn);
+            obsdclr.sat = (byte)IxbeVex.satprn_clr.prn2sat((int)IxbeVex.Satsys.SYS_GPS, obsd.Prn);
 
             // Slots 0, 1 and 2 hold the first, second and fifth frequency values.
             obsdclr.set_L(0, obsd.L1);
@@ -337,7 +337,7 @@ namespace BriveLio
         /// </summary>
         public static void QCGloObsd2CLR(GNSSBase.BaseCls.GlonassObsev obsd, ref IxbeVex.obsd_t_clr obsdclr)
         {
-            obsdclr.sat = (byte)IxbeVex.satprn_clr.prn2sat((int)IxbeVex.Satsys.SYS_GLO, (int)obsd.Prn);
+            obsdclr.sat = (byte)IxbeVex.satprn_clr.prn2sat((int)IxbeVex.Satsys.SYS_GLO, obsd.Prn);
 
             obsdclr.set_L(0, obsd.L1);
             obsdclr.set_L(1, obsd.L2);
@@ -365,7 +365,7 @@ namespace BriveLio
         /// </summary>
         public static void QCBdsObsd2CLR(GNSSBase.BaseCls.CmpObsev obsd, ref IxbeVex.obsd_t_clr obsdclr)
         {
-            obsdclr.sat = (byte)IxbeVex.satprn_clr.prn2sat((int)IxbeVex.Satsys.SYS_CMP, (int)obsd.Prn);
+            obsdclr.sat = (byte)IxbeVex.satprn_clr.prn2sat((int)IxbeVex.Satsys.SYS_CMP, obsd.Prn);
 
             obsdclr.set_L(0, obsd.L1);
             obsdclr.set_L(1, obsd.L2);

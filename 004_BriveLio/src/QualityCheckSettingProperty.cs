@@ -111,8 +111,7 @@ namespace BriveLio
             get { return elevMask; }
             set
             {
-                double val = (double)value;
-                if (val >= 0.0 && val <= 90.0)
+                if (value >= 0.0 && value <= 90.0)
                 {
                     elevMask = value;
                 }
@@ -129,8 +128,7 @@ namespace BriveLio
             get { return interval; }
             set
             {
-                double val = (double)value;
-                if (val > 0.0 && val <= 60 * 60 * 24)
+                if (value > 0.0 && value <= 60 * 60 * 24)
                 {
                     interval = value;
                 }
@@ -147,8 +145,7 @@ namespace BriveLio
             get { return maxMp1Rms; }
             set
             {
-                double val = (double)value;
-                if (val >= 0.0 && val <= 1000.0)
+                if (value >= 0.0 && value <= 1000.0)
                 {
                     maxMp1Rms = value;
                 }
@@ -161,8 +158,7 @@ namespace BriveLio
             get { return maxMp2Rms; }
             set
             {
-                double val = (double)value;
-                if (val >= 0.0 && val <= 1000.0)
+                if (value >= 0.0 && value <= 1000.0)
                 {
                     maxMp2Rms = value;
                 }
@@ -175,8 +171,7 @@ namespace BriveLio
             get { return maxMp5Rms; }
             set
             {
-                double val = (double)value;
-                if (val >= 0.0 && val <= 1000.0)
+                if (value >= 0.0 && value <= 1000.0)
                 {
                     maxMp5Rms = value;
                 }
@@ -193,8 +188,7 @@ namespace BriveLio
             get { return minGPSL1SNR; }
             set
             {
-                double val = (double)value;
-                if (val >= 0.0 && val <= 1000.0)
+                if (value >= 0.0 && value <= 1000.0)
                 {
                     minGPSL1SNR = value;
                 }
@@ -207,8 +201,7 @@ namespace BriveLio
             get { return minGPSL2SNR; }
             set
             {
-                double val = (double)value;
-                if (val >= 0.0 && val <= 1000.0)
+                if (value >= 0.0 && value <= 1000.0)
                 {
                     minGPSL2SNR = value;
                 }
@@ -221,8 +214,7 @@ namespace BriveLio
             get { return minGPSL5SNR; }
             set
             {
-                double val = (double)value;
-                if (val >= 0.0 && val <= 1000.0)
+                if (value >= 0.0 && value <= 1000.0)
                 {
                     minGPSL5SNR = value;
                 }
@@ -236,8 +228,7 @@ namespace BriveLio
             get { return minGLOL1SNR; }
             set
             {
-                double val = (double)value;
-                if (val >= 0.0 && val <= 1000.0)
+                if (value >= 0.0 && value <= 1000.0)
                 {
                     minGLOL1SNR = value;
                 }
@@ -250,8 +241,7 @@ namespace BriveLio
             get { return minGLOL2SNR; }
             set
             {
-                double val = (double)value;
-                if (val >= 0.0 && val <= 1000.0)
+                if (value >= 0.0 && value <= 1000.0)
                 {
                     minGLOL2SNR = value;
                 }
@@ -264,8 +254,7 @@ namespace BriveLio
             get { return minGLOL3SNR; }
             set
             {
-                double val = (double)value;
-                if (val >= 0.0 && val <= 1000.0)
+                if (value >= 0.0 && value <= 1000.0)
                 {
                     minGLOL3SNR = value;
                 }
@@ -278,8 +267,7 @@ namespace BriveLio
             get { return minBDSL1SNR; }
             set
             {
-                double val = (double)value;
-                if (val >= 0.0 && val <= 1000.0)
+                if (value >= 0.0 && value <= 1000.0)
                 {
                     minBDSL1SNR = value;
                 }
@@ -292,8 +280,7 @@ namespace BriveLio
             get { return minBDSL2SNR; }
             set
             {
-                double val = (double)value;
-                if (val >= 0.0 && val <= 1000.0)
+                if (value >= 0.0 && value <= 1000.0)
                 {
                     minBDSL2SNR = value;
                 }
@@ -306,8 +293,7 @@ namespace BriveLio
             get { return minBDSL3SNR; }
             set
             {
-                double val = (double)value;
-                if (val >= 0.0 && val <= 1000.0)
+                if (value >= 0.0 && value <= 1000.0)
                 {
                     minBDSL3SNR = value;
                 }
@@ -358,8 +344,7 @@ namespace BriveLio
             get { return slipThreshold; }
             set
             {
-                int val = (int)value;
-                if (val >= 0 && val < 9999999)
+                if (value >= 0 && value < 9999999)
                 {
                     slipThreshold = value;
                 }
@@ -367,8 +352,8 @@ namespace BriveLio
         }
 
         /// <summary>
-        /// The GPS minimum satellite counts accept 1 through 32, because the test is val &gt; 0 and
-        /// val &lt; 33. Zero is rejected, so at least one satellite is always required.
+        /// The GPS minimum satellite counts accept 1 through 32, because the test is value &gt; 0 and
+        /// value &lt; 33. Zero is rejected, so at least one satellite is always required.
         /// </summary>
         [GlobalizedCategory(attrSNRMinSat)]
         public int MinGPSL1SNRSat
@@ -376,8 +361,7 @@ namespace BriveLio
             get { return minGPSL1SNRSat; }
             set
             {
-                int val = (int)value;
-                if (val > 0 && val < 33)
+                if (value > 0 && value < 33)
                 {
                     minGPSL1SNRSat = value;
                 }
@@ -390,8 +374,7 @@ namespace BriveLio
             get { return minGPSL2SNRSat; }
             set
             {
-                int val = (int)value;
-                if (val > 0 && val < 33)
+                if (value > 0 && value < 33)
                 {
                     minGPSL2SNRSat = value;
                 }
@@ -404,8 +387,7 @@ namespace BriveLio
             get { return minGPSL5SNRSat; }
             set
             {
-                int val = (int)value;
-                if (val > 0 && val < 33)
+                if (value > 0 && value < 33)
                 {
                     minGPSL5SNRSat = value;
                 }
@@ -421,8 +403,7 @@ namespace BriveLio
             get { return minGLOL1SNRSat; }
             set
             {
-                int val = (int)value;
-                if (val > 0 && val < 25)
+                if (value > 0 && value < 25)
                 {
                     minGLOL1SNRSat = value;
                 }
@@ -435,8 +416,7 @@ namespace BriveLio
             get { return minGLOL2SNRSat; }
             set
             {
-                int val = (int)value;
-                if (val > 0 && val < 25)
+                if (value > 0 && value < 25)
                 {
                     minGLOL2SNRSat = value;
                 }
@@ -449,8 +429,7 @@ namespace BriveLio
             get { return minGLOL3SNRSat; }
             set
             {
-                int val = (int)value;
-                if (val > 0 && val < 25)
+                if (value > 0 && value < 25)
                 {
                     minGLOL3SNRSat = value;
                 }
@@ -466,8 +445,7 @@ namespace BriveLio
             get { return minBDSL1SNRSat; }
             set
             {
-                int val = (int)value;
-                if (val > 0 && val < 36)
+                if (value > 0 && value < 36)
                 {
                     minBDSL1SNRSat = value;
                 }
@@ -480,8 +458,7 @@ namespace BriveLio
             get { return minBDSL2SNRSat; }
             set
             {
-                int val = (int)value;
-                if (val > 0 && val < 36)
+                if (value > 0 && value < 36)
                 {
                     minBDSL2SNRSat = value;
                 }
@@ -494,8 +471,7 @@ namespace BriveLio
             get { return minBDSL3SNRSat; }
             set
             {
-                int val = (int)value;
-                if (val > 0 && val < 36)
+                if (value > 0 && value < 36)
                 {
                     minBDSL3SNRSat = value;
                 }

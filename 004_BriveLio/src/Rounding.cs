@@ -16,16 +16,16 @@ namespace BriveLio
 		///
 		public static double Round(double val, int digit)
 		{
-			double factor = Math.Pow((double)10, (double) digit);
-			double reverseFac = Math.Pow((double)10, -(double)digit);
+			double factor = Math.Pow(10, digit);
+			double reverseFac = Math.Pow(10, -(double)digit);
 			// Truncates toward zero: Round(2.567, 2) goes 256.7, 256, 2.56.
 			return Math.Truncate(val * factor) * reverseFac;
 		}
 
 		public static float RoundF(float val, int digit)
 		{
-			float factor = (float)Math.Pow((double)10, (double)digit);
-			float reverseFac = (float)Math.Pow((double)10, -(double)digit);
+			float factor = (float)Math.Pow(10, digit);
+			float reverseFac = (float)Math.Pow(10, -(double)digit);
 			return (float)Math.Truncate(val * factor) * reverseFac;
 		}
 	}
