@@ -302,12 +302,12 @@ namespace BriveLio
             {
                 strOddOrEvenResClass = "";
             }
-            double strmpOneTwo = Math.Round((double)sData.meanRmsMp1, 2);
-            strRmsMp1 = strmpOneTwo.ToString();
-            double strmpTwoTwo = Math.Round((double)sData.meanRmsMp2, 2);
-            strRmsMp2 = strmpTwoTwo.ToString();
-            double strmpFiveTwo = Math.Round((double)sData.meanRmsMp5, 2);
-            strRmsMp5 = strmpFiveTwo.ToString();
+            double roundedMp1Rms = Math.Round(sData.meanRmsMp1, 2);
+            strRmsMp1 = roundedMp1Rms.ToString();
+            double roundedMp2Rms = Math.Round(sData.meanRmsMp2, 2);
+            strRmsMp2 = roundedMp2Rms.ToString();
+            double roundedMp5Rms = Math.Round(sData.meanRmsMp5, 2);
+            strRmsMp5 = roundedMp5Rms.ToString();
             strBarMp1Class = sData.meanRmsMp1 > qcparm.maxMp1Rms ? "bar_redbody" : "bar_body";
             strBarMp2Class = sData.meanRmsMp2 > qcparm.maxMp2Rms ? "bar_redbody" : "bar_body";
             strBarMp5Class = sData.meanRmsMp5 > qcparm.maxMp5Rms ? "bar_redbody" : "bar_body";
@@ -362,7 +362,7 @@ namespace BriveLio
             string strBarSlipClass = "";
             int iSlipPer = 0;
             string strSlipPer = "";
-            double strInterger = 0.00;
+            double epochsPerSlip = 0.00;
             string strThrd = "";
             string strFinalJudgeClass = "";
             string strRowClass = "";
@@ -398,15 +398,15 @@ namespace BriveLio
                     {
                         suaCnt = sData.svData[i].numOfSlipsAboveEM;//slip的最大值
                     }
-                    double tempSua = (double)sData.svData[i].numOfCompleteEM / (double)sData.svData[i].numOfPossEM;
+                    double usability = (double)sData.svData[i].numOfCompleteEM / (double)sData.svData[i].numOfPossEM;
                     // Cannot run, because the enclosing test already excludes numOfPossEM == 0.
                     if (sData.svData[i].numOfPossEM == 0)
                     {
-                        tempSua = 1;
+                        usability = 1;
                     }
-                    if (maxSuaCom < tempSua)
+                    if (maxSuaCom < usability)
                     {
-                        maxSuaCom = tempSua;//最大的可用性比
+                        maxSuaCom = usability;//最大的可用性比
                     }
                     iCnt++;
                 }
@@ -459,22 +459,22 @@ namespace BriveLio
                         strSlipPer = iSlipPer.ToString() + "%";
                     }
 
-                    strInterger = 0;
+                    epochsPerSlip = 0;
                     // Zero slips are given a very large epochs-per-slip so that they always clear
                     // slipThreshold.
                     if (sData.svData[i].numOfSlipsAboveEM == 0)
                     {
-                        strInterger = 99999999;
+                        epochsPerSlip = 99999999;
                     }
                     else
                     {
                         // The value is rounded to a whole number of epochs per slip before it is
                         // compared. For example, 250 complete epochs with 3 slips gives 83.
-                        strInterger = Math.Round(((double)sData.svData[i].numOfCompleteEM) / ((double)sData.svData[i].numOfSlipsAboveEM), 0);
+                        epochsPerSlip = Math.Round(((double)sData.svData[i].numOfCompleteEM) / ((double)sData.svData[i].numOfSlipsAboveEM), 0);
                     }
                     // Passing needs at least slipThreshold complete epochs per slip. Fewer epochs
                     // per slip means a failure.
-                    if (strInterger < qcparm.slipThreshold)
+                    if (epochsPerSlip < qcparm.slipThreshold)
                     {
                         strBarSlipClass = "bar_redbody";
                         strFinalJudgeClass = "fail";
@@ -486,7 +486,7 @@ namespace BriveLio
                     }
                     strFinalRes = Resources.Eligible;
                     strThrd = "";
-                    if (strInterger < qcparm.slipThreshold || comPer < qcparm.dataComThreshold)
+                    if (epochsPerSlip < qcparm.slipThreshold || comPer < qcparm.dataComThreshold)
                     {
                         strFinalRes = Resources.unEligible;
                         strThrd = "fail";
@@ -512,7 +512,7 @@ namespace BriveLio
                                         <td style = 'width:15%'><div = class = 'text " + strSuaResClass + @"'>" + strRatio + @"</div><div class = 'bar'><div class = '" + strBarClass + @"' style='width:" + strBarWidth + @"'></div></div></td>
                                         <td>" + strComTdSys + @"</td>
                                         <td><div = class = 'text " + strFinalJudgeClass + @"'>" + strSlip + @"</div><div class = 'bar'><div class = '" + strBarSlipClass + @"' style='width:" + strSlipPer + @"'></div></div></td>
-                                        <td>" + strInterger.ToString() + @"</td>
+                                        <td>" + epochsPerSlip.ToString() + @"</td>
                                         <td>" + strSlipTdSys + @"</td>
                                         <td class='" + strThrd + @"'>" + strFinalRes + @"</td>
                                     </tr>";
@@ -1195,7 +1195,7 @@ namespace BriveLio
                 sw = new StreamWriter(outpath, false, Encoding.UTF8);
                 string buff = "";
                 string strHtml = "<html><head><title>" + Resources.strReportshowName + "</title><meta content='text/html' charset='UTF-8' http-equiv='Content-Type' />\r\n              \r\n                            <meta HTTP-EQUIV='Pragma' CONTENT='no-cache' /><meta HTTP-EQUIV='Expires' CONTENT='-1' />";
-                string str1 = @"<STYLE type='text/css'>
+                string bodyStyle = @"<STYLE type='text/css'>
                                 body{
                                     background: #FFFFFF;
                                     MARGIN-TOP: 0px; 
@@ -1205,7 +1205,7 @@ namespace BriveLio
                                     FONT-FAMILY: Arial, Helvetica, sans-serif
                                     }
                                     ";
-                string str2 = @"H1 {
+                string headingStyles = @"H1 {
 	                                FONT-WEIGHT: bold; FONT-SIZE: 18px; COLOR: #065086; TEXT-ALIGN: left; MARGIN: 0px; LINE-HEIGHT: 20px; FONT-FAMILY: Arial, Helvetica, sans-serif
                                 }
                                 H2 {
@@ -1220,7 +1220,7 @@ namespace BriveLio
 
                                 A.noticemsg {COLOR: #000000; font-weight:normal;}
                                 A.errormsg {COLOR: #E81840; font-weight:normal;}";
-                string str3 = @"/* Quality Check first item */
+                string tableStyles = @"/* Quality Check first item */
                                 .QCF {
 	                                background: #FFFFFF;
 	                                text-align: left;
@@ -1348,12 +1348,12 @@ namespace BriveLio
                                 th {FONT-SIZE: 11px; font-weight:bold; text-align:left}
                                 td {FONT-SIZE: 11px; FONT-FAMILY: Arial, Helvetica, sans-serif }</STYLE></head>";
                 string sitenName = "";
-                string sql = Resources.qualityReportStr;
-                string str4 = @"<body>
+                string reportName = Resources.qualityReportStr;
+                string bodyStart = @"<body>
                                     <table border='0'>
                                     <tr>
                                     <td>
-                                    <h1>" + sitenName + @" " + sql + @"</h1><br />
+                                    <h1>" + sitenName + @" " + reportName + @"</h1><br />
                                     <table>
                                     </table>
                                     <br />";
@@ -1368,7 +1368,7 @@ namespace BriveLio
                 {
                     str_class = "QCW";
                 }
-                string str5 = @"<h3>" + strhdr + @"</h3>
+                string verdictSection = @"<h3>" + strhdr + @"</h3>
                                     <br />
                                     <table>
                                     <tr>
@@ -1383,16 +1383,16 @@ namespace BriveLio
                                     </tr>
                                     </table>
                                     <br />";
-                string str6 = "";
-                string str7 = "";
-                string str8 = "";
-                string str9 = "";
-                string str10 = "";
+                string observationSection = "";
+                string integritySection = "";
+                string slipSection = "";
+                string multipathSection = "";
+                string satelliteSection = "";
                 // When errCode is -7, every section after the headline is left out and the report
                 // ends after the verdict.
                 if (sData.errCode != -7)
                 {
-                    str6 = "<h3>" + Resources.observSummaryStr + "</h3><br />";
+                    observationSection = "<h3>" + Resources.observSummaryStr + "</h3><br />";
                     string firstObsStr =  Resources.firstObsStr;
                     string firstObsValue = sData.StartQCEpochTime.datetime.ToString();
                     string endObsStr =  Resources.endObsStr;
@@ -1424,7 +1424,7 @@ namespace BriveLio
                     }
                     string stapos = Resources.stationpos;
                     string staposRes = qcparm.AppPos.x.ToString("f4") + "         " + qcparm.AppPos.y.ToString("f4") + "         " + qcparm.AppPos.z.ToString("f4") + "  ";
-                    str6 += @"<table>
+                    observationSection += @"<table>
                                         <tr>
                                         <td class='QCF'>" + firstObsStr+ @"&nbsp;</td>
                                         <td class='QCT'>" + firstObsValue + @"&nbsp;</td>
@@ -1467,8 +1467,8 @@ namespace BriveLio
                     {
                         str_class = "QCW";
                     }
-                    str7 = "<h3>" + Resources.dataIntegrityStr + "</h3><br />";
-                    str7 += @"<table>
+                    integritySection = "<h3>" + Resources.dataIntegrityStr + "</h3><br />";
+                    integritySection += @"<table>
                                         <tr>
                                         <td class='QCF'>" + numOfPossObsAboveEM + @"&nbsp;</td>
                                         <td class='QCT'>" + numOfPossObsAboveEMres + @"&nbsp;</td>
@@ -1499,8 +1499,8 @@ namespace BriveLio
                     {
                         str_class = "QCW";
                     }
-                    str8 = "<h3>" + Resources.slipInformationStr + "</h3><br />";
-                    str8 += @"<table>
+                    slipSection = "<h3>" + Resources.slipInformationStr + "</h3><br />";
+                    slipSection += @"<table>
                                         <tr>
                                         <td class='QCF'>" + numOfIodSlipBelowEMStr + @"&nbsp;</td>
                                         <td class='QCT'>" + numOfIodSlipBelowEMres + @"&nbsp;</td>
@@ -1525,9 +1525,9 @@ namespace BriveLio
                                         <br />";
                     string strMultiPath = Resources.multiPathEffectStr;
                     string meanRmsMp1Name = "MP1";
-                    string meanRmsMp1Res = Math.Round((double)sData.meanRmsMp1, 2).ToString();
+                    string meanRmsMp1Res = Math.Round(sData.meanRmsMp1, 2).ToString();
                     string meanRmsMp2Name = "MP2";
-                    string meanRmsMp2Res = Math.Round((double)sData.meanRmsMp2, 2).ToString();
+                    string meanRmsMp2Res = Math.Round(sData.meanRmsMp2, 2).ToString();
                     string meanRmsMp_class1 = "QCT";
                     string meanRmsMp_class2 = "QCT";
                     if (sData.meanRmsMp1 > qcparm.maxMp1Rms)
@@ -1538,8 +1538,8 @@ namespace BriveLio
                     {
                         meanRmsMp_class2 = "QCW";
                     }
-                    str9 = "<h3>" + Resources.multiPathEffectStr + "</h3><br />";
-                    str9 += @"<table>
+                    multipathSection = "<h3>" + Resources.multiPathEffectStr + "</h3><br />";
+                    multipathSection += @"<table>
                                         <tr>
                                         <td class='QCF'>" + meanRmsMp1Name + @"&nbsp;</td>
                                         <td class='" + meanRmsMp_class1 + "'>" + meanRmsMp1Res + @"&nbsp;</td>
@@ -1551,7 +1551,7 @@ namespace BriveLio
                                         </table>
                                         <br />";
                     string strResEachSat = Resources.eachsateinfo;
-                    str10 = "<h3>" + strResEachSat + "</h3>";
+                    satelliteSection = "<h3>" + strResEachSat + "</h3>";
                     string multiPathTitle = Resources.multiPathEffectStr;
                     string svIdStr = Resources.svStr;
                     string mp1DescStr = "MP1";
@@ -1563,7 +1563,7 @@ namespace BriveLio
                     string mpBarClass1 = "QCN";
                     string mpBarClass2 = "QCN";
                     
-                    str10 += @"<table>
+                    satelliteSection += @"<table>
                             <tr>
                             <td class='QCH1' colspan='3'>" + multiPathTitle + @"&nbsp;</td>
                             </tr>
@@ -1654,18 +1654,18 @@ namespace BriveLio
                             <td class='" + mpBarClass2 + @"'>" + mp2str + @"</td>
                             <td class='" + mpClass2 + @"'><div style=width:" + mpwidth2 + @"></div></td>
                             </tr>";
-                            str10 += tempStr;
+                            satelliteSection += tempStr;
 
                         }
                     }
-                    str10 += @"</table><br/>";
+                    satelliteSection += @"</table><br/>";
 
                     strResEachSat = Resources.trackBySvStr;
                     svIdStr = Resources.svStr;
                     string numOfPossObsAboveEMStr = Resources.possObsAboveEMStr;
                     string numOfCompleteObsAboveEMStr = Resources.completeObsAboveEMStr;
                     string numOfIODOrMpSlipStr = Resources.iODOrMpSlip;
-                    str10 += @"<table>
+                    satelliteSection += @"<table>
                                 <tr>
                                 <td class='QCH1' colspan='3'>" + strResEachSat + @"&nbsp;</td>
                                 </tr>
@@ -1716,16 +1716,16 @@ namespace BriveLio
                                 // For example, 2 slips against a maximum of 8 gives "25%".
                                 slipBarwidth = (100 * sData.svData[i].numOfSlipsAboveEM / maxMp5).ToString() + "%";
                             }
-                            double slipbig = 0;
+                            double epochsPerSlip = 0;
                             if (sData.svData[i].numOfSlipsAboveEM == 0)
                             {
-                                slipbig = 99999999;
+                                epochsPerSlip = 99999999;
                             }
                             else
                             {
-                                slipbig = Math.Round(((double)sData.svData[i].numOfCompleteEM) / ((double)sData.svData[i].numOfSlipsAboveEM), 0);
+                                epochsPerSlip = Math.Round(((double)sData.svData[i].numOfCompleteEM) / ((double)sData.svData[i].numOfSlipsAboveEM), 0);
                             }
-                            if (slipbig < qcparm.slipThreshold)
+                            if (epochsPerSlip < qcparm.slipThreshold)
                             {
                                 barSlipClass = "bar_red";
                                 slipClass = "QCWN";
@@ -1743,14 +1743,14 @@ namespace BriveLio
                                 <td class='" + barRatioClass + @"'><div style='width: " + barWidth + @"'></div></td>
                                 <td class='" + slipClass + @"'>" + slip + @"</td>
                                 <td class='" + barSlipClass + @"'><div style='width: " + slipBarwidth + @"'></div></td></tr>";
-                            str10 += tempStr;
+                            satelliteSection += tempStr;
                         }
                     }
-                    str10 += @"</table><br/>";
+                    satelliteSection += @"</table><br/>";
                 }
-                string str11 = @"</body></html>";
-                buff = strHtml + str1 + str2 + str3 + str4 + str5 + str6 + str7 + str8 + str9 + str10;
-                buff += str11;
+                string htmlEnd = @"</body></html>";
+                buff = strHtml + bodyStyle + headingStyles + tableStyles + bodyStart + verdictSection + observationSection + integritySection + slipSection + multipathSection + satelliteSection;
+                buff += htmlEnd;
                 sw.WriteLine(buff);
             }
             catch (Exception)
