@@ -240,17 +240,17 @@ namespace BriveLio
                   double dSumY = 0.0;
                   double dSumZ = 0.0;
 
-                  int num = 0;
+                  int solvedCount = 0;
 
                   EpochObserv[] alObsData = ObsAllData.ToArray();
 
-                  // Sets how many single-point solutions to average. With 1000 epochs ifreq is 5
-                  // and loopCount is 200; with 150 epochs ifreq is 1 and loopCount is 150. The
+                  // Sets how many single-point solutions to average. With 1000 epochs stride is 5
+                  // and loopCount is 200; with 150 epochs stride is 1 and loopCount is 150. The
                   // epochs are walked one by one, so the first loopCount successful solutions are
                   // used. With no epochs loopCount is 0 and the loop never runs.
-                  int ifreq = alObsData.Length > 200 ? alObsData.Length / 200 : 1;
+                  int stride = alObsData.Length > 200 ? alObsData.Length / 200 : 1;
                  
-                  int loopCount = alObsData.Length/ifreq;
+                  int loopCount = alObsData.Length/stride;
 
                   for (int k = 0; k < alObsData.Length; k ++ )
                   {
@@ -263,9 +263,9 @@ namespace BriveLio
                         dSumY += spatialPoint.y;
                         dSumZ += spatialPoint.z;
 
-                        num++;
+                        solvedCount++;
 
-                        if (num >= loopCount)
+                        if (solvedCount >= loopCount)
                         {
                            break;
                         }
@@ -273,11 +273,11 @@ namespace BriveLio
                   }
 
                   // Averages only when at least one epoch solved, so there is no division by zero.
-                  if (num > 0)
+                  if (solvedCount > 0)
                   {
-                     dSumX = dSumX / num;
-                     dSumY = dSumY / num;
-                     dSumZ = dSumZ / num;
+                     dSumX = dSumX / solvedCount;
+                     dSumY = dSumY / solvedCount;
+                     dSumZ = dSumZ / solvedCount;
                      toClockX = dSumX - spatialPosition_Header.x;
                      toClockY = dSumY - spatialPosition_Header.y;
                      toClockZ = dSumZ - spatialPosition_Header.z;
@@ -504,7 +504,7 @@ namespace BriveLio
             if (spatialPosition.x == 0 && spatialPosition.y == 0 && spatialPosition.z == 0)
             {
                //第一次单点定位粗加工质检参数中的近似坐标,第二次定位才使用质检参数中的近似坐标
-               int ifreq = data.Length > 20 ? data.Length / 20 : 1;
+               int stride = data.Length > 20 ? data.Length / 20 : 1;
                i = 0;
                while (i < data.Length) //近20个历元进行单点定位
                {
@@ -524,7 +524,7 @@ namespace BriveLio
                      break;
                   }
 
-                  i = i + ifreq;
+                  i = i + stride;
                }
             }
 
@@ -736,7 +736,7 @@ namespace BriveLio
          if (spatialPosition.x == 0 && spatialPosition.y == 0 && spatialPosition.z == 0)
          {
             //第一次单点定位粗加工质检参数中的近似坐标,第二次定位才使用质检参数中的近似坐标
-            int ifreq = data.Length > 20 ? data.Length / 20 : 1;
+            int stride = data.Length > 20 ? data.Length / 20 : 1;
             i = 0;
             while (i < data.Length) //近20个历元进行单点定位
             {
@@ -756,7 +756,7 @@ namespace BriveLio
                   break;
                }
 
-               i = i + ifreq;
+               i = i + stride;
             }
          }
 
