@@ -95,14 +95,14 @@ namespace ManagerUtility
         private double CalPhaseCenterHeight()
         {
             double ret = 0;
-            int num = offGPS.Count / 3;
-            for (int i = 0; i < num; ++i)
+            int offsetCount = offGPS.Count / 3;
+            for (int i = 0; i < offsetCount; ++i)
             {
                 ret += offGPS[i * 3 + 2];
             }
-            if (num > 0)
+            if (offsetCount > 0)
             {
-                ret /= num;
+                ret /= offsetCount;
             }
             return ret;
         }
