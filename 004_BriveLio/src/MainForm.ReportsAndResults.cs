@@ -417,7 +417,7 @@ namespace BriveLio
         /// </summary>
         private void btnSatNum_Click(object sender, EventArgs e)
         {
-            List<SatelliteVisibility> tempList = null;
+            List<SatelliteVisibility> satNums = null;
             int currentSelIndex = 0;
             GetCurrentObsFile();
             // With no current row, index 0 is used, so the first file is charted. With an empty
@@ -427,18 +427,18 @@ namespace BriveLio
             if (ObsList.Count > 0)
             {
                 ObsfileInfo obsinfo = ObsList[currentSelIndex];
-                tempList = obsinfo.ListSatNums;
+                satNums = obsinfo.ListSatNums;
             }
             if (null == satNumChart || satNumChart.IsDisposed)
             {
                 var newSatNumChart = new SatNumChart();
-                newSatNumChart.SetSatNums(tempList);
+                newSatNumChart.SetSatNums(satNums);
                 newSatNumChart.Show(dockPanelMain);
                 satNumChart = newSatNumChart;
             }
             else//table has been created..
             {
-                satNumChart.SetSatNums(tempList);
+                satNumChart.SetSatNums(satNums);
                 // A call whose sender is the form itself only refreshes the data and repaints,
                 // without docking the panel again.
                 if (sender != this)

@@ -178,12 +178,10 @@ namespace BriveLio
             }
             set
             {
-                string tmpstr = value;
-
                 // The setter resets to VER_2_11 first. Only a value that equals strRINEX3_02
                 // exactly selects VER_3_02, so null or any other text becomes VER_2_11.
                 rnxver = global::BriveLio.RINEXVersion.VER_2_11;
-                if (tmpstr == Resources.strRINEX3_02)
+                if (value == Resources.strRINEX3_02)
                 {
                     rnxver = global::BriveLio.RINEXVersion.VER_3_02;
                 }

@@ -750,8 +750,7 @@ namespace BriveLio
                 B = colorbar[id1].B + (int)(deltaProp * deltaB);
 
                 //ID的ARGB赋值
-                SolidBrush solidBrush = new SolidBrush(Color.FromArgb(R, G, B));
-                return solidBrush;
+                return new SolidBrush(Color.FromArgb(R, G, B));
 
             }
             
