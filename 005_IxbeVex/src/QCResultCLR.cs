@@ -303,18 +303,18 @@ namespace IxbeVex
 						n++;
 					}
 				}
-				QCSatelliteCLR[] array = new QCSatelliteCLR[n];
+				QCSatelliteCLR[] satellites = new QCSatelliteCLR[n];
 				n = 0;
 				for (int i = 0; i < CHCQC.QCResult.MAXSAT; i++)
 				{
 					if (sats[i].sat != 0)
 					{
-						array[n] = new QCSatelliteCLR();
-						*array[n].m_qcSat = sats[i];
+						satellites[n] = new QCSatelliteCLR();
+						*satellites[n].m_qcSat = sats[i];
 						n++;
 					}
 				}
-				return array;
+				return satellites;
 			}
 		}
 
