@@ -64,9 +64,8 @@ namespace BriveLio
         {
             System.String rootPath = System.Windows.Forms.Application.StartupPath;
             String line = "";
-            String[] str = null;
-            String ss = ",";
-            char[] split = ss.ToCharArray();
+            String[] fields = null;
+            char[] split = ",".ToCharArray();
             int iType = -1;
             // The file is read in the system's default ANSI code page, not UTF-8, so it must be
             // saved that way.
@@ -82,18 +81,18 @@ namespace BriveLio
                 {
                     // A line with no comma is a section header; a line with one or more commas is
                     // a code,name pair for the current section.
-                    str = line.Split(split);
-                    for (int i1 = 0; i1 < str.Length; i1++)
-                        str[i1] = str[i1].Trim(); 
+                    fields = line.Split(split);
+                    for (int i1 = 0; i1 < fields.Length; i1++)
+                        fields[i1] = fields[i1].Trim(); 
                     // A header other than the two known tags leaves the current section unchanged,
                     // so its pairs still go to the previous table.
-                    if (str.Length < 2)
+                    if (fields.Length < 2)
                     {
-                        if (str[0] == tag_Radiotype)
+                        if (fields[0] == tag_Radiotype)
                         {
                             iType = 0;
                         }
-                        else if (str[0] == tag_Receivertype)
+                        else if (fields[0] == tag_Receivertype)
                         {
                             iType = 1;
                         }
@@ -105,11 +104,11 @@ namespace BriveLio
                         {
                             // Hashtable.Add throws on a duplicate code, which ends the load with
                             // an exception.
-                            hashtableRadioType.Add(str[0],str[1]);
+                            hashtableRadioType.Add(fields[0],fields[1]);
                         }
                         if (iType == 1)
                         {
-                            hashtableReceiverType.Add(str[0], str[1]);
+                            hashtableReceiverType.Add(fields[0], fields[1]);
                         }
                     }
                 }
@@ -130,11 +129,10 @@ namespace BriveLio
                 return false;
             StreamReader sr = new StreamReader(filename);
             String line = "";
-            String[] str = null;
+            String[] fields = null;
             // Lines are split on every colon, so "BTName:dev:-60:OK" gives four parts, and a value
             // that itself holds a colon gets cut short.
-            String ss = ":";
-            char[] split = ss.ToCharArray();
+            char[] split = ":".ToCharArray();
             firmwareresult.btNum = 0;
             int iType = -1;
             int iType1 = -1;
@@ -150,226 +148,226 @@ namespace BriveLio
                     line = sr.ReadLine();
                     if (line.Length != 0)
                     {
-                        str = line.Split(split);
+                        fields = line.Split(split);
                         // Lines without a colon are skipped, so plain text in the log does no
                         // harm.
-                        if (str.Length >= 2)
+                        if (fields.Length >= 2)
                         {
-                            for (int i1 = 0; i1 < str.Length; i1++)
-                                str[i1] = str[i1].Trim();
-                            if (str[0] == tag_RecReadInfo)
+                            for (int i1 = 0; i1 < fields.Length; i1++)
+                                fields[i1] = fields[i1].Trim();
+                            if (fields[0] == tag_RecReadInfo)
                             {
                                 firmwareresult.isReadRecInfoOK = false;
-                                if (str[1] == "OK")
+                                if (fields[1] == "OK")
                                     firmwareresult.isReadRecInfoOK = true;
                             }
-                            else if (str[0] == tag_Rec_Type)
+                            else if (fields[0] == tag_Rec_Type)
                             {
-                                firmwareresult.recType = str[1];
+                                firmwareresult.recType = fields[1];
                                 // An unknown receiver code is kept as the raw text; a known one is
                                 // replaced by its name from RecvInfoList.
-                                if (hashtableReceiverType.Contains(str[1]))
+                                if (hashtableReceiverType.Contains(fields[1]))
                                 {
-                                    firmwareresult.recType = (string)hashtableReceiverType[str[1]];
+                                    firmwareresult.recType = (string)hashtableReceiverType[fields[1]];
                                 }
                             }
-                            else if (str[0] == tag_Rec_SN)
+                            else if (fields[0] == tag_Rec_SN)
                             {
-                                firmwareresult.recSN = str[1];
+                                firmwareresult.recSN = fields[1];
                             }
-                            else if (str[0] == tag_Rec_PN)
+                            else if (fields[0] == tag_Rec_PN)
                             {
-                                firmwareresult.recPN = str[1];
+                                firmwareresult.recPN = fields[1];
                             }
-                            else if (str[0] == tag_Rec_FirmVer)
+                            else if (fields[0] == tag_Rec_FirmVer)
                             {
-                                firmwareresult.firmVersion = str[1];
+                                firmwareresult.firmVersion = fields[1];
                             }
-                            else if (str[0] == tag_Rec_ProdDate)
+                            else if (fields[0] == tag_Rec_ProdDate)
                             {
                                 // A date such as 20140305 becomes 2014/03/05 before parsing.
                                 // Values shorter than 8 characters are skipped and the field keeps
                                 // its old value.
-                                if (str[1].Length >= 8)
+                                if (fields[1].Length >= 8)
                                 {
-                                    str[1] = str[1].Insert(4, "/");
-                                    str[1] = str[1].Insert(7, "/");
-                                    firmwareresult.prodDate = DateTime.Parse(str[1]);
+                                    fields[1] = fields[1].Insert(4, "/");
+                                    fields[1] = fields[1].Insert(7, "/");
+                                    firmwareresult.prodDate = DateTime.Parse(fields[1]);
                                 }
                             }
-                            else if (str[0] == tag_Rec_FirmDate)
+                            else if (fields[0] == tag_Rec_FirmDate)
                             {
-                                if (str[1].Length >= 8)
+                                if (fields[1].Length >= 8)
                                 {
-                                    str[1] = str[1].Insert(4, "/");
-                                    str[1] = str[1].Insert(7, "/");
-                                    firmwareresult.firmDate = DateTime.Parse(str[1]);
+                                    fields[1] = fields[1].Insert(4, "/");
+                                    fields[1] = fields[1].Insert(7, "/");
+                                    firmwareresult.firmDate = DateTime.Parse(fields[1]);
                                 }
                             }
-                            else if (str[0] == tag_Rec_ExpdDate)
+                            else if (fields[0] == tag_Rec_ExpdDate)
                             {
-                                if (str[1].Length >= 8)
+                                if (fields[1].Length >= 8)
                                 {
-                                    str[1] = str[1].Insert(4, "/");
-                                    str[1] = str[1].Insert(7, "/");
-                                    firmwareresult.expirDate = DateTime.Parse(str[1]);
+                                    fields[1] = fields[1].Insert(4, "/");
+                                    fields[1] = fields[1].Insert(7, "/");
+                                    firmwareresult.expirDate = DateTime.Parse(fields[1]);
                                 }
                             }
-                            else if (str[0] == tag_Rec_BeginTime)
+                            else if (fields[0] == tag_Rec_BeginTime)
                             {
                                 // A time such as 20140305142530 becomes 2014/03/05 14:25:30. Each
                                 // insert index counts the characters added by the inserts before
                                 // it.
-                                if (str[1].Length >= 14)
+                                if (fields[1].Length >= 14)
                                 {
-                                    str[1] = str[1].Insert(4, "/");
-                                    str[1] = str[1].Insert(7, "/");
-                                    str[1] = str[1].Insert(10, " ");
-                                    str[1] = str[1].Insert(13, ":");
-                                    str[1] = str[1].Insert(16, ":");
-                                    firmwareresult.beginCheckTime = DateTime.Parse(str[1]);
+                                    fields[1] = fields[1].Insert(4, "/");
+                                    fields[1] = fields[1].Insert(7, "/");
+                                    fields[1] = fields[1].Insert(10, " ");
+                                    fields[1] = fields[1].Insert(13, ":");
+                                    fields[1] = fields[1].Insert(16, ":");
+                                    firmwareresult.beginCheckTime = DateTime.Parse(fields[1]);
                                 }
                             }
-                            else if (str[0] == tag_Rec_EndTime)
+                            else if (fields[0] == tag_Rec_EndTime)
                             {
-                                if (str[1].Length >= 14)
+                                if (fields[1].Length >= 14)
                                 {
-                                    str[1] = str[1].Insert(4, "/");
-                                    str[1] = str[1].Insert(7, "/");
-                                    str[1] = str[1].Insert(10, " ");
-                                    str[1] = str[1].Insert(13, ":");
-                                    str[1] = str[1].Insert(16, ":");
-                                    firmwareresult.endCheckTime = DateTime.Parse(str[1]);
+                                    fields[1] = fields[1].Insert(4, "/");
+                                    fields[1] = fields[1].Insert(7, "/");
+                                    fields[1] = fields[1].Insert(10, " ");
+                                    fields[1] = fields[1].Insert(13, ":");
+                                    fields[1] = fields[1].Insert(16, ":");
+                                    firmwareresult.endCheckTime = DateTime.Parse(fields[1]);
                                 }
                             }
-                            else if (str[0] == tag_Rec_RadioType)
+                            else if (fields[0] == tag_Rec_RadioType)
                             {
-                                firmwareresult.radioType = str[1];
-                                if (hashtableRadioType.Contains(str[1]))
+                                firmwareresult.radioType = fields[1];
+                                if (hashtableRadioType.Contains(fields[1]))
                                 {
-                                    firmwareresult.radioType = (string)hashtableRadioType[str[1]];
+                                    firmwareresult.radioType = (string)hashtableRadioType[fields[1]];
                                 }
                             }
-                            else if (str[0] == tag_Rec_OEMType)
+                            else if (fields[0] == tag_Rec_OEMType)
                             {
-                                firmwareresult.oemType = str[1];
+                                firmwareresult.oemType = fields[1];
                                 // Any further part of the line after the type is kept as the OEM
                                 // number.
-                                if (str.Length > 2)
-                                    firmwareresult.oemN0 = str[2];
+                                if (fields.Length > 2)
+                                    firmwareresult.oemN0 = fields[2];
                             }
-                            else if (str[0] == tag_Rec_GPRSModuleType)
+                            else if (fields[0] == tag_Rec_GPRSModuleType)
                             {
-                                firmwareresult.gprsModuType = str[1];
-                                if (str.Length > 2)
-                                    firmwareresult.gprsIMEI = str[2];
+                                firmwareresult.gprsModuType = fields[1];
+                                if (fields.Length > 2)
+                                    firmwareresult.gprsIMEI = fields[2];
                             }
-                            else if (str[0] == tag_Rec_BTType)
+                            else if (fields[0] == tag_Rec_BTType)
                             {
-                                firmwareresult.btType = str[1];
+                                firmwareresult.btType = fields[1];
                             }
-                            else if (str[0] == tag_Rec_RAM)
+                            else if (fields[0] == tag_Rec_RAM)
                             {
                                 // The capacity is written with a trailing G, as in "8G", which is
                                 // removed so it parses as the number 8.
-                                firmwareresult.ram = Convert.ToDouble(str[1].Replace("G",""));
+                                firmwareresult.ram = Convert.ToDouble(fields[1].Replace("G",""));
                             }
-                            else if (str[0] == tag_BTInitInfo)
+                            else if (fields[0] == tag_BTInitInfo)
                             {
                                 firmwareresult.btInit = false;
-                                if (str[1] == "OK")
+                                if (fields[1] == "OK")
                                     firmwareresult.btInit = true;
                             }
-                            else if (str[0] == tag_BTConnectInfo)
+                            else if (fields[0] == tag_BTConnectInfo)
                             {
                                 firmwareresult.btConnTest = false;
-                                if (str[1] == "OK")
+                                if (fields[1] == "OK")
                                     firmwareresult.btConnTest = true;
                             }
-                            else if (str[0] == tag_BT_ConnectSuccRate)
+                            else if (fields[0] == tag_BT_ConnectSuccRate)
                             {
-                                firmwareresult.btConnSucc = Convert.ToDouble(str[1]);
+                                firmwareresult.btConnSucc = Convert.ToDouble(fields[1]);
                             }
-                            else if (str[0] == tag_BT_Name)
+                            else if (fields[0] == tag_BT_Name)
                             {
                                 // Each BTName line fills the next btTest slot. It has either name
                                 // and state, or name, signal and state. btNum was reset to 0 at
                                 // the start, so a second log does not append to the first.
-                                if (str.Length >= 3)
+                                if (fields.Length >= 3)
                                 {
-                                    firmwareresult.btTest[firmwareresult.btNum].btName = str[1];
+                                    firmwareresult.btTest[firmwareresult.btNum].btName = fields[1];
                                     // A line with more than four parts still uses up a slot but
                                     // sets only the name.
-                                    if (str.Length == 3)
+                                    if (fields.Length == 3)
                                     {
                                         firmwareresult.btTest[firmwareresult.btNum].state = BTState.UNKNOWN;
-                                        if (str[2] == "OK")
+                                        if (fields[2] == "OK")
                                             firmwareresult.btTest[firmwareresult.btNum].state = BTState.SUCCESS;
-                                        else if (str[2] == "ERROR")
+                                        else if (fields[2] == "ERROR")
                                             firmwareresult.btTest[firmwareresult.btNum].state = BTState.ERROR;
-                                        else if (str[2] == "NOTFOUND")
+                                        else if (fields[2] == "NOTFOUND")
                                             firmwareresult.btTest[firmwareresult.btNum].state = BTState.NOTFOUND;
                                     }
-                                    else if (str.Length == 4)
+                                    else if (fields.Length == 4)
                                     {
-                                        firmwareresult.btTest[firmwareresult.btNum].signal = Convert.ToDouble(str[2]);
+                                        firmwareresult.btTest[firmwareresult.btNum].signal = Convert.ToDouble(fields[2]);
                                         // The strength level is worked out from the signal value
                                         // that was just parsed, so this line must come after the
                                         // one above it.
                                         firmwareresult.btTest[firmwareresult.btNum].strength = BTStrength.getSignalStrength(firmwareresult.btTest[firmwareresult.btNum].signal);
                                         firmwareresult.btTest[firmwareresult.btNum].state = BTState.UNKNOWN;
-                                        if (str[3] == "OK")
+                                        if (fields[3] == "OK")
                                             firmwareresult.btTest[firmwareresult.btNum].state = BTState.SUCCESS;
-                                        else if (str[3] == "ERROR")
+                                        else if (fields[3] == "ERROR")
                                             firmwareresult.btTest[firmwareresult.btNum].state = BTState.ERROR;
-                                        else if (str[3] == "NOTFOUND")
+                                        else if (fields[3] == "NOTFOUND")
                                             firmwareresult.btTest[firmwareresult.btNum].state = BTState.NOTFOUND;
                                     }
                                     firmwareresult.btNum++;
                                 }
                             }
-                            else if (str[0] == tag_SearchGNSSTime)
+                            else if (fields[0] == tag_SearchGNSSTime)
                             {
-                                firmwareresult.searchGNSSTime = Convert.ToDouble(str[1]);
+                                firmwareresult.searchGNSSTime = Convert.ToDouble(fields[1]);
                             }
-                            else if (str[0] == tag_AccSensor)
+                            else if (fields[0] == tag_AccSensor)
                             {
                                 firmwareresult.accSensor = false;
-                                if (str[1] == "OK")
+                                if (fields[1] == "OK")
                                     firmwareresult.accSensor = true;
                             }
-                            else if (str[0] == tag_NetOrRadio)
+                            else if (fields[0] == tag_NetOrRadio)
                             {
                                 firmwareresult.netRadio = false;
-                                if (str[1] == "OK")
+                                if (fields[1] == "OK")
                                     firmwareresult.netRadio = true;
                             }
-                            else if (str[0] == tag_RadioTestInfo)
+                            else if (fields[0] == tag_RadioTestInfo)
                             {
                                 firmwareresult.radioResult = false;
-                                if (str[1] == "OK")
+                                if (fields[1] == "OK")
                                     firmwareresult.radioResult = true;
                             }
-                            else if (str[0] == tag_Radio_SetFreq)
+                            else if (fields[0] == tag_Radio_SetFreq)
                             {
                                 // A Set Freq line starts a radio test run, so the Fix Position,
                                 // Rec Diff Data and Distance lines after it go to radioTest until
                                 // a Login line switches them to corsTest.
                                 ibType = 0;
-                                if (str.Length >= 3)
+                                if (fields.Length >= 3)
                                 {
                                     // iType goes up before each use. It starts at -1, so three Set
                                     // Freq lines fill slots 0 to 2, and later ones are ignored.
                                     if (iType >= -1 && iType < 2)
                                     {
-                                        firmwareresult.radioTest[++iType].freq = Convert.ToDouble(str[1]);
+                                        firmwareresult.radioTest[++iType].freq = Convert.ToDouble(fields[1]);
                                         firmwareresult.radioTest[iType].isOK = false;
-                                        if (str[2] == "OK")
+                                        if (fields[2] == "OK")
                                             firmwareresult.radioTest[iType].isOK = true;
                                     }
                                 }
                             }
-                            else if (str[0] == tag_PosState)
+                            else if (fields[0] == tag_PosState)
                             {
                                 // ibType tells the shared tags which test the current run belongs
                                 // to. iType and iType1 point to that test's current slot.
@@ -380,13 +378,13 @@ namespace BriveLio
                                     if (iType >= 0 && iType < 3)        //无线测试
                                     {
                                         firmwareresult.radioTest[iType].posState = PosSate.UNKNOWN;
-                                        if (str[1] == tag_Fixed)
+                                        if (fields[1] == tag_Fixed)
                                             firmwareresult.radioTest[iType].posState = PosSate.FIXED;
-                                        else if (str[1] == tag_Float)
+                                        else if (fields[1] == tag_Float)
                                             firmwareresult.radioTest[iType].posState = PosSate.FLOAT;
-                                        else if (str[1] == tag_Rtd)
+                                        else if (fields[1] == tag_Rtd)
                                             firmwareresult.radioTest[iType].posState = PosSate.RTD;
-                                        else if (str[1] == tag_Spp)
+                                        else if (fields[1] == tag_Spp)
                                             firmwareresult.radioTest[iType].posState = PosSate.SPP;
                                     }
                                 }
@@ -395,96 +393,96 @@ namespace BriveLio
                                     if (iType1 >= 0 && iType1 < 3)       //cors测试
                                     {
                                         firmwareresult.corsTest[iType1].posState = PosSate.UNKNOWN;
-                                        if (str[1] == tag_Fixed)
+                                        if (fields[1] == tag_Fixed)
                                             firmwareresult.corsTest[iType1].posState = PosSate.FIXED;
-                                        else if (str[1] == tag_Float)
+                                        else if (fields[1] == tag_Float)
                                             firmwareresult.corsTest[iType1].posState = PosSate.FLOAT;
-                                        else if (str[1] == tag_Rtd)
+                                        else if (fields[1] == tag_Rtd)
                                             firmwareresult.corsTest[iType1].posState = PosSate.RTD;
-                                        else if (str[1] == tag_Spp)
+                                        else if (fields[1] == tag_Spp)
                                             firmwareresult.corsTest[iType1].posState = PosSate.SPP;
                                     }
                                 }
                             }
-                            else if (str[0] == tag_AcceptDiff)
+                            else if (fields[0] == tag_AcceptDiff)
                             {
                                 if (ibType == 0)    //radio test
                                 {
                                     if (iType >= 0 && iType < 3)        //无线测试
-                                        firmwareresult.radioTest[iType].acceptDiffData = Convert.ToInt32(str[1]);
+                                        firmwareresult.radioTest[iType].acceptDiffData = Convert.ToInt32(fields[1]);
                                 }
                                 else if (ibType == 1)       //cors test
                                 {
                                     if (iType1 >= 0 && iType1 < 3)       //cors测试
-                                            firmwareresult.corsTest[iType1].acceptDiffData = Convert.ToInt32(str[1]);
+                                            firmwareresult.corsTest[iType1].acceptDiffData = Convert.ToInt32(fields[1]);
                                 }
                             }
-                            else if (str[0] == tag_Distance)
+                            else if (fields[0] == tag_Distance)
                             {
                                 if (ibType == 0)    //radio test
                                 {
                                     if(iType >= 0 && iType < 3)      //无线测试
-                                        firmwareresult.radioTest[iType].baseline =Convert.ToDouble(str[1]);
+                                        firmwareresult.radioTest[iType].baseline =Convert.ToDouble(fields[1]);
                                 }
                                 else if (ibType == 1)       //cors test
                                 {
                                     if(iType1 >= 0 && iType1 < 3)
-                                        firmwareresult.corsTest[iType1].baseline = Convert.ToDouble(str[1]);
+                                        firmwareresult.corsTest[iType1].baseline = Convert.ToDouble(fields[1]);
                                 }
                             }
-                            else if (str[0] == tag_SWitchToNet)
+                            else if (fields[0] == tag_SWitchToNet)
                             {
                                 firmwareresult.switchToNet = false;
-                                if (str[1] == "OK")
+                                if (fields[1] == "OK")
                                 {
                                     firmwareresult.switchToNet = true;
                                 }
                             }
-                            else if (str[0] == tag_CORSTestInfo)
+                            else if (fields[0] == tag_CORSTestInfo)
                             {
                                 firmwareresult.corsResult = false;
-                                if (str[1] == "OK")
+                                if (fields[1] == "OK")
                                 {
                                     firmwareresult.corsResult = true;
                                 }
                             }
-                            else if (str[0] == tag_Login)
+                            else if (fields[0] == tag_Login)
                             {
                                 // Each Login line, with host, port and login time, starts a new
                                 // CORS run and turns the shared tags over to corsTest.
                                 ibType = 1;
-                                if (str.Length >= 4)
+                                if (fields.Length >= 4)
                                 {
                                     // Up to four Login lines pass this check, so the fourth writes
                                     // slot 3. The index of 3 is then out of range for the result
                                     // tags, which stop at 2.
                                     if(iType1 >= -1 && iType1 < 3)
                                     {
-                                        firmwareresult.corsTest[++iType1].ip = str[1];
-                                        firmwareresult.corsTest[iType1].port = str[2];
+                                        firmwareresult.corsTest[++iType1].ip = fields[1];
+                                        firmwareresult.corsTest[iType1].port = fields[2];
                                         // The display name joins host and port back together with
                                         // the colon that was split off.
-                                        firmwareresult.corsTest[iType1].name = str[1] + ":" + str[2];
-                                        firmwareresult.corsTest[iType1].login = Convert.ToDouble(str[3]);
+                                        firmwareresult.corsTest[iType1].name = fields[1] + ":" + fields[2];
+                                        firmwareresult.corsTest[iType1].login = Convert.ToDouble(fields[3]);
                                     }
                                 }
                             }
-                            else if(str[0] == tag_SaveStatic)
+                            else if(fields[0] == tag_SaveStatic)
                             {
                                 // The value after the tag is the name of the recorded static file.
                                 // ERROR is the only value taken to mean the recording failed.
-                                firmwareresult.hcnfile = str[1];
+                                firmwareresult.hcnfile = fields[1];
                                 firmwareresult.saveStaticData = true;
-                                if (str[1] == "ERROR")
+                                if (fields[1] == "ERROR")
                                 {
                                     firmwareresult.saveStaticData = false;
                                     firmwareresult.hcnfile = "";
                                 }
                             }
-                            else if(str[0] == tag_ReceiverTest)
+                            else if(fields[0] == tag_ReceiverTest)
                             {
                                 firmwareresult.isTotalOK = false;
-                                if (str[1] == "OK")
+                                if (fields[1] == "OK")
                                     firmwareresult.isTotalOK = true;
                             }
                         }
