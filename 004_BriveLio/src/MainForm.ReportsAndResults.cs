@@ -464,7 +464,7 @@ namespace BriveLio
                 double ElevationAngleRad = 0;
                 double AzimuthalAngleRad = 0;
                 double Tro = 0;
-                short satch = 0;
+                short satChannel = 0;
                 int satBlock = 0;
 
                 bool cansatpos = false;
@@ -473,27 +473,27 @@ namespace BriveLio
                 // looked at.
                 if (gnsselement.C1 > 0)
                 {
-                    cansatpos = GNSSSatellite.GetGnssSatePosition(gnsselement.Prn, onectepoch.epochTime, AppPos, gnsselement.C1, out satPosSpace, out satClk, out ElevationAngleRad, out satch, out satBlock, out Tro);
+                    cansatpos = GNSSSatellite.GetGnssSatePosition(gnsselement.Prn, onectepoch.epochTime, AppPos, gnsselement.C1, out satPosSpace, out satClk, out ElevationAngleRad, out satChannel, out satBlock, out Tro);
                 }
                 else if (gnsselement.P2 > 0)
                 {
-                    cansatpos = GNSSSatellite.GetGnssSatePosition(gnsselement.Prn, onectepoch.epochTime, AppPos, gnsselement.P2, out satPosSpace, out satClk, out ElevationAngleRad, out satch, out satBlock, out Tro);
+                    cansatpos = GNSSSatellite.GetGnssSatePosition(gnsselement.Prn, onectepoch.epochTime, AppPos, gnsselement.P2, out satPosSpace, out satClk, out ElevationAngleRad, out satChannel, out satBlock, out Tro);
                 }
                 else if (gnsselement.P5 > 0)
                 {
-                    cansatpos = GNSSSatellite.GetGnssSatePosition(gnsselement.Prn, onectepoch.epochTime, AppPos, gnsselement.P5, out satPosSpace, out satClk, out ElevationAngleRad, out satch, out satBlock, out Tro);
+                    cansatpos = GNSSSatellite.GetGnssSatePosition(gnsselement.Prn, onectepoch.epochTime, AppPos, gnsselement.P5, out satPosSpace, out satClk, out ElevationAngleRad, out satChannel, out satBlock, out Tro);
                 }
                 else if (gnsselement.P7 > 0)
                 {
-                    cansatpos = GNSSSatellite.GetGnssSatePosition(gnsselement.Prn, onectepoch.epochTime, AppPos, gnsselement.P7, out satPosSpace, out satClk, out ElevationAngleRad, out satch, out satBlock, out Tro);
+                    cansatpos = GNSSSatellite.GetGnssSatePosition(gnsselement.Prn, onectepoch.epochTime, AppPos, gnsselement.P7, out satPosSpace, out satClk, out ElevationAngleRad, out satChannel, out satBlock, out Tro);
                 }
                 else if (gnsselement.P8 > 0)
                 {
-                    cansatpos = GNSSSatellite.GetGnssSatePosition(gnsselement.Prn, onectepoch.epochTime, AppPos, gnsselement.P8, out satPosSpace, out satClk, out ElevationAngleRad, out satch, out satBlock, out Tro);
+                    cansatpos = GNSSSatellite.GetGnssSatePosition(gnsselement.Prn, onectepoch.epochTime, AppPos, gnsselement.P8, out satPosSpace, out satClk, out ElevationAngleRad, out satChannel, out satBlock, out Tro);
                 }
                 else if (gnsselement.P6 > 0)
                 {
-                    cansatpos = GNSSSatellite.GetGnssSatePosition(gnsselement.Prn, onectepoch.epochTime, AppPos, gnsselement.P6, out satPosSpace, out satClk, out ElevationAngleRad, out satch, out satBlock, out Tro);
+                    cansatpos = GNSSSatellite.GetGnssSatePosition(gnsselement.Prn, onectepoch.epochTime, AppPos, gnsselement.P6, out satPosSpace, out satClk, out ElevationAngleRad, out satChannel, out satBlock, out Tro);
                 }
 
 
@@ -501,7 +501,7 @@ namespace BriveLio
                 {
                     gnsselement.satXYZ = satPosSpace;
                     gnsselement.satClk = satClk;
-                    gnsselement.channel = satch;
+                    gnsselement.channel = satChannel;
                     // The satellite position is turned into local north, east and up offsets from
                     // AppPos. Elevation is atan(up / horizontal distance), in radians. Example: u
                     // = 1, n = 1, e = 0 gives atan(1) = 0.785 rad, which is 45 degrees.
