@@ -1358,8 +1358,7 @@ namespace BriveLio
                                     </table>
                                     <br />";
                 string strhdr = Resources.qualityCheckingStr;
-                string strstnName = Resources.observationFileStr;
-                string strstnName1 = datasource;
+                string obsFileLabel = Resources.observationFileStr;
                 string strChecking = Resources.qualityCheckingStr;
                 //检验结果
                 string strRes = sData.ErrorMsg;
@@ -1372,8 +1371,8 @@ namespace BriveLio
                                     <br />
                                     <table>
                                     <tr>
-                                    <td class='QCF'>" + strstnName + @"</td>
-                                    <td class='QCT'>" + strstnName1 + @"</td>
+                                    <td class='QCF'>" + obsFileLabel + @"</td>
+                                    <td class='QCT'>" + datasource + @"</td>
                                     </tr>
                                     </table>
                                     <table>
