@@ -490,13 +490,13 @@ namespace BriveLio
 
                 #region commandString...
 
-                byte[] ipByteArray = null;
-                byte[] portByteArray = null;
+                byte[] ip1Bytes = null;
+                byte[] port1Bytes = null;
 
-                byte[] ipByteArray_ = null;
-                byte[] portByteArray_ = null;
-                byte[] ipByteArray__ = null;
-                byte[] portByteArray__ = null;
+                byte[] ip2Bytes = null;
+                byte[] port2Bytes = null;
+                byte[] ip3Bytes = null;
+                byte[] port3Bytes = null;
 
                 #endregion
 
@@ -528,32 +528,32 @@ namespace BriveLio
                 commandString = cmdHcHeader + cmdHcTA + cmdHcDir;
                 tempArray = Encoding.Default.GetBytes(commandString);
 
-                ipByteArray = receiversettingparameter.GetIPBytes(receiversettingparameter.CORSIP1);
+                ip1Bytes = receiversettingparameter.GetIPBytes(receiversettingparameter.CORSIP1);
                 // BitConverter gives the host's byte order, which is little-endian on Windows. The
                 // reverse puts the port high byte first: 2101 = 0x0835 is sent as 0x08 0x35.
-                portByteArray = BitConverter.GetBytes(Convert.ToUInt16(receiversettingparameter.CORSPort1));
-                Array.Reverse(portByteArray);
+                port1Bytes = BitConverter.GetBytes(Convert.ToUInt16(receiversettingparameter.CORSPort1));
+                Array.Reverse(port1Bytes);
 
-                ipByteArray_ = receiversettingparameter.GetIPBytes(receiversettingparameter.CORSIP2);
-                portByteArray_ = BitConverter.GetBytes(Convert.ToUInt16(receiversettingparameter.CORSPort2));
-                Array.Reverse(portByteArray_);
+                ip2Bytes = receiversettingparameter.GetIPBytes(receiversettingparameter.CORSIP2);
+                port2Bytes = BitConverter.GetBytes(Convert.ToUInt16(receiversettingparameter.CORSPort2));
+                Array.Reverse(port2Bytes);
 
-                ipByteArray__ = receiversettingparameter.GetIPBytes(receiversettingparameter.CORSIP3);
-                portByteArray__ = BitConverter.GetBytes(Convert.ToUInt16(receiversettingparameter.CORSPort3));
-                Array.Reverse(portByteArray__);
+                ip3Bytes = receiversettingparameter.GetIPBytes(receiversettingparameter.CORSIP3);
+                port3Bytes = BitConverter.GetBytes(Convert.ToUInt16(receiversettingparameter.CORSPort3));
+                Array.Reverse(port3Bytes);
 
                 // The length byte covers the three address and port pairs. With 4-byte addresses
                 // that is 3 × (4 + 2) = 18. The cast to byte wraps any total above 255.
-                messageLegth = (byte)(ipByteArray.Length + portByteArray.Length + ipByteArray_.Length + portByteArray_.Length + ipByteArray__.Length + portByteArray__.Length);
+                messageLegth = (byte)(ip1Bytes.Length + port1Bytes.Length + ip2Bytes.Length + port2Bytes.Length + ip3Bytes.Length + port3Bytes.Length);
 
                 sendBuffer.AddRange(tempArray);
                 sendBuffer.Add(messageLegth);
-                sendBuffer.AddRange(ipByteArray);
-                sendBuffer.AddRange(portByteArray);
-                sendBuffer.AddRange(ipByteArray_);
-                sendBuffer.AddRange(portByteArray_);
-                sendBuffer.AddRange(ipByteArray__);
-                sendBuffer.AddRange(portByteArray__);
+                sendBuffer.AddRange(ip1Bytes);
+                sendBuffer.AddRange(port1Bytes);
+                sendBuffer.AddRange(ip2Bytes);
+                sendBuffer.AddRange(port2Bytes);
+                sendBuffer.AddRange(ip3Bytes);
+                sendBuffer.AddRange(port3Bytes);
 
                 checkSumCalculated = CalCheckSumVelbevan(sendBuffer.ToArray(), 0, sendBuffer.Count);
                 sendBuffer.Add(checkSumCalculated);
