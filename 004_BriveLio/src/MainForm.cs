@@ -209,8 +209,8 @@ namespace BriveLio
             // epoch at noon on February 1 gives 31.5 days, truncated to 31, plus 1, which is 32
             // and is written as "032".
             DateTime sTime = new DateTime(tOFiList[0].Header.timeOfFirstObs.Year, 1, 1, 0, 0, 0);
-            int dayOfYear1 = (int)((tOFiList[0].Header.timeOfFirstObs - sTime).TotalSeconds / 86400 + 1);
-            fpath += string.Format("{0:D3}", dayOfYear1);
+            int dayOfYear = (int)((tOFiList[0].Header.timeOfFirstObs - sTime).TotalSeconds / 86400 + 1);
+            fpath += string.Format("{0:D3}", dayOfYear);
             fpath += "(combined)";
             fpath += fext;
 
@@ -409,8 +409,8 @@ namespace BriveLio
             fpath += tOFiList[0].Header.markerName;
 
             DateTime sTime = new DateTime(tOFiList[0].Header.timeOfFirstObs.Year, 1, 1, 0, 0, 0);
-            int dayOfYear1 = (int)((tOFiList[0].Header.timeOfFirstObs - sTime).TotalSeconds / 86400 + 1);
-            fpath += string.Format("{0:D3}", dayOfYear1);
+            int dayOfYear = (int)((tOFiList[0].Header.timeOfFirstObs - sTime).TotalSeconds / 86400 + 1);
+            fpath += string.Format("{0:D3}", dayOfYear);
             fpath += "(combined)";
             fpath += fext;
 
