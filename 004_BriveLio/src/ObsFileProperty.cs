@@ -423,48 +423,46 @@ namespace BriveLio
             get
             {
                 // RINEXFILE and any FileType not tested below both show the RINEX text.
-                String str = Resources.strFileRINEX;
+                String typeText = Resources.strFileRINEX;
                 if (fileType == FileType.HCNFILE)
                 {
-                    str = Resources.strFileHCN;
+                    typeText = Resources.strFileHCN;
                 }
                 else if (fileType == FileType.BD9FILE)
                 {
-                    str = Resources.strFileTrimbleBD9;
+                    typeText = Resources.strFileTrimbleBD9;
                 }
                 else if (fileType == FileType.NOVFILE)
                 {
-                    str = Resources.strFileNovatelNOV;
+                    typeText = Resources.strFileNovatelNOV;
                 }
                 else if (fileType == FileType.HEMIFILE)
                 {
-                    str = Resources.strFileHemisphere;
+                    typeText = Resources.strFileHemisphere;
                 }
-                return str;
+                return typeText;
             }
             set
             {
-                String firstLetter = value;
-                
                 // Text matching none of the resource strings leaves RINEXFILE; the comparison is
                 // exact, so a difference in case or spacing also falls back to RINEX.
                 this.fileType = FileType.RINEXFILE;
-                if (firstLetter == Resources.strFileHCN)
+                if (value == Resources.strFileHCN)
                 {
                     this.fileType = FileType.HCNFILE;
                     return;
                 }
-                if (firstLetter == Resources.strFileTrimbleBD9)
+                if (value == Resources.strFileTrimbleBD9)
                 {
                     this.fileType = FileType.BD9FILE;
                     return;
                 }
-                if (firstLetter == Resources.strFileNovatelNOV)
+                if (value == Resources.strFileNovatelNOV)
                 {
                     this.fileType = FileType.NOVFILE;
                     return;
                 }
-                if (firstLetter == Resources.strFileHemisphere)
+                if (value == Resources.strFileHemisphere)
                 {
                     this.fileType = FileType.HEMIFILE;
                     return;
