@@ -769,18 +769,18 @@ namespace BriveLio
         public byte[] GetIPBytes(string strIP)
         {
             char[] chr = ".".ToCharArray();
-            string[] strs = strIP.Split(chr);
-            byte[] bs = new byte[strs.Length];
+            string[] octets = strIP.Split(chr);
+            byte[] ipBytes = new byte[octets.Length];
 
-            for (int i = 0; i < strs.Length; i++)
+            for (int i = 0; i < octets.Length; i++)
             {
                 // Convert.ToByte throws FormatException on non-digit text or an empty part, as in
                 // "1..2", and OverflowException on parts above 255. A null strIP fails earlier, at
                 // Split.
-                bs[i] = Convert.ToByte(strs[i]);
+                ipBytes[i] = Convert.ToByte(octets[i]);
             }
 
-            return bs;
+            return ipBytes;
         }
     }
 }
