@@ -63,14 +63,14 @@ namespace CommonWeb.Controllers
         {
             try
             {
-                MemoryStream encoderAssembyLine1Bmp5 = new MemoryStream();
-                string file = FileService.Download(id, encoderAssembyLine1Bmp5);
-                System.Drawing.Image image = System.Drawing.Image.FromStream(encoderAssembyLine1Bmp5);
+                MemoryStream imageStream = new MemoryStream();
+                string file = FileService.Download(id, imageStream);
+                System.Drawing.Image image = System.Drawing.Image.FromStream(imageStream);
                 int desWidth = (string.IsNullOrEmpty(Config.GetAppSetting("AppInfoWidth")) ? defaultWidth : Convert.ToInt32(Config.GetAppSetting("AppInfoWidth")));
-                int desHeigth = 0;
-                double web = Convert.ToDouble(image.Width) / Convert.ToDouble(desWidth);
-                desHeigth = Convert.ToInt32((double)image.Height / (double)web);
-                System.Drawing.Image devimg = image.GetThumbnailImage(desWidth, desHeigth, myCallback, IntPtr.Zero);
+                int desHeight = 0;
+                double ratio = Convert.ToDouble(image.Width) / Convert.ToDouble(desWidth);
+                desHeight = Convert.ToInt32(image.Height / ratio);
+                System.Drawing.Image devimg = image.GetThumbnailImage(desWidth, desHeight, myCallback, IntPtr.Zero);
                 devimg.Save(Response.OutputStream, System.Drawing.Imaging.ImageFormat.Jpeg);
                 Response.ContentType = "image/jpg";
                 ViewBag.Title = file;
@@ -94,14 +94,14 @@ namespace CommonWeb.Controllers
         {
             try
             {
-                MemoryStream encoderAssembyLine1Bmp5 = new MemoryStream();
-                string file = FileService.Download(id, encoderAssembyLine1Bmp5);
-                System.Drawing.Image image = System.Drawing.Image.FromStream(encoderAssembyLine1Bmp5);
+                MemoryStream imageStream = new MemoryStream();
+                string file = FileService.Download(id, imageStream);
+                System.Drawing.Image image = System.Drawing.Image.FromStream(imageStream);
                 int desWidth = 200;
-                int desHeigth = 0;
-                double web = Convert.ToDouble(image.Width) / Convert.ToDouble(desWidth);
-                desHeigth = Convert.ToInt32((double)image.Height / (double)web);
-                System.Drawing.Image devimg = image.GetThumbnailImage(desWidth, desHeigth, myCallback, IntPtr.Zero);
+                int desHeight = 0;
+                double ratio = Convert.ToDouble(image.Width) / Convert.ToDouble(desWidth);
+                desHeight = Convert.ToInt32(image.Height / ratio);
+                System.Drawing.Image devimg = image.GetThumbnailImage(desWidth, desHeight, myCallback, IntPtr.Zero);
                 devimg.Save(Response.OutputStream, System.Drawing.Imaging.ImageFormat.Jpeg);
 
                 Response.ContentType = "image/jpg";
@@ -124,14 +124,14 @@ namespace CommonWeb.Controllers
         {
             try
             {
-                MemoryStream encoderAssembyLine1Bmp5 = new MemoryStream();
-                string file = FileService.Download(id, encoderAssembyLine1Bmp5);
-                System.Drawing.Image image = System.Drawing.Image.FromStream(encoderAssembyLine1Bmp5);
+                MemoryStream imageStream = new MemoryStream();
+                string file = FileService.Download(id, imageStream);
+                System.Drawing.Image image = System.Drawing.Image.FromStream(imageStream);
                 int desWidth = 50;
-                int desHeigth = 0;
-                double web = Convert.ToDouble(image.Width) / Convert.ToDouble(desWidth);
-                desHeigth = Convert.ToInt32((double)image.Height / (double)web);
-                System.Drawing.Image devimg = image.GetThumbnailImage(desWidth, desHeigth, myCallback, IntPtr.Zero);
+                int desHeight = 0;
+                double ratio = Convert.ToDouble(image.Width) / Convert.ToDouble(desWidth);
+                desHeight = Convert.ToInt32(image.Height / ratio);
+                System.Drawing.Image devimg = image.GetThumbnailImage(desWidth, desHeight, myCallback, IntPtr.Zero);
                 devimg.Save(Response.OutputStream, System.Drawing.Imaging.ImageFormat.Jpeg);
 
                 Response.ContentType = "image/jpg";
@@ -199,13 +199,13 @@ namespace CommonWeb.Controllers
                 var fn = "";
                 Stream fs = FileService.Download(model.fileid.Split('_')[0], ref fn);
 
-                var ex = new AsposeExcelExporter();
+                var exporter = new AsposeExcelExporter();
                 var ds = new System.Data.DataSet();
                 var dt = new System.Data.DataTable();
                 ds.Tables.Add(dt);
-                var outputStr = ex.Export(ds, fs, new Dictionary<string, Hashtable>());
+                var output = exporter.Export(ds, fs, new Dictionary<string, Hashtable>());
 
-                Response.OutputStream.Write(outputStr, 0, outputStr.Length);
+                Response.OutputStream.Write(output, 0, output.Length);
                 Response.Charset = "UTF-8";
                 Response.ContentEncoding = System.Text.Encoding.GetEncoding("UTF-8");
                 Response.ContentType = "application/octet-stream";

@@ -58,15 +58,15 @@ namespace CommonWeb.Controllers
         {
             if (orgid == 0)
                 return JsonText("根节点无法新增用户！", ResultFlag.Faild);
-            T_Users b = GetFormModel<T_Users>(FormData);
+            T_Users form = GetFormModel<T_Users>(FormData);
             T_Users model = new T_Users();
-            model.sysname = b.sysname;
-            model.username = b.username;
-            model.phoneno = b.phoneno;
-            model.relation = b.relation;
-            model.address = b.address;
-            model.isappuser = b.isappuser;
-            model.accounttype = b.accounttype;
+            model.sysname = form.sysname;
+            model.username = form.username;
+            model.phoneno = form.phoneno;
+            model.relation = form.relation;
+            model.address = form.address;
+            model.isappuser = form.isappuser;
+            model.accounttype = form.accounttype;
             model.passwords = FormsAuthentication.HashPasswordForStoringInConfigFile(model.sysname + "123456", "SHA1");
             int newId = adminDB.Add(model);
             R_User_Org r = new R_User_Org();
@@ -79,9 +79,9 @@ namespace CommonWeb.Controllers
         [HttpPost]
         public string Update()
         {
-            T_Users b = GetFormModel<T_Users>();
-            adminDB.Update(b);
-            return JsonText(b);
+            T_Users user = GetFormModel<T_Users>();
+            adminDB.Update(user);
+            return JsonText(user);
         }
 
         [HttpPost]
@@ -138,18 +138,18 @@ namespace CommonWeb.Controllers
             pList.Add(new PreParam("sysname", key + "%"));
             if (!string.IsNullOrEmpty(key))
             {
-                int i = key[0];
-                if ((i >= 65 && i <= 90) || (i >= 97 && i <= 122))
+                int firstChar = key[0];
+                if ((firstChar >= 65 && firstChar <= 90) || (firstChar >= 97 && firstChar <= 122))
                 {
-                    var list = GetHanziScope(key);
-                    for (int seg = 0; seg < list.GetLength(0); seg++)
+                    var scopes = GetHanziScope(key);
+                    for (int seg = 0; seg < scopes.GetLength(0); seg++)
                     {
                         if (!string.IsNullOrEmpty(hcString))
                             hcString += " and ";
                         var startParam = "hzstart" + seg;
                         var endParam = "hzend" + seg;
-                        pList.Add(new PreParam(startParam, list[seg, 0]));
-                        pList.Add(new PreParam(endParam, list[seg, 1]));
+                        pList.Add(new PreParam(startParam, scopes[seg, 0]));
+                        pList.Add(new PreParam(endParam, scopes[seg, 1]));
                         if (Config.DefaultDBProvider == SQLType.Oracle)
                         {
                             hcString = hcString + "nlssort(SUBSTR(\"username\", " + (seg + 1) + ", 1),'NLS_SORT=SCHINESE_PINYIN_M') >= nlssort(:" + startParam + ",'NLS_SORT=SCHINESE_PINYIN_M') AND nlssort(SUBSTR(\"username\", " + (seg + 1) + ", 1),'NLS_SORT=SCHINESE_PINYIN_M') <= nlssort(:" + endParam + ",'NLS_SORT=SCHINESE_PINYIN_M')";
@@ -182,11 +182,11 @@ namespace CommonWeb.Controllers
                 sql = "select top 10 * from (" + sql + ") FilterUsers";
             }
 
-            var list2 = DBFactory.AdminDbAccess.Query<T_Users>(sql, pList.ToArray());
+            var users = DBFactory.AdminDbAccess.Query<T_Users>(sql, pList.ToArray());
             Hashtable ht = new Hashtable();
-            foreach (T_Users v in list2)
+            foreach (T_Users user in users)
             {
-                ht[v.id] = v.username;
+                ht[user.id] = user.username;
             }
             return JsonText(ht);
         }
