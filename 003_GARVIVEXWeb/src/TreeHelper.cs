@@ -13,8 +13,8 @@ namespace GARVIVEX.Web
     public static TreeNode GetAllNodes(string rootName, int? level = null, bool expandAll = false)
     {
       var root = new TreeNode() { id = 0, parentid = 999999, text = rootName, type = "default" };
-      var tems = adminDB.Query<TModel>("select id,parentid,fullid,type,text,sortindex from " + typeof(TModel).Name);
-      var childs = GetChilds(root, tems, level, 0, expandAll);
+      var models = adminDB.Query<TModel>("select id,parentid,fullid,type,text,sortindex from " + typeof(TModel).Name);
+      var childs = GetChilds(root, models, level, 0, expandAll);
       root.state = new TreeNodeState() { opened = true };
       root.children = childs;
       return root;
@@ -47,9 +47,9 @@ namespace GARVIVEX.Web
     public static int GetNewSortNo()
 
     {
-      var obj = adminDB.ExecuteScalar("select max(sortindex) sortno from " + typeof(TModel).Name);
-      if (obj == null || obj is DBNull) return 1;
-      return Convert.ToInt32(obj) + 1;
+      var maxSortIndex = adminDB.ExecuteScalar("select max(sortindex) sortno from " + typeof(TModel).Name);
+      if (maxSortIndex == null || maxSortIndex is DBNull) return 1;
+      return Convert.ToInt32(maxSortIndex) + 1;
     }
 
     public static void ChangeSortIndex(int previd, int nextid)
