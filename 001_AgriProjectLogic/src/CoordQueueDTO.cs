@@ -32,15 +32,15 @@ namespace AgriProject.Logic
         /// <summary>
         /// 构造函数
         /// </summary>
-        public CoordQueueDTO(string _c, DateTime _t, int _m,string _ti,int _i)
+        public CoordQueueDTO(string coord, DateTime time, int mid,string termid,int id)
         {
             // Arguments map by position: coordinate, time, machine number, terminal identifier,
             // then id, so swapping the two int arguments still compiles.
-            coord = _c;
-            time = _t;
-            mid = _m;
-            termid = _ti;
-            id = _i;
+            this.coord = coord;
+            this.time = time;
+            this.mid = mid;
+            this.termid = termid;
+            this.id = id;
         }
     }
 }

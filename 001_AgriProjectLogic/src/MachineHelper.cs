@@ -202,8 +202,8 @@ namespace AgriProject.Logic
                 }
                 else if (type == OrgNodeType.Cooper.ToString())
                 {
-                    var curcorg = DBFactory.AdminDbAccess.Get<T_Orgs>(s => s.id == curorg.parentid, "id,parentid");
-                    var porg = DBFactory.AdminDbAccess.QueryFirstOrDefault<OrgInfoDTO>("select  id,fullid,parentid,text,X(centerpoint) centerX,Y(centerpoint) centerY,ASTEXT(boundary) boundary from T_Orgs where id='" + curcorg.parentid + "'");
+                    var parentorg = DBFactory.AdminDbAccess.Get<T_Orgs>(s => s.id == curorg.parentid, "id,parentid");
+                    var porg = DBFactory.AdminDbAccess.QueryFirstOrDefault<OrgInfoDTO>("select  id,fullid,parentid,text,X(centerpoint) centerX,Y(centerpoint) centerY,ASTEXT(boundary) boundary from T_Orgs where id='" + parentorg.parentid + "'");
                     if (user.AccountType == 1)
                     {
                         List<CoopInfoDTO> children = new List<CoopInfoDTO>();
@@ -293,15 +293,15 @@ namespace AgriProject.Logic
             string centerY = string.Empty;
             if (type == OrgNodeType.Cooper.ToString())
             {
-                string fielddesc =
+                string sql =
                 "select id,X(centerpoint) centerX,Y(centerpoint) centerY from T_Orgs org  where id={0}";
-                OrgInfoDTO curorg = DBFactory.AdminDbAccess.QueryFirstOrDefault<OrgInfoDTO>(string.Format(fielddesc, id));
+                OrgInfoDTO curorg = DBFactory.AdminDbAccess.QueryFirstOrDefault<OrgInfoDTO>(string.Format(sql, id));
                 centerX = curorg.centerX;
                 centerY = curorg.centerY;
                 if (string.IsNullOrEmpty(centerX) || string.IsNullOrEmpty(centerY))
                 {
-                    var curcorg = DBFactory.AdminDbAccess.Get<T_Orgs>(s => s.id == curorg.parentid, "id,parentid");
-                    var porg = DBFactory.AdminDbAccess.QueryFirstOrDefault<OrgInfoDTO>("select  id,X(centerpoint) centerX,Y(centerpoint) centerY from T_Orgs where id='" + curcorg.parentid + "'");
+                    var parentorg = DBFactory.AdminDbAccess.Get<T_Orgs>(s => s.id == curorg.parentid, "id,parentid");
+                    var porg = DBFactory.AdminDbAccess.QueryFirstOrDefault<OrgInfoDTO>("select  id,X(centerpoint) centerX,Y(centerpoint) centerY from T_Orgs where id='" + parentorg.parentid + "'");
                     centerX = porg.centerX;
                     centerY = porg.centerY;
                 }
@@ -311,8 +311,7 @@ namespace AgriProject.Logic
             {
                 string fielddesc =
                     "id,X(lastpoint) centerX,Y(lastpoint) centerY";
-                MachineDTO machine = DBFactory.ProjectDbAccess.QueryFirstOrDefault<MachineDTO>("select " + fielddesc + " from T_Machines where id='" + id + "'");
-                return machine;
+                return DBFactory.ProjectDbAccess.QueryFirstOrDefault<MachineDTO>("select " + fielddesc + " from T_Machines where id='" + id + "'");
             }
         }
 
@@ -324,11 +323,11 @@ namespace AgriProject.Logic
         private static List<OrgInfoDTO> GetOrgInfos(OrgInfoDTO porg, string mtype, string wtype)
         {
             string parentfield = "orgid";
-            string tasktable = "orgid";
+            string taskfield = "orgid";
             if (porg.type == "default")
             {
                 parentfield = "provid";
-                tasktable = "curorgid";
+                taskfield = "curorgid";
             }
             if (porg.type == OrgNodeType.Home.ToString())
             {
@@ -365,29 +364,29 @@ namespace AgriProject.Logic
                 on org.id=works.{1}";
 
 
-            List<OrgInfoDTO> childs = DBFactory.AdminDbAccess.Query<OrgInfoDTO>(string.Format(orgsql, porg.id, parentfield,wtypesql ,tasktable)).ToList();
+            List<OrgInfoDTO> childs = DBFactory.AdminDbAccess.Query<OrgInfoDTO>(string.Format(orgsql, porg.id, parentfield,wtypesql ,taskfield)).ToList();
             string csql = string.Empty;
             if (porg.type == OrgNodeType.Home.ToString() || porg.type == OrgNodeType.City.ToString())
             {
                 string lastfieldname = string.Empty;
-                string lasttfieldname = string.Empty;
+                string childfieldname = string.Empty;
                 if (porg.type == OrgNodeType.Home.ToString())
                 {
                     lastfieldname = "lastprov";
-                    lasttfieldname = "lastcity";
+                    childfieldname = "lastcity";
                 }
                 else if (porg.type == OrgNodeType.City.ToString())
                 {
                     lastfieldname = "lastcity";
-                    lasttfieldname = "lastcounty";
+                    childfieldname = "lastcounty";
                 }
-                string chids = string.Join("','", childs.Select(s => s.text));
-                csql = @"select count(1) allcount,count(case when lasttime>='" + DateTime.Now.AddSeconds(-GARVIVEX.Base.Config.OffLineSecs).ToString() + "' then 1 else null end) onlinecount,"+ lasttfieldname + " text from T_Machines where "+lastfieldname+"='" +porg.text+"' and "+lasttfieldname + " in ('" + chids + "') "+ mtypesql + wtypesql + " group by "+ lasttfieldname + "";
+                string childnames = string.Join("','", childs.Select(s => s.text));
+                csql = @"select count(1) allcount,count(case when lasttime>='" + DateTime.Now.AddSeconds(-GARVIVEX.Base.Config.OffLineSecs).ToString() + "' then 1 else null end) onlinecount,"+ childfieldname + " text from T_Machines where "+lastfieldname+"='" +porg.text+"' and "+childfieldname + " in ('" + childnames + "') "+ mtypesql + wtypesql + " group by "+ childfieldname + "";
             }
             else if (porg.type == "default")
             {
-                string chids = string.Join("','", childs.Select(s => s.text));
-                csql = @"select count(1) allcount,count(case when lasttime>='" + DateTime.Now.AddSeconds(-GARVIVEX.Base.Config.OffLineSecs).ToString() + "' then 1 else null end) onlinecount,lastprov text from T_Machines where  lastprov in ('" + chids + "') " + mtypesql + wtypesql + " group by lastprov";
+                string childnames = string.Join("','", childs.Select(s => s.text));
+                csql = @"select count(1) allcount,count(case when lasttime>='" + DateTime.Now.AddSeconds(-GARVIVEX.Base.Config.OffLineSecs).ToString() + "' then 1 else null end) onlinecount,lastprov text from T_Machines where  lastprov in ('" + childnames + "') " + mtypesql + wtypesql + " group by lastprov";
             }
 
             var mcounts = DBFactory.ProjectDbAccess.Query<OrgInfoDTO>(csql);
@@ -413,8 +412,8 @@ namespace AgriProject.Logic
                 wtypesql = " and worktype in ('" + EscapeSql(wtype).Replace(",", "','") + "') ";
 
             var childs = DBFactory.AdminDbAccess.Query<CoopInfoDTO>("select id,text,parentid,X(centerpoint) centerX,Y(centerpoint) centerY from T_Orgs where fullid like '" + porg.fullid + "%' and type='" + OrgNodeType.Cooper.ToString() + "'").ToList();
-            var org = string.Join("','", childs.Select(s => s.id));
-            var csql = @"select count(1) allcount,count(case when lasttime>='" + DateTime.Now.AddSeconds(-GARVIVEX.Base.Config.OffLineSecs).ToString() + "' then 1 else null end) onlinecount,orgid id from T_Machines where orgid in ('" + org+ "') " + mtypesql + wtypesql + " group by orgid";
+            var orgids = string.Join("','", childs.Select(s => s.id));
+            var csql = @"select count(1) allcount,count(case when lasttime>='" + DateTime.Now.AddSeconds(-GARVIVEX.Base.Config.OffLineSecs).ToString() + "' then 1 else null end) onlinecount,orgid id from T_Machines where orgid in ('" + orgids+ "') " + mtypesql + wtypesql + " group by orgid";
             var mcounts = DBFactory.ProjectDbAccess.Query<CoopInfoDTO>(csql);
             foreach (var child in childs)
             {

@@ -14,8 +14,8 @@ namespace AgriProject.Logic
     {
         public static void FillViewBag(UserInfo user, string type, dynamic ViewBag, HttpResponseBase response)
         {
-            Hashtable works = EnumHelper.GetDBEnum("WorkType")[0];
-            if (works.ContainsKey(type) == false)
+            Hashtable worktypes = EnumHelper.GetDBEnum("WorkType")[0];
+            if (worktypes.ContainsKey(type) == false)
             {
                 response.Redirect("/CommonWeb/401.html");
                 response.End();
