@@ -108,10 +108,10 @@ namespace AgriTrajectory.Logic
                 string point = item.curpoint.Replace("POINT(", "").Replace(")", "").Trim();
                 string[] arrpoint = point.Split(' ');
 
-                double[] array = new double[3] { Convert.ToDouble(arrpoint[0]), Convert.ToDouble(arrpoint[1]), 0 };
-                CTrans.TransformPoint(array);
+                double[] projected = new double[3] { Convert.ToDouble(arrpoint[0]), Convert.ToDouble(arrpoint[1]), 0 };
+                CTrans.TransformPoint(projected);
 
-                strarea.Append(" " + array[0] + " " + array[1] + ",");
+                strarea.Append(" " + projected[0] + " " + projected[1] + ",");
             }
             string strpolygon = strarea.ToString().TrimStart();
             // The trailing comma after the last vertex is dropped before the ring is closed with
@@ -145,9 +145,9 @@ namespace AgriTrajectory.Logic
             T_Policys policy = null;
             // Uses the cached policy for the organisation unless that policy has no paramname, in
             // which case it loads one from WorkPolicy by work type and organisation.
-            if (dic.ContainsKey(work.orgid.Value))
+            if (policyCache.ContainsKey(work.orgid.Value))
             {
-                policy = dic[work.orgid.Value];
+                policy = policyCache[work.orgid.Value];
                 if (string.IsNullOrEmpty(policy.paramname))
                     policy = WorkPolicy.GetPolicy(work.worktype.Value, work.orgid.Value);
             }
@@ -167,10 +167,10 @@ namespace AgriTrajectory.Logic
             List<Point> lstline = new List<Point>();
             foreach (CalculatePoint item in querys)
             {
-                double[] array = new double[3] { Convert.ToDouble(item.pointx.Value), Convert.ToDouble(item.pointy.Value), 0 };
-                CTrans.TransformPoint(array);
+                double[] projected = new double[3] { Convert.ToDouble(item.pointx.Value), Convert.ToDouble(item.pointy.Value), 0 };
+                CTrans.TransformPoint(projected);
 
-                strarea.Append(" " + array[0] + " " + array[1] + ",");
+                strarea.Append(" " + projected[0] + " " + projected[1] + ",");
 
                 // Only points that fail the policy go into alarm segments; compliant points leave
                 // the current segment open.
@@ -244,7 +244,7 @@ namespace AgriTrajectory.Logic
             // One update keyed by work id writes the times, the first point, the back-projected
             // polygon, area, average, compliance, hours (08:00 to 10:30 gives 2.5), subsidy, fee
             // and their sum.
-            int r = DBFactory.ProjectDbAccess.Excute("update T_Works set starttime=@starttime,endtime=@endtime,workpoint=GEOMETRYFROMTEXT(@workpoint),workpolygon=GEOMETRYFROMTEXT(@workpolygon),workarea=@workarea,policyvalue=@policyvalue,iscompliance=@iscompliance,workhour=@workhour,subsidy=@subsidy,workfee=@workfee,sumfee=@sumfee where id=@id"
+            DBFactory.ProjectDbAccess.Excute("update T_Works set starttime=@starttime,endtime=@endtime,workpoint=GEOMETRYFROMTEXT(@workpoint),workpolygon=GEOMETRYFROMTEXT(@workpolygon),workarea=@workarea,policyvalue=@policyvalue,iscompliance=@iscompliance,workhour=@workhour,subsidy=@subsidy,workfee=@workfee,sumfee=@sumfee where id=@id"
                 , new PreParam("starttime", work.starttime), new PreParam("endtime", work.endtime)
                 , new PreParam("workpoint", "POINT(" + point.pointx + " " + point.pointy + ")")
                 , new PreParam("workpolygon", wkt)
@@ -312,7 +312,7 @@ namespace AgriTrajectory.Logic
         /// <summary>
         /// Policy cache keyed by organisation id, consulted by CalArea before WorkPolicy.
         /// </summary>
-        static Dictionary<int, T_Policys> dic = new Dictionary<int, T_Policys>();
+        static Dictionary<int, T_Policys> policyCache = new Dictionary<int, T_Policys>();
     }
 
 

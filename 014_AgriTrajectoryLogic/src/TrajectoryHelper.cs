@@ -127,7 +127,7 @@ namespace AgriTrajectory.Logic
                 machinecache = ServiceStack.Text.JsonSerializer.DeserializeFromString<MachineCache>(cache.ToString());
                 if (string.IsNullOrEmpty(machinecache.socketip) || machinecache.socketport == null)
                 {
-                    return GetSocketServerFromDB(machinecode, machinecache).ToString();
+                    return GetSocketServerFromDB(machinecode, machinecache);
                 }
                 else
                 {
@@ -136,7 +136,7 @@ namespace AgriTrajectory.Logic
             }
             else
             {
-                return GetSocketServerFromDB(machinecode).ToString();
+                return GetSocketServerFromDB(machinecode);
             }
         }
 
@@ -205,18 +205,18 @@ namespace AgriTrajectory.Logic
         {
             int maxcount = 20;
             isPosDicUse = true;
-            Dictionary<int, GeocodingDTO> tmpdic = null;
+            Dictionary<int, GeocodingDTO> snapshot = null;
             lock (geoDic)
             {
-                var tmpstr = JsonSerializer.SerializeToString(geoDic);
-                tmpdic = JsonSerializer.DeserializeFromString<Dictionary<int, GeocodingDTO>>(tmpstr);
+                var json = JsonSerializer.SerializeToString(geoDic);
+                snapshot = JsonSerializer.DeserializeFromString<Dictionary<int, GeocodingDTO>>(json);
             }
             isPosDicUse = false;
-            var count = tmpdic.Count < maxcount ? 1 : tmpdic.Count % maxcount == 0 ? tmpdic.Count / maxcount : tmpdic.Count / maxcount + 1;
+            var count = snapshot.Count < maxcount ? 1 : snapshot.Count % maxcount == 0 ? snapshot.Count / maxcount : snapshot.Count / maxcount + 1;
 
             for (int i = 0; i < count; i++)
             {
-                var list = tmpdic.Skip(i * maxcount).Take(maxcount);
+                var list = snapshot.Skip(i * maxcount).Take(maxcount);
                 SaveMachinePoint(list.Select(s => s.Value).ToList());
             }
         }
@@ -232,9 +232,8 @@ namespace AgriTrajectory.Logic
             int total = table.total.Value;
 
             var geolist = new List<GeocodingDTO>();
-            foreach (var m in machines)
+            foreach (var machine in machines)
             {
-                var machine = m;
                 var db = GetDBServer(machine.terminalid);
                 var traj = db.QueryFirstOrDefault<TrajectoryDTO>(string.Format(_trajQuerySql, machine.id) + " order by crttime desc");
                 if (traj != null && traj.id != machine.lastpointid)
@@ -262,9 +261,8 @@ namespace AgriTrajectory.Logic
                     query = new TableQuery { offset = maxcount * i, limit = maxcount };
                     table = DBFactory.ProjectDbAccess.Query<T_Machines>(query, sql);
                     geolist = new List<GeocodingDTO>();
-                    foreach (var m in table.data)
+                    foreach (var machine in table.data)
                     {
-                        var machine = m;
                         var db = GetDBServer(machine.terminalid);
                         var traj = db.QueryFirstOrDefault<TrajectoryDTO>(string.Format(_trajQuerySql, machine.id) + " order by crttime desc");
                         if (traj != null && traj.id != machine.lastpointid)
@@ -343,7 +341,6 @@ namespace AgriTrajectory.Logic
         public static void SaveDeviceInfo(T_MachineStatus dto)
         {
             DBFactory.ProjectDbAccess.Add<T_MachineStatus>(dto);
-            return;
         }
 
         public static void SaveABLine(ABLineDTO dto)
@@ -496,10 +493,10 @@ namespace AgriTrajectory.Logic
                               + point.y + "," + point.x + "&output=json&pois=0&ak=" + bdak;
                 var result = SendRequest(url, Encoding.UTF8);
                 var addressdto = JsonSerializer.DeserializeFromString<Hashtable>(result);
-                if (addressdto[("status")].ToString() == "0")
+                if (addressdto["status"].ToString() == "0")
                 {
-                    addressdto = JsonSerializer.DeserializeFromString<Hashtable>(addressdto[("result")].ToString());
-                    var addressc = JsonSerializer.DeserializeFromString<AddressComponent>(addressdto[("addressComponent")].ToString());
+                    addressdto = JsonSerializer.DeserializeFromString<Hashtable>(addressdto["result"].ToString());
+                    var addressc = JsonSerializer.DeserializeFromString<AddressComponent>(addressdto["addressComponent"].ToString());
                     work.workpositon = addressc.province + addressc.city + addressc.district + addressc.street;
                 }
 
@@ -512,7 +509,7 @@ namespace AgriTrajectory.Logic
                     upsqlstr += traj.id + "','";
                 }
                 upsqlstr = upsqlstr.TrimEnd('\'').TrimEnd(',') + ")";
-                var count = db.TransExcute(upsqlstr);
+                db.TransExcute(upsqlstr);
 
                 //计算面积
                 CalculateHelper.CalArea(db, work, machine);
@@ -545,7 +542,7 @@ namespace AgriTrajectory.Logic
                     up += traj.id + "','";
                 }
                 up = up.TrimEnd('\'').TrimEnd(',') + ")";
-                var count = db.TransExcute(up);
+                db.TransExcute(up);
                 work.endtime = updatelist.LastOrDefault().crttime;
                 CalculateHelper.CalArea(db, work, machine);
                 trajects.RemoveRange(0, updatelist.Count);
@@ -646,14 +643,13 @@ namespace AgriTrajectory.Logic
         {
             var db = GetDBServer(machineid);
 
-            var page = db.Query<TrajectoryDTO>(query, string.Format(_trajQuerySql, machineid));
-            return page;
+            return db.Query<TrajectoryDTO>(query, string.Format(_trajQuerySql, machineid));
         }
 
         public static IEnumerable<TrajectoryDTO> QueryTrajectsByTime(int machineid, DateTime start, DateTime end)
         {
             var db = GetDBServer(machineid);
-            return db.Query<TrajectoryDTO>(string.Format(_trajQuerySql, machineid) + " where crttime>=@starttime and crttime<=@endtime", new PreParam("starttime", start), new PreParam("endtime", end)); ;
+            return db.Query<TrajectoryDTO>(string.Format(_trajQuerySql, machineid) + " where crttime>=@starttime and crttime<=@endtime", new PreParam("starttime", start), new PreParam("endtime", end));
         }
 
         public static IEnumerable<TrajectoryDTO> QueryTrajectsByWork(int machineid, int workid)
