@@ -48,8 +48,8 @@ namespace AgriWeb.Areas.BaseInfo.Controllers
                 T_Orgs torg = DBFactory.AdminDbAccess.Get<T_Orgs>(Convert.ToInt32(parentid));
                 if (torg.type != OrgNodeType.Town.ToString() && torg.type != OrgNodeType.Cooper.ToString())
                 {
-                    var fa = (torg.fullid + "%");
-                    var torgs = DBFactory.AdminDbAccess.QueryIEnumerable<T_Orgs>(s => FormulaHelper.Like(s.fullid, fa), "*", "", "");
+                    var fullidPattern = (torg.fullid + "%");
+                    var torgs = DBFactory.AdminDbAccess.QueryIEnumerable<T_Orgs>(s => FormulaHelper.Like(s.fullid, fullidPattern), "*", "", "");
                     var orgids = string.Empty;
                     foreach (var o in torgs)
                     {
@@ -78,7 +78,7 @@ namespace AgriWeb.Areas.BaseInfo.Controllers
         {
             if (IsNew)
                 model.lastpoint = "POINT(0 0)";
-            model.source = (short)0;
+            model.source = 0;
             if (model.orgid.HasValue)
             {
                 string cols = "id,parentid,type,fullid,text";
@@ -154,7 +154,7 @@ namespace AgriWeb.Areas.BaseInfo.Controllers
                 model.townid = townid;
                 model.ownername = row["ownername"].ToStringEx();
                 model.ownerrelation = row["ownerrelation"].ToStringEx();
-                model.source = (short)0;
+                model.source = 0;
                 model.terminalid = row["terminalid"].ToStringEx();
                 model.worktype = enumdic["worktype"][row["worktype"].ToStringEx()].ToShort();
                 model.workwidth = row["workwidth"].ToDecimal();

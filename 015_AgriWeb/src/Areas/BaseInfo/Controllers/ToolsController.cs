@@ -49,7 +49,7 @@ namespace AgriWeb.Areas.BaseInfo.Controllers
                 if (model.type != OrgNodeType.City.ToString() && model.type != OrgNodeType.Cooper.ToString())
                 {
                     string fullid = model.fullid + "%";
-                    IEnumerable<T_Orgs> orgs = DBFactory.AdminDbAccess.QueryIEnumerable<T_Orgs>((T_Orgs s) => FormulaHelper.Like(s.fullid, fullid), "*", "", "");
+                    IEnumerable<T_Orgs> orgs = DBFactory.AdminDbAccess.QueryIEnumerable<T_Orgs>(s => FormulaHelper.Like(s.fullid, fullid), "*", "", "");
                     string orgids = string.Empty;
 
                     foreach (T_Orgs org in orgs)
@@ -64,7 +64,7 @@ namespace AgriWeb.Areas.BaseInfo.Controllers
                     }
                     else
                     {
-                        sql = string.Concat(new string[] { sql, " and orgid in (", orgids.TrimEnd(new char[] { ',' }), ")" });
+                        sql = sql + " and orgid in (" + orgids.TrimEnd(',') + ")";
                     }
                 }
                 else
@@ -89,27 +89,27 @@ namespace AgriWeb.Areas.BaseInfo.Controllers
             foreach (DataRow dataRow in dt.Rows)
             {
                 T_Tools item = new T_Tools();
-                item.orgid = new int?(orgid);
-                item.buydate = FormulaHelper.ToDateTime(dataRow["buydate"]);
-                item.crttime = new DateTime?(DateTime.Now);
+                item.orgid = orgid;
+                item.buydate = dataRow["buydate"].ToDateTime();
+                item.crttime = DateTime.Now;
                 item.crtuserid = CurrentUser.ID;
-                item.ownername = FormulaHelper.ToStringEx(dataRow["ownername"]);
+                item.ownername = dataRow["ownername"].ToStringEx();
                 if (ownerids.ContainsKey(item.ownername))
                 {
-                    item.ownerid = FormulaHelper.ToInt(ownerids[item.ownername]);
+                    item.ownerid = ownerids[item.ownername].ToInt();
                 }
                 else
                 {
-                    int ownerid = DBFactory.AdminDbAccess.ExecuteScalar<int>("select id from T_Users where username=@username and accounttype=2", new PreParam[] { new PreParam("username", item.ownername) });
-                    item.ownerid = new int?(ownerid);
+                    int ownerid = DBFactory.AdminDbAccess.ExecuteScalar<int>("select id from T_Users where username=@username and accounttype=2", new PreParam("username", item.ownername));
+                    item.ownerid = ownerid;
                 }
-                item.ownerrelation = FormulaHelper.ToStringEx(dataRow["ownerrelation"]);
-                item.qamoni = FormulaHelper.ToShort(dataRow["qamoni"]);
-                item.rfid = FormulaHelper.ToStringEx(dataRow["rfid"]);
-                item.speedmoni = FormulaHelper.ToShort(dataRow["speedmoni"]);
-                item.toolbrand = FormulaHelper.ToStringEx(dataRow["toolbrand"]);
-                item.toolwidth = FormulaHelper.ToDecimal(dataRow["toolwidth"]);
-                item.worktype = FormulaHelper.ToShort(enumdic["worktype"][FormulaHelper.ToStringEx(dataRow["worktype"])]);
+                item.ownerrelation = dataRow["ownerrelation"].ToStringEx();
+                item.qamoni = dataRow["qamoni"].ToShort();
+                item.rfid = dataRow["rfid"].ToStringEx();
+                item.speedmoni = dataRow["speedmoni"].ToShort();
+                item.toolbrand = dataRow["toolbrand"].ToStringEx();
+                item.toolwidth = dataRow["toolwidth"].ToDecimal();
+                item.worktype = enumdic["worktype"][dataRow["worktype"].ToStringEx()].ToShort();
                 list.Add(item);
             }
 

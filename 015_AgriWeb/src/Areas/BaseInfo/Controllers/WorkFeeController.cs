@@ -82,12 +82,12 @@ namespace AgriWeb.Areas.BaseInfo.Controllers
             {
                 var model = new T_WorkFee();
                 model.orgid = orgid;
-                model.subsidy = FormulaHelper.ToDecimal(dr["subsidy"]);
-                model.subusedate = FormulaHelper.ToDateTime(dr["subusedate"]);
-                model.tag = FormulaHelper.ToStringEx(dr["tag"]);
-                model.workfee = FormulaHelper.ToDecimal(dr["workfee"]);
-                model.worktype = FormulaHelper.ToShort(enumdic["worktype"][FormulaHelper.ToStringEx(dr["worktype"])]);
-                model.workvalue = FormulaHelper.ToDecimal(dr["workvalue"]);
+                model.subsidy = dr["subsidy"].ToDecimal();
+                model.subusedate = dr["subusedate"].ToDateTime();
+                model.tag = dr["tag"].ToStringEx();
+                model.workfee = dr["workfee"].ToDecimal();
+                model.worktype = enumdic["worktype"][dr["worktype"].ToStringEx()].ToShort();
+                model.workvalue = dr["workvalue"].ToDecimal();
                 list.Add(model);
             }
 

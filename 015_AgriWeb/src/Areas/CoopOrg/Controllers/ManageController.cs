@@ -92,17 +92,17 @@ namespace AgriWeb.Areas.CoopOrg.Controllers
                 }
             }
 
-            var _fullid = "";
+            var updateSql = "";
             var fullidArr = model.fullid.Split('.');
             foreach (string val in fullidArr)
             {
                 int orgid;
                 if (val != model.id.ToString() && int.TryParse(val, out orgid))
                 {
-                    _fullid += "update T_Orgs set coopcount= (select countvalue from (select count(1) countvalue from T_Orgs where type='Cooper' and concat('.',fullid) like '%." + orgid + ".%') counttable) where id='" + orgid + "';";
+                    updateSql += "update T_Orgs set coopcount= (select countvalue from (select count(1) countvalue from T_Orgs where type='Cooper' and concat('.',fullid) like '%." + orgid + ".%') counttable) where id='" + orgid + "';";
                 }
             }
-            DB.TransExcute(_fullid);
+            DB.TransExcute(updateSql);
             return JsonText(model);
         }
 
@@ -120,26 +120,26 @@ namespace AgriWeb.Areas.CoopOrg.Controllers
             var model = DB.QueryFirstOrDefault<T_Orgs>("select id,fullid from T_Orgs where id='" + id + "'");
             DB.Delete<T_Orgs>(id);
             DB.Delete<E_Org_Cooperative>(id);
-            var _fullid = "";
+            var updateSql = "";
             var fullidArr = model.fullid.Split('.');
             foreach (string val in fullidArr)
             {
                 int orgid;
                 if (val != model.id.ToString() && int.TryParse(val, out orgid))
                 {
-                    _fullid += "update T_Orgs set coopcount= (select countvalue from (select count(1) countvalue from T_Orgs where type='Cooper' and concat('.',fullid) like '%." + orgid + ".%') counttable) where id='" + orgid + "';";
+                    updateSql += "update T_Orgs set coopcount= (select countvalue from (select count(1) countvalue from T_Orgs where type='Cooper' and concat('.',fullid) like '%." + orgid + ".%') counttable) where id='" + orgid + "';";
                 }
             }
-            DB.TransExcute(_fullid);
+            DB.TransExcute(updateSql);
             return JsonText();
         }
 
         public string GetParentMapData(int parentid)
         {
-            var store = DBFactory.AdminDbAccess.Get<T_Orgs>(parentid);
-            store.boundary = store.boundary.Replace("POLYGON((", "").Replace("))", "").Replace(",", ";").Replace(" ", ",");
-            store.centerpoint = store.centerpoint.Replace("POINT(", "").Replace(")", "").Replace(" ", ",");
-            return JsonText(store);
+            var org = DBFactory.AdminDbAccess.Get<T_Orgs>(parentid);
+            org.boundary = org.boundary.Replace("POLYGON((", "").Replace("))", "").Replace(",", ";").Replace(" ", ",");
+            org.centerpoint = org.centerpoint.Replace("POINT(", "").Replace(")", "").Replace(" ", ",");
+            return JsonText(org);
         }
     }
 }

@@ -104,9 +104,9 @@ namespace AgriWeb.Areas.MainInfo.Controllers
         [HttpPost]
         public string GetCarInfo(int id)
         {
-            T_Machines mac = DBFactory.ProjectDbAccess.Get<T_Machines>(id);
+            T_Machines machine = DBFactory.ProjectDbAccess.Get<T_Machines>(id);
 
-            return JsonText(mac);
+            return JsonText(machine);
         }
         #endregion
 
@@ -149,23 +149,23 @@ namespace AgriWeb.Areas.MainInfo.Controllers
         public string SavePloygon(string bd)
         {
             var boundarys = GetFormModel<List<Hashtable>>(bd);
-            foreach (var obj in boundarys)
+            foreach (var boundaryInfo in boundarys)
             {
-                int i = System.Convert.ToInt32(obj["id"]);
-                var temp = obj["polygon"].ToString();
-                var polygons = temp.Split(';');
-                List<string> stringSQLs = new List<string>();
+                int orgid = System.Convert.ToInt32(boundaryInfo["id"]);
+                var polygonText = boundaryInfo["polygon"].ToString();
+                var polygons = polygonText.Split(';');
+                List<string> vertices = new List<string>();
                 foreach (var item in polygons)
                 {
-                    var dTemp = item.Split(',');
-                    var lat = System.Convert.ToDouble(dTemp[0].Trim());
-                    var lon = System.Convert.ToDouble(dTemp[1].Trim());
-                    Gps gpsInfo1 = PositionUtil.bd09_To_Gcj02(lon, lat);
-                    Gps gpsInfo = PositionUtil.gcj_To_Gps84(gpsInfo1.getWgLat(), gpsInfo1.getWgLon());
-                   stringSQLs.Add(gpsInfo.getWgLon() + " " + gpsInfo.getWgLat());
+                    var lonlat = item.Split(',');
+                    var lon = System.Convert.ToDouble(lonlat[0].Trim());
+                    var lat = System.Convert.ToDouble(lonlat[1].Trim());
+                    Gps gcj02 = PositionUtil.bd09_To_Gcj02(lat, lon);
+                    Gps wgs84 = PositionUtil.gcj_To_Gps84(gcj02.getWgLat(), gcj02.getWgLon());
+                   vertices.Add(wgs84.getWgLon() + " " + wgs84.getWgLat());
                 }
-                string boundary = "POLYGON((" + string.Join(",", stringSQLs.ToArray()) + "))";
-                var res1 = DBFactory.AdminDbAccess.Excute("update T_Orgs set boundary=POLYGONFROMTEXT(@boundary) where id=@id and boundary is null", new PreParam("boundary", boundary), new PreParam("id", i));
+                string boundary = "POLYGON((" + string.Join(",", vertices.ToArray()) + "))";
+                DBFactory.AdminDbAccess.Excute("update T_Orgs set boundary=POLYGONFROMTEXT(@boundary) where id=@id and boundary is null", new PreParam("boundary", boundary), new PreParam("id", orgid));
             }
             return JsonText();
         }
@@ -187,7 +187,7 @@ namespace AgriWeb.Areas.MainInfo.Controllers
                 curpoint = "POINT("+lng+" "+lat+")",
                 crttime = System.DateTime.Now,
                 terminalid = terminalid,
-                workflag = (short)1
+                workflag = 1
             });
 
             return JsonText();

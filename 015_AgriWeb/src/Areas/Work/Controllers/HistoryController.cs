@@ -31,43 +31,41 @@ namespace AgriWeb.Areas.Work.Controllers
         /// </summary>
         public string GetMapData(int id)
         {
-            var works = DBFactory.ProjectDbAccess.Get<T_Works>(id);
+            var work = DBFactory.ProjectDbAccess.Get<T_Works>(id);
 
-            var workpolygon = works.workpoint.Replace("POINT(", "").Replace(")", "").Replace(" ", ",");
-            var workpoint = "119.813549";
-            var workline = "33.236822";
-            if (!string.IsNullOrEmpty(workpolygon))
+            var pointtext = work.workpoint.Replace("POINT(", "").Replace(")", "").Replace(" ", ",");
+            var lng = "119.813549";
+            var lat = "33.236822";
+            if (!string.IsNullOrEmpty(pointtext))
             {
-                string[] wp = workpolygon.Split(',');
-                workpoint = wp[0];
-                workline = wp[1];
+                string[] xy = pointtext.Split(',');
+                lng = xy[0];
+                lat = xy[1];
             }
 
-            var wp1 = works.workpolygon.Replace("POLYGON((", "").Replace("))", "").Replace(",", ";").Replace(" ", ",");
+            var polygon = work.workpolygon.Replace("POLYGON((", "").Replace("))", "").Replace(",", ";").Replace(" ", ",");
 
-            if (!string.IsNullOrEmpty(wp1))
+            if (!string.IsNullOrEmpty(polygon))
             {
-                var wpp = wp1.Split(';').ToList();
-                var newsz = wpp.Distinct().ToList();
+                var vertices = polygon.Split(';').ToList();
+                var distinctVertices = vertices.Distinct().ToList();
 
-                wp1 = string.Join(";", newsz);
+                polygon = string.Join(";", distinctVertices);
             }
 
 
 
-            var clocusresult = DBFactory.ProjectDbAccess.QueryIEnumerable<E_Work_Alarms>(s => s.workid == id, "*", "", "").ToList();
+            var alarms = DBFactory.ProjectDbAccess.QueryIEnumerable<E_Work_Alarms>(s => s.workid == id, "*", "", "").ToList();
 
-            List<object> clocus = new List<object>();
-            foreach (var item in clocusresult)
+            List<object> locus = new List<object>();
+            foreach (var item in alarms)
             {
-                var mszs = item.alarmline.Replace("LINESTRING(", "").Replace(")", "").Replace(",", ";").Replace(" ", ",");
-                var msz = mszs.Split(';').ToList();
-                var nsz = msz.Distinct().ToList();
-                clocus.Add(new { polygons = nsz, msz = item.discription });
+                var linetext = item.alarmline.Replace("LINESTRING(", "").Replace(")", "").Replace(",", ";").Replace(" ", ",");
+                var linepoints = linetext.Split(';').ToList();
+                var distinctPoints = linepoints.Distinct().ToList();
+                locus.Add(new { polygons = distinctPoints, msz = item.discription });
             }
-            var result = JsonText(new { polygon = wp1, point = workpoint, line = workline, works = works, locus = clocus });
-           
-            return result;
+            return JsonText(new { polygon = polygon, point = lng, line = lat, works = work, locus = locus });
         }
 
         /// <summary>
@@ -127,9 +125,9 @@ namespace AgriWeb.Areas.Work.Controllers
                 where += " and iscompliance=@iscompliance";
                 pars.Add(new PreParam("iscompliance", iscompliance));
             }
-            var result = GetFormModel<TableQuery>(query);
+            var tableQuery = GetFormModel<TableQuery>(query);
             TableResult<T_Works> tr = null;
-            tr = DB.Query<T_Works>(result, where, QueryField, TableName, pars.ToArray());
+            tr = DB.Query<T_Works>(tableQuery, where, QueryField, TableName, pars.ToArray());
             return JsonText(tr);
         }
 

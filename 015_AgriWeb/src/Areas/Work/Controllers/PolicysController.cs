@@ -26,19 +26,19 @@ namespace AgriWeb.Areas.Work.Controllers
 
         public string Save(short type)
         {
-           T_Policys polict=GetFormModel<T_Policys>();
-           var funType = Request.Form["FuncType"];
-           if (funType == "Add")
+           T_Policys policy=GetFormModel<T_Policys>();
+           var funcType = Request.Form["FuncType"];
+           if (funcType == "Add")
            {
-               polict.crttime = DateTime.Now;
-               polict.crtuserid = CurrentUser.ID;
-               DBFactory.ProjectDbAccess.Add<T_Policys>(polict);
+               policy.crttime = DateTime.Now;
+               policy.crtuserid = CurrentUser.ID;
+               DBFactory.ProjectDbAccess.Add<T_Policys>(policy);
            }
            else
            {
-               DBFactory.ProjectDbAccess.Update<T_Policys>(polict);
+               DBFactory.ProjectDbAccess.Update<T_Policys>(policy);
            }
-           return JsonText(polict);
+           return JsonText(policy);
         }
     }
 }

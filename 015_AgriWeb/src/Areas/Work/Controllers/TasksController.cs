@@ -37,17 +37,17 @@ namespace AgriWeb.Areas.Work.Controllers
 
         public string GetData(short worktype, int curorgid)
         {
-            var m = DB.Get<T_Tasks>(s => s.worktype == worktype && s.orgid == curorgid && s.isenabled == 1, "*");
-            var treeModels = DBFactory.AdminDbAccess.QueryIEnumerable<T_Orgs>(s => s.parentid == curorgid, "id,text");
+            var task = DB.Get<T_Tasks>(s => s.worktype == worktype && s.orgid == curorgid && s.isenabled == 1, "*");
+            var childOrgs = DBFactory.AdminDbAccess.QueryIEnumerable<T_Orgs>(s => s.parentid == curorgid, "id,text");
             Hashtable table = new Hashtable();
-            foreach (var t in treeModels)
+            foreach (var org in childOrgs)
             {
-                table[t.id] = t.text;
+                table[org.id] = org.text;
             }
             object mdata = null;
-            if (m != null)
+            if (task != null)
             {
-                mdata = new { worktime = m.areas + "亩", starttime = m.starttime, endtime = m.endtime };             
+                mdata = new { worktime = task.areas + "亩", starttime = task.starttime, endtime = task.endtime };             
             }
             return JsonText(new { mdata, table });
         }
