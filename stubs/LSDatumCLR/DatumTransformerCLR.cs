@@ -75,16 +75,16 @@ namespace LSDatumCLR
                     return false;
                 }
             }
-            double[] c1 = Mean(src);
-            double[] c2 = Mean(dst);
+            double[] srcCentre = Mean(src);
+            double[] dstCentre = Mean(dst);
             bool withScale = calculateType != 1;
             int unknowns = withScale ? 4 : 3;
             var normal = new double[unknowns, unknowns];
             var rhs = new double[unknowns];
             for (int i = 0; i < n; i++)
             {
-                double x = src[i][0] - c1[0], y = src[i][1] - c1[1], z = src[i][2] - c1[2];
-                double[] d = { dst[i][0] - c2[0] - x, dst[i][1] - c2[1] - y, dst[i][2] - c2[2] - z };
+                double x = src[i][0] - srcCentre[0], y = src[i][1] - srcCentre[1], z = src[i][2] - srcCentre[2];
+                double[] d = { dst[i][0] - dstCentre[0] - x, dst[i][1] - dstCentre[1] - y, dst[i][2] - dstCentre[2] - z };
                 // rows for (rx, ry, rz, m)
                 double[][] rows =
                 {
@@ -104,20 +104,20 @@ namespace LSDatumCLR
                     }
                 }
             }
-            double[] p = Solve(normal, rhs);
-            if (p == null)
+            double[] solution = Solve(normal, rhs);
+            if (solution == null)
             {
                 return false;
             }
-            var result = new DatumTransUBJCLR { dx_rx = p[0], dy_ry = p[1], dz_rz = p[2], dRatio = withScale ? p[3] : 0 };
-            double[] centre = calculateType == 4 ? c1 : new double[3];
+            var result = new DatumTransUBJCLR { dx_rx = solution[0], dy_ry = solution[1], dz_rz = solution[2], dRatio = withScale ? solution[3] : 0 };
+            double[] centre = calculateType == 4 ? srcCentre : new double[3];
             result.cx = centre[0];
             result.cy = centre[1];
             result.cz = centre[2];
-            double[] shifted = Shift(result, c1, false);
-            result.dx_x = c2[0] - shifted[0];
-            result.dy_y = c2[1] - shifted[1];
-            result.dz_z = c2[2] - shifted[2];
+            double[] shifted = Shift(result, srcCentre, false);
+            result.dx_x = dstCentre[0] - shifted[0];
+            result.dy_y = dstCentre[1] - shifted[1];
+            result.dz_z = dstCentre[2] - shifted[2];
             residual = new double[3 * n];
             for (int i = 0; i < n; i++)
             {
