@@ -100,9 +100,9 @@ namespace GeocoderService
                 using (var reader = cmd.ExecuteReader())
                     while (reader.Read())
                     {
-                        var f = reader.IsDBNull(0) ? "" : reader.GetString(0);
-                        if (fullid == null || Depth(f) > Depth(fullid))
-                            fullid = f;
+                        var candidate = reader.IsDBNull(0) ? "" : reader.GetString(0);
+                        if (fullid == null || Depth(candidate) > Depth(fullid))
+                            fullid = candidate;
                     }
             }
             if (fullid == null)
