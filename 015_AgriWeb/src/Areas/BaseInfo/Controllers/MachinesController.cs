@@ -166,10 +166,10 @@ namespace AgriWeb.Areas.BaseInfo.Controllers
 
         public string ModifyConfig()
         {
-            var tmodel = GetFormModel<E_ConfigModify>();
-            tmodel.crttime = DateTime.Now;
-            tmodel.crtuserid = CurrentUser.ID;
-            DBFactory.ProjectDbAccess.Add(tmodel);
+            var configModify = GetFormModel<E_ConfigModify>();
+            configModify.crttime = DateTime.Now;
+            configModify.crtuserid = CurrentUser.ID;
+            DBFactory.ProjectDbAccess.Add(configModify);
             return JsonText();
         }
     }

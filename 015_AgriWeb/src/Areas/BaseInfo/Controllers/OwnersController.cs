@@ -156,10 +156,10 @@ namespace AgriWeb.Areas.BaseInfo.Controllers
             }
             else
             {
-                var hasHash = JsonSerializer.DeserializeFromString<Hashtable>(data);
+                var fields = JsonSerializer.DeserializeFromString<Hashtable>(data);
                 int userid = DB.ExecuteScalar<int>("insert into T_Users(username,relation,address,phoneno,accounttype) values(@username,@relation,@address,@phoneno,2);SELECT LAST_INSERT_ID()",
                     new PreParam("username", user.username), new PreParam("relation", user.relation), new PreParam("address", user.address), new PreParam("phoneno", user.phoneno));
-                int orgid = Convert.ToInt32(hasHash["orgid"]);
+                int orgid = Convert.ToInt32(fields["orgid"]);
                 DB.Add(new R_User_Org() { userid = userid, orgid = orgid });
             }
             return JsonText(user);
