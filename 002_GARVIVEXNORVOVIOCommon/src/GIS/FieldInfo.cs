@@ -1014,8 +1014,8 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             {
                 get
                 {
-                    string str = GARVIVEX.Common.ResourceUtils.GetResourceString("field_default_photo");
-                    if (Name.Equals(str))
+                    string photoFieldName = GARVIVEX.Common.ResourceUtils.GetResourceString("field_default_photo");
+                    if (Name.Equals(photoFieldName))
                     {
                         return true;
                     }
@@ -1070,10 +1070,10 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                         {
                             return;
                         }
-                        int num1 = (Convert.ToInt32(value));
+                        int max = (Convert.ToInt32(value));
                         //Min
-                        int num2 = Convert.ToInt32(this.MinValueView);
-                        ValueRange = new Range { Max = num1, Min = num2 };
+                        int min = Convert.ToInt32(this.MinValueView);
+                        ValueRange = new Range { Max = max, Min = min };
 
                     }
                     else
@@ -1084,10 +1084,10 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                             this.isShowValueRangeTemp = true;
                             return;
                         }
-                        double num1 = Convert.ToDouble(value);
+                        double max = Convert.ToDouble(value);
                         //Min
-                        double num2 = Convert.ToDouble(this.MinValueView);
-                        ValueRange = new Range { Max = num1, Min = num2 };
+                        double min = Convert.ToDouble(this.MinValueView);
+                        ValueRange = new Range { Max = max, Min = min };
                     }
                 }
             }
@@ -1128,9 +1128,9 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                         {
                             return;
                         }
-                        int num1 = Convert.ToInt32(this.MaxValueView);
-                        int num2 = (Convert.ToInt32(value));
-                        ValueRange = new Range { Max = num1, Min = num2 };
+                        int max = Convert.ToInt32(this.MaxValueView);
+                        int min = (Convert.ToInt32(value));
+                        ValueRange = new Range { Max = max, Min = min };
                     }
                     else
                     {
@@ -1140,9 +1140,9 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                             this.isShowMinValueRangeTemp = true;
                             return;
                         }
-                        double num1 = Convert.ToDouble(this.MaxValueView);
-                        double num2 = Convert.ToDouble(value);
-                        ValueRange = new Range { Max = num1, Min = num2 };
+                        double max = Convert.ToDouble(this.MaxValueView);
+                        double min = Convert.ToDouble(value);
+                        ValueRange = new Range { Max = max, Min = min };
                     }
                 }
             }
@@ -1889,16 +1889,16 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                         {
                             if (IsRequired)
                             {
-                                int num1 = 0, num2 = 0;
+                                int max = 0, min = 0;
                                 if (this.ValueRange.Max != null)
                                 {
-                                    num1 = Convert.ToInt32(ValueRange.Max);
+                                    max = Convert.ToInt32(ValueRange.Max);
                                 }
                                 if (this.ValueRange.Min != null)
                                 {
-                                    num2 = Convert.ToInt32(ValueRange.Min);
+                                    min = Convert.ToInt32(ValueRange.Min);
                                 }
-                                this.DefaultValue = (num1 + num2) / 2;
+                                this.DefaultValue = (max + min) / 2;
                             }
                             else
                             {
@@ -1910,16 +1910,16 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                         {
                             if (IsRequired)
                             {
-                                double num1 = 0, num2 = 0;
+                                double max = 0, min = 0;
                                 if (this.ValueRange.Max != null)
                                 {
-                                    num1 = Convert.ToSingle(ValueRange.Max);
+                                    max = Convert.ToSingle(ValueRange.Max);
                                 }
                                 if (this.ValueRange.Min != null)
                                 {
-                                    num2 = Convert.ToSingle(ValueRange.Min);
+                                    min = Convert.ToSingle(ValueRange.Min);
                                 }
-                                this.DefaultValue = (num1 + num2) / 2;
+                                this.DefaultValue = (max + min) / 2;
                             }
                             else
                             {
@@ -1931,16 +1931,16 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                         {
                             if (IsRequired)
                             {
-                                double num1 = 0, num2 = 0;
+                                double max = 0, min = 0;
                                 if (this.ValueRange.Max != null)
                                 {
-                                    num1 = Convert.ToDouble(ValueRange.Max);
+                                    max = Convert.ToDouble(ValueRange.Max);
                                 }
                                 if (this.ValueRange.Min != null)
                                 {
-                                    num2 = Convert.ToDouble(ValueRange.Min);
+                                    min = Convert.ToDouble(ValueRange.Min);
                                 }
-                                this.DefaultValue = (num1 + num2) / 2;
+                                this.DefaultValue = (max + min) / 2;
                             }
                             else
                             {
