@@ -22,18 +22,18 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Translator
         {
             base.Item.AutoSort();
             string path = base.FolderPath + @"\" + base.Item.Name + ".dat";
-            int num = base.PointNum;
+            int savedPointNum = base.PointNum;
             base.PointNum = 1;
             StreamWriter writer = File.CreateText(path);
             foreach (ElectricPoint electricPoint in base.Item.ElectricPointList)
             {
-                string str2 = this.TransElectricPoint(electricPoint);
-                if (str2 != "")
+                string pointText = this.TransElectricPoint(electricPoint);
+                if (pointText != "")
                 {
-                    writer.Write(str2);
+                    writer.Write(pointText);
                 }
             }
-            base.PointNum = num;
+            base.PointNum = savedPointNum;
             writer.Close();
         }
 
@@ -120,23 +120,23 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Translator
             {
                 return str;
             }
-            string str2 = "K" + base.PointNum.ToString();
-            ElectricPoint item = base.FindBackwardSection(point);
-            if (base.Item.ElectricPointList.LastOrDefault<ElectricPoint>().Equals(item))
+            string pointName = "K" + base.PointNum.ToString();
+            ElectricPoint backPoint = base.FindBackwardSection(point);
+            if (base.Item.ElectricPointList.LastOrDefault<ElectricPoint>().Equals(backPoint))
             {
                 return str;
             }
             base.PointNum++;
             int code = point.Code;
-            int num2 = 2;
+            int featurePointCount = 2;
             string comment = "";
             double angle = point.Angle;
             double num5 = point.Angle;
             double num6 = 0.0;
-            str = str + "2, " + str2 + ", " + point.X.ToString("0.0000") + ", " + point.Y.ToString("0.0000") + ", " + code.ToString() + ", " + point.Mileage.ToString("0.0000") + ", " + point.H.ToString("0.0000") + ", " + num2.ToString() + ", " + comment + ", " + point.Bias.ToString("0.0000") + ", " + angle.ToString("0.0000") + ", " + num5.ToString("0.0000") + ", " + num6.ToString("0.0000") + ", " + point.ObjectHeight.ToString("0.0000") + ", " + point.BeginJPile + ", " + point.EndJPile + ", " + point.Remark + "," + "\n";
-            comment = str2;
-            string name = str2 + "-1";
-            return str + "2, " + name + ", " + item.X.ToString("0.0000") + ", " + item.Y.ToString("0.0000") + ", " + code.ToString() + ", " + item.Mileage.ToString("0.0000") + ", " + item.H.ToString("0.0000") + ", " + num2.ToString() + ", " + comment + ", " + item.Bias.ToString("0.0000") + ", " + angle.ToString("0.0000") + ", " + num5.ToString("0.0000") + ", " + num6.ToString("0.0000") + ", " + item.ObjectHeight.ToString("0.0000") + ", " + item.BeginJPile + ", " + item.EndJPile + ", " + item.Remark + "," + "\n";
+            str = str + "2, " + pointName + ", " + point.X.ToString("0.0000") + ", " + point.Y.ToString("0.0000") + ", " + code.ToString() + ", " + point.Mileage.ToString("0.0000") + ", " + point.H.ToString("0.0000") + ", " + featurePointCount.ToString() + ", " + comment + ", " + point.Bias.ToString("0.0000") + ", " + angle.ToString("0.0000") + ", " + num5.ToString("0.0000") + ", " + num6.ToString("0.0000") + ", " + point.ObjectHeight.ToString("0.0000") + ", " + point.BeginJPile + ", " + point.EndJPile + ", " + point.Remark + "," + "\n";
+            comment = pointName;
+            string name = pointName + "-1";
+            return str + "2, " + name + ", " + backPoint.X.ToString("0.0000") + ", " + backPoint.Y.ToString("0.0000") + ", " + code.ToString() + ", " + backPoint.Mileage.ToString("0.0000") + ", " + backPoint.H.ToString("0.0000") + ", " + featurePointCount.ToString() + ", " + comment + ", " + backPoint.Bias.ToString("0.0000") + ", " + angle.ToString("0.0000") + ", " + num5.ToString("0.0000") + ", " + num6.ToString("0.0000") + ", " + backPoint.ObjectHeight.ToString("0.0000") + ", " + backPoint.BeginJPile + ", " + backPoint.EndJPile + ", " + backPoint.Remark + "," + "\n";
         }
 
         private string TransThreePtHouse(ElectricPoint point)
@@ -146,30 +146,30 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Translator
             {
                 return str;
             }
-            string str2 = "K" + base.PointNum.ToString();
-            ElectricPoint item = base.FindBackwardSection(point);
-            if (base.Item.ElectricPointList.LastOrDefault<ElectricPoint>().Equals(item))
+            string pointName = "K" + base.PointNum.ToString();
+            ElectricPoint backPoint = base.FindBackwardSection(point);
+            if (base.Item.ElectricPointList.LastOrDefault<ElectricPoint>().Equals(backPoint))
             {
                 return str;
             }
-            ElectricPoint point3 = base.FindForwardSection(point);
-            if (base.Item.ElectricPointList.LastOrDefault<ElectricPoint>().Equals(point3))
+            ElectricPoint forwardPoint = base.FindForwardSection(point);
+            if (base.Item.ElectricPointList.LastOrDefault<ElectricPoint>().Equals(forwardPoint))
             {
                 return str;
             }
             base.PointNum++;
             int code = point.Code;
-            int num2 = 3;
+            int featurePointCount = 3;
             string comment = "";
             double angle = point.Angle;
             double num5 = 0.0;
             double num6 = 0.0;
-            str = str + "2, " + str2 + ", " + point.X.ToString("0.0000") + ", " + point.Y.ToString("0.0000") + ", " + code.ToString() + ", " + point.Mileage.ToString("0.0000") + ", " + point.H.ToString("0.0000") + ", " + num2.ToString() + ", " + comment + ", " + point.Bias.ToString("0.0000") + ", " + angle.ToString("0.0000") + ", " + num5.ToString("0.0000") + ", " + num6.ToString("0.0000") + ", " + point.ObjectHeight.ToString("0.0000") + ", " + point.BeginJPile + ", " + point.EndJPile + ", " + point.Remark + "," + "\n";
-            comment = str2;
-            string name = str2 + "-1";
-            str = str + "2, " + name + ", " + item.X.ToString("0.0000") + ", " + item.Y.ToString("0.0000") + ", " + code.ToString() + ", " + item.Mileage.ToString("0.0000") + ", " + item.H.ToString("0.0000") + ", " + num2.ToString() + ", " + comment + ", " + item.Bias.ToString("0.0000") + ", " + angle.ToString("0.0000") + ", " + num5.ToString("0.0000") + ", " + num6.ToString("0.0000") + ", " + item.ObjectHeight.ToString("0.0000") + ", " + item.BeginJPile + ", " + item.EndJPile + ", " + item.Remark + "," + "\n";
-            string str4 = str2 + "-2";
-            return (str + "2, " + str4 + ", " + point3.X.ToString("0.0000") + ", " + point3.Y.ToString("0.0000") + ", " + code.ToString() + ", " + point3.Mileage.ToString("0.0000") + ", " + point3.H.ToString("0.0000") + ", " + num2.ToString() + ", " + comment + ", " + point3.Bias.ToString("0.0000") + ", " + angle.ToString("0.0000") + ", " + num5.ToString("0.0000") + ", " + num6.ToString("0.0000") + ", " + point3.ObjectHeight.ToString("0.0000") + ", " + point3.BeginJPile + ", " + point3.EndJPile + ", " + point3.Remark + "," + "\n");
+            str = str + "2, " + pointName + ", " + point.X.ToString("0.0000") + ", " + point.Y.ToString("0.0000") + ", " + code.ToString() + ", " + point.Mileage.ToString("0.0000") + ", " + point.H.ToString("0.0000") + ", " + featurePointCount.ToString() + ", " + comment + ", " + point.Bias.ToString("0.0000") + ", " + angle.ToString("0.0000") + ", " + num5.ToString("0.0000") + ", " + num6.ToString("0.0000") + ", " + point.ObjectHeight.ToString("0.0000") + ", " + point.BeginJPile + ", " + point.EndJPile + ", " + point.Remark + "," + "\n";
+            comment = pointName;
+            string name = pointName + "-1";
+            str = str + "2, " + name + ", " + backPoint.X.ToString("0.0000") + ", " + backPoint.Y.ToString("0.0000") + ", " + code.ToString() + ", " + backPoint.Mileage.ToString("0.0000") + ", " + backPoint.H.ToString("0.0000") + ", " + featurePointCount.ToString() + ", " + comment + ", " + backPoint.Bias.ToString("0.0000") + ", " + angle.ToString("0.0000") + ", " + num5.ToString("0.0000") + ", " + num6.ToString("0.0000") + ", " + backPoint.ObjectHeight.ToString("0.0000") + ", " + backPoint.BeginJPile + ", " + backPoint.EndJPile + ", " + backPoint.Remark + "," + "\n";
+            string forwardName = pointName + "-2";
+            return (str + "2, " + forwardName + ", " + forwardPoint.X.ToString("0.0000") + ", " + forwardPoint.Y.ToString("0.0000") + ", " + code.ToString() + ", " + forwardPoint.Mileage.ToString("0.0000") + ", " + forwardPoint.H.ToString("0.0000") + ", " + featurePointCount.ToString() + ", " + comment + ", " + forwardPoint.Bias.ToString("0.0000") + ", " + angle.ToString("0.0000") + ", " + num5.ToString("0.0000") + ", " + num6.ToString("0.0000") + ", " + forwardPoint.ObjectHeight.ToString("0.0000") + ", " + forwardPoint.BeginJPile + ", " + forwardPoint.EndJPile + ", " + forwardPoint.Remark + "," + "\n");
         }
 
         private string TransPile(ElectricPoint point)
@@ -179,26 +179,26 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Translator
             {
                 return str;
             }
-            int num = 101;
-            if (point.PointType == 1001)
+            int code = 101;
+            if (point.PointType == (int)POINT_TYPE_MATTER.JSTAKE)
             {
                 if (point.Equals(base.Item.ElectricPointList.FirstOrDefault<ElectricPoint>()) || point.Equals(base.Item.ElectricPointList.LastOrDefault<ElectricPoint>()))
                 {
-                    num = 101;
+                    code = 101;
                 }
                 else
                 {
-                    num = 103;
+                    code = 103;
                 }
             }
-            else if (point.PointType == 1000)
+            else if (point.PointType == (int)POINT_TYPE_MATTER.ZSTAKE)
             {
-                num = 102;
+                code = 102;
             }
-            int num2 = 0;
+            int recordType = 0;
             double num3 = 180.0;
             double num4 = 0.0;
-            return (str + num2.ToString() + ", " + point.Name + ", " + point.X.ToString("0.0000") + ", " + point.Y.ToString("0.0000") + ", " + num.ToString() + ", " + point.Mileage.ToString("0.0000") + ", " + point.H.ToString("0.0000") + ", " + num3.ToString("0.0000") + ", " + num4.ToString("0.0000") + ", " + point.GeologyCode.ToString() + ", " + point.BeginJPile + ", " + point.EndJPile + ", " + point.Remark + "," + "\n");
+            return (str + recordType.ToString() + ", " + point.Name + ", " + point.X.ToString("0.0000") + ", " + point.Y.ToString("0.0000") + ", " + code.ToString() + ", " + point.Mileage.ToString("0.0000") + ", " + point.H.ToString("0.0000") + ", " + num3.ToString("0.0000") + ", " + num4.ToString("0.0000") + ", " + point.GeologyCode.ToString() + ", " + point.BeginJPile + ", " + point.EndJPile + ", " + point.Remark + "," + "\n");
         }
     }
 }
