@@ -169,7 +169,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Translator
                 {
                     for (int i=index-1;i>-1;i--)
                     {
-                        if(Item.ElectricPointList[i].PointType==1001)
+                        if(Item.ElectricPointList[i].PointType==(int)POINT_TYPE_MATTER.JSTAKE)
                         {
                             p1 = Item.ElectricPointList[i];
                             break;
@@ -177,7 +177,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Translator
                     }
                     for (int j = index + 1; j < Item.ElectricPointList.Count; j++)
                     {
-                        if (Item.ElectricPointList[j].PointType == 1001)
+                        if (Item.ElectricPointList[j].PointType == (int)POINT_TYPE_MATTER.JSTAKE)
                         {
                             p2 = Item.ElectricPointList[j];
                             break;
@@ -247,7 +247,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Translator
         private string TransAuxiliaryPoint(ElectricPoint point)
         {
             string ms = "";
-            if (point.PointType!=11007 || point.Code==184 || point.Code==201)//坐标点(有偏差值)
+            if (point.PointType!=(int)POINT_TYPE_MATTER.AUXILIARY_POINT || point.Code==184 || point.Code==201)//坐标点(有偏差值)
             {
                 return ms;
             }
@@ -560,32 +560,32 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Translator
             string ms2 = "b,    2,3.1480,-3.1480,2.9290,   8192=01+   0,    0,    0,    0\n";
             string ms3 = "c,    2,    1,    0,    2\n";
             string ms4 = "/ED,输入塔基断面数据(平距/高差)\n";
-            int num= duplicate ? (index - 1) : 1;
+            int linkedIndex= duplicate ? (index - 1) : 1;
             double te = Item.IsSectionScaleEnabled ? Item.Sectionscale : 1;
-            string str1 = "";
-            string str2 = "";
+            string pointLine = "";
+            string linkLine = "";
             if (point.SectionIndex == "A")
             {
-                str1 = "b,    " + index + "," + (point.DisBias * te).ToString("0.0000") + "," + (-1 * point.DisBias * te).ToString("0.0000") + "," + point.DisHeight.ToString() + ",    8192=01+   0,    0,    0,    0\n";
-                str2 = "c,    " + index + ",    "+num+",    0,    2\n";
+                pointLine = "b,    " + index + "," + (point.DisBias * te).ToString("0.0000") + "," + (-1 * point.DisBias * te).ToString("0.0000") + "," + point.DisHeight.ToString() + ",    8192=01+   0,    0,    0,    0\n";
+                linkLine = "c,    " + index + ",    "+linkedIndex+",    0,    2\n";
             }
             else if (point.SectionIndex == "B")
             {
-                str1 = "b,    " + index + "," + (point.DisBias * te).ToString("0.0000") + "," + (point.DisBias * te).ToString("0.0000") + "," + point.DisHeight.ToString() + ",    8192=01+   0,    0,    0,    0\n";
-                str2 = "c,    " + index + ",    " + num + ",    0,    3\n";
+                pointLine = "b,    " + index + "," + (point.DisBias * te).ToString("0.0000") + "," + (point.DisBias * te).ToString("0.0000") + "," + point.DisHeight.ToString() + ",    8192=01+   0,    0,    0,    0\n";
+                linkLine = "c,    " + index + ",    " + linkedIndex + ",    0,    3\n";
             }
             else if (point.SectionIndex == "C")
             {
-                str1 = "b,    " + index + "," + (-1 * point.DisBias * te).ToString("0.0000") + "," + (point.DisBias * te).ToString("0.0000") + "," + point.DisHeight.ToString() + ",    8192=01+   0,    0,    0,    0\n";
-                str2 = "c,    " + index + ",    " + num + ",    0,    4\n";
+                pointLine = "b,    " + index + "," + (-1 * point.DisBias * te).ToString("0.0000") + "," + (point.DisBias * te).ToString("0.0000") + "," + point.DisHeight.ToString() + ",    8192=01+   0,    0,    0,    0\n";
+                linkLine = "c,    " + index + ",    " + linkedIndex + ",    0,    4\n";
             }
             else if (point.SectionIndex == "D")
             {
-                str1 = "b,    " + index + "," + (-1 * point.DisBias * te).ToString("0.0000") + "," + (-1 * point.DisBias * te).ToString("0.0000") + "," + point.DisHeight.ToString() + ",    8192=01+   0,    0,    0,    0\n";
-                str2 = "c,    " + index + ",    " + num + ",    0,    1\n";
+                pointLine = "b,    " + index + "," + (-1 * point.DisBias * te).ToString("0.0000") + "," + (-1 * point.DisBias * te).ToString("0.0000") + "," + point.DisHeight.ToString() + ",    8192=01+   0,    0,    0,    0\n";
+                linkLine = "c,    " + index + ",    " + linkedIndex + ",    0,    1\n";
             }
-            ms2 = str1;
-            ms3 = str2;
+            ms2 = pointLine;
+            ms3 = linkLine;
             ms = ms1+ms2+ms3+ms4;
             return ms;
         }
@@ -598,14 +598,14 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Translator
         {
             string path = FolderPath + "\\" + Item.Name + "_" + pileName + ".INI";
             var t_sw = System.IO.File.CreateText(path);
-            int ttt = -1;
+            int frameSetting = -1;
             t_sw.WriteLine("[图廓设置]");
-            ttt = 3;//第一个数一般不变，均为3代表断面图
-            string s = "线路图_0或无网格_1=" + ttt;
+            frameSetting = 3;//第一个数一般不变，均为3代表断面图
+            string s = "线路图_0或无网格_1=" + frameSetting;
             t_sw.WriteLine(s);
-            ttt = 200;//第二个值表示横向比例尺，例如200（横/纵）
+            frameSetting = 200;//第二个值表示横向比例尺，例如200（横/纵）
             t_sw.WriteLine(s);
-            ttt = 100;//第三个值表示纵向比例尺，例如100
+            frameSetting = 100;//第三个值表示纵向比例尺，例如100
             t_sw.WriteLine(s);
             t_sw.WriteLine("[图廓范围]");
             double L = -30;//左
