@@ -62,20 +62,20 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             _propertyPaths.Clear();
             if (value != null && value.ToString() != "0")
             {
-                string[] array = value.ToString().Split('&');
-                foreach (string text in array)
+                string[] storedPaths = value.ToString().Split('&');
+                foreach (string storedPath in storedPaths)
                 {
-                    if (!string.IsNullOrEmpty(text))
+                    if (!string.IsNullOrEmpty(storedPath))
                     {
-                        _propertyPaths.Add(text);
+                        _propertyPaths.Add(storedPath);
                     }
                 }
             }
-            GISProject gISProject = (ProjectMangerBase.Instance.CurrentProject as NORVOVIOProject).GISProject as GISProject;
-            if (gISProject != null)
+            GISProject gisProject = (ProjectMangerBase.Instance.CurrentProject as NORVOVIOProject).GISProject as GISProject;
+            if (gisProject != null)
             {
                 _multiMedia.Clear();
-                _rootPath = FileUtils.GetPathFromFullPath(gISProject.FullPath) + "\\Media\\" + Type + "\\";
+                _rootPath = FileUtils.GetPathFromFullPath(gisProject.FullPath) + "\\Media\\" + Type + "\\";
                 foreach (string propertyPath in _propertyPaths)
                 {
                     if (string.IsNullOrEmpty(propertyPath))
@@ -128,31 +128,30 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
 
         public void Add(string orignFile, string newFileName, bool isImage, MultiMediaType type)
         {
-            string text = _rootPath + newFileName;
+            string targetPath = _rootPath + newFileName;
             try
             {
-                File.Copy(orignFile, text, true);
+                File.Copy(orignFile, targetPath, true);
                 string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(newFileName);
-                MultiMedia multiMedia = new MultiMedia();
-                multiMedia.Name = fileNameWithoutExtension;
-                multiMedia.Type = type;
-                multiMedia.Path = text;
-                MultiMedia item = multiMedia;
+                MultiMedia item = new MultiMedia();
+                item.Name = fileNameWithoutExtension;
+                item.Type = type;
+                item.Path = targetPath;
                 if (isImage)
                 {
-                    item.ImageUri = GenerateImage(text);
+                    item.ImageUri = GenerateImage(targetPath);
                 }
                 _multiMedia.Add(item);
                 _propertyPaths.Add(fileNameWithoutExtension);
-                string text2 = "";
+                string joinedPaths = "";
                 foreach (string propertyPath in _propertyPaths)
                 {
                     if (!string.IsNullOrEmpty(propertyPath))
                     {
-                        text2 = text2 + propertyPath + "&";
+                        joinedPaths = joinedPaths + propertyPath + "&";
                     }
                 }
-                _feature.SetValue(_propertyName, text2.TrimEnd(new char[1] { '&' }));
+                _feature.SetValue(_propertyName, joinedPaths.TrimEnd(new char[1] { '&' }));
                 _feature.CommitEdit();
                 MultiMediaAdded(this, new MultiMediaEventArgs(item));
             }
@@ -161,14 +160,14 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                 AppBase.Log.Error("CopyFile:" + ex.Message);
                 MessageBoxUtils.ShowFailure(ResourceUtils.GetResourceString("MessageBox_NoOperatingAuth"));
             }
-            catch (UnauthorizedAccessException ex2)
+            catch (UnauthorizedAccessException ex)
             {
-                AppBase.Log.Error("CopyFile:" + ex2.Message);
+                AppBase.Log.Error("CopyFile:" + ex.Message);
                 MessageBoxUtils.ShowFailure(ResourceUtils.GetResourceString("MessageBox_NoOperatingAuth"));
             }
-            catch (Exception ex3)
+            catch (Exception ex)
             {
-                AppBase.Log.Error("FileUtils.CopyFile():" + ex3.Message);
+                AppBase.Log.Error("FileUtils.CopyFile():" + ex.Message);
             }
         }
 
@@ -179,19 +178,19 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                 _multiMedia.Remove(multiMedia);
                 _propertyPaths.Remove(multiMedia.Name);
             }
-            string text = "";
+            string joinedPaths = "";
             foreach (string propertyPath in _propertyPaths)
             {
                 if (!string.IsNullOrEmpty(propertyPath))
                 {
-                    text = text + propertyPath + "&";
+                    joinedPaths = joinedPaths + propertyPath + "&";
                 }
             }
-            _feature.SetValue(_propertyName, text.TrimEnd(new char[1] { '&' }));
+            _feature.SetValue(_propertyName, joinedPaths.TrimEnd(new char[1] { '&' }));
             _feature.CommitEdit();
-            foreach (MultiMedia multiMedia2 in multiMedias)
+            foreach (MultiMedia multiMedia in multiMedias)
             {
-                string fileName = GetFileName(_rootPath, multiMedia2.Name);
+                string fileName = GetFileName(_rootPath, multiMedia.Name);
                 if (fileName != "")
                 {
                     File.Delete(_rootPath + fileName);
