@@ -366,8 +366,8 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
             }
             Application.Current.Dispatcher.Invoke(new Action(delegate
             {
-                RadWindow obj = progressBarViewModel.Owner as RadWindow;
-                obj.Close();
+                RadWindow window = progressBarViewModel.Owner as RadWindow;
+                window.Close();
             }));
         }
 
@@ -412,16 +412,16 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
                                 }));
                             }
                         }
-                        catch (Exception ex2)
+                        catch (Exception ex)
                         {
                             IsBusy = false;
                             Application.Current.Dispatcher.Invoke(new Action(delegate
                             {
-                                MessageBoxUtils.ShowFailure("Connect Failed!" + ex2.Message);
+                                MessageBoxUtils.ShowFailure("Connect Failed!" + ex.Message);
                             }));
                             _ftpUpDown.FtpServerIP = tempstring;
                             IsRootDir = !_ftpUpDown.FtpServerIP.Contains("/");
-                            Log.Error("DoubleClickCommand" + ex2.Message);
+                            Log.Error("DoubleClickCommand" + ex.Message);
                         }
                     });
                 }
@@ -464,16 +464,16 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
                                 }));
                             }
                         }
-                        catch (Exception ex2)
+                        catch (Exception ex)
                         {
                             IsBusy = false;
                             Application.Current.Dispatcher.Invoke(new Action(delegate
                             {
-                                MessageBoxUtils.ShowFailure("Connect Failed!" + ex2.Message);
+                                MessageBoxUtils.ShowFailure("Connect Failed!" + ex.Message);
                             }));
                             _ftpUpDown.FtpServerIP = tempstring;
                             IsRootDir = !_ftpUpDown.FtpServerIP.Contains("/");
-                            Log.Error("DoubleClickCommand" + ex2.Message);
+                            Log.Error("DoubleClickCommand" + ex.Message);
                         }
                     });
                 }
@@ -537,22 +537,22 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
             {
                 try
                 {
-                    bool flag = false;
+                    bool isSavedAddress = false;
                     if (FtpFileDownloadConfig.Instance.FtpAddress != null)
                     {
                         foreach (FtpAddressItem item in FtpFileDownloadConfig.Instance.FtpAddress)
                         {
                             if (item.Uri == FtpServerIP)
                             {
-                                flag = true;
+                                isSavedAddress = true;
                                 item.UserName = FtpUserID;
                                 item.PassWord = FtpPassword;
                             }
                         }
                     }
-                    if (!flag)
+                    if (!isSavedAddress)
                     {
-                        FtpAddressItem item2 = new FtpAddressItem
+                        FtpAddressItem newAddress = new FtpAddressItem
                         {
                             Uri = FtpServerIP,
                             UserName = FtpUserID,
@@ -563,7 +563,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
                         {
                             FtpFileDownloadConfig.Instance.FtpAddress = new List<FtpAddressItem>();
                         }
-                        FtpFileDownloadConfig.Instance.FtpAddress.Add(item2);
+                        FtpFileDownloadConfig.Instance.FtpAddress.Add(newAddress);
                         FtpFileDownloadConfig.Instance.Save();
                     }
                     _ftpUpDown = new FtpUpDown(_ftpServerIP, _ftpUserID, _ftpPassword);
@@ -591,9 +591,9 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
                                     MessageBoxUtils.ShowSuccess("Connect Success!");
                                     IsRootDir = !_ftpUpDown.FtpServerIP.Contains("/");
                                     ItemLists.Clear();
-                                    foreach (FileItem item3 in fileList)
+                                    foreach (FileItem item in fileList)
                                     {
-                                        ItemLists.Add(item3);
+                                        ItemLists.Add(item);
                                     }
                                 }));
                             }
@@ -609,11 +609,11 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
                         }
                     });
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
                     IsBusy = false;
-                    MessageBoxUtils.ShowFailure("Connect Failed!" + ex2.Message);
-                    Log.Error("ConnectCommand" + ex2.Message);
+                    MessageBoxUtils.ShowFailure("Connect Failed!" + ex.Message);
+                    Log.Error("ConnectCommand" + ex.Message);
                 }
             }
         });
