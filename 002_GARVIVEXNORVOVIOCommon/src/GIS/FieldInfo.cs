@@ -1578,7 +1578,6 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                 }
                 set
                 {
-                    string value1 = value;
                     if (DatasetDict != null)
                     {
                         if (CanChangeName(value))
@@ -1589,7 +1588,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                             }
                             else
                             {
-                                _field.Internal.FieldName = DatasetDict.GetAvaliableName(value1);
+                                _field.Internal.FieldName = DatasetDict.GetAvaliableName(value);
                             }
                         }
                         else
