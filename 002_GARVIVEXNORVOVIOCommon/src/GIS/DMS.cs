@@ -24,8 +24,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
         public string DMSString {
             get
             {
-                string text = Math.Abs(_degree).ToString("000") + "°" + Math.Abs(_minute).ToString("00") + "'" + Math.Abs(Math.Round(_second, 8)).ToString("00.00000000") + "\"";
-                return text;
+                return Math.Abs(_degree).ToString("000") + "°" + Math.Abs(_minute).ToString("00") + "'" + Math.Abs(Math.Round(_second, 8)).ToString("00.00000000") + "\"";
             }
             set
             {
@@ -69,8 +68,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
         {
             get
             {
-                double result = _signal * (_degree * 60.0 * 60.0 + _minute * 60.0 + _second);
-                return result;
+                return _signal * (_degree * 60.0 * 60.0 + _minute * 60.0 + _second);
             }
 
             set

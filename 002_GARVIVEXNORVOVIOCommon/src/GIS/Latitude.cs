@@ -78,16 +78,16 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
 
         private string SignalToLatitutdeDirection(int sign)
         {
-            string text = "";
+            string direction = "";
             if (sign == 1)
             {
-                text = "N";
+                direction = "N";
             }
             else if (sign == -1)
             {
-                text = "S";
+                direction = "S";
             }
-            return text;
+            return direction;
         }
 
         private string GetLatitudeDirection(double rad)

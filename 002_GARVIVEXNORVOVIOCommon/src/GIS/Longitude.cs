@@ -76,16 +76,16 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
 
         private string SignalToLongitutdeDirection(int sign)
         {
-            string text = "";
+            string direction = "";
             if (sign == 1)
             {
-                text = "E";
+                direction = "E";
             }
             else if (sign == -1)
             {
-                text = "W";
+                direction = "W";
             }
-            return text;
+            return direction;
         }
 
         private string GetLongitudeDirection(double rad)
