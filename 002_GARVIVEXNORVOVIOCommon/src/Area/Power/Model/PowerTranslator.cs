@@ -146,14 +146,14 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model
                 sw.WriteLine("点名,原点名,x,y,H,备注,点类型,里程,偏距,量高,代码,杆型|路河塘房宽,跨越角|塘长|房长,前中断面点,后中断面点,天线高,起点J桩,终点J桩,");
                 foreach (ElectricPoint p in item.ElectricPointList)
                 {
-                    string cId = p.GetCSVLine();
-                    sw.WriteLine(cId);
+                    string csvLine = p.GetCSVLine();
+                    sw.WriteLine(csvLine);
                 }
                 sw1.WriteLine("点名,x,y,h,代码,距中桩偏距,距中桩高差,中桩点名,断面索引,");
                 foreach (SectionPoint p in item.SectionPointList)
                 {
-                    string str = p.GetCSVLine();
-                    sw1.WriteLine(str);
+                    string csvLine = p.GetCSVLine();
+                    sw1.WriteLine(csvLine);
                 }
                 sw.Close();
                 sw1.Close();
@@ -188,10 +188,10 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model
                 xw.WriteStartElement("LineString");
                 xw.WriteStartElement("coordinates");
                 string value = string.Empty;
-                double constValue = 57.29577951308238;
+                double degreesPerRadian = 57.29577951308238;
                 foreach (ElectricPoint point in item.ElectricPointList)
                 {
-                    string str = (point.Longitude * constValue).ToString("F14") + "," + (point.Latitude * constValue).ToString("F14") + "," + point.Altitude.ToString();
+                    string str = (point.Longitude * degreesPerRadian).ToString("F14") + "," + (point.Latitude * degreesPerRadian).ToString("F14") + "," + point.Altitude.ToString();
                     value += str + " ";
                 }
                 xw.WriteValue(value);
@@ -207,7 +207,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model
                     xw.WriteElementString("name", point.Name);
                     xw.WriteStartElement("Point");
                     xw.WriteStartElement("coordinates");
-                    string str = (point.Longitude * constValue).ToString("F14") + "," + (point.Latitude * constValue).ToString("F14") + "," + point.Altitude.ToString();
+                    string str = (point.Longitude * degreesPerRadian).ToString("F14") + "," + (point.Latitude * degreesPerRadian).ToString("F14") + "," + point.Altitude.ToString();
                     value += str + " ";
                     xw.WriteString(str);
                     xw.WriteEndElement();
