@@ -47,25 +47,25 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                 xml.XmlResolver = null;
                 xml.Load(filePath);
                 var nodeProjectionList = xml.SelectSingleNode(ProjectionInfo).ChildNodes;
-                var count1 = 0;
+                var projectionIndex = 0;
                 foreach (XmlNode nodeProjInfo in nodeProjectionList)
                 {
                     var projectionParam = new ProjectionParam();
-                    _projectionParams.Insert(count1, projectionParam);
+                    _projectionParams.Insert(projectionIndex, projectionParam);
                     var xmlElem = (XmlElement) nodeProjInfo;
-                    var id = _projectionParams[count1].Id;
+                    var id = _projectionParams[projectionIndex].Id;
                     int.TryParse(xmlElem.GetAttribute(ID), out id);
-                    _projectionParams[count1].Id = id;
-                    _projectionParams[count1].Name = xmlElem.GetAttribute(NAME).ToString();
+                    _projectionParams[projectionIndex].Id = id;
+                    _projectionParams[projectionIndex].Name = xmlElem.GetAttribute(NAME).ToString();
                     var nodeProjParams = xmlElem.ChildNodes;
-                    var count2 = 0;
+                    var paramIndex = 0;
                     foreach (XmlNode nodeProjParam in nodeProjParams)
                     {
                         var paramName = nodeProjParam.Name;
-                        _projectionParams[count1].ParamsList.Insert(count2, paramName);
-                        count2++;
+                        _projectionParams[projectionIndex].ParamsList.Insert(paramIndex, paramName);
+                        paramIndex++;
                     }
-                    count1++;
+                    projectionIndex++;
                 }
                 return true;
             }
@@ -104,24 +104,24 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             {
                 return new List<string>();
             }
-            Latitude latitude = new Latitude();
-            Longitude longitude = new Longitude();
-            Longitude longitude2 = new Longitude();
-            Longitude longitude3 = new Longitude();
-            Latitude latitude2 = new Latitude();
-            Latitude latitude3 = new Latitude();
-            Latitude latitude4 = new Latitude();
-            latitude.Rad = (data.m_crsrfclr.projectPara.averageLat);
-            longitude.Rad = (data.m_crsrfclr.projectPara.centralMeridian);
-            longitude2.Rad = (data.m_crsrfclr.projectPara.lam1);
-            longitude3.Rad = (data.m_crsrfclr.projectPara.lam2);
-            latitude2.Rad = (data.m_crsrfclr.projectPara.originalLat);
-            latitude3.Rad = (data.m_crsrfclr.projectPara.stdParallel1);
-            latitude4.Rad = (data.m_crsrfclr.projectPara.stdParallel2);
+            Latitude averageLatitude = new Latitude();
+            Longitude centralMeridian = new Longitude();
+            Longitude firstLongitude = new Longitude();
+            Longitude secondLongitude = new Longitude();
+            Latitude originalLatitude = new Latitude();
+            Latitude stdParallel1 = new Latitude();
+            Latitude stdParallel2 = new Latitude();
+            averageLatitude.Rad = (data.m_crsrfclr.projectPara.averageLat);
+            centralMeridian.Rad = (data.m_crsrfclr.projectPara.centralMeridian);
+            firstLongitude.Rad = (data.m_crsrfclr.projectPara.lam1);
+            secondLongitude.Rad = (data.m_crsrfclr.projectPara.lam2);
+            originalLatitude.Rad = (data.m_crsrfclr.projectPara.originalLat);
+            stdParallel1.Rad = (data.m_crsrfclr.projectPara.stdParallel1);
+            stdParallel2.Rad = (data.m_crsrfclr.projectPara.stdParallel2);
             List<string> list = new List<string>();
             if (projPara.ParamsList.Contains("tag_avgLat"))
             {
-                list.Add(GARVIVEX.Common.ResourceUtils.GetResourceString("PrjProjectionAverageLat") + latitude.DMSStringWithDirection);
+                list.Add(GARVIVEX.Common.ResourceUtils.GetResourceString("PrjProjectionAverageLat") + averageLatitude.DMSStringWithDirection);
             }
             if (projPara.ParamsList.Contains("tag_azimuth"))
             {
@@ -129,7 +129,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             }
             if (projPara.ParamsList.Contains("tag_lon0"))
             {
-                list.Add(GARVIVEX.Common.ResourceUtils.GetResourceString("PrjProjectionCentralMeridian") + longitude.DMSStringWithDirection);
+                list.Add(GARVIVEX.Common.ResourceUtils.GetResourceString("PrjProjectionCentralMeridian") + centralMeridian.DMSStringWithDirection);
             }
             if (projPara.ParamsList.Contains("tag_east0"))
             {
@@ -141,15 +141,15 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             }
             if (projPara.ParamsList.Contains("tag_lam1"))
             {
-                list.Add(GARVIVEX.Common.ResourceUtils.GetResourceString("PrjProjectionFirstLon") + longitude2.DMSStringWithDirection);
+                list.Add(GARVIVEX.Common.ResourceUtils.GetResourceString("PrjProjectionFirstLon") + firstLongitude.DMSStringWithDirection);
             }
             if (projPara.ParamsList.Contains("tag_lam2"))
             {
-                list.Add(GARVIVEX.Common.ResourceUtils.GetResourceString("PrjProjectionSecondLon") + longitude3.DMSStringWithDirection);
+                list.Add(GARVIVEX.Common.ResourceUtils.GetResourceString("PrjProjectionSecondLon") + secondLongitude.DMSStringWithDirection);
             }
             if (projPara.ParamsList.Contains("tag_lat0"))
             {
-                list.Add(GARVIVEX.Common.ResourceUtils.GetResourceString("PrjProjectionOriginalLat") + latitude2.DMSStringWithDirection);
+                list.Add(GARVIVEX.Common.ResourceUtils.GetResourceString("PrjProjectionOriginalLat") + originalLatitude.DMSStringWithDirection);
             }
             if (projPara.ParamsList.Contains("tag_projHeight"))
             {
@@ -161,11 +161,11 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             }
             if (projPara.ParamsList.Contains("tag_stdLat1"))
             {
-                list.Add(GARVIVEX.Common.ResourceUtils.GetResourceString("PrjProjectionStdParallel1") + latitude3.DMSStringWithDirection);
+                list.Add(GARVIVEX.Common.ResourceUtils.GetResourceString("PrjProjectionStdParallel1") + stdParallel1.DMSStringWithDirection);
             }
             if (projPara.ParamsList.Contains("tag_stdLat2"))
             {
-                list.Add(GARVIVEX.Common.ResourceUtils.GetResourceString("PrjProjectionStdParallel2") + latitude4.DMSStringWithDirection);
+                list.Add(GARVIVEX.Common.ResourceUtils.GetResourceString("PrjProjectionStdParallel2") + stdParallel2.DMSStringWithDirection);
             }
             return list;
         }

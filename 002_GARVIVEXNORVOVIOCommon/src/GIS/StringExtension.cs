@@ -76,27 +76,27 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             {
                 if (n.Contains("/") && n.Contains(":"))
                 {
-                    string[] a1 = n.Split(' ');
-                    if (a1.Length == 2)
+                    string[] dateAndTime = n.Split(' ');
+                    if (dateAndTime.Length == 2)
                     {
-                        string[] a2 = a1[0].Split('/');
-                        string[] a3 = a1[1].Split(':');
-                        if (a2.Length == 3 && a3.Length == 3)
-                            return new DateTime(Convert.ToInt32(a2[0]), Convert.ToInt32(a2[1]), Convert.ToInt32(a2[2])
-                                , Convert.ToInt32(a3[0]), Convert.ToInt32(a3[1]), Convert.ToInt32(a3[2]));
+                        string[] dateParts = dateAndTime[0].Split('/');
+                        string[] timeParts = dateAndTime[1].Split(':');
+                        if (dateParts.Length == 3 && timeParts.Length == 3)
+                            return new DateTime(Convert.ToInt32(dateParts[0]), Convert.ToInt32(dateParts[1]), Convert.ToInt32(dateParts[2])
+                                , Convert.ToInt32(timeParts[0]), Convert.ToInt32(timeParts[1]), Convert.ToInt32(timeParts[2]));
                     }
                 }
                 else if (n.Contains("/"))
                 {
-                    string[] a2 = n.Split('/');
-                    if (a2.Length == 3)
-                        return new DateTime(Convert.ToInt32(a2[0]), Convert.ToInt32(a2[1]), Convert.ToInt32(a2[2]), 0, 0, 0);
+                    string[] dateParts = n.Split('/');
+                    if (dateParts.Length == 3)
+                        return new DateTime(Convert.ToInt32(dateParts[0]), Convert.ToInt32(dateParts[1]), Convert.ToInt32(dateParts[2]), 0, 0, 0);
                 }
                 else if (n.Contains(":"))
                 {
-                    string[] a3 = n.Split(':');
-                    if (a3.Length == 3)
-                        return new DateTime(2015, 1, 1, Convert.ToInt32(a3[0]), Convert.ToInt32(a3[1]), Convert.ToInt32(a3[2]));
+                    string[] timeParts = n.Split(':');
+                    if (timeParts.Length == 3)
+                        return new DateTime(2015, 1, 1, Convert.ToInt32(timeParts[0]), Convert.ToInt32(timeParts[1]), Convert.ToInt32(timeParts[2]));
                 }
                 return DateTime.Now;
             }
