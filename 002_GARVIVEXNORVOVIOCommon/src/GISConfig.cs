@@ -407,64 +407,64 @@ namespace GARVIVEX.NORVOVIO.Common
 
                     if (node.Name.Equals("ParamAdjustPoints"))
                     {
-                        XmlNodeList nl1 = node.ChildNodes;
-                        for (int k = 0; k < nl1.Count; k++)
+                        XmlNodeList pointNodes = node.ChildNodes;
+                        for (int k = 0; k < pointNodes.Count; k++)
                         {
                             AdjustPointPair apParam =new AdjustPointPair();
-                            XmlNodeList nl2 = nl1.Item(k).ChildNodes;
-                            for (int j = 0; j < nl2.Count; j++)
+                            XmlNodeList pointFieldNodes = pointNodes.Item(k).ChildNodes;
+                            for (int j = 0; j < pointFieldNodes.Count; j++)
                             {
 
-                                if (nl2.Item(j).Name.Equals("PointName"))
+                                if (pointFieldNodes.Item(j).Name.Equals("PointName"))
                                 {
-                                    apParam.Name = nl2.Item(j).InnerText;
+                                    apParam.Name = pointFieldNodes.Item(j).InnerText;
 
                                 }
 
-                                if (nl2.Item(j).Name.Equals("dB84"))
+                                if (pointFieldNodes.Item(j).Name.Equals("dB84"))
                                 {
-                                    apParam.DB84 = Convert.ToDouble(nl2.Item(j).InnerText);
+                                    apParam.DB84 = Convert.ToDouble(pointFieldNodes.Item(j).InnerText);
 
                                 }
 
-                                if (nl2.Item(j).Name.Equals("dL84"))
+                                if (pointFieldNodes.Item(j).Name.Equals("dL84"))
                                 {
-                                    apParam.DL84 = Convert.ToDouble(nl2.Item(j).InnerText);
+                                    apParam.DL84 = Convert.ToDouble(pointFieldNodes.Item(j).InnerText);
 
                                 }
 
-                                if (nl2.Item(j).Name.Equals("dH84"))
+                                if (pointFieldNodes.Item(j).Name.Equals("dH84"))
                                 {
-                                    apParam.DH84 = Convert.ToDouble(nl2.Item(j).InnerText);
+                                    apParam.DH84 = Convert.ToDouble(pointFieldNodes.Item(j).InnerText);
 
                                 }
 
-                                if (nl2.Item(j).Name.Equals("dXL"))
+                                if (pointFieldNodes.Item(j).Name.Equals("dXL"))
                                 {
-                                    apParam.DNorth = Convert.ToDouble(nl2.Item(j).InnerText);
+                                    apParam.DNorth = Convert.ToDouble(pointFieldNodes.Item(j).InnerText);
 
                                 }
 
-                                if (nl2.Item(j).Name.Equals("dYL"))
+                                if (pointFieldNodes.Item(j).Name.Equals("dYL"))
                                 {
-                                    apParam.DEast = Convert.ToDouble(nl2.Item(j).InnerText);
+                                    apParam.DEast = Convert.ToDouble(pointFieldNodes.Item(j).InnerText);
 
                                 }
 
-                                if (nl2.Item(j).Name.Equals("dHL"))
+                                if (pointFieldNodes.Item(j).Name.Equals("dHL"))
                                 {
-                                    apParam.DHeight = Convert.ToDouble(nl2.Item(j).InnerText);
+                                    apParam.DHeight = Convert.ToDouble(pointFieldNodes.Item(j).InnerText);
 
                                 }
-                                if (nl2.Item(j).Name.Equals("bAdjHorz"))
+                                if (pointFieldNodes.Item(j).Name.Equals("bAdjHorz"))
                                 {
-                                    apParam.IsAdjustH = nl2.Item(j).InnerText.Equals("1");
+                                    apParam.IsAdjustH = pointFieldNodes.Item(j).InnerText.Equals("1");
 
                                 }
-                                if (nl2.Item(j).Name.Equals("bAdjVert"))
+                                if (pointFieldNodes.Item(j).Name.Equals("bAdjVert"))
                                 {
 
-                                    apParam.IsAdjustV = nl2.Item(j).InnerText.Equals("1");
+                                    apParam.IsAdjustV = pointFieldNodes.Item(j).InnerText.Equals("1");
 
                                 }
                             }

@@ -2555,9 +2555,9 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                                             {
                                                 if (mlv.Name == "Item")
                                                 {
-                                                    ValueNode node1 = new ValueNode();
-                                                    node1.Value = mlv.GetConvertible(data.Internal.Type);
-                                                    data.MenuListValues.Add(node1);
+                                                    ValueNode valueNode = new ValueNode();
+                                                    valueNode.Value = mlv.GetConvertible(data.Internal.Type);
+                                                    data.MenuListValues.Add(valueNode);
                                                 }
                                             }
                                             break;
@@ -2572,9 +2572,9 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                                                 {
                                                     if (listMenu.Name == "Item")
                                                     {
-                                                        ValueNode node1 = new ValueNode();
-                                                        node1.Value = listMenu.GetConvertible(data.Internal.Type);
-                                                        data.HistoryValues.Add(node1);
+                                                        ValueNode valueNode = new ValueNode();
+                                                        valueNode.Value = listMenu.GetConvertible(data.Internal.Type);
+                                                        data.HistoryValues.Add(valueNode);
                                                     }
                                                 }
                                             }
