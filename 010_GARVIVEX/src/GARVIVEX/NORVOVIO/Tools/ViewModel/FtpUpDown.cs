@@ -105,8 +105,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
         /// <returns></returns>
         public String[] GetFileList(string path)
         {
-            var s = GetFileList("ftp://" + FtpServerIP + "/" + path, WebRequestMethods.Ftp.ListDirectory);
-            return s;
+            return GetFileList("ftp://" + FtpServerIP + "/" + path, WebRequestMethods.Ftp.ListDirectory);
         }
 
         /// <summary>
@@ -115,8 +114,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
         /// <returns></returns>
         public string[] GetFileList()
         {
-            var a = GetFileList(string.Concat("ftp://", FtpServerIP, "/"), WebRequestMethods.Ftp.ListDirectoryDetails);
-            return a;
+            return GetFileList(string.Concat("ftp://", FtpServerIP, "/"), WebRequestMethods.Ftp.ListDirectoryDetails);
         }
 
         #endregion
@@ -131,7 +129,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
         /// <returns></returns>
         public bool Upload(string localpath, string ftppath)
         {
-            bool bTure = false;
+            bool uploaded = false;
             try
             {
                 FileInfo fileInf = new FileInfo(localpath);
@@ -154,7 +152,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
                     {
                         strm.Write(buff, 0, contentLen);
                         contentLen = fs.Read(buff, 0, buffLength);
-                        bTure = true;
+                        uploaded = true;
                     }
                     strm.Close();
                     fs.Close();
@@ -173,7 +171,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
             {
                 MessageBox.Show(ex.Message, "Upload Error");
             }
-            return bTure;
+            return uploaded;
         }
 
         /// <summary>
@@ -355,8 +353,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
         /// <returns></returns>
         public string[] GetFilesDetailList()
         {
-            var s = GetFileList("ftp://" + FtpServerIP + "/", WebRequestMethods.Ftp.ListDirectoryDetails);
-            return s;
+            return GetFileList("ftp://" + FtpServerIP + "/", WebRequestMethods.Ftp.ListDirectoryDetails);
         }
 
         /// <summary>
@@ -364,8 +361,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
         /// </summary>
         public string[] GetFilesDetailList(string path)
         {
-            var s = GetFileList("ftp://" + FtpServerIP + "/" + path, WebRequestMethods.Ftp.ListDirectoryDetails);
-            return s;
+            return GetFileList("ftp://" + FtpServerIP + "/" + path, WebRequestMethods.Ftp.ListDirectoryDetails);
         }
 
         #endregion
