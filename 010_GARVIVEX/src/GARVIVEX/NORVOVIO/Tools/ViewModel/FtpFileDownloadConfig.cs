@@ -46,12 +46,12 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
             var cfa = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
             // The key must exist in appSettings. An empty value leaves the current instance
             // untouched.
-            var str = cfa.AppSettings.Settings["FtpFileDownloadConfig"].Value;
-            if (str != string.Empty)
+            var savedXml = cfa.AppSettings.Settings["FtpFileDownloadConfig"].Value;
+            if (savedXml != string.Empty)
             {
                 // The shared instance is replaced rather than filled, so references to Instance
                 // taken before Load keep the old data.
-                FtpFileDownloadConfig.Instance = XmlDeserialize<FtpFileDownloadConfig>(str);
+                FtpFileDownloadConfig.Instance = XmlDeserialize<FtpFileDownloadConfig>(savedXml);
             }
         }
 
@@ -62,9 +62,9 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
         {
             // Save always writes Instance rather than this object, so edits must be made on
             // Instance.
-            var result = XmlSerialize(Instance);
+            var xml = XmlSerialize(Instance);
             var cfa = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            cfa.AppSettings.Settings["FtpFileDownloadConfig"].Value = result;
+            cfa.AppSettings.Settings["FtpFileDownloadConfig"].Value = xml;
             cfa.Save(ConfigurationSaveMode.Modified);
             // Without this refresh, later ConfigurationManager reads in this process would still
             // return the cached old section.
