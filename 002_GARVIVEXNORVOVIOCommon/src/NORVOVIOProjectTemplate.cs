@@ -446,17 +446,17 @@ namespace GARVIVEX.NORVOVIO.Common
                 }
                
             }
-            XmlElement folder2 = xmlDoc.CreateElement("Folder");//level1 node
+            XmlElement folderEle = xmlDoc.CreateElement("Folder");//level1 node
             XmlElement folderNameEle = xmlDoc.CreateElement("Name");
             folderNameEle.InnerText = projectName;
             XmlElement folderPathEle = xmlDoc.CreateElement("Path");
             folderPathEle.InnerText = projectPath;
             XmlElement folderTimeEle = xmlDoc.CreateElement("DateTime");
             folderTimeEle.InnerText = DateTime.Now.ToString();
-            folder2.AppendChild(folderNameEle);
-            folder2.AppendChild(folderPathEle);
-            folder2.AppendChild(folderTimeEle);
-            folders.AppendChild(folder2);
+            folderEle.AppendChild(folderNameEle);
+            folderEle.AppendChild(folderPathEle);
+            folderEle.AppendChild(folderTimeEle);
+            folders.AppendChild(folderEle);
 
             if (fileNameHas && filePathHas)//nearest result
             {
@@ -472,17 +472,17 @@ namespace GARVIVEX.NORVOVIO.Common
                 }
 
             }
-            XmlElement file2 = xmlDoc.CreateElement("File");//level1 node
+            XmlElement fileEle = xmlDoc.CreateElement("File");//level1 node
             XmlElement fileNameEle = xmlDoc.CreateElement("Name");
             fileNameEle.InnerText = fileName;
             XmlElement filePathEle = xmlDoc.CreateElement("Path");
             filePathEle.InnerText = templatePath;
             XmlElement fileTimeEle = xmlDoc.CreateElement("DateTime");
             fileTimeEle.InnerText = DateTime.Now.ToString();
-            file2.AppendChild(fileNameEle);
-            file2.AppendChild(filePathEle);
-            file2.AppendChild(fileTimeEle);
-            files.AppendChild(file2);
+            fileEle.AppendChild(fileNameEle);
+            fileEle.AppendChild(filePathEle);
+            fileEle.AppendChild(fileTimeEle);
+            files.AppendChild(fileEle);
 
             if (toCreate)
             {

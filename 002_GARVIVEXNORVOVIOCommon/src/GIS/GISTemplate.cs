@@ -55,11 +55,11 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                 XmlNode xmlNode = xmlDocument.ChildNodes.Item(1);
                 if (xmlNode.ChildNodes.Count > 0 && xmlNode.ChildNodes.Item(0).ChildNodes.Count == 3)
                 {
-                    XmlNodeList childNodes = xmlNode.ChildNodes.Item(0).ChildNodes.Item(1).ChildNodes;
-                    XmlNodeList childNodes2 = xmlNode.ChildNodes.Item(0).ChildNodes.Item(2).ChildNodes;
+                    XmlNodeList dictionaryNodes = xmlNode.ChildNodes.Item(0).ChildNodes.Item(1).ChildNodes;
+                    XmlNodeList mapLayerNodes = xmlNode.ChildNodes.Item(0).ChildNodes.Item(2).ChildNodes;
                     _template = new PropertyDictionary.Template();
-                    _template.Load(childNodes);
-                    LoadMapLayers(childNodes2);
+                    _template.Load(dictionaryNodes);
+                    LoadMapLayers(mapLayerNodes);
                 }
                 else
                 {

@@ -308,8 +308,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
 
                 if (_dataSets.TryGetValue(geomType, out tempDict))
                 {
-                    DatasetPropertyDictionary tempDict2 = tempDict.CloneInto(datasourceName, datasetName);
-                    return tempDict2;
+                    return tempDict.CloneInto(datasourceName, datasetName);
                 }
 
                 return null;
