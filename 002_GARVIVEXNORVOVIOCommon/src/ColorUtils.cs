@@ -26,8 +26,7 @@ namespace GARVIVEX.NORVOVIO.Common
         /// </summary>
         public static System.Windows.Media.Color DrawingColorTransToMediaColor(Color color)
         {
-            System.Windows.Media.Color mediaColor = System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B);
-            return mediaColor;
+            return System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B);
         }
 
         /// <summary>

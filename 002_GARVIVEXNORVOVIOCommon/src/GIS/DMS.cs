@@ -163,8 +163,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
         private string DoubleToString(Double d)
         {
             Decimal dNew = new Decimal(d);
-            string strDouble = dNew.ToString();
-            return strDouble;
+            return dNew.ToString();
         }
     }
 }

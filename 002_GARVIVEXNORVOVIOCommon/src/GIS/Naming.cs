@@ -26,8 +26,7 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
         /// </summary>
         public Naming Next()
         {
-            Naming newName = new Naming {Prefix = Prefix, Suffix = Suffix + Step, Step = Step};
-            return newName;
+            return new Naming {Prefix = Prefix, Suffix = Suffix + Step, Step = Step};
         }
     }
     /// <summary>

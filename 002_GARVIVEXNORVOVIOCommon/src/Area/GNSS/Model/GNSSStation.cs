@@ -297,8 +297,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.GNSS.Model
             // MemberwiseClone is shallow: numbers and string references are copied, but both
             // option collections are the same instances as in the original, so a change to one
             // list shows in the other.
-            var station = (GNSSStation)this.MemberwiseClone();
-            return station;
+            return (GNSSStation)this.MemberwiseClone();
         }
 
         /// <summary>

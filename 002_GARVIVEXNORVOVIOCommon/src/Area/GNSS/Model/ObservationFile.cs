@@ -310,8 +310,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.GNSS.Model
         {
             // Shallow copy: the clone shares the same RinexHeader, antenna list and selected
             // manufacturer model, so header edits made through either object affect both.
-            var file = (ObservationFile)this.MemberwiseClone();
-            return file;
+            return (ObservationFile)this.MemberwiseClone();
         }
 
         #region 天线相关
