@@ -56,8 +56,8 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
             }
             set
             {
-                double temp = value * 180.0 / Math.PI;
-                LevelDown(temp);
+                double degrees = value * 180.0 / Math.PI;
+                LevelDown(degrees);
             }
         }
 
