@@ -8,6 +8,7 @@ using Xunit;
 
 namespace RinexProcess.Tests
 {
+    [Collection("RINEX readers share static tables")]
     public class RinexBuilderTests : IDisposable
     {
         private readonly string outDir = Path.Combine(Path.GetTempPath(), "rinexprocess-tests-" + Guid.NewGuid().ToString("N"));

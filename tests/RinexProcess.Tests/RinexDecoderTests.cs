@@ -9,6 +9,7 @@ using Xunit;
 
 namespace RinexProcess.Tests
 {
+    [Collection("RINEX readers share static tables")]
     public class RinexDecoderTests : IDisposable
     {
         private readonly string outDir = Path.Combine(Path.GetTempPath(), "rinexdecoder-tests-" + Guid.NewGuid().ToString("N"));

@@ -8,6 +8,7 @@ using Xunit;
 
 namespace RinexProcess.Tests
 {
+    [Collection("RINEX readers share static tables")]
     public class RinexFileTests : IDisposable
     {
         private readonly string dataDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
