@@ -260,7 +260,7 @@ namespace BriveLio
             sqlcon.Close();
         }
 
-        public void DeleteFromTable(SqlTableType tableType, string colstr) //使用文本化拼字符串的方式 ExecuteNonQuery
+        public void DeleteFromTable(SqlTableType tableType, string colstr) //id 以参数 @id 传入 ExecuteNonQuery
         {
             if (sqlcon.State == System.Data.ConnectionState.Closed)
             {
@@ -287,9 +287,10 @@ namespace BriveLio
                 default:
                     return;
             }
-            sqlTxt = string.Format(deleStrs, tableName, colstr);
+            sqlTxt = string.Format(deleStrs, tableName, "@id");
             using (SqlCommand sqlCmd = new SqlCommand(sqlTxt, sqlcon))
             {
+                sqlCmd.Parameters.AddWithValue("@id", colstr);
                 sqlCmd.ExecuteNonQuery();
                 using (SqlDataAdapter odda = new SqlDataAdapter(sqlCmd))
                 {
