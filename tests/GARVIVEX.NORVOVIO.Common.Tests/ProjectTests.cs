@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Xml;
+using GARVIVEX.NORVOVIO.Common.Area.GNSS.Model;
 using GARVIVEX.NORVOVIO.Common.Project;
 using Xunit;
 
@@ -79,6 +80,19 @@ namespace GARVIVEX.NORVOVIO.Common.Tests
             Assert.All(modules, m => Assert.False(m.IsChoosed));
             Assert.False(RegisterModuleManager.Instance.GNSS_Choosed);
             Assert.False(RegisterModuleManager.Instance.TPS_Choosed);
+        }
+
+        /// <summary>The baseline adjustment's elevation-fit option is stored apart from the 2D/3D constraint.</summary>
+        [Fact]
+        public void BaselineAdjustElevationFitIsItsOwnOption()
+        {
+            var setting = new BaselineAdjustSetting();
+            setting.ConstraintAdjust3D = true;
+            setting.ElevationFit = true;
+            Assert.True(setting.ElevationFit);
+            Assert.True(setting.ConstraintAdjust3D);
+            setting.ElevationFit = false;
+            Assert.False(setting.ElevationFit);
         }
     }
 }

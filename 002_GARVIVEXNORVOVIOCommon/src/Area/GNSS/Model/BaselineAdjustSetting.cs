@@ -413,11 +413,11 @@ namespace GARVIVEX.NORVOVIO.Common.Area.GNSS.Model
             {
                 if (value)
                 {
-                    BlAdjustConfig.adjconstraint = (chcpp_adj_constraint_cs)EqualAdjustConstraintConst.Constraint2D;
+                    BlAdjustConfig.elevfit = chcpp_elev_fit_cs.chcpp_elev_fit;
                 }
                 else
                 {
-                    BlAdjustConfig.adjconstraint = (chcpp_adj_constraint_cs)EqualAdjustConstraintConst.Constraint3D;
+                    BlAdjustConfig.elevfit = chcpp_elev_fit_cs.chcpp_elev_nofit;
                 }
                 this.OnPropertyChanged("ElevationFit");
             }
