@@ -23,11 +23,13 @@ namespace GARVIVEX.NORVOVIO.Common.Tests
             Assert.Equal(3380000.5, item.ElectricPointList[0].X);
             Assert.Equal("J1", item.SectionPointList[0].PileName);
 
-            // edit: copy keeps the original name of the copied point
+            // edit: copy keeps the original name and the pole type code of the copied point
+            item.ElectricPointList[1].PoleTypeCode = 7;
             item.CopyElectricPoint(item.ElectricPointList[1]);
             Assert.Equal(3, item.ElectricPointCount);
             Assert.Equal("J2_copy", item.ElectricPointList[1].Name);
             Assert.Equal("Old2_copy", item.ElectricPointList[1].OriginalName);
+            Assert.Equal(7, item.ElectricPointList[1].PoleTypeCode);
             Assert.True(item.RemoveElectricPoint(item.ElectricPointList[1], 1));
             Assert.False(item.RemoveElectricPoint(null, 5));
 
@@ -73,6 +75,9 @@ namespace GARVIVEX.NORVOVIO.Common.Tests
             Assert.True(File.Exists(Path.Combine(synevia, "Line1.ASA")));
             Assert.True(File.Exists(Path.Combine(synevia, "Line1_J1.org")));
             Assert.True(File.Exists(Path.Combine(synevia, "Line1_J1.INI")));
+            // frame settings: section drawing 3, then the horizontal and vertical scales
+            Assert.Equal(new[] { "3", "200", "100" },
+                File.ReadAllLines(Path.Combine(synevia, "Line1_J1.INI")).Skip(1).Take(3).Select(l => l.Substring(l.IndexOf('=') + 1)));
             Assert.NotEmpty(File.ReadAllText(Path.Combine(synevia, "Line1.org")));
 
             string valsato = TestDirs.NewTemp();

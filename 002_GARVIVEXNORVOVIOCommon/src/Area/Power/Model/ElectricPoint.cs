@@ -132,6 +132,7 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model
             clone.ObjectHeight = this.ObjectHeight;
             clone.Code = this.Code;
             clone.CodeName = this.CodeName;
+            clone.PoleTypeCode = this.PoleTypeCode;
             clone.PoleType = this.PoleType;
             clone.Angle = this.Angle;
             clone.ForwardSection = this.ForwardSection;

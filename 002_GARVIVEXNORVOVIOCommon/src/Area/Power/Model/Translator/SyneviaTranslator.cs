@@ -604,8 +604,10 @@ namespace GARVIVEX.NORVOVIO.Common.Area.Power.Model.Translator
             string s = "线路图_0或无网格_1=" + frameSetting;
             t_sw.WriteLine(s);
             frameSetting = 200;//第二个值表示横向比例尺，例如200（横/纵）
+            s = "线路图_0或无网格_1=" + frameSetting;
             t_sw.WriteLine(s);
             frameSetting = 100;//第三个值表示纵向比例尺，例如100
+            s = "线路图_0或无网格_1=" + frameSetting;
             t_sw.WriteLine(s);
             t_sw.WriteLine("[图廓范围]");
             double L = -30;//左
