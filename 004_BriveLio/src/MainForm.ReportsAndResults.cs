@@ -56,7 +56,7 @@ namespace BriveLio
                 qafilename = IO.Path.GetFileNameWithoutExtension(obsfileinfo.FileName);
                 // Plain string concatenation, so ReportPath must already end with a directory
                 // separator for the file to land inside that folder.
-                obsfileinfo.ReportFileHtml = obsfileinfo.ReportPath + qafilename + "html";
+                obsfileinfo.ReportFileHtml = obsfileinfo.ReportPath + qafilename + dothtml;
             }
 
             bool res = TotalTestReport.WriteHtmlQcReportFile(sqlqcresult.qcheckResult, obsfileinfo.QcResult, qcSettingParm, obsfileinfo.ReportFileHtml);
