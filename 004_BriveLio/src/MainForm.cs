@@ -331,8 +331,8 @@ namespace BriveLio
 
 			string fext = "";
 
-			// The extension comes from the project's target type; an unlisted type returns before
-			// the dialog is told to close.
+			// The extension comes from the project's target type; an unlisted type closes the
+			// dialog and returns.
 			if ( SettingsForm.ProjectSetting.CombineToType == FileType.BD9FILE )
 				fext = ".BD9";
 			else if ( SettingsForm.ProjectSetting.CombineToType == FileType.NOVFILE )
@@ -344,7 +344,14 @@ namespace BriveLio
 			else if( SettingsForm.ProjectSetting.CombineToType == FileType.RTCM3FILE)
 				fext = ".RTCM3";
             else
+            {
+                if (obj != null)
+                {
+                    ((Processing)obj).CanQuit = true;
+                    closeProcessDlgEvent.BeginInvoke(this, new EventArgs(), null, null);
+                }
                 return;
+            }
 
             // 更新进度条
 			ProgDescFormat proStr = new ProgDescFormat();
