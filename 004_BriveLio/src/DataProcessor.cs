@@ -98,7 +98,7 @@ namespace BriveLio
             }
             else
             {
-                outfilePth = Path.GetDirectoryName(rawfile);
+                outfilePth = Path.GetDirectoryName(Path.GetFullPath(rawfile));
                 // Only mode 0 adds a Rinex subfolder beside the raw file. Other modes write next
                 // to the raw file.
                 if (workmode == 0)

@@ -262,6 +262,11 @@ namespace BriveLio.Tests
             Exec(dir, Path.Combine(dir, "BriveLio.exe"), "-o", outDir, "-q", hcn);
             // data use ratio of G11, missing in 3 of its 40 epochs of 30 s
             Assert.Contains("92.5%", File.ReadAllText(Path.Combine(outDir, "site0040.qc.html")));
+
+            // a bare file name in the working folder with an empty output path: the report goes beside the file
+            File.Copy(hcn, Path.Combine(dir, "site0040.HCN"));
+            Exec(dir, Path.Combine(dir, "BriveLio.exe"), "-o", "\\\\", "-q", "site0040.HCN");
+            Assert.True(File.Exists(Path.Combine(dir, "site0040.qc.html")));
         }
 
         /// <summary>
