@@ -39,6 +39,22 @@ namespace GNSSBase.Tests
             return Rtcm3Frames.Frame(w.ToBytes());
         }
 
+        /// <summary>1012 with one epoch: each slot gets L1 C/A range p1 on channel 0.</summary>
+        private static byte[] Msg1012(int station, long epochMs, int[] slots, double[] p1)
+        {
+            const double LightMs2 = 599584.916;
+            BitWriter w = new BitWriter()
+                .Put(1012, 12).Put(station, 12).Put(epochMs, 27).Put(0, 1).Put(slots.Length, 5).Put(0, 1).Put(0, 3);
+            for (int i = 0; i < slots.Length; i++)
+            {
+                long amb = (long)Math.Floor(p1[i] / LightMs2);
+                long range = (long)Math.Round((p1[i] - amb * LightMs2) / 0.02);
+                w.Put(slots[i], 6).Put(0, 1).Put(7, 5).Put(range, 25).Put(0, 20).Put(127, 7).Put(amb, 7).Put(180, 8)
+                 .Put(0, 2).Put(0, 14).Put(0, 20).Put(127, 7).Put(160, 8);
+            }
+            return Rtcm3Frames.Frame(w.ToBytes());
+        }
+
         private static long Semi(double rad, int scale)
         {
             return (long)Math.Round(rad / Math.PI * Math.Pow(2, scale));
@@ -125,6 +141,35 @@ namespace GNSSBase.Tests
             Assert.Equal(0.5, nav.dM0, 1e-8);
             Assert.Equal(0.96, nav.dI, 1e-8);
             Assert.Equal(-2.0, nav.dOmega, 1e-8);
+        }
+
+        /// <summary>A legacy GLONASS message whose first ID is an SBAS one (28 or more) still gives the next satellite its range.</summary>
+        [Fact]
+        public void Rtcm3GlonassSatelliteAfterAnSbasIdKeepsItsRange()
+        {
+            byte[] stream = Msg1012(7, 3600000, new[] { 30, 5 }, new[] { 20000000.5, 21000000.25 });
+            var epochs = new List<EpochObserv>();
+
+            Decode(ReceiverCodeType.RTCM3, -1, stream, epochs, new List<NavData>(), new List<double[]>());
+
+            GlonassObsev glo = Assert.Single(Assert.Single(epochs).Glo.GlonassObsevN);
+            Assert.Equal(5, glo.Prn);
+            Assert.Equal(21000000.25, glo.C1, 0.011);
+        }
+
+        /// <summary>An observation written and read back through its ISerializable members keeps every field.</summary>
+        [Fact]
+        public void ObservationKeepsEveryFieldThroughSerialization()
+        {
+            MGNSSObsev obs = new MGNSSObsev { sysFlag = 2, Prn = 11, C1 = 21000000.5, channelno = -3, P2_Add = 22000000.25, S4_Add = 41, L8 = 1.5e8, S1P = 38 };
+            var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            var stream = new System.IO.MemoryStream();
+            formatter.Serialize(stream, obs);
+            stream.Position = 0;
+            MGNSSObsev back = (MGNSSObsev)formatter.Deserialize(stream);
+
+            Assert.Equal(new double[] { 2, 11, 21000000.5, -3, 22000000.25, 41, 1.5e8, 38 },
+                new double[] { back.sysFlag, back.Prn, back.C1, back.channelno, back.P2_Add, back.S4_Add, back.L8, back.S1P });
         }
 
         [Fact]

@@ -148,5 +148,18 @@ namespace GNSSBase.Tests
                 out sat, out sateClk, out rovClk, out channel, out iode, out tgd));
             Satellite.ClearEphData();
         }
+
+        /// <summary>The GLONASS slots k and k + 4 of each plane share one frequency channel: slot 8 is channel +6, as slot 4.</summary>
+        [Fact]
+        public void GlonassSlotsOfOnePairShareTheirFrequency()
+        {
+            foreach (int slot in new[] { 1, 2, 3, 4, 9, 10, 11, 12, 17, 18, 19, 20 })
+            {
+                Assert.Equal(Constant.GLO_FREQU_FDMA[0, slot - 1], Constant.GLO_FREQU_FDMA[0, slot + 3]);
+                Assert.Equal(Constant.GLO_FREQU_FDMA[1, slot - 1], Constant.GLO_FREQU_FDMA[1, slot + 3]);
+            }
+            Assert.Equal(1605375000.0, Constant.GLO_FREQU_FDMA[0, 7]);
+            Assert.Equal(Constant.C / 1248625000.0, Constant.GLO_LAMBDA_FDMA[1, 7]);
+        }
     }
 }

@@ -80,6 +80,35 @@ namespace GNSSBase.BaseCls
             this.S1 = info.GetDouble("S1");
             this.S2 = info.GetDouble("S2");
             this.S5 = info.GetDouble("S5");
+            this.sysFlag = info.GetInt16("sysFlag");
+            this.channelno = info.GetInt16("channelno");
+            this.P1_Add = info.GetDouble("P1_Add");
+            this.P2_Add = info.GetDouble("P2_Add");
+            this.P3_Add = info.GetDouble("P3_Add");
+            this.P4_Add = info.GetDouble("P4_Add");
+            this.L1_Add = info.GetDouble("L1_Add");
+            this.L2_Add = info.GetDouble("L2_Add");
+            this.L3_Add = info.GetDouble("L3_Add");
+            this.L4_Add = info.GetDouble("L4_Add");
+            this.D1_Add = info.GetDouble("D1_Add");
+            this.D2_Add = info.GetDouble("D2_Add");
+            this.D3_Add = info.GetDouble("D3_Add");
+            this.D4_Add = info.GetDouble("D4_Add");
+            this.S1_Add = info.GetDouble("S1_Add");
+            this.S2_Add = info.GetDouble("S2_Add");
+            this.S3_Add = info.GetDouble("S3_Add");
+            this.S4_Add = info.GetDouble("S4_Add");
+            this.L8 = info.GetDouble("L8");
+            this.P8 = info.GetDouble("P8");
+            this.D8 = info.GetDouble("D8");
+            this.S8 = info.GetDouble("S8");
+            this.L6 = info.GetDouble("L6");
+            this.P6 = info.GetDouble("P6");
+            this.D6 = info.GetDouble("D6");
+            this.S6 = info.GetDouble("S6");
+            this.L1P = info.GetDouble("L1P");
+            this.D1P = info.GetDouble("D1P");
+            this.S1P = info.GetDouble("S1P");
         }
 
 
@@ -101,6 +130,35 @@ namespace GNSSBase.BaseCls
             info.AddValue("S1", this.S1);
             info.AddValue("S2", this.S2);
             info.AddValue("S5", this.S5);
+            info.AddValue("sysFlag", this.sysFlag);
+            info.AddValue("channelno", this.channelno);
+            info.AddValue("P1_Add", this.P1_Add);
+            info.AddValue("P2_Add", this.P2_Add);
+            info.AddValue("P3_Add", this.P3_Add);
+            info.AddValue("P4_Add", this.P4_Add);
+            info.AddValue("L1_Add", this.L1_Add);
+            info.AddValue("L2_Add", this.L2_Add);
+            info.AddValue("L3_Add", this.L3_Add);
+            info.AddValue("L4_Add", this.L4_Add);
+            info.AddValue("D1_Add", this.D1_Add);
+            info.AddValue("D2_Add", this.D2_Add);
+            info.AddValue("D3_Add", this.D3_Add);
+            info.AddValue("D4_Add", this.D4_Add);
+            info.AddValue("S1_Add", this.S1_Add);
+            info.AddValue("S2_Add", this.S2_Add);
+            info.AddValue("S3_Add", this.S3_Add);
+            info.AddValue("S4_Add", this.S4_Add);
+            info.AddValue("L8", this.L8);
+            info.AddValue("P8", this.P8);
+            info.AddValue("D8", this.D8);
+            info.AddValue("S8", this.S8);
+            info.AddValue("L6", this.L6);
+            info.AddValue("P6", this.P6);
+            info.AddValue("D6", this.D6);
+            info.AddValue("S6", this.S6);
+            info.AddValue("L1P", this.L1P);
+            info.AddValue("D1P", this.D1P);
+            info.AddValue("S1P", this.S1P);
         }
 
         #endregion

@@ -940,6 +940,10 @@ namespace GNSSBase.Decode
                                 gloobs.P2 = gropsuedorange2;
                                 gloobslist.Add(gloobs);
                             }
+                            else
+                            {
+                                curindex += 124;
+                            }
                         }
                         GloOneObserv tempgloobs = new GloOneObserv();
                         tempgloobs.tk = glominute / 1000.0;
