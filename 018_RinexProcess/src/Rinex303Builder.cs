@@ -1311,19 +1311,19 @@ namespace RinexProcess
                         if (header.exsats[RinexHeader.satno(data.Cmp.CmpObsevN[i].Prn, 2)] == 1) continue;
 
                         obsValues = new double[header.cmp_obstypelist.Count]; lliValues = new double[header.cmp_obstypelist.Count]; strengthValues = new double[header.cmp_obstypelist.Count];
-                        if ((typeIdx = header.cmp_obstypelist.IndexOf("C2I")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("C2I")) >= 0 || (typeIdx = header.cmp_obstypelist.IndexOf("C1I")) >= 0)
                         {
                             obsValues[typeIdx] = data.Cmp.CmpObsevN[i].C1; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1 / 6.0), 1), 9);
                         }
-                        if ((typeIdx = header.cmp_obstypelist.IndexOf("L2I")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("L2I")) >= 0 || (typeIdx = header.cmp_obstypelist.IndexOf("L1I")) >= 0)
                         {
                             obsValues[typeIdx] = data.Cmp.CmpObsevN[i].L1; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1 / 6.0), 1), 9);
                         }
-                        if ((typeIdx = header.cmp_obstypelist.IndexOf("S2I")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("S2I")) >= 0 || (typeIdx = header.cmp_obstypelist.IndexOf("S1I")) >= 0)
                         {
                             obsValues[typeIdx] = data.Cmp.CmpObsevN[i].S1; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI1; strengthValues[typeIdx] = 0.0;
                         }
-                        if ((typeIdx = header.cmp_obstypelist.IndexOf("D2I")) >= 0)
+                        if ((typeIdx = header.cmp_obstypelist.IndexOf("D2I")) >= 0 || (typeIdx = header.cmp_obstypelist.IndexOf("D1I")) >= 0)
                         {
                             obsValues[typeIdx] = data.Cmp.CmpObsevN[i].D1; lliValues[typeIdx] = data.Cmp.CmpObsevN[i].LLI1; strengthValues[typeIdx] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[i].S1 / 6.0), 1), 9);
                         }
@@ -1985,19 +1985,19 @@ namespace RinexProcess
                 if (header.exsats[RinexHeader.satno(data.Cmp.CmpObsevN[i].Prn, 2)] == 1) return 1;
 
                 fake1 = new double[header.cmp_obstypelist.Count];
-                if ((ab = header.cmp_obstypelist.IndexOf("C2I")) >= 0)
+                if ((ab = header.cmp_obstypelist.IndexOf("C2I")) >= 0 || (ab = header.cmp_obstypelist.IndexOf("C1I")) >= 0)
                 {
                     fake1[ab] = data.Cmp.CmpObsevN[i].C1;
                 }
-                if ((ab = header.cmp_obstypelist.IndexOf("L2I")) >= 0)
+                if ((ab = header.cmp_obstypelist.IndexOf("L2I")) >= 0 || (ab = header.cmp_obstypelist.IndexOf("L1I")) >= 0)
                 {
                     fake1[ab] = data.Cmp.CmpObsevN[i].L1;
                 }
-                if ((ab = header.cmp_obstypelist.IndexOf("S2I")) >= 0)
+                if ((ab = header.cmp_obstypelist.IndexOf("S2I")) >= 0 || (ab = header.cmp_obstypelist.IndexOf("S1I")) >= 0)
                 {
                     fake1[ab] = data.Cmp.CmpObsevN[i].S1;
                 }
-                if ((ab = header.cmp_obstypelist.IndexOf("D2I")) >= 0)
+                if ((ab = header.cmp_obstypelist.IndexOf("D2I")) >= 0 || (ab = header.cmp_obstypelist.IndexOf("D1I")) >= 0)
                 {
                     fake1[ab] = data.Cmp.CmpObsevN[i].D1;
                 }

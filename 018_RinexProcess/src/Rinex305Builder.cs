@@ -894,22 +894,22 @@ namespace RinexProcess {
                     obs_out = new double[header.cmp_obstypelist.Count];
                     lli_out = new double[header.cmp_obstypelist.Count];
                     strength_out = new double[header.cmp_obstypelist.Count];
-                    if ((k = header.cmp_obstypelist.IndexOf("C2I")) >= 0) {
+                    if ((k = header.cmp_obstypelist.IndexOf("C2I")) >= 0 || (k = header.cmp_obstypelist.IndexOf("C1I")) >= 0) {
                         obs_out[k] = data.Cmp.CmpObsevN[j].C1;
                         lli_out[k] = data.Cmp.CmpObsevN[j].LLI1;
                         strength_out[k] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[j].S1 / 6), 1), 9);
                     }
-                    if ((k = header.cmp_obstypelist.IndexOf("L2I")) >= 0) {
+                    if ((k = header.cmp_obstypelist.IndexOf("L2I")) >= 0 || (k = header.cmp_obstypelist.IndexOf("L1I")) >= 0) {
                         obs_out[k] = data.Cmp.CmpObsevN[j].L1;
                         lli_out[k] = data.Cmp.CmpObsevN[j].LLI1;
                         strength_out[k] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[j].S1 / 6), 1), 9);
                     }
-                    if ((k = header.cmp_obstypelist.IndexOf("S2I")) >= 0) {
+                    if ((k = header.cmp_obstypelist.IndexOf("S2I")) >= 0 || (k = header.cmp_obstypelist.IndexOf("S1I")) >= 0) {
                         obs_out[k] = data.Cmp.CmpObsevN[j].S1;
                         lli_out[k] = data.Cmp.CmpObsevN[j].LLI1;
                         strength_out[k] = 0;
                     }
-                    if ((k = header.cmp_obstypelist.IndexOf("D2I")) >= 0) {
+                    if ((k = header.cmp_obstypelist.IndexOf("D2I")) >= 0 || (k = header.cmp_obstypelist.IndexOf("D1I")) >= 0) {
                         obs_out[k] = data.Cmp.CmpObsevN[j].D1;
                         lli_out[k] = data.Cmp.CmpObsevN[j].LLI1;
                         strength_out[k] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[j].S1 / 6), 1), 9);

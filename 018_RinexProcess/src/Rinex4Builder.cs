@@ -1076,25 +1076,25 @@ namespace RinexProcess
                     lostlock = new double[header.cmp_obstypelist.Count];
                     strength = new double[header.cmp_obstypelist.Count];
 
-                    if ((pos = header.cmp_obstypelist.IndexOf("C2I")) >= 0)
+                    if ((pos = header.cmp_obstypelist.IndexOf("C2I")) >= 0 || (pos = header.cmp_obstypelist.IndexOf("C1I")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].C1;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI1;
                         strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S1 / 6.0), 1), 9);
                     }
-                    if ((pos = header.cmp_obstypelist.IndexOf("L2I")) >= 0)
+                    if ((pos = header.cmp_obstypelist.IndexOf("L2I")) >= 0 || (pos = header.cmp_obstypelist.IndexOf("L1I")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].L1;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI1;
                         strength[pos] = Math.Min(Math.Max((int)(data.Cmp.CmpObsevN[kk].S1 / 6.0), 1), 9);
                     }
-                    if ((pos = header.cmp_obstypelist.IndexOf("S2I")) >= 0)
+                    if ((pos = header.cmp_obstypelist.IndexOf("S2I")) >= 0 || (pos = header.cmp_obstypelist.IndexOf("S1I")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].S1;
                         lostlock[pos] = data.Cmp.CmpObsevN[kk].LLI1;
                         strength[pos] = 0;
                     }
-                    if ((pos = header.cmp_obstypelist.IndexOf("D2I")) >= 0)
+                    if ((pos = header.cmp_obstypelist.IndexOf("D2I")) >= 0 || (pos = header.cmp_obstypelist.IndexOf("D1I")) >= 0)
                     {
                         obsvalue[pos] = data.Cmp.CmpObsevN[kk].D1;
                         lostlock[pos] =  data.Cmp.CmpObsevN[kk].LLI1;

@@ -164,6 +164,31 @@ namespace RinexProcess.Tests
             Assert.Equal(21000002.5, back[1].Gps.GpsObsevN.Single().P1, 3);
         }
 
+        // RINEX 3.01/3.02 name the BDS B1 signal 1I: the 3.03, 3.05 and 4.00 builders, asked for 3.02, write B1 under that code.
+        [Theory]
+        [InlineData("3.03")]
+        [InlineData("3.05")]
+        [InlineData("4.00")]
+        public void Rinex302BeiDouB1IsWrittenUnderItsOwnCode(string builder)
+        {
+            EpochObserv e = Epoch(0, new[] { new GpsObsev { Prn = 1, C1 = 21000001.125, L1 = 110355101.25, S1 = 45 } });
+            e.Cmp.CmpObsevN = new[] { new CmpObsev { Prn = 6, C1 = 38000006.125, L1 = 197880006.5, S1 = 40 } };
+            e.Cmp.obsnum = 1;
+            RinexHeader header = Header("3.02", new[] { 1, 0, 1, 0, 0, 0 }, new[] { e });
+
+            string path = Path.Combine(outDir, "bds302.24o");
+            using (StreamWriter sw = new StreamWriter(path))
+            {
+                Save(builder, sw, new[] { e }, header, new List<OneKinematic> { Site("SITEA", 0, 10) });
+            }
+
+            RinexHeader header2;
+            CmpObsev c = Load(path, out header2).Single().Cmp.CmpObsevN.Single();
+            Assert.Contains("C1I", header2.cmp_obstypelist);
+            Assert.Equal(38000006.125, c.C1, 3);
+            Assert.Equal(197880006.5, c.L1, 3);
+        }
+
         // More than 60 satellites: the epoch line and its continuation lines (12 satellites each) must still be written.
         [Fact]
         public void Rinex211EpochWithManySatellitesKeepsItsEpochLines()
