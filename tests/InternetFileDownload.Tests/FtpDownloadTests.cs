@@ -83,6 +83,11 @@ namespace InternetFileDownload.Tests
                 // -rw-r--r-- and -rwxr-xr-x in a Unix listing: both are files
                 Chmod(Path.Combine(server.Root, "readme.txt"), "644");
                 Chmod(Path.Combine(server.Root, "run.sh"), "755");
+                // a 3 GB file (sparse): its size does not fit an int
+                using (var big = File.Create(Path.Combine(server.Root, "big.dat")))
+                {
+                    big.SetLength(3L << 30);
+                }
 
                 var vm = new FtpFileDownloadViewModel
                 {
@@ -91,18 +96,22 @@ namespace InternetFileDownload.Tests
                     FtpPassword = LocalFtpServer.Password,
                     CurrentFtpPath = server.Address,
                 };
+                // nothing to download from before the first connection
+                Assert.False(vm.DownLoadCommand.CanExecute(null));
                 var items = ListFiles(vm).ToDictionary(i => i.Name);
 
-                Assert.Equal(new[] { "products", "readme.txt", "run.sh" }, items.Keys.OrderBy(k => k, StringComparer.Ordinal));
+                Assert.True(vm.DownLoadCommand.CanExecute(null));
+                Assert.Equal(new[] { "big.dat", "products", "readme.txt", "run.sh" }, items.Keys.OrderBy(k => k, StringComparer.Ordinal));
                 Assert.Equal(FileItem.FtpFileType.FtpDir, items["products"].Type);
                 Assert.False(items["products"].IsEnableChoosed);
-                foreach (string name in new[] { "readme.txt", "run.sh" })
+                foreach (string name in new[] { "big.dat", "readme.txt", "run.sh" })
                 {
                     Assert.Equal(FileItem.FtpFileType.FtpFile, items[name].Type);
                     Assert.True(items[name].IsEnableChoosed);
                     Assert.Equal(server.Address + "/" + name, items[name].Path);
                 }
                 Assert.Equal(8, items["readme.txt"].Size);
+                Assert.Equal(3L << 30, items["big.dat"].Size);
             }
         }
 

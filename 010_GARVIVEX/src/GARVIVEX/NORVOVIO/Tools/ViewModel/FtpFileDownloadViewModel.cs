@@ -278,7 +278,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
                     unixItem.Type = ((unixParts[0][0] == 'd') ? FileItem.FtpFileType.FtpDir : FileItem.FtpFileType.FtpFile);
                     unixItem.IsEnableChoosed = (unixItem.Type != FileItem.FtpFileType.FtpDir);
                     unixItem.IsChoosed = false;
-                    unixItem.Size = Convert.ToInt32(unixParts[partCount - 5]);
+                    unixItem.Size = Convert.ToInt64(unixParts[partCount - 5]);
                     observableCollection.Add(unixItem);
                 }
                 else if (fileListStyle == FileListStyle.WindowsStyle)
@@ -299,7 +299,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
                         fileItem.Type = FileItem.FtpFileType.FtpFile;
                         fileItem.IsEnableChoosed = true;
                         fileItem.IsChoosed = false;
-                        fileItem.Size = Convert.ToInt32(windowsParts[2]);
+                        fileItem.Size = Convert.ToInt64(windowsParts[2]);
                     }
                     observableCollection.Add(fileItem);
                 }
@@ -484,7 +484,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
 
         public ICommand DownLoadCommand => _downLoadCommand ?? (_downLoadCommand = new SimpleCommand
         {
-            CanExecuteDelegate = ((object x) => true),
+            CanExecuteDelegate = ((object x) => _ftpUpDown != null),
             ExecuteDelegate = delegate
             {
                 ObservableCollection<FileItem> downList = new ObservableCollection<FileItem>();
