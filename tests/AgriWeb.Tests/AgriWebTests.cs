@@ -95,6 +95,11 @@ namespace AgriWeb.Tests
         [Fact]
         public void CooperativeAddAndRefusedDelete()
         {
+            // the town has no boundary saved yet: its map data still comes back
+            var town = JsonSerializer.DeserializeFromString<T_Orgs>(new ManageController().With(Form(), Token).GetParentMapData(99004));
+            Assert.Equal("114.8,38", town.centerpoint);
+            Assert.Null(town.boundary);
+
             var save = new ManageController().With(Form("FuncType", "Add", "FormData", "{\"parentid\":99004,\"type\":\"Cooper\",\"text\":\"AW新合作社\",\"usercounts\":12}"), Token);
             var coop = JsonSerializer.DeserializeFromString<T_Orgs>(save.Save());
             Assert.True(coop.id >= 100); // from the sequence orgauth_sequece

@@ -137,8 +137,8 @@ namespace AgriWeb.Areas.CoopOrg.Controllers
         public string GetParentMapData(int parentid)
         {
             var org = DBFactory.AdminDbAccess.Get<T_Orgs>(parentid);
-            org.boundary = org.boundary.Replace("POLYGON((", "").Replace("))", "").Replace(",", ";").Replace(" ", ",");
-            org.centerpoint = org.centerpoint.Replace("POINT(", "").Replace(")", "").Replace(" ", ",");
+            org.boundary = org.boundary?.Replace("POLYGON((", "").Replace("))", "").Replace(",", ";").Replace(" ", ",");
+            org.centerpoint = org.centerpoint?.Replace("POINT(", "").Replace(")", "").Replace(" ", ",");
             return JsonText(org);
         }
     }
