@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using GARVIVEX.NORVOVIO.Common.GIS;
 using Xunit;
@@ -85,6 +86,18 @@ namespace GARVIVEX.NORVOVIO.Common.Tests
             Assert.Contains(GARVIVEXProjectionParamsOperation.TagCentralMerdian, tm.ParamsList);
             Assert.Null(projections.GetProjectionParam(12345));
             Assert.False(projections.ReadXml(TestDirs.Data("missing.xml")));
+        }
+
+        [Fact]
+        public void CoordinateTemplate_AnglesInDegreesBecomeRadians()
+        {
+            string file = Path.Combine(TestDirs.NewTemp(), "Oblique.xml");
+            File.WriteAllText(file, "<?xml version=\"1.0\"?><CoordinateSystemTemplate><PrjCoordSys><Parameters>"
+                + "<CentralMeridian>120</CentralMeridian><Azimuth>30.5</Azimuth></Parameters></PrjCoordSys></CoordinateSystemTemplate>");
+            PrjCoordinateSystemManager.Instance.ReadPrjCoordinateTemplate(file);
+            var para = PrjCoordinateSystemManager.Instance.CurrentCRSRFCLR.projectPara;
+            Assert.Equal(120 * Deg, para.centralMeridian, 10);
+            Assert.Equal(30.5 * Deg, para.azimuth, 10);
         }
     }
 }

@@ -695,9 +695,9 @@ namespace GARVIVEX.NORVOVIO.Common.GIS
                             else if (argumentNode.Name.Equals("Azimuth"))
                             {
                                 double result = Convert.ToDouble(argumentNode.InnerText);
-                                // Unlike the other angles, the azimuth text is stored in the
-                                // record exactly as parsed, with no helper conversion.
-                                clr.projectPara.azimuth = (result);
+                                DMS azimuth = new DMS();
+                                azimuth.DString = (result);
+                                clr.projectPara.azimuth = azimuth.Rad;
                             }
                             else if (argumentNode.Name.Equals("FirstPointLongitude"))
                             {
