@@ -332,20 +332,26 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
                 index++;
                 if (!IsPlainFileName(item.Name))
                 {
-                    MessageBoxUtils.ShowFailure(item.Name + " is not a valid file name!");
+                    Application.Current.Dispatcher.Invoke(new Action(delegate
+                    {
+                        MessageBoxUtils.ShowFailure(item.Name + " is not a valid file name!");
+                    }));
                     continue;
                 }
                 if (File.Exists(Path.Combine(_localPath, item.Name)))
                 {
                     bool? isReplace = false;
-                    MessageBoxUtils.ShowConfirm(item.Name + " exists! Download and Replace?", delegate (object s, WindowClosedEventArgs args)
+                    Application.Current.Dispatcher.Invoke(new Action(delegate
                     {
-                        bool? dialogResult = args.DialogResult;
-                        if (dialogResult == true)
+                        MessageBoxUtils.ShowConfirm(item.Name + " exists! Download and Replace?", delegate (object s, WindowClosedEventArgs args)
                         {
-                            isReplace = args.DialogResult;
-                        }
-                    });
+                            bool? dialogResult = args.DialogResult;
+                            if (dialogResult == true)
+                            {
+                                isReplace = args.DialogResult;
+                            }
+                        });
+                    }));
                     if (isReplace != true)
                     {
                         break;
@@ -360,7 +366,10 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
                 string reason;
                 if (!_ftpUpDown.Download(_localPath, item.Name, out reason))
                 {
-                    MessageBoxUtils.ShowFailure(reason);
+                    Application.Current.Dispatcher.Invoke(new Action(delegate
+                    {
+                        MessageBoxUtils.ShowFailure(reason);
+                    }));
                     break;
                 }
             }
@@ -504,10 +513,7 @@ namespace GARVIVEX.NORVOVIO.Tools.ViewModel
                 {
                     Owner = Application.Current.MainWindow
                 };
-                Application.Current.Dispatcher.BeginInvoke(new Action(delegate
-                {
-                    BeginDownload(downList);
-                }));
+                Task.Factory.StartNew(BeginDownload, downList);
                 window.ShowDialog();
             }
         });
