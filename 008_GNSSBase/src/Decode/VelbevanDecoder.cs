@@ -1213,6 +1213,20 @@ namespace GNSSBase.Decode
                                                 }
                                             }
                                             break;
+                                        case 3:
+                                            if (mSatSigTyp == 1 || mSatSigTyp == 2)
+                                            {
+                                                mSigIdx = 1; mSigFreq = 0.19029367279836487;//L1
+                                            }
+                                            else if (mSatSigTyp == 12)
+                                            {
+                                                mSigIdx = 2; mSigFreq = 0.24421021342456825;//E5b
+                                            }
+                                            else if (mSatSigTyp == 17)
+                                            {
+                                                mSigIdx = 5; mSigFreq = 0.25482804879085386;//E5a
+                                            }
+                                            break;
                                         case 4://bds
                                             if (mSatSigTyp == 0 || mSatSigTyp == 4)
                                             {
