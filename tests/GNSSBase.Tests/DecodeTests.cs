@@ -285,6 +285,61 @@ namespace GNSSBase.Tests
             if (type == ReceiverCodeType.NOVATEL) Assert.Equal(66666 * 6.0, navs[0].tom);
         }
 
+        /// <summary>Range message 32141 with one Galileo E1 observation (system 3, signal 1) of E11.</summary>
+        [Fact]
+        public void VelbevanRangeKeepsGalileoObservations()
+        {
+            byte[] obs = new byte[24];
+            BitConverter.GetBytes((3 << 16) | (1 << 21) | (1 << 12) | (1 << 10)).CopyTo(obs, 0);
+            BitConverter.GetBytes((ushort)(25 << 4)).CopyTo(obs, 4);
+            obs[11] = 11;
+            BitConverter.GetBytes(23000000u * 8).CopyTo(obs, 16);
+            byte[] head = new byte[28];
+            head[0] = 0xAA; head[1] = 0x44; head[2] = 0x12; head[3] = 28; head[13] = 180;
+            BitConverter.GetBytes((ushort)32141).CopyTo(head, 4);
+            BitConverter.GetBytes((ushort)28).CopyTo(head, 8);
+            BitConverter.GetBytes((ushort)2300).CopyTo(head, 14);
+            BitConverter.GetBytes(1000).CopyTo(head, 16);
+            byte[] frame = Join(head, BitConverter.GetBytes(1), obs);
+            var epochs = new List<EpochObserv>();
+
+            Decode(ReceiverCodeType.VELBEVAN, -1, Join(frame, BitConverter.GetBytes((uint)NovUniDecoder.CalculateBlockCRC32_2(frame, (ulong)frame.Length))),
+                epochs, new List<NavData>(), new List<double[]>());
+
+            GalileoObsev gal = Assert.Single(Assert.Single(epochs).Gal.GalileoObsevN);
+            Assert.Equal(11, gal.prn);
+            Assert.Equal(23000000.0, gal.P[0], 6);
+        }
+
+        /// <summary>
+        /// Short-header GLONASS ephemeris (id 107) of slot 3: reference time 00:15 of the week's first day,
+        /// frame time 02:50 Moscow time, 18 leap seconds; the frame time becomes -600 s of the UTC week.
+        /// </summary>
+        [Fact]
+        public void GarvivexGlonassEphemerisAtTheWeekStartKeepsItsFrameTime()
+        {
+            byte[] body = new byte[144];
+            BitConverter.GetBytes((short)40).CopyTo(body, 0);
+            BitConverter.GetBytes((short)2300).CopyTo(body, 6);
+            BitConverter.GetBytes(900000).CopyTo(body, 8);
+            BitConverter.GetBytes(18).CopyTo(body, 12);
+            BitConverter.GetBytes(10200).CopyTo(body, 124);
+            byte[] head = new byte[24];
+            head[0] = 0xAA; head[1] = 0x44; head[2] = 0xB5;
+            BitConverter.GetBytes((ushort)107).CopyTo(head, 4);
+            BitConverter.GetBytes((ushort)body.Length).CopyTo(head, 6);
+            BitConverter.GetBytes((ushort)2300).CopyTo(head, 10);
+            byte[] frame = Join(head, body);
+            AllBinDataDecode decoder = new AllBinDataDecode();
+            decoder.Codetype = ReceiverCodeType.GARVIVEX_X90;
+            decoder.InitiliazeDecoder();
+            decoder.ParseByteArray(Join(frame, BitConverter.GetBytes(BeidouDecoder.CalculateBlockCRC32_2(frame, (ulong)frame.Length))), 0, frame.Length + 4);
+
+            GLONav nav = Assert.Single(decoder.GetGLONdatas());
+            Assert.Equal(3, nav.prn);
+            Assert.Equal(-600.0, nav.Tk);
+        }
+
         [Fact]
         public void HrcPrereadOfTwoStationsSelectsTheCombinedDecoder()
         {

@@ -4557,7 +4557,7 @@ namespace GNSSBase.Decode
                                 double GammaN = System.BitConverter.ToDouble(Buffer, i);
                                 i = i + 8;
 
-                                ulong Tk = System.BitConverter.ToUInt32(Buffer, i) - leapRaw;
+                                double Tk = (double)System.BitConverter.ToUInt32(Buffer, i) - leapRaw;
                                 i = i + 4;
 
                                 uint FT = System.BitConverter.ToUInt32(Buffer, i);
@@ -4579,7 +4579,7 @@ namespace GNSSBase.Decode
                                     temp_gloNav.leapseconds = (int)leapseconds;
                                     temp_gloNav.TauN = -TauN;
                                     temp_gloNav.GammaN = GammaN;
-                                    Tk += (ulong)Math.Floor(dtime / 86400) * 86400 - leapseconds;
+                                    Tk += Math.Floor(dtime / 86400) * 86400 - leapseconds;
                                     temp_gloNav.Tk = Tk;
                                     temp_gloNav.x = x / 1000.0;
                                     temp_gloNav.u = u / 1000.0;
